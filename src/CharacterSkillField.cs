@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class CharacterSkillField : MonoBehaviour
+{
+
+    public UILabel m_CoinValue;
+
+    public HeroItem m_HeroItem;
+    public HeroSkillItem[] m_HeroSkillItem;
+    public HeroReincarnItem m_HeroReItem;
+
+
+
+    /// <summary>
+    /// The coin label is set only when the panel opens and does not update while it stays open.
+    /// </summary>
+    public void OpenUI()
+    {
+        m_CoinValue.text = ACValue.instance.SetString(PXSave.instance.coin);
+
+        gameObject.SetActive(true);
+    }
+
+    public void CloseUI()
+    {
+        gameObject.SetActive(false);
+    }
+
+
+}
