@@ -355,7 +355,7 @@ public class Bakemono : Actor {
     /// <param name="i_isTonTon">特殊攻撃</param>
     /// <param name="i_isNewAttackTouct">タップスキル</param>
     /// <param name="i_isNewAttackSlide">スライドスキル</param>
-    public void Damage(int i_SourceofDamage,double i_Damage,float i_CriticalStrikeMultiple,bool i_isCriticalStrike,bool i_isTonTon,bool i_isNewAttackTouct,bool i_isNewAttackSlide) {
+    public void Damage(int i_SourceofDamage,double i_Damage,float i_CriticalStrikeMultiple,bool i_isCriticalStrike = false,bool i_isTonTon = false,bool i_isNewAttackTouct = false,bool i_isNewAttackSlide = false) {
         // HP can go negative, and nothing here clamps it or triggers Death. Example: 100 damage
         // times crit 2 with a 50% pet boss bonus is 100 × 2 × 1.5 = 300 taken.
         if (m_isBoss) {

@@ -38,7 +38,7 @@ public class LevelBakemono : MonoBehaviour {
         {
             // The event applies only strictly between start and end by server time, so a device
             // clock change has no effect.
-            if (temp.Length > 0 && t1 < EleCellLogin.GameServer.ServerTime && t2 > EleCellLogin.GameServer.ServerTime)
+            if (temp.Length > 0 && t1 < ZallaDexLogin.GameServer.ServerTime && t2 > ZallaDexLogin.GameServer.ServerTime)
             {
                 for (int i = 0; i < temp.Length; i++)
                 {

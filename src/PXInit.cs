@@ -130,6 +130,7 @@ public class PXInit : MonoBehaviour
     void Start()
     {
 		StartCoroutine(VersionChecker(Key) );
+		StartCoroutine(TermsChecker(Key));
         keyUpdated = false;
 		GameServer.updatePKey(pKeyUpdated);
     }
@@ -197,8 +198,6 @@ public class PXInit : MonoBehaviour
 
         if (MjLogin.newAccount)
         {
-            MjLogin.newAccount = false;
-
             instance.StartCoroutine(instance.showPass());
         }
         else
@@ -233,6 +232,7 @@ public class PXInit : MonoBehaviour
         IapController.instance.Init(new string[]{"ss3.gem.10", "ss3.gem.60", "ss3.gem.120", "ss3.gem.300", "ss3.gem.600", "ss3.gem.850"}, OnIapInited, P5UI_210_Mall.OnTransactionCompleted);
 
         yield return new WaitWhile(() => PXSave.instance.LoadCheck == 0 && !MjLogin.newAccount);
+        MjLogin.newAccount = false;
 
         PXSave.UpdateStats(GameServer.playerStats);
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using DarkTonic.MasterAudio;
-using EleCellLogin;
+using ZallaDexLogin;
 using GameSecurity;
 using UnityStandardAssets.ImageEffects;
 
@@ -70,32 +70,32 @@ public partial class PxTapGameControl : MonoBehaviour {
 					// coin spray follows the card result.
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "1";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 249 && (int)PXSave.instance.NowLevel <= 498 && ran < 625)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "2";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 499 && (int)PXSave.instance.NowLevel <= 998 && ran < 156)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "3";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 999 && (int)PXSave.instance.NowLevel <= 1498 && ran < 39)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "4";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 1499 && (int)PXSave.instance.NowLevel <= 2498 && ran < 10)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "5";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 2499 && (int)PXSave.instance.NowLevel <= 3499 && ran < 2)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "6";
-					GameServer.itemQuery(new ItemQuery(EleCellLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
+					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
 				}
 			}
 			// Money monsters add to both the money-kill and normal-kill counters. Bosses only add

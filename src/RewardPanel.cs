@@ -3,6 +3,7 @@ using GameSecurity;
 using ZallaDexLogin;
 using ZallaDexAds;
 using ACT;
+using TextLocalization;
 
 /// <summary>
 /// Reward popup for watching an ad. Call OpenUI first, then Collect once the ad is done, then the

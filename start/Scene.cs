@@ -1,0 +1,300 @@
+// The host's scene: the game's objects built in code, as the engine's scene file would hold them
+// (engine scenes are not written). Each scene component gets an object named after its class; a
+// component's still-empty serialized fields are filled with blank objects named after the field
+// (children of the component's object), arrays with the lengths that the code indexes; a field whose
+// type is a component of the game's own links to the one object of that type. The same rule builds
+// the Resources prefabs. What NGUI's inspector wires (button calls, the panels' objects) is in Wire.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scene
+{
+	// The scene's top objects, in the order their Awake runs (forms before the panels and the controllers that read them).
+	static readonly Type[] Roots = {
+		typeof(HeroForm), typeof(ArtifactForm), typeof(SoulEquipmentForm), typeof(PetForm), typeof(HeroSkillForm),
+		typeof(EquipmentForm), typeof(OtherSkillForm), typeof(MjGameControl), typeof(ObjectPool), typeof(Loading),
+		typeof(TextEffect), typeof(ConfirmationWindow), typeof(FloatTextPanel), typeof(SprayCGValue), typeof(WoolControl),
+		typeof(MovePath), typeof(EquipmentEran), typeof(UI_Control), typeof(PXHUD), typeof(CheckinTab), typeof(TeachTask),
+		typeof(DailyPanel), typeof(TrophyPanel), typeof(GuildControl), typeof(LeaderBoardController), typeof(SysSettingPanel),
+		typeof(BugReportController), typeof(ExistFriendPanel), typeof(SendMail), typeof(AllStatistics), typeof(NewAttackItem),
+		typeof(ServerBuffActivity), typeof(VIPButt), typeof(PetWeapon), typeof(RankButton), typeof(RankState),
+		typeof(URLOpenButton), typeof(ButtonSave), typeof(VideoSwitch), typeof(PxTapGameControl), typeof(MjLogin), typeof(PXInit),
+	};
+
+	// NGUI and engine component types: every field of these is its own blank object, never a shared one.
+	static readonly HashSet<string> Plain = new HashSet<string> {
+		"UILabel", "UISprite", "UIBasicSprite", "UIWidget", "UIButton", "UIEventListener", "UIGrid", "UITable", "UIScrollView",
+		"UIPanel", "UIInput", "UIProgressBar", "UISlider", "UITexture", "UITextList", "UIPopupList", "UITooltip", "UICamera",
+	};
+
+	// Array lengths that the code indexes ("Class.field"); other arrays get one element.
+	static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
+		{ "ArtifactField.m_AFItem", 30 }, { "ArtifactShow.m_AFIconObj", 30 }, { "CharacterSkillField.m_HeroSkillItem", 6 },
+		{ "UI_Control.m_HeroSkill", 6 }, { "SummonPetField.m_Item", 33 }, { "PetWeapon.m_PetSprite", 33 }, { "PetWeapon.m_Quantity", 33 },
+		{ "PetItem.m_SkillSprite", 8 }, { "HeroSkill.m_BuffIcon", 5 }, { "HeroSkill.m_BuffSkill", 5 }, { "HeroSkill.m_BuffTimeTxt", 5 },
+		{ "NewAttackItem.m_ItemBtns", 3 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "PxTapGameControl.m_BossBirthPos", 2 },
+		{ "PxTapGameControl.m_FlyReward", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 }, { "ServerBuffActivity.m_Item", 3 },
+		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
+		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
+		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
+	};
+
+	// Arrays that hold the same objects as another component's array.
+	static readonly Dictionary<string, string> SameAs = new Dictionary<string, string> {
+		{ "AFBuyItem.m_AFItem", "ArtifactField.m_AFItem" }, { "FlyReward.m_HeroSkill", "UI_Control.m_HeroSkill" },
+	};
+
+	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
+	static readonly HashSet<string> Runtime = new HashSet<string> {
+		"PxTapGameControl.m_NowBakemono", "PxTapGameControl.m_NotKillBoss", "PxTapGameControl.m_Pet",
+	};
+
+	// Objects of the scene that start hidden: the panels that a button or the code opens.
+	static readonly HashSet<string> Hidden = new HashSet<string> {
+		"CheckinTab", "DailyPanel", "TrophyPanel", "GuildControl", "LeaderBoardController", "SysSettingPanel", "BugReportController",
+		"ExistFriendPanel", "SendMail", "AllStatistics", "ServerBuffActivity", "VIPButt", "PetWeapon", "NewAttackItem",
+		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
+		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
+		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+	};
+
+	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
+	static readonly Dictionary<string, string> InPanel = new Dictionary<string, string> {
+		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
+	};
+
+	// GameObject fields whose object carries components of its own ("Class.field").
+	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
+		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
+	};
+
+	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
+	static readonly Dictionary<string, string> Under = new Dictionary<string, string> {
+		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
+		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
+		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+	};
+
+	// Values set in the inspector that the code needs ("Class.field").
+	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
+		{ "FloatTextPanel.m_MaxCount", 20 },
+	};
+
+	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
+	static Dictionary<string, Array> s_Arrays = new Dictionary<string, Array>();
+	static List<Type> s_Filling = new List<Type>();
+	static Dictionary<string, Transform> s_Made = new Dictionary<string, Transform>();
+
+	public static void Build()
+	{
+		Engine.Reset();
+		s_Shared.Clear();
+		s_Arrays.Clear();
+		s_Made.Clear();
+		Engine.PrefabFactory = MakePrefab;
+		Engine.BuildScene(() => {
+			GameObject root = new GameObject("UI Root");
+			foreach (Type t in Roots) Shared(t, root.transform);
+			foreach (Component c in s_Shared.Values.ToList()) Fill(c);
+			Wire();
+		});
+	}
+
+	public static T Get<T>() where T : Component
+	{
+		Component c;
+		return s_Shared.TryGetValue(typeof(T), out c) ? (T)c : null;
+	}
+
+	static Component Shared(Type t, Transform parent, string name = null)
+	{
+		Component c;
+		if (s_Shared.TryGetValue(t, out c)) return c;
+		GameObject go = new GameObject(name ?? t.Name);
+		go.transform.parent = parent;
+		c = go.AddComponent(t);
+		s_Shared[t] = c;
+		if (Hidden.Contains(t.Name)) go.SetActive(false);
+		return c;
+	}
+
+	static bool IsGameType(Type t)
+	{
+		return typeof(MonoBehaviour).IsAssignableFrom(t) && t.Namespace == null && !Plain.Contains(t.Name);
+	}
+
+	static bool IsObjectType(Type t)
+	{
+		return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+	}
+
+	static IEnumerable<FieldInfo> SceneFields(Type t)
+	{
+		for (; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+					yield return f;
+	}
+
+	// Fills the still-empty serialized fields of a component (or of a serializable object inside one).
+	static void Fill(object owner, Transform at = null, string ownerName = null)
+	{
+		Component comp = owner as Component;
+		if (at == null) at = comp.transform;
+		string cls = ownerName ?? owner.GetType().Name;
+		if (Plain.Contains(owner.GetType().Name) || owner.GetType().Namespace != null || s_Filling.Contains(owner.GetType())) return;
+		s_Filling.Add(owner.GetType());
+		foreach (FieldInfo f in SceneFields(owner.GetType()))
+		{
+			string key = cls + "." + f.Name;
+			if (Runtime.Contains(key)) continue;
+			Type ft = f.FieldType;
+			if (s_Filling.Contains(ft.IsArray ? ft.GetElementType() : ft)) continue;
+			object value = f.GetValue(owner);
+			if (ft.IsArray && Lengths.ContainsKey(key) && (value == null || ((Array)value).Length == 0) && !IsObjectType(ft.GetElementType()) && !IsSerializableClass(ft.GetElementType()))
+			{
+				f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), Lengths[key]));
+			}
+			else if (ft.IsArray && (IsObjectType(ft.GetElementType()) || IsSerializableClass(ft.GetElementType())))
+			{
+				Array arr = value as Array;
+				string same;
+				if (SameAs.TryGetValue(key, out same) && s_Arrays.ContainsKey(same)) arr = s_Arrays[same];
+				else if (arr == null || arr.Length == 0)
+				{
+					int n;
+					arr = Array.CreateInstance(ft.GetElementType(), Lengths.TryGetValue(key, out n) ? n : 1);
+				}
+				for (int i = 0; i < arr.Length; i++)
+					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + " (" + (i + 1) + ")", at, false), i), i);
+				f.SetValue(owner, arr);
+				s_Arrays[key] = arr;
+			}
+			else if ((IsObjectType(ft) || IsSerializableClass(ft)) && IsEmpty(value))
+			{
+				string panel;
+				Transform parent = at;
+				if (Under.TryGetValue(key, out panel)) parent = s_Made[panel];
+				if (InPanel.TryGetValue(key, out panel)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); }
+				object made = Make(ft, f.Name, parent, true);
+				Type[] carry;
+				if (made is GameObject && Carry.TryGetValue(key, out carry)) foreach (Type t in carry) ((GameObject)made).AddComponent(t);
+				f.SetValue(owner, made);
+				Hide(key, made);
+				if (made is Component) s_Made[key] = ((Component)made).transform;
+				else if (made is GameObject) s_Made[key] = ((GameObject)made).transform;
+			}
+			else if (Values.ContainsKey(key))
+			{
+				f.SetValue(owner, Convert.ChangeType(Values[key], ft));
+			}
+			else if (IsSerializableClass(ft) && value != null)
+			{
+				Fill(value, at, ft.Name);
+			}
+		}
+		s_Filling.Remove(owner.GetType());
+	}
+
+	// A row of a list knows its place: its number field is set to its index, as the inspector does.
+	static readonly string[] NumberFields = { "m_Number", "m_SkillNumber", "m_ItemNumber", "m_RWNumber", "m_CashNumber" };
+
+	static object Numbered(object row, int i)
+	{
+		if (row is Component)
+			foreach (string n in NumberFields)
+			{
+				FieldInfo f = row.GetType().GetField(n);
+				if (f != null && f.FieldType == typeof(int)) f.SetValue(row, i);
+			}
+		return row;
+	}
+
+	static void Hide(string key, object made)
+	{
+		GameObject go = made is Component ? ((Component)made).gameObject : made as GameObject;
+		if (go != null && Hidden.Contains(key)) go.SetActive(false);
+	}
+
+	static bool IsSerializableClass(Type t)
+	{
+		return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
+			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && t.GetConstructor(Type.EmptyTypes) != null;
+	}
+
+	static bool IsEmpty(object v)
+	{
+		UnityEngine.Object o = v as UnityEngine.Object;
+		return v == null || (o is UnityEngine.Object && o == null);
+	}
+
+	static object Make(Type t, string name, Transform parent, bool share)
+	{
+		if (IsSerializableClass(t))
+		{
+			object o = Activator.CreateInstance(t);
+			Fill(o, parent, t.Name);
+			return o;
+		}
+		if (share && IsGameType(t) && s_Shared.ContainsKey(t)) return s_Shared[t];
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		if (t == typeof(GameObject)) { Blank(go); return go; }
+		if (t == typeof(Transform)) return go.transform;
+		Component c = go.AddComponent(t);
+		if (IsGameType(t))
+		{
+			if (share) s_Shared[t] = c;
+			Fill(c);
+		}
+		return c;
+	}
+
+	// A blank object of the UI: a sprite with a collider and a button, as NGUI's buttons and images are.
+	static void Blank(GameObject go)
+	{
+		go.AddComponent<UISprite>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UIButton>();
+	}
+
+	// A Resources prefab: a blank object carrying the asked component, its fields filled by the same rule.
+	static UnityEngine.Object MakePrefab(Type t, string path)
+	{
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+		GameObject go = new GameObject(name);
+		if (t == typeof(GameObject)) { Blank(go); return go; }
+		Component c = go.AddComponent(t);
+		Fill(c);
+		return c;
+	}
+
+	static void OnClick(GameObject go, MonoBehaviour target, string method)
+	{
+		UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
+		b.onClick.Add(new EventDelegate(target, method));
+	}
+
+	static GameObject Child(Component parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		Blank(go);
+		return go;
+	}
+
+	// What NGUI's inspector wires in the scene.
+	static void Wire()
+	{
+		PXInit init = Get<PXInit>();
+		MjLogin login = Get<MjLogin>();
+		OnClick(Child(init.normalLogin.GetComponent<Transform>(), "LoginButton"), login, "Login");
+		OnClick(Child(init.newAccount.GetComponent<Transform>(), "NewAccountButton"), login, "NewAccount");
+		Child(init.passPanel.GetComponent<Transform>(), "CloseButton").AddComponent<CloseParentBG>();
+		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Drives the scene that start/ builds, as a player does through the host's commands; each game
+// keeps its prefs, save and server state in a folder of its own.
+public static class Play
+{
+	public static void Fresh()
+	{
+		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "pxtap-tests", Guid.NewGuid().ToString("N"), "PlayerPrefs.json");
+		Start();
+	}
+
+	// The host's start, as a new process: the scene is built and the login screen settles.
+	public static void Start()
+	{
+		ZallaDexLogin.GameServer.Release();
+		Scene.Build();
+		PXSave.Reset();
+		Engine.Run(1f);
+	}
+
+	public static void NewAccount()
+	{
+		Fresh();
+		Do("click NewAccountButton", "wait 1", "click CloseButton", "wait 5");
+	}
+
+	public static string Do(params string[] lines)
+	{
+		StringWriter w = new StringWriter();
+		foreach (string l in lines) Host.Execute(l, w);
+		return w.ToString();
+	}
+
+	// The text of the one active label whose path ends with i_path.
+	public static string Label(string i_path)
+	{
+		return Host.Show(null).Where(l => l.Split(": ")[0].EndsWith(i_path)).Select(l => l.Substring(l.IndexOf(": ") + 2)).FirstOrDefault();
+	}
+}
