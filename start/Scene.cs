@@ -40,12 +40,14 @@ public static class Scene
 		{ "PxTapGameControl.m_FlyReward", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 }, { "ServerBuffActivity.m_Item", 3 },
 		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
-		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
+		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
 	};
 
-	// Arrays that hold the same objects as another component's array.
+	// Fields and arrays that hold the same objects as another component's field ("Class.field").
 	static readonly Dictionary<string, string> SameAs = new Dictionary<string, string> {
 		{ "AFBuyItem.m_AFItem", "ArtifactField.m_AFItem" }, { "FlyReward.m_HeroSkill", "UI_Control.m_HeroSkill" },
+		{ "PXHUD.m_CoinLabel", "UI_Control.m_MoneyLabel" }, { "PXHUD.m_GemLabel", "UI_Control.m_GemLabel" },
+		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -67,9 +69,10 @@ public static class Scene
 		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
 	};
 
-	// GameObject fields whose object carries components of its own ("Class.field").
+	// Fields whose object carries more components ("Class.field").
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
+		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -118,6 +121,7 @@ public static class Scene
 		go.transform.parent = parent;
 		c = go.AddComponent(t);
 		s_Shared[t] = c;
+		s_Made[t.Name] = go.transform;
 		if (Hidden.Contains(t.Name)) go.SetActive(false);
 		return c;
 	}
@@ -170,7 +174,7 @@ public static class Scene
 					arr = Array.CreateInstance(ft.GetElementType(), Lengths.TryGetValue(key, out n) ? n : 1);
 				}
 				for (int i = 0; i < arr.Length; i++)
-					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + " (" + (i + 1) + ")", at, false), i), i);
+					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + (i + 1), at, false), i), i);
 				f.SetValue(owner, arr);
 				s_Arrays[key] = arr;
 			}
@@ -178,15 +182,23 @@ public static class Scene
 			{
 				string panel;
 				Transform parent = at;
-				if (Under.TryGetValue(key, out panel)) parent = s_Made[panel];
-				if (InPanel.TryGetValue(key, out panel)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); }
-				object made = Make(ft, f.Name, parent, true);
+				object made;
+				if (SameAs.TryGetValue(key, out panel) && s_Made.ContainsKey(panel))
+					made = ft == typeof(GameObject) ? (object)s_Made[panel].gameObject : ft == typeof(Transform) ? s_Made[panel] : s_Made[panel].GetComponent(ft);
+				else
+				{
+					if (Under.TryGetValue(key, out panel)) parent = s_Made[panel];
+					if (InPanel.TryGetValue(key, out panel)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); s_Made[cls + "." + panel] = parent; }
+					made = Make(ft, f.Name, parent, true);
+				}
 				Type[] carry;
-				if (made is GameObject && Carry.TryGetValue(key, out carry)) foreach (Type t in carry) ((GameObject)made).AddComponent(t);
+				GameObject go = made is Component ? ((Component)made).gameObject : made as GameObject;
+				if (go != null && Carry.TryGetValue(key, out carry))
+					foreach (Type t in carry)
+						if (go.GetComponent(t) == null && IsGameType(go.AddComponent(t).GetType())) Fill(go.GetComponent(t));
 				f.SetValue(owner, made);
 				Hide(key, made);
-				if (made is Component) s_Made[key] = ((Component)made).transform;
-				else if (made is GameObject) s_Made[key] = ((GameObject)made).transform;
+				if (go != null) s_Made[key] = go.transform;
 			}
 			else if (Values.ContainsKey(key))
 			{
@@ -246,6 +258,7 @@ public static class Scene
 		if (t == typeof(GameObject)) { Blank(go); return go; }
 		if (t == typeof(Transform)) return go.transform;
 		Component c = go.AddComponent(t);
+		if (c is UIWidget) go.AddComponent<BoxCollider>();
 		if (IsGameType(t))
 		{
 			if (share) s_Shared[t] = c;
@@ -279,6 +292,11 @@ public static class Scene
 		b.onClick.Add(new EventDelegate(target, method));
 	}
 
+	static void Opens(GameObject button, GameObject panel)
+	{
+		button.AddComponent<OpenPanelButton>().m_Panel = panel;
+	}
+
 	static GameObject Child(Component parent, string name)
 	{
 		GameObject go = new GameObject(name);
@@ -295,6 +313,20 @@ public static class Scene
 		OnClick(Child(init.normalLogin.GetComponent<Transform>(), "LoginButton"), login, "Login");
 		OnClick(Child(init.newAccount.GetComponent<Transform>(), "NewAccountButton"), login, "NewAccount");
 		Child(init.passPanel.GetComponent<Transform>(), "CloseButton").AddComponent<CloseParentBG>();
+
+		// The main screen's buttons open their panels; each panel closes with its close button.
+		UI_Control ui = Get<UI_Control>();
+		Opens(ui.m_DailyBtn, Get<DailyPanel>().gameObject);
+		Opens(ui.m_TrophyBtn, Get<TrophyPanel>().gameObject);
+		Opens(ui.m_FriendBtn, Get<ExistFriendPanel>().gameObject);
+		Opens(ui.m_LeaderboardBtn, Get<LeaderBoardController>().gameObject);
+		Opens(ui.m_SettingBtn, Get<SysSettingPanel>().gameObject);
+		Opens(ui.m_ServerBuffBtn, Get<ServerBuffActivity>().gameObject);
+		Opens(ui.m_PetWeaponBtn, Get<PetWeapon>().gameObject);
+		Opens(ui.m_DailyBossBtn, s_Made["PxTapGameControl.DailyBossPanel"].gameObject);
+		foreach (string panel in Hidden)
+			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
+				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
 	}
 }
