@@ -12,6 +12,8 @@ public static class Host
 
 	public static int Main(string[] args)
 	{
+		string data = Environment.GetEnvironmentVariable("PXTAP_DATA");
+		if (!string.IsNullOrEmpty(data)) PlayerPrefs.FilePath = Path.Combine(data, "PlayerPrefs.json");
 		Scene.Build();
 		Engine.Run(1f);
 		string line;
