@@ -41,6 +41,7 @@ public static class Scene
 		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
 		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
+		{ "AFBuyItem.m_AFItem", 30 },
 	};
 
 	// Fields and arrays that hold the same objects as another component's field ("Class.field").
@@ -48,6 +49,7 @@ public static class Scene
 		{ "AFBuyItem.m_AFItem", "ArtifactField.m_AFItem" }, { "FlyReward.m_HeroSkill", "UI_Control.m_HeroSkill" },
 		{ "PXHUD.m_CoinLabel", "UI_Control.m_MoneyLabel" }, { "PXHUD.m_GemLabel", "UI_Control.m_GemLabel" },
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
+		{ "ArtifactField.m_AFItem", "AFBuyItem.m_AFItem" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -62,6 +64,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"AFBuyItem.m_AFItem",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -73,6 +76,8 @@ public static class Scene
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
+		{ "ArtifactField.m_AFBuyItem", new[] { typeof(BoxCollider) } },
+		{ "ArtifactShow.m_AFIconObj", new[] { typeof(SpriteRenderer) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -175,6 +180,13 @@ public static class Scene
 				}
 				for (int i = 0; i < arr.Length; i++)
 					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + (i + 1), at, false), i), i);
+				Type[] each;
+				foreach (object e in arr)
+				{
+					Hide(key, e);
+					if (Carry.TryGetValue(key, out each))
+						foreach (Type t in each) if (e is GameObject && ((GameObject)e).GetComponent(t) == null) ((GameObject)e).AddComponent(t);
+				}
 				f.SetValue(owner, arr);
 				s_Arrays[key] = arr;
 			}
@@ -328,5 +340,8 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+		Get<ArtifactShow>().m_Btn = Get<AFBuyItem>();
+		Get<ArtifactShow>().gameObject.SetActive(false);
+		Get<AFInfo>().gameObject.SetActive(false);
 	}
 }
