@@ -46,7 +46,7 @@ public class EquipmentShop : MonoBehaviour {
         // Only daily entries whose TrophyName starts with "DSH" belong to the shop; TrophyName
         // must be at least three characters or indexing throws.
         ShopDaily = GameServer.Daily.Where(x => x.TrophyName[0] == 'D' && x.TrophyName[1] == 'S' && x.TrophyName[2] == 'H').ToArray();
-        excStore = GameServer.ExchangeRate.Where(x => x.remarks[0] == 's' && x.remarks[1] == 't' && x.remarks[2] == 'o').ToArray();
+        excStore = GameServer.ExchangeRate.Where(x => !string.IsNullOrEmpty(x.remarks) && x.remarks[0] == 's' && x.remarks[1] == 't' && x.remarks[2] == 'o').ToArray();
         // Sorting by remarks as strings puts "store10" before "store2", so excStore index matches
         // the shop slot only while slot numbers stay single-digit.
         excStore = excStore.OrderBy(e => e.remarks).ToArray();

@@ -64,7 +64,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
-		"AFBuyItem.m_AFItem",
+		"AFBuyItem.m_AFItem", "EquipmentShop.m_BoxEM",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).

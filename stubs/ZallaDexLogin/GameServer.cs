@@ -260,8 +260,10 @@ namespace ZallaDexLogin
 						while (roll >= pool[k]["weight"].AsInt) roll -= pool[k++]["weight"].AsInt;
 						answer["wpInfo"][i]["toCur"] = pool[k]["toCur"].Value;
 						answer["wpInfo"][i]["readme"] = pool[k]["readme"].Value;
-						Add(playerStats, pool[k]["readme"].Value, 1);
+						Add(ItemList, pool[k]["toCur"].Value, 1);
 					}
+				} else if (to.StartsWith("WP")) {
+					Add(ItemList, to, rate.receive);
 				} else {
 					Add(playerStats, readme, rate.receive);
 				}
