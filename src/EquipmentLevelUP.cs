@@ -153,7 +153,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 			m_Title.text = TextLocalization.Language.text("EMtxt020");
 			// The first matching entry reuses the template m_Item and only later ones are cloned,
 			// so the array holds count-1 clones.
-			if (ArtifactForm.instance.GetAFHaveCount()-1>0) {
+			if (ArtifactForm.instance.GetAFHaveCount()>0) {
 				m_Items = new EquipmentLevelUPItem[ArtifactForm.instance.GetAFHaveCount()-1];
 				for (int i=0;i<ArtifactForm.instance.GetAFHaveCount();i++) {
 					if (int.Parse(ArtifactForm.instance.GetAFData(int.Parse(ArtifactForm.instance.GetAFHave(i,0)),3))>9000) {//Pet유물이 아님

@@ -112,6 +112,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		if(!m_Clontrol.m_FeaturesPanelUI.activeInHierarchy)
 			return;
 		m_Clontrol.m_ArtifactField.m_AFValue.text = ACValue.instance.SetString(PXSave.instance.TransCrystal);
+		m_Clontrol.m_EquipmentField.SetValue();
+		m_Clontrol.m_EquipmentField.m_GemValue.text = PXSave.instance.gem.ToString("N0");
 		m_Clontrol.m_CharacterSkillField.m_HeroItem.SetItem(m_Character, (int)HeroForm.instance.m_CharacterLV);
 		for(int j = 0; j < m_Clontrol.m_CharacterSkillField.m_HeroSkillItem.Length; j++)
 		{

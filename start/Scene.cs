@@ -78,6 +78,7 @@ public static class Scene
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
 		{ "ArtifactField.m_AFBuyItem", new[] { typeof(BoxCollider) } },
 		{ "ArtifactShow.m_AFIconObj", new[] { typeof(SpriteRenderer) } },
+		{ "EquipmentLevelUP.m_Parent", new[] { typeof(UIGrid) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -343,5 +344,6 @@ public static class Scene
 		Get<ArtifactShow>().m_Btn = Get<AFBuyItem>();
 		Get<ArtifactShow>().gameObject.SetActive(false);
 		Get<AFInfo>().gameObject.SetActive(false);
+		Get<EquipmentLevelUP>().gameObject.SetActive(false);
 	}
 }
