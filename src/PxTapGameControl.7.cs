@@ -111,6 +111,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		PXHUD.instance.AllUpdateHUD();
 		if(!m_Clontrol.m_FeaturesPanelUI.activeInHierarchy)
 			return;
+		m_Clontrol.m_OtherItemField.m_GemValue.text = PXSave.instance.gem.ToString("N0");
 		m_Clontrol.m_CharacterSkillField.m_HeroItem.SetItem(m_Character, (int)HeroForm.instance.m_CharacterLV);
 		for(int j = 0; j < m_Clontrol.m_CharacterSkillField.m_HeroSkillItem.Length; j++)
 		{

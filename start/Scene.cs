@@ -80,6 +80,7 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+		{ "CashItem.m_FreeCountTxt", "CashItem.m_FreeValue" }, { "CashItem.m_GemTxt", "CashItem.m_GemValue" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
