@@ -167,13 +167,19 @@ public class HeroEquipmentStock : MonoBehaviour {
         }
         // The six category buttons are matched by position to the prefixes WP1 to WP6, so m_EqBtn
         // must hold exactly six entries in page order.
-        m_EqBtn[0].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP1"));
-        m_EqBtn[1].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP2"));
-        m_EqBtn[2].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP3"));
-        m_EqBtn[3].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP4"));
-        m_EqBtn[4].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP5"));
-        m_EqBtn[5].NewMask.SetActive(EquipmentForm.instance.m_NewEMItem.Contains("WP6"));
+        m_EqBtn[0].NewMask.SetActive(HasNew("WP1"));
+        m_EqBtn[1].NewMask.SetActive(HasNew("WP2"));
+        m_EqBtn[2].NewMask.SetActive(HasNew("WP3"));
+        m_EqBtn[3].NewMask.SetActive(HasNew("WP4"));
+        m_EqBtn[4].NewMask.SetActive(HasNew("WP5"));
+        m_EqBtn[5].NewMask.SetActive(HasNew("WP6"));
         StartCoroutine(ListUIMove());
+    }
+    bool HasNew(string i_kind) {
+        foreach (string name in EquipmentForm.instance.m_NewEMItem) {
+            if (name.StartsWith(i_kind)) return true;
+        }
+        return false;
     }
     IEnumerator ListUIMove() {
         if (m_nowListState == EmListState.Close) {

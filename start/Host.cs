@@ -55,6 +55,12 @@ public static class Host
 				GameObject from = Need(words, 2, i_out);
 				if (from != null) Swipe(from.transform.position, words.Length > 2 ? Find(words[2]) : null);
 				break;
+			case "drag":
+				string[] to = words.Length > 2 ? words[2].Split(' ') : new string[0];
+				GameObject held = Need(words, 2, i_out);
+				if (held != null && to.Length == 2) Drag(held, new Vector3(float.Parse(to[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(to[1], System.Globalization.CultureInfo.InvariantCulture), 0));
+				else if (held != null) i_out.WriteLine("drag: a screen point X Y is needed");
+				break;
 			case "show":
 				GameObject at = words.Length > 1 ? Need(words, 2, i_out) : null;
 				if (words.Length > 1 && at == null) break;
@@ -98,6 +104,24 @@ public static class Host
 			Engine.Step();
 		}
 		Input.SetPointer(end, false);
+		Engine.Step();
+	}
+
+	// A press on the object (Unity's OnMouseDown to the collider under the pointer), the pointer moved to
+	// screen point i_to over five frames, a release (OnMouseUp).
+	public static void Drag(GameObject go, Vector3 i_to)
+	{
+		Vector3 from = Input.mousePosition;
+		Input.SetPointer(from, true);
+		Engine.Step();
+		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.SetPointer(Vector3.Lerp(from, i_to, i / 5f), true);
+			Engine.Step();
+		}
+		go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+		Input.SetPointer(i_to, false);
 		Engine.Step();
 	}
 

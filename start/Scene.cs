@@ -62,6 +62,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"UI_Control.m_MapEditPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -235,14 +236,14 @@ public static class Scene
 
 	static bool IsSerializableClass(Type t)
 	{
-		return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
-			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && t.GetConstructor(Type.EmptyTypes) != null;
+		return (t.IsClass || t.IsValueType && !t.IsPrimitive && !t.IsEnum) && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
+			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null);
 	}
 
 	static bool IsEmpty(object v)
 	{
 		UnityEngine.Object o = v as UnityEngine.Object;
-		return v == null || (o is UnityEngine.Object && o == null);
+		return v == null || (o is UnityEngine.Object && o == null) || (v.GetType().IsValueType && v.Equals(Activator.CreateInstance(v.GetType())));
 	}
 
 	static object Make(Type t, string name, Transform parent, bool share)
@@ -306,6 +307,20 @@ public static class Scene
 		return go;
 	}
 
+	static Transform[] Points(Component parent, string name, string tag, params float[] xy)
+	{
+		Transform[] points = new Transform[xy.Length / 2];
+		for (int i = 0; i < points.Length; i++)
+		{
+			GameObject go = new GameObject(name + " (" + (i + 1) + ")");
+			go.tag = tag;
+			go.transform.parent = parent.transform;
+			go.transform.position = new Vector3(xy[2 * i], xy[2 * i + 1], 0);
+			points[i] = go.transform;
+		}
+		return points;
+	}
+
 	// What NGUI's inspector wires in the scene.
 	static void Wire()
 	{
@@ -329,5 +344,25 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+
+		// The emblem stock's category buttons have names of their own (the stock tells them apart by name); NEW marks have their art.
+		HeroEquipmentStock stock = Get<HeroEquipmentStock>();
+		for (int i = 0; i < stock.m_EqBtn.Length; i++)
+		{
+			stock.m_EqBtn[i].Btn.name = "m_EqBtn" + (i + 1);
+			stock.m_EqBtn[i].NewMask.transform.parent = stock.m_EqBtn[i].Btn.transform;
+			stock.m_EqBtn[i].NewMask.spriteName = "New";
+			stock.m_EqBtn[i].NewMask.gameObject.SetActive(false);
+		}
+		stock.m_EqItem.m_NewMask.GetComponent<UISprite>().spriteName = "New";
+		OnClick(Child(ui.m_MapEditPanel.transform, "ApplyButton"), stock, "OnApplayClick");
+		OnClick(Child(ui.m_MapEditPanel.transform, "CancelButton"), stock, "OnCancelClick");
+
+		// The map's areas, as the scene's tagged point objects give them to MovePath (world units): the sheep's walk,
+		// the emblems' range, and the middle that soul sheep keep out of.
+		MovePath path = Get<MovePath>();
+		path.m_SheepMovePoints = Points(path, "SheepMovePoint", "SheepMovePoint", -12, -6, 0, -9, 12, -6, 13, 0, 12, 6, 0, 8, -12, 6, -13, 0);
+		path.m_EMDecorativeRange = Points(path, "EmDecorativeRange", "EMDecorativeRange", -13, -12, 13, -12, 13, 12, -13, 12);
+		path.m_SolSheepMovePoints = Points(path, "SolSheepMovePoint", "SolSheepMovePoint", -4, -3, 4, -3, 4, 3, -4, 3);
 	}
 }

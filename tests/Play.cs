@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,10 +22,27 @@ public static class Play
 	// The host's start, as a new process: the scene is built and the login screen settles.
 	public static void Start()
 	{
+		ResetStatics();
 		ZallaDexLogin.GameServer.Release();
 		Scene.Build();
 		PXSave.Reset();
 		Engine.Run(1f);
+	}
+
+	// As in a new process, the static fields of the game's own classes hold their first values (kept at the first start).
+	static Dictionary<FieldInfo, object> s_FirstStatics;
+
+	static void ResetStatics()
+	{
+		if (s_FirstStatics == null) s_FirstStatics = typeof(HeroForm).Assembly.GetTypes().Where(t => t.Namespace == null && !t.IsGenericTypeDefinition)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+		else foreach (KeyValuePair<FieldInfo, object> p in s_FirstStatics) p.Key.SetValue(null, Copy(p.Value));
+	}
+
+	static object Copy(object v)
+	{
+		return v is ArrayList ? new ArrayList((ArrayList)v) : v is Array ? ((Array)v).Clone() : v;
 	}
 
 	public static void NewAccount()

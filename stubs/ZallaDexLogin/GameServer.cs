@@ -261,9 +261,11 @@ namespace ZallaDexLogin
 						answer["wpInfo"][i]["toCur"] = pool[k]["toCur"].Value;
 						answer["wpInfo"][i]["readme"] = pool[k]["readme"].Value;
 						Add(playerStats, pool[k]["readme"].Value, 1);
+						Add(ItemList, pool[k]["toCur"].Value, 1);
 					}
 				} else {
 					Add(playerStats, readme, rate.receive);
+					if (!Currencies.Contains(to)) Add(ItemList, to, rate.receive);
 				}
 				Add(DailyDone, readme + "BuyLimit", 1);
 				return Ok(answer);
