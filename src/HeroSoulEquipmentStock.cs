@@ -182,8 +182,12 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                     tmpSetSolEmCount = SoulEquipmentForm.instance.m_SolEmASP.Length;
                 }
 
-                // The array length equals the category size, so a category of zero length throws
-                // when slot 0 is assigned.
+                // An empty category shows no item.
+                if (tmpSetSolEmCount == 0) {
+                    m_SolEmItem.CloseItem();
+                    foreach (SoulEquipmentItem tmpItem in m_SolEmItems) tmpItem.CloseItem();
+                    break;
+                }
                 SoulEquipmentItem[] tmpSetSolEmItems = new SoulEquipmentItem[tmpSetSolEmCount];
                 tmpSetSolEmItems[0] = m_SolEmItem;
                 for (int i = 1; i < tmpSetSolEmCount; i++) {

@@ -31,6 +31,11 @@ public static class Scene
 		"UIPanel", "UIInput", "UIProgressBar", "UISlider", "UITexture", "UITextList", "UIPopupList", "UITooltip", "UICamera",
 	};
 
+	// Game types that are rows of a list: each field of such a type is an object of its own, never the shared one.
+	static readonly HashSet<string> Rows = new HashSet<string> {
+		"SoulEquipmentItem",
+	};
+
 	// Array lengths that the code indexes ("Class.field"); other arrays get one element.
 	static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
 		{ "ArtifactField.m_AFItem", 30 }, { "ArtifactShow.m_AFIconObj", 30 }, { "CharacterSkillField.m_HeroSkillItem", 6 },
@@ -41,6 +46,7 @@ public static class Scene
 		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
 		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
+		{ "HeroSoulEquipmentStock.m_PageSwitchBtn", 4 }, { "HeroSoulEquipmentStock.m_DailyNewSolEmItems", 0 }, { "HeroSoulEquipmentStock.m_SolEmItems", 0 },
 	};
 
 	// Fields and arrays that hold the same objects as another component's field ("Class.field").
@@ -87,6 +93,7 @@ public static class Scene
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
+		{ "SoulEquipmentMapEdit.m_Speed", 1.5f },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -254,6 +261,7 @@ public static class Scene
 			Fill(o, parent, t.Name);
 			return o;
 		}
+		share = share && !Rows.Contains(t.Name);
 		if (share && IsGameType(t) && s_Shared.ContainsKey(t)) return s_Shared[t];
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
@@ -357,6 +365,22 @@ public static class Scene
 		stock.m_EqItem.m_NewMask.GetComponent<UISprite>().spriteName = "New";
 		OnClick(Child(ui.m_MapEditPanel.transform, "ApplyButton"), stock, "OnApplayClick");
 		OnClick(Child(ui.m_MapEditPanel.transform, "CancelButton"), stock, "OnCancelClick");
+
+		// The soul-item banner's texts and art stand on its background, which shows only while the banner is up.
+		EquipmentEran eran = Get<EquipmentEran>();
+		foreach (Component c in new Component[] { eran.m_EmTitle, eran.m_EmIcon, eran.m_EmForm, eran.m_EMLevel }) c.transform.parent = eran.m_BG.transform;
+		eran.m_BG.SetActive(false);
+
+		// The soul collection tells its page buttons apart by name; its grade list starts at N; each page holds its own parts.
+		HeroSoulEquipmentStock soul = Get<HeroSoulEquipmentStock>();
+		for (int i = 0; i < soul.m_PageSwitchBtn.Length; i++) soul.m_PageSwitchBtn[i].name = "Btn" + (i + 1);
+		soul.m_LevelSwitchBtn.value = "N";
+		soul.m_SolEmItem.NewMask.GetComponent<UISprite>().spriteName = soul.m_DailyNewSolEmItem.NewMask.GetComponent<UISprite>().spriteName = "New";
+		foreach (Component c in new Component[] { soul.m_DailyNewSolEmItem, soul.m_AllSolEmProgress, soul.m_DailyEranTxt }) c.transform.parent = soul.m_Page1.transform;
+		soul.m_DailyEarnSolEmObject.transform.parent = soul.m_Page1.transform;
+		foreach (Component c in new Component[] { soul.m_SolEmItem, soul.m_LevelSwitchBtn, soul.m_InfoTxt, soul.m_SolEmNameTxt, soul.m_SolEmIcon, soul.m_SolEmForm, soul.m_SolEmLevel,
+			soul.m_SolEmLvTxt, soul.m_AllDamageTxt, soul.m_TouchDamageTxt, soul.m_CrityDamageTxt, soul.m_CrityTxt, soul.m_addCoinTxt, soul.m_MoneyCoinTxt }) c.transform.parent = soul.m_Page234.transform;
+		foreach (GameObject g in new[] { soul.m_CallBtn, soul.m_CallBackBtn, soul.m_SolEmObject }) g.transform.parent = soul.m_Page234.transform;
 
 		// The map's areas, as the scene's tagged point objects give them to MovePath (world units): the sheep's walk,
 		// the emblems' range, and the middle that soul sheep keep out of.

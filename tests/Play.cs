@@ -22,6 +22,7 @@ public static class Play
 	// The host's start, as a new process: the scene is built and the login screen settles.
 	public static void Start()
 	{
+		Engine.Reset();
 		ResetStatics();
 		ZallaDexLogin.GameServer.Release();
 		Scene.Build();
