@@ -31,6 +31,11 @@ public static class Scene
 		"UIPanel", "UIInput", "UIProgressBar", "UISlider", "UITexture", "UITextList", "UIPopupList", "UITooltip", "UICamera",
 	};
 
+	// Game types that are rows of a list: each field of such a type is an object of its own, never the shared one.
+	static readonly HashSet<string> Rows = new HashSet<string> {
+		"SoulEquipmentItem",
+	};
+
 	// Array lengths that the code indexes ("Class.field"); other arrays get one element.
 	static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
 		{ "ArtifactField.m_AFItem", 30 }, { "ArtifactShow.m_AFIconObj", 30 }, { "CharacterSkillField.m_HeroSkillItem", 6 },
@@ -42,6 +47,7 @@ public static class Scene
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
 		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
 		{ "AFBuyItem.m_AFItem", 30 },
+		{ "HeroSoulEquipmentStock.m_PageSwitchBtn", 4 }, { "HeroSoulEquipmentStock.m_DailyNewSolEmItems", 0 }, { "HeroSoulEquipmentStock.m_SolEmItems", 0 },
 	};
 
 	// Fields and arrays that hold the same objects as another component's field ("Class.field").
@@ -65,6 +71,7 @@ public static class Scene
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
 		"AFBuyItem.m_AFItem", "EquipmentShop.m_BoxEM",
+		"UI_Control.m_MapEditPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -86,11 +93,13 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+		{ "CashItem.m_FreeCountTxt", "CashItem.m_FreeValue" }, { "CashItem.m_GemTxt", "CashItem.m_GemValue" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
+		{ "SoulEquipmentMapEdit.m_Speed", 1.5f },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -247,14 +256,14 @@ public static class Scene
 
 	static bool IsSerializableClass(Type t)
 	{
-		return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
-			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && t.GetConstructor(Type.EmptyTypes) != null;
+		return (t.IsClass || t.IsValueType && !t.IsPrimitive && !t.IsEnum) && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
+			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null);
 	}
 
 	static bool IsEmpty(object v)
 	{
 		UnityEngine.Object o = v as UnityEngine.Object;
-		return v == null || (o is UnityEngine.Object && o == null);
+		return v == null || (o is UnityEngine.Object && o == null) || (v.GetType().IsValueType && v.Equals(Activator.CreateInstance(v.GetType())));
 	}
 
 	static object Make(Type t, string name, Transform parent, bool share)
@@ -265,6 +274,7 @@ public static class Scene
 			Fill(o, parent, t.Name);
 			return o;
 		}
+		share = share && !Rows.Contains(t.Name);
 		if (share && IsGameType(t) && s_Shared.ContainsKey(t)) return s_Shared[t];
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
@@ -318,6 +328,20 @@ public static class Scene
 		return go;
 	}
 
+	static Transform[] Points(Component parent, string name, string tag, params float[] xy)
+	{
+		Transform[] points = new Transform[xy.Length / 2];
+		for (int i = 0; i < points.Length; i++)
+		{
+			GameObject go = new GameObject(name + " (" + (i + 1) + ")");
+			go.tag = tag;
+			go.transform.parent = parent.transform;
+			go.transform.position = new Vector3(xy[2 * i], xy[2 * i + 1], 0);
+			points[i] = go.transform;
+		}
+		return points;
+	}
+
 	// What NGUI's inspector wires in the scene.
 	static void Wire()
 	{
@@ -345,5 +369,41 @@ public static class Scene
 		Get<ArtifactShow>().gameObject.SetActive(false);
 		Get<AFInfo>().gameObject.SetActive(false);
 		Get<EquipmentLevelUP>().gameObject.SetActive(false);
+
+		// The emblem stock's category buttons have names of their own (the stock tells them apart by name); NEW marks have their art.
+		HeroEquipmentStock stock = Get<HeroEquipmentStock>();
+		for (int i = 0; i < stock.m_EqBtn.Length; i++)
+		{
+			stock.m_EqBtn[i].Btn.name = "m_EqBtn" + (i + 1);
+			stock.m_EqBtn[i].NewMask.transform.parent = stock.m_EqBtn[i].Btn.transform;
+			stock.m_EqBtn[i].NewMask.spriteName = "New";
+			stock.m_EqBtn[i].NewMask.gameObject.SetActive(false);
+		}
+		stock.m_EqItem.m_NewMask.GetComponent<UISprite>().spriteName = "New";
+		OnClick(Child(ui.m_MapEditPanel.transform, "ApplyButton"), stock, "OnApplayClick");
+		OnClick(Child(ui.m_MapEditPanel.transform, "CancelButton"), stock, "OnCancelClick");
+
+		// The soul-item banner's texts and art stand on its background, which shows only while the banner is up.
+		EquipmentEran eran = Get<EquipmentEran>();
+		foreach (Component c in new Component[] { eran.m_EmTitle, eran.m_EmIcon, eran.m_EmForm, eran.m_EMLevel }) c.transform.parent = eran.m_BG.transform;
+		eran.m_BG.SetActive(false);
+
+		// The soul collection tells its page buttons apart by name; its grade list starts at N; each page holds its own parts.
+		HeroSoulEquipmentStock soul = Get<HeroSoulEquipmentStock>();
+		for (int i = 0; i < soul.m_PageSwitchBtn.Length; i++) soul.m_PageSwitchBtn[i].name = "Btn" + (i + 1);
+		soul.m_LevelSwitchBtn.value = "N";
+		soul.m_SolEmItem.NewMask.GetComponent<UISprite>().spriteName = soul.m_DailyNewSolEmItem.NewMask.GetComponent<UISprite>().spriteName = "New";
+		foreach (Component c in new Component[] { soul.m_DailyNewSolEmItem, soul.m_AllSolEmProgress, soul.m_DailyEranTxt }) c.transform.parent = soul.m_Page1.transform;
+		soul.m_DailyEarnSolEmObject.transform.parent = soul.m_Page1.transform;
+		foreach (Component c in new Component[] { soul.m_SolEmItem, soul.m_LevelSwitchBtn, soul.m_InfoTxt, soul.m_SolEmNameTxt, soul.m_SolEmIcon, soul.m_SolEmForm, soul.m_SolEmLevel,
+			soul.m_SolEmLvTxt, soul.m_AllDamageTxt, soul.m_TouchDamageTxt, soul.m_CrityDamageTxt, soul.m_CrityTxt, soul.m_addCoinTxt, soul.m_MoneyCoinTxt }) c.transform.parent = soul.m_Page234.transform;
+		foreach (GameObject g in new[] { soul.m_CallBtn, soul.m_CallBackBtn, soul.m_SolEmObject }) g.transform.parent = soul.m_Page234.transform;
+
+		// The map's areas, as the scene's tagged point objects give them to MovePath (world units): the sheep's walk,
+		// the emblems' range, and the middle that soul sheep keep out of.
+		MovePath path = Get<MovePath>();
+		path.m_SheepMovePoints = Points(path, "SheepMovePoint", "SheepMovePoint", -12, -6, 0, -9, 12, -6, 13, 0, 12, 6, 0, 8, -12, 6, -13, 0);
+		path.m_EMDecorativeRange = Points(path, "EmDecorativeRange", "EMDecorativeRange", -13, -12, 13, -12, 13, 12, -13, 12);
+		path.m_SolSheepMovePoints = Points(path, "SolSheepMovePoint", "SolSheepMovePoint", -4, -3, 4, -3, 4, 3, -4, 3);
 	}
 }
