@@ -188,7 +188,7 @@ public class MjConfig
         string key = "st";
         if (stg < 10) key += "0";
         key += stg;
-        for (int i = 0; i < cheatCfg.Count; i++)
+        for (int i = 0; i < cheatCfg[key].Count; i++)
         {
             MjCheat tempcheat = new MjCheat();
             // Stays -1 when the entry has no random or suit rule. If a type appears more than
