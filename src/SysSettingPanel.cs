@@ -59,6 +59,8 @@ public class SysSettingPanel : MonoBehaviour{
 		TextLocalization.Language.appendLanguage(message);
 		// Labels are refreshed even when the server request failed.
 		transform.root.BroadcastMessage("UpdateLocalized",SendMessageOptions.DontRequireReceiver);
+		for (int i=0;i<ArtifactForm.instance.m_AFHaveCount;i++)
+			PxTapGameControl.instance.m_Clontrol.m_ArtifactField.m_AFItem[i].SetLang();
 	}
 	void OnDisable(){
 		SystemSettings.SoundSettings.updateVolume();

@@ -61,6 +61,8 @@ public class VideoSwitch : MonoBehaviour {
         }
     }
 
+    void UpdateLocalized() { SetLang(); }
+
     /// <summary>
     /// Re-applies the label text, for use after the language changes.
     /// </summary>

@@ -44,8 +44,10 @@ public static class Host
 			case "type":
 				GameObject field = Need(words, 2, i_out);
 				UIInput input = field == null ? null : field.GetComponent<UIInput>();
-				if (input == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
-				input.value = words.Length > 2 ? words[2] : string.Empty;
+				UIProgressBar bar = field == null ? null : field.GetComponent<UIProgressBar>();
+				if (input == null && bar == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
+				if (bar != null) bar.value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
+				else input.value = words.Length > 2 ? words[2] : string.Empty;
 				Engine.Step();
 				break;
 			case "wait":
@@ -136,7 +138,8 @@ public static class Host
 		return path;
 	}
 
-	// What the screen shows under i_at (or everywhere): active labels with text, and active sprites and textures with art.
+	// What the screen shows under i_at (or everywhere): active labels with text, active sprites (with their atlas, if set)
+	// and textures with art, and sliders and bars with their value.
 	public static List<string> Show(GameObject i_at)
 	{
 		List<GameObject> all = new List<GameObject>();
@@ -149,7 +152,9 @@ public static class Host
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(go) + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
-			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + sprite.spriteName + "]");
+			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + (sprite.atlas != null ? sprite.atlas.name + "/" : "") + sprite.spriteName + "]");
+			UIProgressBar bar = go.GetComponent<UIProgressBar>();
+			if (bar != null) lines.Add(PathOf(go) + ": (" + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null && texture.enabled && texture.mainTexture != null) lines.Add(PathOf(go) + ": [" + texture.mainTexture.name + "]");
 		}

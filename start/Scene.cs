@@ -328,5 +328,23 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+
+		// The settings panel: language and name tag buttons, the sliders previewing, apply; a localized title and
+		// picture, drawn from MjGameControl's atlases of each language (0 zh-tw, 1 en, 2 jp).
+		SysSettingPanel set = Get<SysSettingPanel>();
+		string[] langs = { "zh-tw", "jp", "en" };
+		for (int i = 0; i < 3; i++) set.langButtons[i].gameObject.AddComponent<LanguageButton>().lang = langs[i];
+		for (int i = 0; i < 2; i++) set.nametagButtons[i].gameObject.AddComponent<NametagOptionButt>().on = i;
+		for (int i = 0; i < 3; i++) Get<MjGameControl>().UIAtlases[i].name = "UI-" + new[] { "zh-tw", "en", "jp" }[i];
+		set.soundBar.onChange.Add(new EventDelegate(set, "applyMusic"));
+		set.musicBar.onChange.Add(new EventDelegate(set, "applyMusic"));
+		OnClick(Child(set, "ApplyButton"), set, "applySettings");
+		GameObject title = new GameObject("Title");
+		title.transform.parent = set.transform;
+		title.AddComponent<UILabel>();
+		title.AddComponent<TextLocalization.LocalizedLabel>().key = "setting";
+		GameObject art = Child(set, "TitleArt");
+		art.GetComponent<UISprite>().spriteName = "settingTitle";
+		art.AddComponent<LocalizedSprite>().isUIAtlas = true;
 	}
 }

@@ -39,7 +39,9 @@ public class UITable : MonoBehaviour
 public class UIProgressBar : MonoBehaviour
 {
 	[SerializeField] float mValue = 1f;
-	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	// A changed value raises onChange, as dragging the thumb does.
+	public float value { get { return mValue; } set { if (mValue == Mathf.Clamp01(value)) return; mValue = Mathf.Clamp01(value); EventDelegate.Execute(onChange); } }
 }
 
 public class UISlider : UIProgressBar { }
