@@ -50,6 +50,11 @@ public static class Host
 				else input.value = words.Length > 2 ? words[2] : string.Empty;
 				Engine.Step();
 				break;
+			case "submit":
+				GameObject sent = Need(words, 2, i_out);
+				if (sent != null && sent.GetComponent<UIInput>() != null) { sent.GetComponent<UIInput>().Submit(); Engine.Step(); }
+				else if (sent != null) i_out.WriteLine("no input at " + words[1]);
+				break;
 			case "wait":
 				Engine.Run(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
 				break;
@@ -139,7 +144,7 @@ public static class Host
 	}
 
 	// What the screen shows under i_at (or everywhere): active labels with text, active sprites (with their atlas, if set)
-	// and textures with art, and sliders and bars with their value.
+	// and textures with art, text lists' lines, and sliders and bars with their value.
 	public static List<string> Show(GameObject i_at)
 	{
 		List<GameObject> all = new List<GameObject>();
@@ -153,6 +158,8 @@ public static class Host
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(go) + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + (sprite.atlas != null ? sprite.atlas.name + "/" : "") + sprite.spriteName + "]");
+			UITextList list = go.GetComponent<UITextList>();
+			if (list != null) foreach (string l in list.lines) lines.Add(PathOf(go) + ": " + l);
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null) lines.Add(PathOf(go) + ": (" + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
 			UITexture texture = go.GetComponent<UITexture>();

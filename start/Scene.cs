@@ -85,6 +85,7 @@ public static class Scene
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
+		{ "URLOpenButton.AndroidURL", "https://www.studio-games.example/" },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -346,5 +347,11 @@ public static class Scene
 		GameObject art = Child(set, "TitleArt");
 		art.GetComponent<UISprite>().spriteName = "settingTitle";
 		art.AddComponent<LocalizedSprite>().isUIAtlas = true;
+
+		// Support opens from the settings panel; its report field sends on submit. The link button opens its page.
+		BugReportController bug = Get<BugReportController>();
+		Opens(Child(set, "SupportButton"), bug.gameObject);
+		bug.myInput.m_Input.onSubmit.Add(new EventDelegate(bug.myInput, "OnSubmit"));
+		Get<URLOpenButton>().gameObject.AddComponent<UISprite>();
 	}
 }
