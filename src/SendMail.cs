@@ -10,6 +10,7 @@ public class SendMail : MBehaviour {
 	public UIInput receiverID;
 	public UIInput subject;
 	public UIInput message;
+	public UIInput coin;
 	float timer = 0;
 	int receiver;
 	long coinSent;
@@ -40,6 +41,7 @@ public class SendMail : MBehaviour {
 		}
 		subject.value = string.Empty;
 		message.value = string.Empty;
+		coin.value = string.Empty;
 	}
 
 	/// <summary>
@@ -139,6 +141,7 @@ public class SendMail : MBehaviour {
 
 		// Plain mail goes straight to the server. A coin gift first asks the player to confirm the
 		// full coinCost.
+		long.TryParse(coin.value, out coinSent);
 		if (coinSent == 0) {
 			Loading.WaitShow();
 			ZallaDexLogin.GameServer.sendMail(receiver, subject.value, message.value, coinSent, OnMailSent);

@@ -144,7 +144,7 @@ public static class Host
 	}
 
 	// What the screen shows under i_at (or everywhere): active labels with text, active sprites (with their atlas, if set)
-	// and textures with art, text lists' lines, and sliders and bars with their value.
+	// and textures with art, inputs' and text lists' text, and sliders and bars with their value.
 	public static List<string> Show(GameObject i_at)
 	{
 		List<GameObject> all = new List<GameObject>();
@@ -158,6 +158,8 @@ public static class Host
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(go) + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + (sprite.atlas != null ? sprite.atlas.name + "/" : "") + sprite.spriteName + "]");
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null && input.value != "") lines.Add(PathOf(go) + ": " + input.value);
 			UITextList list = go.GetComponent<UITextList>();
 			if (list != null) foreach (string l in list.lines) lines.Add(PathOf(go) + ": " + l);
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();

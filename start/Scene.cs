@@ -48,6 +48,7 @@ public static class Scene
 		{ "AFBuyItem.m_AFItem", "ArtifactField.m_AFItem" }, { "FlyReward.m_HeroSkill", "UI_Control.m_HeroSkill" },
 		{ "PXHUD.m_CoinLabel", "UI_Control.m_MoneyLabel" }, { "PXHUD.m_GemLabel", "UI_Control.m_GemLabel" },
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
+		{ "FriendButt.m_ManagerPanel", "ExistFriendPanel" }, { "ExistFriendPanel.sendMail", "SendMail" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -353,5 +354,34 @@ public static class Scene
 		Opens(Child(set, "SupportButton"), bug.gameObject);
 		bug.myInput.m_Input.onSubmit.Add(new EventDelegate(bug.myInput, "OnSubmit"));
 		Get<URLOpenButton>().gameObject.AddComponent<UISprite>();
+
+		// The friend panel: the friends tab's page holds the list (rows in its scroll view) or the empty message, which
+		// leads to the search tab; each row's buttons call the row; the mail panel sends, tidies the id as it is typed.
+		ExistFriendPanel fp = Get<ExistFriendPanel>();
+		GameObject page = Child(fp, "FriendPage");
+		fp.m_DataScrollView.transform.parent = page.transform;
+		fp.m_emptyDataMessage.transform.parent = page.transform;
+		foreach (FriendButt b in fp.buttons)
+		{
+			b.transform.parent = fp.m_DataScrollView.transform;
+			foreach (string n in new[] { "m_deleteButton:OnDelButtonClick", "m_inviteButton:OnInviteButtonClick", "m_acceptButton:OnAcceptButtonClick",
+				"m_refuseButton:OnRefuseButtonClick", "m_cancelButton:OnCancelButtonClick", "mailButton:OnMailButtonClick" })
+			{
+				GameObject button = (GameObject)typeof(FriendButt).GetField(n.Split(':')[0]).GetValue(b);
+				OnClick(button, b, n.Split(':')[1]);
+				button.GetComponent<UISprite>().spriteName = button.name;
+			}
+		}
+		ButtonRadioSwitchPanel friendsTab = Child(fp, "FriendsTab").AddComponent<ButtonRadioSwitchPanel>();
+		friendsTab.m_Panel = page;
+		fp.m_CahngePageButton.m_Panel.SetActive(false);
+		friendsTab.m_Group = fp.m_CahngePageButton.m_Group = new[] { friendsTab, fp.m_CahngePageButton };
+		OnClick(fp.m_emptyDataMessage, fp, "OnToSearchButtonClick");
+		fp.m_emptyDataMessage.GetComponent<UISprite>().spriteName = "noFriendYet";
+		ui.m_FriendSkill.m_SkillIconUI.spriteName = "FriendSkill";
+		ui.m_GuildSkill.m_SkillIconUI.spriteName = "GuildSkill";
+		SendMail mail = Get<SendMail>();
+		OnClick(Child(mail, "SendButton"), mail, "Send");
+		mail.receiverID.onChange.Add(new EventDelegate(mail, "FixID"));
 	}
 }
