@@ -8,6 +8,7 @@ public class GuildChat : MonoBehaviour
 	public UIInput myInput;
 	
 	bool activated;
+	bool polling;	// a poll is waiting or under way: a reopening goes on with it rather than starting another
 	private int lastID;
 	private List<int> chatIDList;
 	
@@ -36,7 +37,7 @@ public class GuildChat : MonoBehaviour
 			}
 			
 			InputSetActive(true);
-			GoUtil.Delay(RefreshChat, 3.6f, true);
+			if (!polling) { polling = true; GoUtil.Delay(RefreshChat, 3.6f, true); }
 		}
 	}
 	
@@ -62,8 +63,9 @@ public class GuildChat : MonoBehaviour
 					}
 				}
 			}
-			if (enabled) { GoUtil.Delay(RefreshChat, 3.6f, true); }
 		}
+		polling = gameObject.activeInHierarchy;
+		if (polling) { GoUtil.Delay(RefreshChat, 3.6f, true); }
 	}
 	
 	private void InputSetActive(bool On)

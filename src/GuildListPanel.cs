@@ -250,7 +250,7 @@ public class GuildListPanel : MBehaviour {
 	
 	private void OnGetMoney(string err, string message)
 	{
-		if (err != null) { TextEffect.Notice(Language.text("reportFail")); return; }
+		if (err != null) { Loading.Hide(); TextEffect.Notice(Language.text("reportFail")); return; }
 		GameServer.guildQuery(GuildAction.create, createName.value, OnGuildCreated);
 	}
 	

@@ -63,6 +63,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"GuildListPanel.createPanel", "GuildListPanel.detailsPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -74,6 +75,7 @@ public static class Scene
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
+		{ "GuildChat.myInput", new[] { typeof(BoxCollider) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -383,5 +385,35 @@ public static class Scene
 		SendMail mail = Get<SendMail>();
 		OnClick(Child(mail, "SendButton"), mail, "Send");
 		mail.receiverID.onChange.Add(new EventDelegate(mail, "FixID"));
+
+		// The guild screen opens from the friend panel: my guild (its chat) or the guild list, with the search and
+		// create fields, the create, back and cancel-application buttons, and the rows' apply and details buttons.
+		GuildControl guild = Get<GuildControl>();
+		Opens(Child(fp, "GuildButton"), guild.gameObject);
+		GuildChat chat = guild.MyGuild.AddComponent<GuildChat>();
+		Fill(chat);
+		chat.myInput.onSubmit.Add(new EventDelegate(chat, "OnInputSubmit"));
+		chat.myInput.onChange.Add(new EventDelegate(chat, "OnInputChange"));
+		GuildListPanel gl = guild.GuildList.AddComponent<GuildListPanel>();
+		Fill(gl);
+		gl.myPanel.baseClipRegion = new Vector4(0, 0, 600, 450);
+		gl.createName.transform.parent = gl.createPanel.transform;
+		gl.search.onSubmit.Add(new EventDelegate(gl, "OnSearchSubmit"));
+		gl.search.onChange.Add(new EventDelegate(gl, "OnSearchChange"));
+		gl.createName.onSubmit.Add(new EventDelegate(gl, "OnCreateSubmit"));
+		gl.createName.onChange.Add(new EventDelegate(gl, "OnCreateChange"));
+		Opens(gl.createButton, gl.createPanel);
+		ButtonRadioSwitchPanel toList = Child(chat, "GuildListButton").AddComponent<ButtonRadioSwitchPanel>(), back = gl.backButton.AddComponent<ButtonRadioSwitchPanel>();
+		toList.m_Panel = guild.GuildList;
+		back.m_Panel = guild.MyGuild;
+		toList.m_Group = back.m_Group = new[] { toList, back };
+		OnClick(gl.cxlJoinButton, gl, "CxlJoin");
+		Child(gl.createPanel.transform, "CloseButton").AddComponent<CloseParentBG>();
+		Child(gl.detailsPanel.transform, "CloseButton").AddComponent<CloseParentBG>();
+		OnClick(gl.button.joinButton, gl.button, "ApplytoJoin");
+		foreach (UILabel l in new[] { gl.detailsHeader, gl.level, gl.guildMaster, gl.memberCount, gl.weekly, gl.motto }) l.transform.parent = gl.detailsPanel.transform;
+		foreach (GameObject b in new[] { gl.createButton, gl.backButton, gl.cxlJoinButton, gl.button.joinButton }) b.GetComponent<UISprite>().spriteName = b.name;
+		Blank(gl.button.gameObject);
+		OnClick(gl.button.gameObject, gl.button, "ShowDetails");
 	}
 }
