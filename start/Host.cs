@@ -44,9 +44,16 @@ public static class Host
 			case "type":
 				GameObject field = Need(words, 2, i_out);
 				UIInput input = field == null ? null : field.GetComponent<UIInput>();
-				if (input == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
-				input.value = words.Length > 2 ? words[2] : string.Empty;
+				UIProgressBar bar = field == null ? null : field.GetComponent<UIProgressBar>();
+				if (input == null && bar == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
+				if (bar != null) bar.value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
+				else input.value = words.Length > 2 ? words[2] : string.Empty;
 				Engine.Step();
+				break;
+			case "submit":
+				GameObject sent = Need(words, 2, i_out);
+				if (sent != null && sent.GetComponent<UIInput>() != null) { sent.GetComponent<UIInput>().Submit(); Engine.Step(); }
+				else if (sent != null) i_out.WriteLine("no input at " + words[1]);
 				break;
 			case "wait":
 				Engine.Run(words.Length > 1 ? float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1f);
@@ -160,7 +167,8 @@ public static class Host
 		return path;
 	}
 
-	// What the screen shows under i_at (or everywhere): active labels with text, and active sprites and textures with art.
+	// What the screen shows under i_at (or everywhere): active labels with text, active sprites (with their atlas, if set)
+	// and textures with art, inputs' and text lists' text, and sliders and bars with their value.
 	public static List<string> Show(GameObject i_at)
 	{
 		List<GameObject> all = new List<GameObject>();
@@ -173,7 +181,13 @@ public static class Host
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add(PathOf(go) + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
-			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + sprite.spriteName + "]");
+			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + (sprite.atlas != null ? sprite.atlas.name + "/" : "") + sprite.spriteName + "]");
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null && input.value != "") lines.Add(PathOf(go) + ": " + input.value);
+			UITextList list = go.GetComponent<UITextList>();
+			if (list != null) foreach (string l in list.lines) lines.Add(PathOf(go) + ": " + l);
+			UIProgressBar bar = go.GetComponent<UIProgressBar>();
+			if (bar != null) lines.Add(PathOf(go) + ": (" + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")");
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null && texture.enabled && texture.mainTexture != null) lines.Add(PathOf(go) + ": [" + texture.mainTexture.name + "]");
 		}

@@ -56,6 +56,7 @@ public static class Scene
 		{ "PXHUD.m_CoinLabel", "UI_Control.m_MoneyLabel" }, { "PXHUD.m_GemLabel", "UI_Control.m_GemLabel" },
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
 		{ "ArtifactField.m_AFItem", "AFBuyItem.m_AFItem" },
+		{ "FriendButt.m_ManagerPanel", "ExistFriendPanel" }, { "ExistFriendPanel.sendMail", "SendMail" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -72,6 +73,7 @@ public static class Scene
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
 		"AFBuyItem.m_AFItem", "EquipmentShop.m_BoxEM",
 		"UI_Control.m_MapEditPanel",
+		"GuildListPanel.createPanel", "GuildListPanel.detailsPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -86,6 +88,7 @@ public static class Scene
 		{ "ArtifactField.m_AFBuyItem", new[] { typeof(BoxCollider) } },
 		{ "ArtifactShow.m_AFIconObj", new[] { typeof(SpriteRenderer) } },
 		{ "EquipmentLevelUP.m_Parent", new[] { typeof(UIGrid) } },
+		{ "GuildChat.myInput", new[] { typeof(BoxCollider) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -100,6 +103,7 @@ public static class Scene
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
 		{ "SoulEquipmentMapEdit.m_Speed", 1.5f },
+		{ "URLOpenButton.AndroidURL", "https://www.studio-games.example/" },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -405,5 +409,88 @@ public static class Scene
 		path.m_SheepMovePoints = Points(path, "SheepMovePoint", "SheepMovePoint", -12, -6, 0, -9, 12, -6, 13, 0, 12, 6, 0, 8, -12, 6, -13, 0);
 		path.m_EMDecorativeRange = Points(path, "EmDecorativeRange", "EMDecorativeRange", -13, -12, 13, -12, 13, 12, -13, 12);
 		path.m_SolSheepMovePoints = Points(path, "SolSheepMovePoint", "SolSheepMovePoint", -4, -3, 4, -3, 4, 3, -4, 3);
+
+		// The settings panel: language and name tag buttons, the sliders previewing, apply; a localized title and
+		// picture, drawn from MjGameControl's atlases of each language (0 zh-tw, 1 en, 2 jp).
+		SysSettingPanel set = Get<SysSettingPanel>();
+		string[] langs = { "zh-tw", "jp", "en" };
+		for (int i = 0; i < 3; i++) set.langButtons[i].gameObject.AddComponent<LanguageButton>().lang = langs[i];
+		for (int i = 0; i < 2; i++) set.nametagButtons[i].gameObject.AddComponent<NametagOptionButt>().on = i;
+		for (int i = 0; i < 3; i++) Get<MjGameControl>().UIAtlases[i].name = "UI-" + new[] { "zh-tw", "en", "jp" }[i];
+		set.soundBar.onChange.Add(new EventDelegate(set, "applyMusic"));
+		set.musicBar.onChange.Add(new EventDelegate(set, "applyMusic"));
+		OnClick(Child(set, "ApplyButton"), set, "applySettings");
+		GameObject title = new GameObject("Title");
+		title.transform.parent = set.transform;
+		title.AddComponent<UILabel>();
+		title.AddComponent<TextLocalization.LocalizedLabel>().key = "setting";
+		GameObject art = Child(set, "TitleArt");
+		art.GetComponent<UISprite>().spriteName = "settingTitle";
+		art.AddComponent<LocalizedSprite>().isUIAtlas = true;
+
+		// Support opens from the settings panel; its report field sends on submit. The link button opens its page.
+		BugReportController bug = Get<BugReportController>();
+		Opens(Child(set, "SupportButton"), bug.gameObject);
+		bug.myInput.m_Input.onSubmit.Add(new EventDelegate(bug.myInput, "OnSubmit"));
+		Get<URLOpenButton>().gameObject.AddComponent<UISprite>();
+
+		// The friend panel: the friends tab's page holds the list (rows in its scroll view) or the empty message, which
+		// leads to the search tab; each row's buttons call the row; the mail panel sends, tidies the id as it is typed.
+		ExistFriendPanel fp = Get<ExistFriendPanel>();
+		GameObject page = Child(fp, "FriendPage");
+		fp.m_DataScrollView.transform.parent = page.transform;
+		fp.m_emptyDataMessage.transform.parent = page.transform;
+		foreach (FriendButt b in fp.buttons)
+		{
+			b.transform.parent = fp.m_DataScrollView.transform;
+			foreach (string n in new[] { "m_deleteButton:OnDelButtonClick", "m_inviteButton:OnInviteButtonClick", "m_acceptButton:OnAcceptButtonClick",
+				"m_refuseButton:OnRefuseButtonClick", "m_cancelButton:OnCancelButtonClick", "mailButton:OnMailButtonClick" })
+			{
+				GameObject button = (GameObject)typeof(FriendButt).GetField(n.Split(':')[0]).GetValue(b);
+				OnClick(button, b, n.Split(':')[1]);
+				button.GetComponent<UISprite>().spriteName = button.name;
+			}
+		}
+		ButtonRadioSwitchPanel friendsTab = Child(fp, "FriendsTab").AddComponent<ButtonRadioSwitchPanel>();
+		friendsTab.m_Panel = page;
+		fp.m_CahngePageButton.m_Panel.SetActive(false);
+		friendsTab.m_Group = fp.m_CahngePageButton.m_Group = new[] { friendsTab, fp.m_CahngePageButton };
+		OnClick(fp.m_emptyDataMessage, fp, "OnToSearchButtonClick");
+		fp.m_emptyDataMessage.GetComponent<UISprite>().spriteName = "noFriendYet";
+		ui.m_FriendSkill.m_SkillIconUI.spriteName = "FriendSkill";
+		ui.m_GuildSkill.m_SkillIconUI.spriteName = "GuildSkill";
+		SendMail mail = Get<SendMail>();
+		OnClick(Child(mail, "SendButton"), mail, "Send");
+		mail.receiverID.onChange.Add(new EventDelegate(mail, "FixID"));
+
+		// The guild screen opens from the friend panel: my guild (its chat) or the guild list, with the search and
+		// create fields, the create, back and cancel-application buttons, and the rows' apply and details buttons.
+		GuildControl guild = Get<GuildControl>();
+		Opens(Child(fp, "GuildButton"), guild.gameObject);
+		GuildChat chat = guild.MyGuild.AddComponent<GuildChat>();
+		Fill(chat);
+		chat.myInput.onSubmit.Add(new EventDelegate(chat, "OnInputSubmit"));
+		chat.myInput.onChange.Add(new EventDelegate(chat, "OnInputChange"));
+		GuildListPanel gl = guild.GuildList.AddComponent<GuildListPanel>();
+		Fill(gl);
+		gl.myPanel.baseClipRegion = new Vector4(0, 0, 600, 450);
+		gl.createName.transform.parent = gl.createPanel.transform;
+		gl.search.onSubmit.Add(new EventDelegate(gl, "OnSearchSubmit"));
+		gl.search.onChange.Add(new EventDelegate(gl, "OnSearchChange"));
+		gl.createName.onSubmit.Add(new EventDelegate(gl, "OnCreateSubmit"));
+		gl.createName.onChange.Add(new EventDelegate(gl, "OnCreateChange"));
+		Opens(gl.createButton, gl.createPanel);
+		ButtonRadioSwitchPanel toList = Child(chat, "GuildListButton").AddComponent<ButtonRadioSwitchPanel>(), back = gl.backButton.AddComponent<ButtonRadioSwitchPanel>();
+		toList.m_Panel = guild.GuildList;
+		back.m_Panel = guild.MyGuild;
+		toList.m_Group = back.m_Group = new[] { toList, back };
+		OnClick(gl.cxlJoinButton, gl, "CxlJoin");
+		Child(gl.createPanel.transform, "CloseButton").AddComponent<CloseParentBG>();
+		Child(gl.detailsPanel.transform, "CloseButton").AddComponent<CloseParentBG>();
+		OnClick(gl.button.joinButton, gl.button, "ApplytoJoin");
+		foreach (UILabel l in new[] { gl.detailsHeader, gl.level, gl.guildMaster, gl.memberCount, gl.weekly, gl.motto }) l.transform.parent = gl.detailsPanel.transform;
+		foreach (GameObject b in new[] { gl.createButton, gl.backButton, gl.cxlJoinButton, gl.button.joinButton }) b.GetComponent<UISprite>().spriteName = b.name;
+		Blank(gl.button.gameObject);
+		OnClick(gl.button.gameObject, gl.button, "ShowDetails");
 	}
 }

@@ -33,7 +33,7 @@ public class EmblemTests
 		Play.Do("click EditorBtn", "drag 101(Clone) 540 800", "click ApplyButton");
 		Vector3 at = PxTapGameControl.instance.m_SheepCamera.ScreenToWorldPoint(new Vector3(540, 800, 1));
 		Assert.Equal(at.x, (float)HeroForm.m_EMAxX[0], 3);
-		Assert.Equal("cohtap032+2%", Play.Label("m_EmStockUI/m_AllAby"));
+		Assert.Equal("All damage+2%", Play.Label("m_EmStockUI/m_AllAby"));
 
 		Play.Do("click m_ListBtn", "wait 1", "click m_EqBtn2", "wait 1", "click m_EqItem", "click EditorBtn", "click m_YesBtn", "wait 1");
 		Assert.Equal("cannotAffordGem", Play.Label("TextEffect/m_NoticeTxt"));
@@ -43,7 +43,7 @@ public class EmblemTests
 		Play.Do("click m_ListBtn", "wait 1", "click m_EqBtn1", "wait 1", "click m_EqItem", "click DeleteBtn", "wait 1");
 		Assert.Empty(HeroForm.m_EMAxx);
 		Assert.Null(Host.Find("101(Clone)"));
-		Assert.Equal("cohtap032+0%", Play.Label("m_EmStockUI/m_AllAby"));
+		Assert.Equal("All damage+0%", Play.Label("m_EmStockUI/m_AllAby"));
 
 		Play.Do("click m_ListBtn", "wait 1", "click m_EqBtn2", "wait 1", "click m_EqItem", "click EditorBtn", "click CancelButton", "wait 1");
 		Assert.Empty(HeroForm.m_EMAxx);
