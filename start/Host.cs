@@ -82,6 +82,12 @@ public static class Host
 		{
 			i_out.WriteLine("error: " + e.Message);
 		}
+		// A scene load the game asked for (a restart, the reload): the scene is built anew, as Unity loads it.
+		if (UnityEngine.SceneManagement.SceneManager.LoadRequests.Exists(n => n != "audio"))
+		{
+			Scene.Build();
+			Engine.Run(1f);
+		}
 	}
 
 	static GameObject Need(string[] words, int n, TextWriter i_out)
