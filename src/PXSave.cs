@@ -1086,7 +1086,7 @@ public class PXSave {
                     PxTapGameControl.DeBug("第一階段尚未通過 , 角色等級:" + Data["characterform"]["lv"].AsInt + ", 點擊傷害:" + Data["characterform"]["dmg"].AsDouble + ", 準備使用舊資料:" + s2);
                     Data = (JSONClass)JSONNode.Parse(s2);
                     if (Data == null || Data == (string.Empty) || Data["characterform"]["lv"].AsInt <= 0 || Data["characterform"]["dmg"].AsDouble <= 0) {
-                        if (Data != null || Data != (string.Empty)) {
+                        if (Data != null && Data != (string.Empty)) {
                             PxTapGameControl.DeBug("第二階段尚未通過 , 角色等級:" + Data["characterform"]["lv"].AsInt + ", 點擊傷害:" + Data["characterform"]["dmg"].AsDouble);
                         } else {
                             PxTapGameControl.DeBug("第二階段尚未通過 , 舊資料為空");
@@ -1109,35 +1109,35 @@ public class PXSave {
             instance.fbID = Data["fbID"];
             instance.googleID = Data["googleID"];
             //道具
-            instance.level = Data["playerLvl"].AsInt;
+            instance.level = Data["level"].AsInt;
             instance.xp = Data["xp"].AsInt;
             instance.coin = Data["coin"].AsDouble;
             instance.credit = Data["credit"].AsInt;
             instance.gem = Data["gem"].AsInt;
             instance.TransCrystal = Data["TransCrystal"].AsDouble;
-            instance.ticketC = Data["tickC"].AsInt;
-            instance.ticketG = Data["tickG"].AsInt;
+            instance.ticketC = Data["ticketC"].AsInt;
+            instance.ticketG = Data["ticketG"].AsInt;
             instance.NowLevel = Data["NowLevel"].AsInt;
 
-            if (Data["characterform"]["heronumber"] != (string.Empty) || Data["characterform"]["heronumber"] != null) {
+            if (Data["characterform"]["heronumber"] != (string.Empty) && Data["characterform"]["heronumber"] != null) {
                 PxTapGameControl.instance.m_Character = Data["characterform"]["heronumber"].AsInt;
             } else {
                 PxTapGameControl.instance.m_Character = 0;
             }
 
-            if (Data["characterform"]["lv"] != (string.Empty) || Data["characterform"]["lv"] != null) {
+            if (Data["characterform"]["lv"] != (string.Empty) && Data["characterform"]["lv"] != null) {
                 HeroForm.instance.m_CharacterLV = Data["characterform"]["lv"].AsInt;
             } else {
                 HeroForm.instance.m_CharacterLV = 1;
             }
 
-            if (Data["characterform"]["dmg"] != (string.Empty) || Data["characterform"]["dmg"] != null) {
+            if (Data["characterform"]["dmg"] != (string.Empty) && Data["characterform"]["dmg"] != null) {
                 HeroForm.instance.m_AttackDamage = Data["characterform"]["dmg"].AsDouble;
             } else {
                 HeroForm.instance.m_AttackDamage = 1;
             }
 
-            if (Data["characterform"]["spendcoin"] != (string.Empty) || Data["characterform"]["spendcoin"] != null) {
+            if (Data["characterform"]["spendcoin"] != (string.Empty) && Data["characterform"]["spendcoin"] != null) {
                 HeroForm.instance.m_SpendCoin = Data["characterform"]["spendcoin"].AsDouble;
             } else {
                 HeroForm.instance.m_SpendCoin = 5;
@@ -1177,6 +1177,9 @@ public class PXSave {
             HeroForm.m_EM3xx = Data["characterform"]["puton3"];
             HeroForm.m_EM4xx = Data["characterform"]["puton4"];
 
+            HeroForm.m_EMAxx.Clear();
+            HeroForm.m_EMAxX.Clear();
+            HeroForm.m_EMAxY.Clear();
             for (int i = 0; i < Data["characterform"]["putonA"].Count; i++) {
                 HeroForm.m_EMAxx.Add(Data["characterform"]["putonA"][i].AsInt);
                 HeroForm.m_EMAxX.Add(Data["characterform"]["putonX"][i].AsFloat);
@@ -1218,6 +1221,7 @@ public class PXSave {
                 SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Add(s2);
             }
 
+            SoulEquipmentForm.m_SolEMAxx.Clear();
             for (int i = 0; i < Data["characterform"]["solemsp"].Count; i++) {
                 string s2 = Data["characterform"]["solemsp"][i];
                 SoulEquipmentForm.m_SolEMAxx.Add(s2);

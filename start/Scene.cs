@@ -328,5 +328,6 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+		Blank(Get<ButtonSave>().gameObject);
 	}
 }

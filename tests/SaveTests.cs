@@ -1,0 +1,88 @@
+using System;
+using SimpleJSON;
+using SystemSettings;
+using UnityEngine;
+using Xunit;
+using ZallaDexLogin;
+
+public class SaveTests
+{
+	static readonly string[] Kept = { "UI_Control/m_LevelLabel", "UI_Control/m_LevelPointLabel", "UI_Control/m_MoneyLabel", "UI_Control/m_GemLabel", "PXHUD/m_LevelLabel" };
+
+	static void SignInAgain(double i_hoursAway = 0)
+	{
+		Play.Start();
+		GameServer.TestOnlyClockOffset = TimeSpan.FromHours(i_hoursAway);
+		Play.Do("click LoginButton", "wait 5");
+	}
+
+	// Play, save with the button, restart and sign in: level, coins, gems, hero, music volume and
+	// the placed emblem are as they were (the emblem once, not doubled by the second load).
+	[Fact]
+	public void SavedGameContinuesAfterARestart()
+	{
+		Play.NewAccount();
+		Play.Do("click CheckinTab/CloseButton", "tap 40", "wait 3");
+		PXSave.earnCurrency(InGameCurrency.coin, 100);
+		Play.Do("click m_ChUIMenuBut", "click m_HeroItem/m_Btn", "click m_HeroItem/m_Btn");
+		SettingData.instance.musicVolume = 0.3f;
+		HeroForm.m_EMAxx.Add(101); HeroForm.m_EMAxX.Add(1f); HeroForm.m_EMAxY.Add(2f); HeroForm.m_EMCount = 1;
+		string[] before = Array.ConvertAll(Kept, Play.Label);
+		Assert.Equal("Lv.3", before[4]);
+		Play.Do("click ButtonSave", "wait 1");
+		Assert.Equal("save", Play.Label("TextEffect/m_NoticeTxt"));
+
+		try
+		{
+			SignInAgain();
+			Assert.Equal(before, Array.ConvertAll(Kept, Play.Label));
+			Assert.Equal(0.3f, SettingData.instance.musicVolume);
+			Assert.Equal(new object[] { 101 }, HeroForm.m_EMAxx.ToArray());
+		}
+		finally { HeroForm.m_EMAxx.Clear(); HeroForm.m_EMAxX.Clear(); HeroForm.m_EMAxY.Clear(); HeroForm.m_EMCount = 0; }
+	}
+
+	// Back after two hours with a pet: the pet is kept, and the offline coins are paid once.
+	[Fact]
+	public void OfflineCoinsArePaidOnceOnReturn()
+	{
+		Play.NewAccount();
+		PXSave.earnCurrency(InGameCurrency.coin, 100);
+		Play.Do("click CheckinTab/CloseButton", "click m_PetUIMenuBut", "tap 40", "wait 3", "click m_SummonPetField/m_Item1/m_Btn", "click ButtonSave", "wait 1");
+		try
+		{
+			SignInAgain(2);
+			Play.Do("click m_PetUIMenuBut");
+			Assert.Equal("1", Play.Label("m_SummonPetField/m_Item1/m_LvText"));
+			Play.Do("click m_OfflineCoinBtn");
+			Assert.StartsWith("2:00:", Play.Label("OfflineAttackPanel/m_TimeTxt"));
+			string offered = Play.Label("OfflineAttackPanel/m_CoinTxt");
+			Assert.NotEqual("0", offered);
+			Play.Do("click OfflineAttackPanel/m_CollectBtn");
+			Assert.Equal("earn " + offered, Play.Label("TextEffect/m_NoticeTxt"));
+			double coins = (double)PXSave.instance.coin;
+			Play.Do("click m_OfflineCoinBtn", "click OfflineAttackPanel/m_CollectBtn");
+			Assert.Equal(coins, (double)PXSave.instance.coin);
+			Assert.Equal("offlineNoCoin", Play.Label("TextEffect/m_NoticeTxt"));
+		}
+		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+	}
+
+	// A cloud save broken (hero level 0) with no local copy falls back to the server's previous save.
+	[Fact]
+	public void BrokenCloudSaveWithoutALocalCopyLoadsThePreviousSave()
+	{
+		Play.NewAccount();
+		Play.Do("click CheckinTab/CloseButton", "tap 40", "wait 3", "click ButtonSave", "wait 1");
+		string points = Play.Label("UI_Control/m_LevelPointLabel");
+		JSONClass broken = (JSONClass)JSON.Parse(PlayerPrefs.GetString("data"));
+		broken["characterform"]["lv"].AsInt = 0;
+		GameServer.uploadSave(broken.ToString(), null, true);
+		Play.Do("wait 1");
+		PlayerPrefs.DeleteKey("data");
+
+		SignInAgain();
+		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
+		Assert.Equal("Lv.1", Play.Label("PXHUD/m_LevelLabel"));
+	}
+}
