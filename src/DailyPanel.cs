@@ -62,7 +62,7 @@ public class DailyPanel : MBehaviour {
 	
 	private void Refresh(){
 		
-		for(int i = 0; i < 7;i++){
+		for(int i = 0; i < buttonCount / 2;i++){
             buttons[i].Setup( ( i * 2 )  % buttonCount );
 			
 		}

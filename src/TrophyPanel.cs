@@ -74,10 +74,10 @@ public class TrophyPanel : MBehaviour
         // Scroll thresholds, measured in rows, at which the rows are refreshed.
         if (start + buttonCount < NewAtvice.Trophy.Length)
             if (panelTrans.localPosition.y > rowHeight * 2.5f)
-                Refresh();
+                flipDown();
         if (start > 0)
             if (panelTrans.localPosition.y < rowHeight * 1.5f)
-                Refresh();
+                flipUp();
     }
 
     /// <summary>

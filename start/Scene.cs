@@ -329,5 +329,11 @@ public static class Scene
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
 		Blank(Get<ButtonSave>().gameObject);
+		OnClick(Get<DailyPanel>().button.collectButton.gameObject, Get<DailyPanel>().button, "Collect");
+		OnClick(Get<TrophyPanel>().button.collectButton.gameObject, Get<TrophyPanel>().button, "Collect");
+		Get<TrophyPanel>().button.trophyPsnel = Get<TrophyPanel>();
+		GameObject kills = new GameObject("KillCount", typeof(UILabel));
+		kills.transform.parent = Get<TrophyPanel>().transform;
+		kills.AddComponent<AchieveLabel>().achieve = "TotalKillMonster";
 	}
 }
