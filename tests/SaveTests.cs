@@ -48,7 +48,7 @@ public class SaveTests
 	{
 		Play.NewAccount();
 		PXSave.earnCurrency(InGameCurrency.coin, 100);
-		Play.Do("click CheckinTab/CloseButton", "click m_PetUIMenuBut", "tap 40", "wait 3", "click m_SummonPetField/m_Item1/m_Btn", "click ButtonSave", "wait 1");
+		Play.Do("click CheckinTab/CloseButton", "click m_ChUIMenuBut", "click m_HeroItem/m_Btn", "click m_PetUIMenuBut", "click m_SummonPetField/m_Item1/m_Btn", "click ButtonSave", "wait 1");
 		try
 		{
 			SignInAgain(2);
