@@ -241,6 +241,10 @@ public class CheckinTab : MonoBehaviour
 				Loading.Hide();
                     PxTapGameControl.instance.m_ItemCashItem06 +=  reward.amount;
                     break;
+				case 161:
+				Loading.Hide();
+                    PxTapGameControl.instance.m_ItemCashItem07 +=  reward.amount;
+                    break;
 				default:
 					break;
 				}

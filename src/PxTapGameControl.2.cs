@@ -287,6 +287,14 @@ public partial class PxTapGameControl : MonoBehaviour
 		// Periodic jobs (reward fly-ins, server saves, DPS tracking) start only after loading has
 		// finished.
 		PXHUD.instance.FinishCheckin();
+		for (int i = 0; i < NewAtvice.TeachTrophy.Length; i++)
+		{
+			if (!NewAtvice.TeachTrophy[i].collected)
+			{
+				TeachTask.Open(NewAtvice.TeachTrophy[i].TrophyName, i);
+				break;
+			}
+		}
 		base.StartCoroutine(this.FlyRewardShow());
 		base.StartCoroutine(this.ServerSave());
 		base.StartCoroutine(this.DpsUpdate());

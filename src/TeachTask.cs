@@ -194,6 +194,7 @@ public class TeachTask : MonoBehaviour {
 			}
 
 			m_Finger.SetClose();
+			m_UIMaskObj.SetActive(false);
 			// Missions 0 to 7 chain straight on to the next one; after 7 the panel closes.
 			if(m_MissonIdx == 0){
 				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);

@@ -97,12 +97,10 @@ public class VIPButt : MonoBehaviour {
     void OnCollect(string error, string message)
     {
         Loading.Hide();
-        // The local vip counter is decremented before the error check, so a failed claim also
-        // lowers it.
-        ZallaDexLogin.GameServer.Achieve["vip"].AsDouble-=1;
 
         if (error == null)
         {
+            ZallaDexLogin.GameServer.Achieve["vip"].AsDouble-=1;
             // Marked collected before crediting, so the Refresh that follows disables the button.
             NewAtvice.VIPTrophy[0].collected = true;
 

@@ -80,6 +80,8 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+		{ "TeachTask.m_CloseBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtnTxt", "TeachTask.m_MessageObj" },
+		{ "TeachTask.m_MissonNameTxt", "TeachTask.m_MessageObj" }, { "TeachTask.m_MissonMessage", "TeachTask.m_MessageObj" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
@@ -335,5 +337,15 @@ public static class Scene
 		GameObject kills = new GameObject("KillCount", typeof(UILabel));
 		kills.transform.parent = Get<TrophyPanel>().transform;
 		kills.AddComponent<AchieveLabel>().achieve = "TotalKillMonster";
+		foreach (CheckinButt b in init.transform.parent.GetComponentsInChildren<CheckinButt>(true)) { b.tick.spriteName = "tick"; b.tick.enabled = false; }
+		VIPButt vip = Get<VIPButt>();
+		vip.transform.parent = Get<DailyPanel>().transform;
+		vip.gameObject.SetActive(true);
+		OnClick(vip.Btn, vip, "Collect");
+		TeachTask teach = Get<TeachTask>();
+		teach.m_CloseBtn.AddComponent<CloseParentBG>();
+		teach.m_MessageObj.SetActive(false);
+		teach.m_UIMaskObj.SetActive(false);
+		OnClick(teach.m_CollectBtn, teach, "Collect");
 	}
 }
