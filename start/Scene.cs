@@ -48,6 +48,7 @@ public static class Scene
 		{ "AFBuyItem.m_AFItem", "ArtifactField.m_AFItem" }, { "FlyReward.m_HeroSkill", "UI_Control.m_HeroSkill" },
 		{ "PXHUD.m_CoinLabel", "UI_Control.m_MoneyLabel" }, { "PXHUD.m_GemLabel", "UI_Control.m_GemLabel" },
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
+		{ "UI_Control.m_RankBtn", "RankState" }, { "RankState.m_RankPanel", "LeaderBoardController" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -62,6 +63,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"RankState.m_IsGotoRankPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -73,6 +75,7 @@ public static class Scene
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
+		{ "LeaderBoardController.rowTemplate", new[] { typeof(LeaderBoardRow) } }, { "UI_Control.m_RankBtn", new[] { typeof(UISprite) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -347,5 +350,35 @@ public static class Scene
 		teach.m_MessageObj.SetActive(false);
 		teach.m_UIMaskObj.SetActive(false);
 		OnClick(teach.m_CollectBtn, teach, "Collect");
+
+		// The leaderboard's score-key tabs and its me / friends / top tabs.
+		LeaderBoardController board = Get<LeaderBoardController>();
+		string[] keys = { "playerLvl", "myLv", "TotalKillMonster" };
+		LeaderBoardKeyButton[] keyTabs = new LeaderBoardKeyButton[3];
+		LeaderBoardBoardButton[] boardTabs = new LeaderBoardBoardButton[3];
+		for (int i = 0; i < 3; i++)
+		{
+			keyTabs[i] = Child(board, keys[i]).AddComponent<LeaderBoardKeyButton>();
+			keyTabs[i].key = keys[i];
+			boardTabs[i] = Child(board, ((leaderboardType)i).ToString()).AddComponent<LeaderBoardBoardButton>();
+			boardTabs[i].type = (leaderboardType)i;
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			keyTabs[i].mySprite = keyTabs[i].GetComponent<UISprite>();
+			keyTabs[i].boardController = board;
+			keyTabs[i].defaultButton = i == 0;
+			keyTabs[i].neigbor = new[] { keyTabs[(i + 1) % 3], keyTabs[(i + 2) % 3] };
+			boardTabs[i].mySprite = boardTabs[i].GetComponent<UISprite>();
+			boardTabs[i].boardController = board;
+			boardTabs[i].defaultButton = i == 0;
+			boardTabs[i].neigbor = new[] { boardTabs[(i + 1) % 3], boardTabs[(i + 2) % 3] };
+		}
+		// The battle screen's rank display: RankButton (back to the buttons) and one that shows the rank information.
+		RankButton toRank = Child(ui, "RankInfoButton").AddComponent<RankButton>();
+		toRank.isType = RankButton.ButtonType.Rank;
+		toRank.m_Button = Get<RankButton>().m_Button;
+		toRank.m_RankInfo = Get<RankButton>().m_RankInfo;
+		toRank.m_RankInfo.gameObject.SetActive(false);
 	}
 }
