@@ -57,6 +57,7 @@ public static class Scene
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
 		{ "ArtifactField.m_AFItem", "AFBuyItem.m_AFItem" },
 		{ "FriendButt.m_ManagerPanel", "ExistFriendPanel" }, { "ExistFriendPanel.sendMail", "SendMail" },
+		{ "UI_Control.m_RankBtn", "RankState" }, { "RankState.m_RankPanel", "LeaderBoardController" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -74,6 +75,7 @@ public static class Scene
 		"AFBuyItem.m_AFItem", "EquipmentShop.m_BoxEM",
 		"UI_Control.m_MapEditPanel",
 		"GuildListPanel.createPanel", "GuildListPanel.detailsPanel",
+		"RankState.m_IsGotoRankPanel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
@@ -89,6 +91,7 @@ public static class Scene
 		{ "ArtifactShow.m_AFIconObj", new[] { typeof(SpriteRenderer) } },
 		{ "EquipmentLevelUP.m_Parent", new[] { typeof(UIGrid) } },
 		{ "GuildChat.myInput", new[] { typeof(BoxCollider) } },
+		{ "LeaderBoardController.rowTemplate", new[] { typeof(LeaderBoardRow) } }, { "UI_Control.m_RankBtn", new[] { typeof(UISprite) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -97,6 +100,8 @@ public static class Scene
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
 		{ "CashItem.m_FreeCountTxt", "CashItem.m_FreeValue" }, { "CashItem.m_GemTxt", "CashItem.m_GemValue" },
+		{ "TeachTask.m_CloseBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtnTxt", "TeachTask.m_MessageObj" },
+		{ "TeachTask.m_MissonNameTxt", "TeachTask.m_MessageObj" }, { "TeachTask.m_MissonMessage", "TeachTask.m_MessageObj" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
@@ -492,5 +497,52 @@ public static class Scene
 		foreach (GameObject b in new[] { gl.createButton, gl.backButton, gl.cxlJoinButton, gl.button.joinButton }) b.GetComponent<UISprite>().spriteName = b.name;
 		Blank(gl.button.gameObject);
 		OnClick(gl.button.gameObject, gl.button, "ShowDetails");
+		Blank(Get<ButtonSave>().gameObject);
+		OnClick(Get<DailyPanel>().button.collectButton.gameObject, Get<DailyPanel>().button, "Collect");
+		OnClick(Get<TrophyPanel>().button.collectButton.gameObject, Get<TrophyPanel>().button, "Collect");
+		Get<TrophyPanel>().button.trophyPsnel = Get<TrophyPanel>();
+		GameObject kills = new GameObject("KillCount", typeof(UILabel));
+		kills.transform.parent = Get<TrophyPanel>().transform;
+		kills.AddComponent<AchieveLabel>().achieve = "TotalKillMonster";
+		foreach (CheckinButt b in init.transform.parent.GetComponentsInChildren<CheckinButt>(true)) { b.tick.spriteName = "tick"; b.tick.enabled = false; }
+		VIPButt vip = Get<VIPButt>();
+		vip.transform.parent = Get<DailyPanel>().transform;
+		vip.gameObject.SetActive(true);
+		OnClick(vip.Btn, vip, "Collect");
+		TeachTask teach = Get<TeachTask>();
+		teach.m_CloseBtn.AddComponent<CloseParentBG>();
+		teach.m_MessageObj.SetActive(false);
+		teach.m_UIMaskObj.SetActive(false);
+		OnClick(teach.m_CollectBtn, teach, "Collect");
+
+		// The leaderboard's score-key tabs and its me / friends / top tabs.
+		LeaderBoardController board = Get<LeaderBoardController>();
+		string[] keys = { "playerLvl", "myLv", "TotalKillMonster" };
+		LeaderBoardKeyButton[] keyTabs = new LeaderBoardKeyButton[3];
+		LeaderBoardBoardButton[] boardTabs = new LeaderBoardBoardButton[3];
+		for (int i = 0; i < 3; i++)
+		{
+			keyTabs[i] = Child(board, keys[i]).AddComponent<LeaderBoardKeyButton>();
+			keyTabs[i].key = keys[i];
+			boardTabs[i] = Child(board, ((leaderboardType)i).ToString()).AddComponent<LeaderBoardBoardButton>();
+			boardTabs[i].type = (leaderboardType)i;
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			keyTabs[i].mySprite = keyTabs[i].GetComponent<UISprite>();
+			keyTabs[i].boardController = board;
+			keyTabs[i].defaultButton = i == 0;
+			keyTabs[i].neigbor = new[] { keyTabs[(i + 1) % 3], keyTabs[(i + 2) % 3] };
+			boardTabs[i].mySprite = boardTabs[i].GetComponent<UISprite>();
+			boardTabs[i].boardController = board;
+			boardTabs[i].defaultButton = i == 0;
+			boardTabs[i].neigbor = new[] { boardTabs[(i + 1) % 3], boardTabs[(i + 2) % 3] };
+		}
+		// The battle screen's rank display: RankButton (back to the buttons) and one that shows the rank information.
+		RankButton toRank = Child(ui, "RankInfoButton").AddComponent<RankButton>();
+		toRank.isType = RankButton.ButtonType.Rank;
+		toRank.m_Button = Get<RankButton>().m_Button;
+		toRank.m_RankInfo = Get<RankButton>().m_RankInfo;
+		toRank.m_RankInfo.gameObject.SetActive(false);
 	}
 }
