@@ -98,11 +98,13 @@ public static class Host
 		return go;
 	}
 
+	// A touch: the finger down for a frame, then up for a frame.
 	public static void Tap(Vector3 i_pos)
 	{
 		Input.SetPointer(i_pos, true);
 		Engine.Step();
 		Input.SetPointer(i_pos, false);
+		Engine.Step();
 	}
 
 	// A press at i_from's screen point, a drag to i_to (or 300 pixels right), a release: a frame each step.
