@@ -378,10 +378,10 @@ public class PetItem : MonoBehaviour
                 else if (PetForm.instance.m_LvUpxN == 1)
                 {
                     _Lv++;
-                    // The tap-time price for level L is 1.075^L, and Daily_PetLevel counts each
+                    // Level L costs 1.075^(L-1), as SetItem shows it, and Daily_PetLevel counts each
                     // level bought.
-                    spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
-                    Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
+                    spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
+                    Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
                     allsc += spendcoin;
                     PXSave.instance.Daily_PetLevel += 1;
                 }
@@ -399,8 +399,8 @@ public class PetItem : MonoBehaviour
                             break;
                         }
                         _Lv++;
-                        spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
-                       Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
+                        spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
+                       Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
                         allsc += spendcoin;
                         PXSave.instance.Daily_PetLevel += 1;
                     }
@@ -425,8 +425,8 @@ public class PetItem : MonoBehaviour
                             break;
                         }
                         _Lv++;
-                        spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
-                           Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
+                        spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
+                           Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
                         allsc += spendcoin;
                         PXSave.instance.Daily_PetLevel += 1;
                     }

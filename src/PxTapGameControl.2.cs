@@ -241,8 +241,7 @@ public partial class PxTapGameControl : MonoBehaviour
 				int _hh = _all.Hours;
 				int _mm = _all.Minutes;
 				int _ss = _all.Seconds;
-				// This refreshes the item at m_petnumber, not at the loop index i.
-				this.m_Clontrol.m_SummonPetField.m_Item[this.m_petnumber].SetItem(PetForm.GetLv(this.m_petnumber), PetForm.GetPetState(this.m_petnumber), PetForm.GetEvolution(this.m_petnumber));
+				this.m_Clontrol.m_SummonPetField.m_Item[i].SetItem(PetForm.GetLv(i), PetForm.GetPetState(i), PetForm.GetEvolution(i));
 				this.m_Clontrol.m_SummonPetField.m_Item[i].m_BtnText.text = string.Concat(new object[]
 				{
 					_hh,

@@ -620,9 +620,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				int					_hh			= _all.Hours;
 				int					_mm			= _all.Minutes;
 				int					_ss			= _all.Seconds;
-				// This uses m_petnumber, not i, so it updates whichever slot m_petnumber points
-				// to.
-				m_Clontrol.m_SummonPetField.m_Item[m_petnumber].SetItem(PetForm.GetLv(m_petnumber), PetForm.GetPetState(m_petnumber),PetForm.GetEvolution(m_petnumber));		//そのキャラを復活メーターに変える
+				m_Clontrol.m_SummonPetField.m_Item[i].SetItem(PetForm.GetLv(i), PetForm.GetPetState(i),PetForm.GetEvolution(i));		//そのキャラを復活メーターに変える
 				m_Clontrol.m_SummonPetField.m_Item[i].m_BtnText.text 	= _hh + ":" + _mm + ":" + _ss;		//表示文字選定
 				StartCoroutine( RebornPet() );
 			}else

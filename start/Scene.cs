@@ -73,6 +73,7 @@ public static class Scene
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
+		{ "UI_Control.m_PetWeaponBtn", new[] { typeof(PetWeaponButt) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -80,6 +81,11 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+	};
+
+	// Arrays whose objects are named by their index, as the code reads the index from the name ("Class.field").
+	static readonly HashSet<string> IndexNamed = new HashSet<string> {
+		"PetWeapon.m_PetSprite",
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
@@ -174,7 +180,7 @@ public static class Scene
 					arr = Array.CreateInstance(ft.GetElementType(), Lengths.TryGetValue(key, out n) ? n : 1);
 				}
 				for (int i = 0; i < arr.Length; i++)
-					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + (i + 1), at, false), i), i);
+					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), IndexNamed.Contains(key) ? i.ToString() : f.Name + (i + 1), at, false), i), i);
 				f.SetValue(owner, arr);
 				s_Arrays[key] = arr;
 			}
