@@ -79,6 +79,28 @@ public class PetTests
 	}
 
 	[Fact]
+	public void APetAtLevel1000EvolvesAndItsSkillsStartAnew()
+	{
+		Play.NewAccount();
+		Play.Do("click m_PetUIMenuBut");
+		Give(100);
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		// Levelled to 1000 with its seven skills, as the server keeps it.
+		GameServer.petQuery(new PetQuery(PetAction.levelUpPet, "PT001", 999, 7, PetStatus.alive), null);
+		PetForm.instance.m_Lv[0] = 1000;
+		PetForm.instance.m_SkillCount[0] = 7;
+		Give(1e40);
+		Assert.Equal("cohtap109", Play.Label("m_Item1/m_BtnTitle"));
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		Assert.Equal("1001", Play.Label("m_Item1/m_LvText"));
+		Assert.Equal(0, PetForm.GetSkillCount(0));
+		Play.Start();
+		Play.Do("click LoginButton", "wait 3");
+		Assert.Equal(1001, PetForm.GetLv(0));
+		Assert.Equal(1, PetForm.GetEvolution(0));
+	}
+
+	[Fact]
 	public void ADeadPetRevivesForGemsWhenTheyAreEnoughOrWhenItsTimeEnds()
 	{
 		Play.NewAccount();

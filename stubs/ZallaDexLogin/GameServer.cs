@@ -173,7 +173,9 @@ namespace ZallaDexLogin
 				} else if (pet == null) {
 					return Fail("pet not owned");
 				} else if (q.action == PetAction.levelUpPet) {
-					if (q.addLevel < 0 || q.skills < pet["rank"].AsInt) return Fail("invalid level-up");
+					// Skills only grow, but evolving (passing level 1000) starts them anew.
+					bool evolves = pet["level"].AsInt <= 1000 && pet["level"].AsInt + q.addLevel > 1000;
+					if (q.addLevel < 0 || (q.skills < pet["rank"].AsInt && !evolves)) return Fail("invalid level-up");
 					pet["level"].AsInt = pet["level"].AsInt + q.addLevel;
 					pet["rank"].AsInt = q.skills;
 					pet["status"].AsInt = q.status == PetStatus.alive ? 1 : 2;
