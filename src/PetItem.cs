@@ -303,9 +303,9 @@ public class PetItem : MonoBehaviour
         else if (m_BtnState == 3)
         {
             // State 3 is reviving a dead pet for gems. PetForm.GetRebornTime returns a date string
-            // that is parsed with the current culture.
+            // (in server time) that is parsed with the current culture.
             System.DateTime RebornTime = Convert.ToDateTime(PetForm.GetRebornTime(m_Number));
-            DateTime t = DateTime.Now;
+            DateTime t = ZallaDexLogin.GameServer.ServerTime;
             TimeSpan RebornSpan = RebornTime.Subtract(t);
             // Gems = 20 * log10(seconds left until rebirth). With 1000 seconds left that is 20 * 3
             // = 60; with 100 seconds, 40.

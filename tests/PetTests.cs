@@ -109,7 +109,7 @@ public class PetTests
 		Play.Do("click m_Item1/m_Btn", "wait 0.1", "click m_Item2/m_Btn", "wait 0.1");
 		// A boss kills both pets (the server keeps their revive times); the game starts again.
 		GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, "PT001", PetStatus.dead, GameServer.ServerTime.AddSeconds(1000)), null);
-		GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, "PT002", PetStatus.dead, GameServer.ServerTime.AddSeconds(4)), null);
+		GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, "PT002", PetStatus.dead, GameServer.ServerTime.AddSeconds(30)), null);
 		Play.Do("wait 0.1");
 		Play.Start();
 		Play.Do("click LoginButton", "wait 2", "click m_PetUIMenuBut");
@@ -130,9 +130,7 @@ public class PetTests
 
 		// The second pet comes back by itself when its time ends.
 		Assert.Equal(3, PetForm.GetPetState(1));
-		GameServer.TestOnlyClockOffset = TimeSpan.FromSeconds(5);
-		try { Play.Do("wait 2"); }
-		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+		Play.Do("wait 30");
 		Assert.Equal(1, PetForm.GetPetState(1));
 		Assert.Equal("1", Play.Label("m_Item2/m_LvText"));
 	}

@@ -294,6 +294,12 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
+		// Stand-in only: how far the frames have run ahead of this machine's clock (the host runs them
+		// faster than real time), kept across resets; the server stand-in's clock adds it.
+		static readonly System.Diagnostics.Stopwatch s_Watch = System.Diagnostics.Stopwatch.StartNew();
+		static double s_Banked;
+		internal static TimeSpan Ahead { get { return TimeSpan.FromSeconds(s_Banked + Math.Max(0, s_Real - s_Watch.Elapsed.TotalSeconds)); } }
+
 		internal static void Advance(float frame)
 		{
 			frameCount++;
@@ -305,6 +311,8 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
+			s_Banked = Ahead.TotalSeconds;
+			s_Watch.Restart();
 			s_Time = s_Unscaled = s_Real = 0;
 			deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;

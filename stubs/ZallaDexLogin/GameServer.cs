@@ -31,7 +31,8 @@ namespace ZallaDexLogin
 
 		// Stand-in only, for tests: how far this machine's clock is moved on (another day, an absence).
 		public static TimeSpan TestOnlyClockOffset;
-		public static DateTime ServerTime { get { return DateTime.Now + TestOnlyClockOffset; } }
+		// This machine's clock, kept up with the game's frames where the host runs them faster (a `wait`).
+		public static DateTime ServerTime { get { return DateTime.Now + Time.Ahead + TestOnlyClockOffset; } }
 
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 		static readonly string[] Currencies = { "coin", "credit", "gem", "tickC", "tickR", "tickG", "TransCrystal", "Peeling" };
