@@ -1310,8 +1310,9 @@ public class HeroSkill : MonoBehaviour
                 }
             }
             // Deactivating the object stops all its coroutines. Their ending steps do not run,
-            // which is why the resets above are done by hand.
-            gameObject.SetActive(false);
+            // which is why the resets above are done by hand. The first skill winding up is left
+            // running, as said above, so its burst still lands and the screen clears.
+            if (m_SkillNumber != 0 || HeroSkillForm.GetSkillState(m_SkillNumber) != 2) gameObject.SetActive(false);
         }
     }
 }

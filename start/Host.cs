@@ -41,6 +41,10 @@ public static class Host
 			case "click":
 				Click(Need(words, 2, i_out));
 				break;
+			case "press":
+				GameObject held = Need(words, 2, i_out);
+				if (held != null) Press(held, words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 1f);
+				break;
 			case "type":
 				GameObject field = Need(words, 2, i_out);
 				UIInput input = field == null ? null : field.GetComponent<UIInput>();
@@ -111,6 +115,16 @@ public static class Host
 		Engine.Step();
 	}
 
+	// A long press: held for that much game time, then released; NGUI sends a click on the release as on any press.
+	public static void Press(GameObject go, float i_seconds)
+	{
+		UICamera.Notify(go, "OnPress", true);
+		Engine.Run(i_seconds);
+		UICamera.Notify(go, "OnPress", false);
+		UICamera.Notify(go, "OnClick", null);
+		Engine.Step();
+	}
+
 	// An object by its path from the root ("A/B/C"), or by a name that only one object has; active ones first.
 	public static GameObject Find(string i_path)
 	{
@@ -155,6 +169,7 @@ public static class Host
 			if (texture != null && texture.enabled && texture.mainTexture != null) lines.Add(PathOf(go) + ": [" + texture.mainTexture.name + "]");
 		}
 		if (i_at == null && Application.LastOpenedURL != null) lines.Add("opened URL: " + Application.LastOpenedURL);
+		if (i_at == null && UITooltip.text != null) lines.Add("tooltip: " + UITooltip.text);
 		return lines;
 	}
 }
