@@ -57,7 +57,7 @@ public class NewAttackSlideEffect : MonoBehaviour {
             m_ChooseTime = 0;
 
         this.gameObject.SetActive(true);
-        FloatTextPanel.EffectTxtShow(m_TimeLimit[m_ChooseTime] + "s", 24, new Color(1f, 0.6f, 0f), this.transform.position);
+        FloatTextPanel.EffectTxtShow(m_TimeLimit[m_ChooseTime] + "s", 24, FloatTextPanel.instance.m_EffectTxt.color, this.transform.position);
         StartCoroutine(StartUp());
     }
 

@@ -57,7 +57,7 @@ public static class Host
 				break;
 			case "swipe":
 				GameObject from = Need(words, 2, i_out);
-				if (from != null) Swipe(from.transform.position, words.Length > 2 ? Find(words[2]) : null);
+				if (from != null) Swipe(from, words.Length > 2 ? Find(words[2]) : null);
 				break;
 			case "show":
 				GameObject at = words.Length > 1 ? Need(words, 2, i_out) : null;
@@ -91,27 +91,45 @@ public static class Host
 		Engine.Step();
 	}
 
-	// A press at i_from's screen point, a drag to i_to (or 300 pixels right), a release: a frame each step.
-	public static void Swipe(Vector3 i_from, GameObject i_to)
+	// A press on i_from (NGUI's OnPress to it) at its screen point, a drag to i_to's (or 300 pixels right), a release: a frame each step.
+	public static void Swipe(GameObject i_from, GameObject i_to)
 	{
-		Vector3 end = i_to != null ? i_to.transform.position : i_from + new Vector3(300, 0, 0);
-		Input.SetPointer(i_from, true);
+		Vector3 start = ScreenPoint(i_from.transform.position);
+		Vector3 end = i_to != null ? ScreenPoint(i_to.transform.position) : start + new Vector3(300, 0, 0);
+		Input.SetPointer(start, true);
 		Engine.Step();
+		UICamera.Notify(i_from, "OnPress", true);
 		for (int i = 1; i <= 5; i++)
 		{
-			Input.SetPointer(Vector3.Lerp(i_from, end, i / 5f), true);
+			Input.SetPointer(Vector3.Lerp(start, end, i / 5f), true);
 			Engine.Step();
 		}
 		Input.SetPointer(end, false);
 		Engine.Step();
+		UICamera.Notify(i_from, "OnPress", false);
 	}
 
+	// Where Camera.main (orthographic) shows a world point on the screen.
+	static Vector3 ScreenPoint(Vector3 i_world)
+	{
+		Camera cam = Camera.main;
+		if (cam == null) return i_world;
+		float w = Screen.width, h = Screen.height, size = cam.orthographicSize;
+		Vector3 c = cam.transform.position;
+		return new Vector3(((i_world.x - c.x) / (size * w / h) + 1f) * w / 2f, ((i_world.y - c.y) / size + 1f) * h / 2f, 0f);
+	}
+
+	// NGUI's press, release and click; an object with a collider on also gets Unity's OnMouseDown and OnMouseUp.
 	public static void Click(GameObject go)
 	{
 		if (go == null) return;
+		Collider col = go.GetComponent<Collider>();
+		bool mouse = col != null && col.enabled;
+		if (mouse) go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 		UICamera.Notify(go, "OnPress", true);
 		UICamera.Notify(go, "OnPress", false);
 		UICamera.Notify(go, "OnClick", null);
+		if (mouse && go.activeInHierarchy) go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
 		Engine.Step();
 	}
 
@@ -151,7 +169,7 @@ public static class Host
 		return path;
 	}
 
-	// What the screen shows under i_at (or everywhere): active labels with text, and active sprites and textures with art.
+	// What the screen shows under i_at (or everywhere): active labels with text, active sprites and textures with art, and Spine animations.
 	public static List<string> Show(GameObject i_at)
 	{
 		List<GameObject> all = new List<GameObject>();
@@ -167,6 +185,8 @@ public static class Host
 			if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) lines.Add(PathOf(go) + ": [" + sprite.spriteName + "]");
 			UITexture texture = go.GetComponent<UITexture>();
 			if (texture != null && texture.enabled && texture.mainTexture != null) lines.Add(PathOf(go) + ": [" + texture.mainTexture.name + "]");
+			Spine.Unity.SkeletonAnimation spine = go.GetComponent<Spine.Unity.SkeletonAnimation>();
+			if (spine != null && spine.enabled && !string.IsNullOrEmpty(spine.AnimationName)) lines.Add(PathOf(go) + ": <" + spine.AnimationName + ">");
 		}
 		if (i_at == null && Application.LastOpenedURL != null) lines.Add("opened URL: " + Application.LastOpenedURL);
 		if (i_at == null && UITooltip.text != null) lines.Add("tooltip: " + UITooltip.text);

@@ -58,7 +58,7 @@ public static class Scene
 	// Objects of the scene that start hidden: the panels that a button or the code opens.
 	static readonly HashSet<string> Hidden = new HashSet<string> {
 		"CheckinTab", "DailyPanel", "TrophyPanel", "GuildControl", "LeaderBoardController", "SysSettingPanel", "BugReportController",
-		"ExistFriendPanel", "SendMail", "AllStatistics", "ServerBuffActivity", "VIPButt", "PetWeapon", "NewAttackItem",
+		"ExistFriendPanel", "SendMail", "AllStatistics", "ServerBuffActivity", "VIPButt", "PetWeapon",
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
@@ -69,11 +69,13 @@ public static class Scene
 		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
 	};
 
-	// Fields whose object carries more components ("Class.field").
+	// Fields whose object carries more components ("Class.field"), and Resources prefabs by their class ("Class").
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
 		{ "UI_Control.m_PetWeaponBtn", new[] { typeof(PetWeaponButt) } },
+		{ "NewAttackTouchEffect", new[] { typeof(BoxCollider) } },
+		{ "NewAttackSlideEffect.m_To", new[] { typeof(ParticleSystem) } }, { "NewAttackSlideEffect.m_Aims", new[] { typeof(ParticleSystem) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -91,6 +93,11 @@ public static class Scene
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
+	};
+
+	// Where a field's object stands in its parent, as placed in the inspector ("Class.field").
+	static readonly Dictionary<string, Vector3> Places = new Dictionary<string, Vector3> {
+		{ "NewAttackSlideEffect.m_Aims", new Vector3(0.25f, 0f, 0f) },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -203,6 +210,8 @@ public static class Scene
 					foreach (Type t in carry)
 						if (go.GetComponent(t) == null && IsGameType(go.AddComponent(t).GetType())) Fill(go.GetComponent(t));
 				f.SetValue(owner, made);
+				Vector3 place;
+				if (go != null && Places.TryGetValue(key, out place)) go.transform.localPosition = place;
 				Hide(key, made);
 				if (go != null) s_Made[key] = go.transform;
 			}
@@ -288,6 +297,8 @@ public static class Scene
 		GameObject go = new GameObject(name);
 		if (t == typeof(GameObject)) { Blank(go); return go; }
 		Component c = go.AddComponent(t);
+		Type[] carry;
+		if (Carry.TryGetValue(t.Name, out carry)) foreach (Type x in carry) go.AddComponent(x);
 		Fill(c);
 		return c;
 	}
@@ -334,5 +345,18 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+
+		// NGUI's camera, the main one: orthographic, one unit is 640 pixels of the screen's 1280.
+		GameObject cam = new GameObject("UICamera");
+		cam.transform.parent = ui.transform.parent;
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>().orthographicSize = 1f;
+
+		// The hero tab's rows that choose the tier of the slide and of the touch special attack.
+		NewAttackItem slide = Get<NewAttackItem>();
+		slide.name = "SlideAttackItem";
+		slide.transform.parent = ui.m_CharacterSkillField.transform;
+		NewAttackItem touch = (NewAttackItem)Make(typeof(NewAttackItem), "TouchAttackItem", ui.m_CharacterSkillField.transform, false);
+		touch.m_ItemType = NewAttackItem.ItemType.Touch;
 	}
 }
