@@ -68,7 +68,7 @@ public static class Scene
 	// Objects of the scene that start hidden: the panels that a button or the code opens.
 	static readonly HashSet<string> Hidden = new HashSet<string> {
 		"CheckinTab", "DailyPanel", "TrophyPanel", "GuildControl", "LeaderBoardController", "SysSettingPanel", "BugReportController",
-		"ExistFriendPanel", "SendMail", "AllStatistics", "ServerBuffActivity", "VIPButt", "PetWeapon", "NewAttackItem",
+		"ExistFriendPanel", "SendMail", "AllStatistics", "ServerBuffActivity", "VIPButt", "PetWeapon",
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
@@ -83,7 +83,7 @@ public static class Scene
 		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
 	};
 
-	// Fields whose object carries more components ("Class.field").
+	// Fields whose object carries more components ("Class.field"), and Resources prefabs by their class ("Class").
 	static readonly Dictionary<string, Type[]> Carry = new Dictionary<string, Type[]> {
 		{ "FloatTextPanel.m_TextObj", new[] { typeof(UILabel), typeof(FloatText) } },
 		{ "EquipmentField.m_EmShopUI", new[] { typeof(EquipmentShop) } }, { "UI_Control.m_GemLabel", new[] { typeof(UIMove) } }, { "UI_Control.m_AFLabel", new[] { typeof(UIMove) } },
@@ -92,6 +92,9 @@ public static class Scene
 		{ "EquipmentLevelUP.m_Parent", new[] { typeof(UIGrid) } },
 		{ "GuildChat.myInput", new[] { typeof(BoxCollider) } },
 		{ "LeaderBoardController.rowTemplate", new[] { typeof(LeaderBoardRow) } }, { "UI_Control.m_RankBtn", new[] { typeof(UISprite) } },
+		{ "UI_Control.m_PetWeaponBtn", new[] { typeof(PetWeaponButt) } },
+		{ "NewAttackTouchEffect", new[] { typeof(BoxCollider) } },
+		{ "NewAttackSlideEffect.m_To", new[] { typeof(ParticleSystem) } }, { "NewAttackSlideEffect.m_Aims", new[] { typeof(ParticleSystem) } },
 	};
 
 	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
@@ -104,11 +107,21 @@ public static class Scene
 		{ "TeachTask.m_MissonNameTxt", "TeachTask.m_MessageObj" }, { "TeachTask.m_MissonMessage", "TeachTask.m_MessageObj" },
 	};
 
+	// Arrays whose objects are named by their index, as the code reads the index from the name ("Class.field").
+	static readonly HashSet<string> IndexNamed = new HashSet<string> {
+		"PetWeapon.m_PetSprite",
+	};
+
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
 		{ "SoulEquipmentMapEdit.m_Speed", 1.5f },
 		{ "URLOpenButton.AndroidURL", "https://www.studio-games.example/" },
+	};
+
+	// Where a field's object stands in its parent, as placed in the inspector ("Class.field").
+	static readonly Dictionary<string, Vector3> Places = new Dictionary<string, Vector3> {
+		{ "NewAttackSlideEffect.m_Aims", new Vector3(0.25f, 0f, 0f) },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -198,7 +211,7 @@ public static class Scene
 					arr = Array.CreateInstance(ft.GetElementType(), Lengths.TryGetValue(key, out n) ? n : 1);
 				}
 				for (int i = 0; i < arr.Length; i++)
-					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), f.Name + (i + 1), at, false), i), i);
+					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), IndexNamed.Contains(key) ? i.ToString() : f.Name + (i + 1), at, false), i), i);
 				Type[] each;
 				foreach (object e in arr)
 				{
@@ -228,6 +241,8 @@ public static class Scene
 					foreach (Type t in carry)
 						if (go.GetComponent(t) == null && IsGameType(go.AddComponent(t).GetType())) Fill(go.GetComponent(t));
 				f.SetValue(owner, made);
+				Vector3 place;
+				if (go != null && Places.TryGetValue(key, out place)) go.transform.localPosition = place;
 				Hide(key, made);
 				if (go != null) s_Made[key] = go.transform;
 			}
@@ -314,6 +329,8 @@ public static class Scene
 		GameObject go = new GameObject(name);
 		if (t == typeof(GameObject)) { Blank(go); return go; }
 		Component c = go.AddComponent(t);
+		Type[] carry;
+		if (Carry.TryGetValue(t.Name, out carry)) foreach (Type x in carry) go.AddComponent(x);
 		Fill(c);
 		return c;
 	}
@@ -544,5 +561,18 @@ public static class Scene
 		toRank.m_Button = Get<RankButton>().m_Button;
 		toRank.m_RankInfo = Get<RankButton>().m_RankInfo;
 		toRank.m_RankInfo.gameObject.SetActive(false);
+
+		// NGUI's camera, the main one: orthographic, one unit is 640 pixels of the screen's 1280.
+		GameObject cam = new GameObject("UICamera");
+		cam.transform.parent = ui.transform.parent;
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>().orthographicSize = 1f;
+
+		// The hero tab's rows that choose the tier of the slide and of the touch special attack.
+		NewAttackItem slide = Get<NewAttackItem>();
+		slide.name = "SlideAttackItem";
+		slide.transform.parent = ui.m_CharacterSkillField.transform;
+		NewAttackItem touch = (NewAttackItem)Make(typeof(NewAttackItem), "TouchAttackItem", ui.m_CharacterSkillField.transform, false);
+		touch.m_ItemType = NewAttackItem.ItemType.Touch;
 	}
 }

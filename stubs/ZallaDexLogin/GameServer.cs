@@ -31,7 +31,8 @@ namespace ZallaDexLogin
 
 		// Stand-in only, for tests: how far this machine's clock is moved on (another day, an absence).
 		public static TimeSpan TestOnlyClockOffset;
-		public static DateTime ServerTime { get { return DateTime.Now + TestOnlyClockOffset; } }
+		// This machine's clock, kept up with the game's frames where the host runs them faster (a `wait`).
+		public static DateTime ServerTime { get { return DateTime.Now + Time.Ahead + TestOnlyClockOffset; } }
 
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 		static readonly string[] Currencies = { "coin", "credit", "gem", "tickC", "tickR", "tickG", "TransCrystal", "Peeling" };
@@ -173,7 +174,9 @@ namespace ZallaDexLogin
 				} else if (pet == null) {
 					return Fail("pet not owned");
 				} else if (q.action == PetAction.levelUpPet) {
-					if (q.addLevel < 0 || q.skills < pet["rank"].AsInt) return Fail("invalid level-up");
+					// Skills only grow, but evolving (passing level 1000) starts them anew.
+					bool evolves = pet["level"].AsInt <= 1000 && pet["level"].AsInt + q.addLevel > 1000;
+					if (q.addLevel < 0 || (q.skills < pet["rank"].AsInt && !evolves)) return Fail("invalid level-up");
 					pet["level"].AsInt = pet["level"].AsInt + q.addLevel;
 					pet["rank"].AsInt = q.skills;
 					pet["status"].AsInt = q.status == PetStatus.alive ? 1 : 2;
