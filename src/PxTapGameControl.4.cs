@@ -487,7 +487,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		// The skill multiplier is applied after rounding, so the final value can be fractional.
 		m_BossMoney *= OtherSkillForm.GetSkillUtility(0);
-		m_NowBakemono.SetData(i_type, m_BossHP, m_BossMoney);
+		m_NowBakemono.SetData(m_isType, m_BossHP, m_BossMoney);
 		m_Clontrol.m_BakemonoHP.text = ACValue.instance.SetString(m_BossHP) + " HP";
 		m_Clontrol.m_BakemonoHPBar.fillAmount = 1f;
 		// Path 0 enters facing normally. Path 1 is mirrored on x, goes first to (0, 8.5), then

@@ -84,6 +84,7 @@ public static class Host
 		Input.SetPointer(i_pos, true);
 		Engine.Step();
 		Input.SetPointer(i_pos, false);
+		Engine.Step();
 	}
 
 	// A press at i_from's screen point, a drag to i_to (or 300 pixels right), a release: a frame each step.

@@ -80,6 +80,7 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+		{ "UI_Control.m_BossButtxt", "UI_Control.m_BossBut" }, { "UI_Control.m_BossTimeTxt", "UI_Control.m_BossTimeTxtObj" }, { "UI_Control.m_BossTimeBar", "UI_Control.m_BossTimeTxtObj" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").
