@@ -123,7 +123,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		}
 	}
 
-	//存檔並回報戰績: 本機的統計寫回伺服器
+	//存檔並回報戰績: 本機的統計(含最高紀錄)寫回伺服器
 	public void BeforeReportBattle()
 	{
 		PXSave.save(false);
@@ -133,10 +133,13 @@ public partial class PxTapGameControl : MonoBehaviour {
 		GameServer.Achieve["TotalKillBoss"].AsDouble = (double)_save.KillBossCount;
 		GameServer.Achieve["TotalKillWing"].AsDouble = (double)_save.KillMoneyBakemonoCount;
 		GameServer.Achieve["TouchSkillNo1"].AsDouble = (double)_save.SkillCount;
-		GameServer.Achieve["NowLevelMission"].AsInt = Math.Max((int)_save.MaxLevel, (int)_save.NowLevel + 1);
-		GameServer.Achieve["CoinMission"].AsDouble = Math.Max((double)_save.MaxCoin, (double)_save.coin);
+		_save.MaxLevel = Math.Max((int)_save.MaxLevel, (int)_save.NowLevel + 1);
+		_save.MaxCoin = Math.Max((double)_save.MaxCoin, (double)_save.coin);
+		_save.MaxPetLv = Math.Max((int)_save.MaxPetLv, PetForm.GetAllLv());
+		GameServer.Achieve["NowLevelMission"].AsInt = _save.MaxLevel;
+		GameServer.Achieve["CoinMission"].AsDouble = _save.MaxCoin;
 		GameServer.Achieve["DPSMission"].AsDouble = (double)_save.MaxPetDps;
-		GameServer.Achieve["AllPetLevelMission"].AsInt = Math.Max((int)_save.MaxPetLv, PetForm.GetAllLv());
+		GameServer.Achieve["AllPetLevelMission"].AsInt = _save.MaxPetLv;
 		GameServer.Achieve["TouchSmallEye"].AsInt = (int)_save.TouchRewardCount;
 		GameServer.Achieve["KillDayBoss"].AsInt = (int)_save.DailyBoss;
 		GameServer.DailyDone["TotalKillMonster"].AsDouble = (double)_save.Daily_KillBakemonoCount;

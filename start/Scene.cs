@@ -325,6 +325,8 @@ public static class Scene
 		Opens(ui.m_ServerBuffBtn, Get<ServerBuffActivity>().gameObject);
 		Opens(ui.m_PetWeaponBtn, Get<PetWeapon>().gameObject);
 		Opens(ui.m_DailyBossBtn, s_Made["PxTapGameControl.DailyBossPanel"].gameObject);
+		Opens(Child(ui.m_info.transform, "StatisticsButton"), Get<AllStatistics>().gameObject);
+		OnClick(Child(Get<AllStatistics>(), "ShareButton"), Get<AllStatistics>(), "OnShareClick");
 		foreach (string panel in Hidden)
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
