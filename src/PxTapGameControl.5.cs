@@ -576,6 +576,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		m_Clontrol.m_OfflineCoinBtn.SetActive(false);
 		m_Clontrol.m_BossBut.SetActive(false);
 		PXSave.instance.IsKillBoss = false;
+		m_isPlayBoss = false;
 		if((int)m_NewAttackTouchEffectMax > 0)
 		{
 			// Closes ten of each pooled touch effect.

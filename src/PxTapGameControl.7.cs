@@ -153,6 +153,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "coin", (long)Math.Min((double)_save.coin, long.MaxValue)), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "gem", (long)(int)_save.gem), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TransCrystal", (long)(double)_save.TransCrystal), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TopTransCrystal", (long)(double)_save.TcCount), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "NowLevel", (long)(int)_save.NowLevel), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "playerLvl", (long)((int)_save.NowLevel + 1)), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "myLv", (long)(int)HeroForm.instance.m_CharacterLV), null);
@@ -235,6 +236,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		}
 		UIUpdateNOW();
 		PXSave.save(true);
+		BeforeReportBattle();
 		yield return StartCoroutine(ExChangeWait(0, 1));
 		while(_color > 0f)
 		{

@@ -54,4 +54,19 @@ public class BossTests
 		Assert.Equal("9 / 10", Play.Label("UI_Control/m_LevelPointLabel"));
 		Assert.True(PXSave.instance.KillBakemonoCount > 10f);
 	}
+
+	[Fact]
+	public void FromStageFiftyABossMayDropASoulItemAndTheStageGoesOn()
+	{
+		Play.NewAccount();
+		UnityEngine.Random.InitState(1);
+		PXSave.instance.NowLevel = 49;
+		HeroForm.instance.m_AttackDamage = 1e40;
+		for (int i = 0; i < 1000 && SoulEquipmentForm.instance.m_NewSolEmItem.Count == 0; i++) Play.Do("tap 1", "wait 0.5");
+		string item = (string)SoulEquipmentForm.instance.m_NewSolEmItem[0];
+		Assert.Equal("getItem " + item, Play.Label("EquipmentEran/m_EmTitle"));
+		int level = PXSave.instance.NowLevel;
+		for (int i = 0; i < 40 && PXSave.instance.NowLevel == level; i++) Play.Do("tap 1", "wait 1");
+		Assert.Equal(level + 1, (int)PXSave.instance.NowLevel);
+	}
 }
