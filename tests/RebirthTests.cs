@@ -44,6 +44,7 @@ public class RebirthTests
 		Play.Do("click StatisticsButton");
 		Assert.Equal("1", Play.Label("AllStatistics/m_ReincarnCount"));
 		Assert.Equal("5", Play.Label("AllStatistics/m_TcCount"));
+		Assert.Equal("0m ", Play.Label("AllStatistics/m_ReincarnLastTime"));
 		Play.Do("click AllStatistics/CloseButton");
 		PXSave.earnCurrency(InGameCurrency.coin, 50);
 		PxTapGameControl.instance.UpdateUI();

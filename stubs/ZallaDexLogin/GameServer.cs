@@ -152,8 +152,8 @@ namespace ZallaDexLogin
 				else if (q.action == StatsAction.set) v = q.amount;
 				else if (q.amount > v) return Fail("not enough " + q.key);
 				else v -= q.amount;
-				// A rebirth (the prestige count rising) takes the player's pets back.
-				if (q.key == "PrestigeCount" && q.amount > playerStats[q.key].AsDouble) { s_State["pets"] = new JSONArray(); PetList = Pets(); }
+				// A rebirth (the prestige count rising) takes the player's pets back and is dated.
+				if (q.key == "PrestigeCount" && q.amount > playerStats[q.key].AsDouble) { s_State["pets"] = new JSONArray(); PetList = Pets(); playerStats["LastTransTime"] = Stamp(ServerTime); }
 				playerStats[q.key].AsDouble = v;
 				return Ok(playerStats[q.key].Value);
 			});
