@@ -105,6 +105,7 @@ public static class Scene
 		{ "CashItem.m_FreeCountTxt", "CashItem.m_FreeValue" }, { "CashItem.m_GemTxt", "CashItem.m_GemValue" },
 		{ "TeachTask.m_CloseBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtnTxt", "TeachTask.m_MessageObj" },
 		{ "TeachTask.m_MissonNameTxt", "TeachTask.m_MessageObj" }, { "TeachTask.m_MissonMessage", "TeachTask.m_MessageObj" },
+		{ "UI_Control.m_BossButtxt", "UI_Control.m_BossBut" }, { "UI_Control.m_BossTimeTxt", "UI_Control.m_BossTimeTxtObj" }, { "UI_Control.m_BossTimeBar", "UI_Control.m_BossTimeTxtObj" },
 	};
 
 	// Arrays whose objects are named by their index, as the code reads the index from the name ("Class.field").
@@ -387,6 +388,8 @@ public static class Scene
 		Opens(ui.m_ServerBuffBtn, Get<ServerBuffActivity>().gameObject);
 		Opens(ui.m_PetWeaponBtn, Get<PetWeapon>().gameObject);
 		Opens(ui.m_DailyBossBtn, s_Made["PxTapGameControl.DailyBossPanel"].gameObject);
+		Opens(Child(ui.m_info.transform, "StatisticsButton"), Get<AllStatistics>().gameObject);
+		OnClick(Child(Get<AllStatistics>(), "ShareButton"), Get<AllStatistics>(), "OnShareClick");
 		foreach (string panel in Hidden)
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
