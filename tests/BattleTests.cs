@@ -66,5 +66,12 @@ public class BattleTests
 		Play.Do("tap 5");
 		Assert.Equal(0d, (double)PXSave.instance.TouchCount);
 		Assert.Equal(1d, (double)PXSave.instance.KillBakemonoCount);
+		// A dead pet (as a boss leaves it) deals nothing.
+		PetForm.instance.m_State[0] = 3;
+		Play.Do("wait 3");
+		hp = HP();
+		Play.Do("wait 2");
+		Assert.Equal("0", Play.Label("m_DPSTxt"));
+		Assert.Equal(hp, HP());
 	}
 }
