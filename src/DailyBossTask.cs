@@ -66,6 +66,11 @@ public class DailyBossTask : MonoBehaviour {
             // Trophy.Length throws.
             ZallaDexLogin.GameServer.trophyQuery(Trophy[(int)PXSave.instance.DailyBoss - 1].TrophyName, OnCollect);
         }
+        else
+        {
+            Loading.Hide();
+            TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
+        }
     }
     void OnCollect(string error, string message){
         if (error == null){
@@ -148,12 +153,20 @@ public class DailyBossTask : MonoBehaviour {
                         PxTapGameControl.instance.m_ItemCashItem07 += reward.amount;
                         PXSave.save(true);
                         break;
+                    default:
+                        Loading.Hide();
+                        break;
                 }
 
                 // This notice is shown for every item reward, including 8 and 9 before their
                 // server callbacks return.
                 TextEffect.Notice(TextLocalization.Language.text("earn") + " [0080DD]" + TextLocalization.Language.text(reward.item) + "[-]");
             }
+        }
+        else
+        {
+            Loading.Hide();
+            TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
         }
     }
 
@@ -170,7 +183,7 @@ public class DailyBossTask : MonoBehaviour {
         UITooltip.Hide();
     }
 
-    void OnEnable()
+    public void OnEnable()
     {
         PanelName.text = TextLocalization.Language.text("dailyboss");
 

@@ -579,6 +579,12 @@ public partial class PxTapGameControl : MonoBehaviour
 		{
 			m_TouchPanel.SetActive(value: true);
 		}
+		// After a daily boss kill the daily boss panel is refreshed, now that the battle is back.
+		if (m_DailyBossUpdate == 1)
+		{
+			m_DailyBossUpdate = 0;
+			m_DailyBossUI.OnEnable();
+		}
 		m_FastLevel = false;
 	}
 

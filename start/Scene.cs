@@ -328,5 +328,8 @@ public static class Scene
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
 		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+		DailyBossTask dailyBoss = Get<PxTapGameControl>().m_DailyBossUI;
+		OnClick(dailyBoss.BossBtn, dailyBoss, "Collect");
+		foreach (TrophyBossButt row in dailyBoss.buttons) row.Btn = (CheckinButt)Make(typeof(CheckinButt), "Btn", row.transform, false);
 	}
 }
