@@ -263,6 +263,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		// curve value.
 		m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = 1;
 		m_Clontrol.m_BakemonoHPUI.SetActive(true);
+		m_Clontrol.m_ExitWeekBut.SetActive(m_WeekOrActivity == 0);
 		//プレイヤーが出ている時	最初は有効化だけOFF		同時に撮影で反応なくすため入れる
 		if(!m_isEditEM)		{m_TouchPanel.SetActive(true);}
 	}
@@ -589,6 +590,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		//UIを表示させて・・・表示物設定に直す
 		m_Clontrol.m_BotUI.gameObject.SetActive(true);				//UIの表示
 		m_Clontrol.m_DailyBossBtn.SetActive(true);					//デイリークエストのボタン表示
+		if(m_RankisStart == 1 && PXSave.instance.ReincarnCount > 0.0) m_Clontrol.m_RankBtn.SetActive(true);	//the rank button hidden on entering
 		// The server buff button shows only between the start and end dates held in localisation
 		// text. A value that cannot be parsed throws here.
 		if(GameServer.ServerTime > Convert.ToDateTime(TextLocalization.Language.text("ServerBuffStart")) && GameServer.ServerTime < Convert.ToDateTime(TextLocalization.Language.text("ServerBuffEnd"))) m_Clontrol.m_ServerBuffBtn.SetActive(true);		//サーバーバフのボタン表示

@@ -41,7 +41,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		bool _isTonTon = GameServer.ServerTime < m_CashSkillBakemonoTonTonOverTime;
 		if(_isTonTon)
 			_multiple *= 2f;
-		double _damage = HeroForm.instance.GetAllTouchDamage();
+		//週王與活動王: 以挑戰畫面的攻擊力(含所用CP的倍率)攻擊
+		double _damage = !m_WeekOrActivityBossScene ? HeroForm.instance.GetAllTouchDamage() : m_WeekOrActivity == 0 ? m_WeekBossUI.m_DMG * m_WeekBossUI.GetDmgMultiple(m_WeekBossUI.m_UseCP) : m_ActivityBossUI.m_DMG * m_ActivityBossUI.GetDmgMultiple(m_ActivityBossUI.m_UseCP);
 
 		m_NowBakemono.Damage(0, _damage, _multiple, _isCrit, _isTonTon, false, false);
 		m_BossHP = m_NowBakemono.m_HP;

@@ -779,7 +779,7 @@ public class WeekBossPanel : MonoBehaviour
 			JSONClass m_CPInfo = (JSONClass)JSONClass.Parse(m_SC["info"]["cpInfo"].ToString());	
 			m_CP				=	m_CPInfo["cp"].AsInt;
 			m_CPMax				=	m_CPInfo["cpmax"].AsInt;
-			m_CPExpbar.value = m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
+			m_CPExpbar.value = m_CPMax >= 10? 1:m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
 			NguiUtil.SetText(m_CPLv, "Lv." + m_CPMax);
 			m_CPValue.text	 	=	m_CP +" / "+ m_CPMax;
 			// Each call starts another countdown, and countdowns already running are not stopped
@@ -889,7 +889,7 @@ public class WeekBossPanel : MonoBehaviour
 			JSONClass m_CPInfo = (JSONClass)JSONClass.Parse(m_SC["info"]["cpInfo"].ToString());	
 			m_CP				=	m_CPInfo["cp"].AsInt;
 			m_CPMax				=	m_CPInfo["cpmax"].AsInt;
-			m_CPExpbar.value = m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
+			m_CPExpbar.value = m_CPMax >= 10? 1:m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
 			NguiUtil.SetText(m_CPLv, "Lv." + m_CPMax);
 			m_CPValue.text	 	=	m_CP +" / "+ m_CPMax;
 			if(m_CPInfo != null)

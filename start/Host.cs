@@ -55,6 +55,13 @@ public static class Host
 				GameObject from = Need(words, 2, i_out);
 				if (from != null) Swipe(from.transform.position, words.Length > 2 ? Find(words[2]) : null);
 				break;
+			case "scroll":
+				string[] by = words.Length > 2 ? words[2].Split(' ') : new string[0];
+				GameObject view = Need(words, 2, i_out);
+				UIPanel clip = view == null ? null : view.GetComponent<UIPanel>();
+				if (clip != null && by.Length == 2) Scroll(clip, new Vector2(float.Parse(by[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(by[1], System.Globalization.CultureInfo.InvariantCulture)));
+				else if (view != null) i_out.WriteLine("scroll: a scroll view's panel and DX DY are needed");
+				break;
 			case "show":
 				GameObject at = words.Length > 1 ? Need(words, 2, i_out) : null;
 				if (words.Length > 1 && at == null) break;
@@ -98,6 +105,15 @@ public static class Host
 			Engine.Step();
 		}
 		Input.SetPointer(end, false);
+		Engine.Step();
+	}
+
+	// A finger drags a scroll view's content by i_by pixels: as NGUI's UIScrollView does, the panel moves with it
+	// and its clip offset the other way, showing what lies beyond.
+	public static void Scroll(UIPanel i_panel, Vector2 i_by)
+	{
+		i_panel.transform.localPosition += new Vector3(i_by.x, i_by.y, 0);
+		i_panel.clipOffset -= i_by;
 		Engine.Step();
 	}
 

@@ -62,11 +62,13 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"WeekBossPanel.m_Panel", "ActivityBossPanel.m_Panel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
 	static readonly Dictionary<string, string> InPanel = new Dictionary<string, string> {
 		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
+		{ "PxTapGameControl.m_WeekBossUI", "DailyBossPanel" }, { "PxTapGameControl.m_ActivityBossUI", "DailyBossPanel" },
 	};
 
 	// Fields whose object carries more components ("Class.field").
@@ -188,7 +190,7 @@ public static class Scene
 				else
 				{
 					if (Under.TryGetValue(key, out panel)) parent = s_Made[panel];
-					if (InPanel.TryGetValue(key, out panel)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); s_Made[cls + "." + panel] = parent; }
+					if (InPanel.TryGetValue(key, out panel) && !s_Made.TryGetValue(cls + "." + panel, out parent)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); s_Made[cls + "." + panel] = parent; }
 					made = Make(ft, f.Name, parent, true);
 				}
 				Type[] carry;
@@ -234,14 +236,14 @@ public static class Scene
 
 	static bool IsSerializableClass(Type t)
 	{
-		return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
-			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && t.GetConstructor(Type.EmptyTypes) != null;
+		return (t.IsClass || t.IsValueType && !t.IsPrimitive && !t.IsEnum) && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(string) && t.Namespace == null
+			&& !typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null);
 	}
 
 	static bool IsEmpty(object v)
 	{
 		UnityEngine.Object o = v as UnityEngine.Object;
-		return v == null || (o is UnityEngine.Object && o == null);
+		return v == null || (o is UnityEngine.Object && o == null) || (v.GetType().IsValueType && v.Equals(Activator.CreateInstance(v.GetType())));
 	}
 
 	static object Make(Type t, string name, Transform parent, bool share)
@@ -331,5 +333,27 @@ public static class Scene
 		DailyBossTask dailyBoss = Get<PxTapGameControl>().m_DailyBossUI;
 		OnClick(dailyBoss.BossBtn, dailyBoss, "Collect");
 		foreach (TrophyBossButt row in dailyBoss.buttons) row.Btn = (CheckinButt)Make(typeof(CheckinButt), "Btn", row.transform, false);
+
+		// The boss quest panel's tabs: the daily boss, the weekly boss lobby, the activity boss lobby; a lobby's challenge
+		// button stands in its content, each boss row in an object of its own.
+		PxTapGameControl game = Get<PxTapGameControl>();
+		GameObject[] pages = { dailyBoss.gameObject, game.m_WeekBossUI.gameObject, game.m_ActivityBossUI.gameObject };
+		ButtonRadioSwitchPanel[] tabs = new ButtonRadioSwitchPanel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			tabs[i] = Child(s_Made["PxTapGameControl.DailyBossPanel"], new[] { "DailyTab", "WeekTab", "ActivityTab" }[i]).AddComponent<ButtonRadioSwitchPanel>();
+			tabs[i].m_Panel = pages[i];
+			tabs[i].m_Group = tabs;
+		}
+		ui.m_EnterWeekBut.transform.parent = game.m_WeekBossUI.m_Panel.transform;
+		ui.m_EnterActivityBut.transform.parent = game.m_ActivityBossUI.m_Panel.transform;
+		for (int i = 0; i < 6; i++)
+		{
+			WeekBossPanel.WBBossDate w = game.m_WeekBossUI.m_WBBossDate[i];
+			ActivityBossPanel.ABBossDate a = game.m_ActivityBossUI.m_ABBossDate[i];
+			Transform wRow = Child(game.m_WeekBossUI, "Boss" + (i + 1)).transform, aRow = Child(game.m_ActivityBossUI, "Boss" + (i + 1)).transform;
+			foreach (Component c in new Component[] { w.Name, w.BossIcon, w.HPValue, w.HPBar }) c.transform.parent = wRow;
+			foreach (Component c in new Component[] { a.Name, a.BossIcon, a.HPValue, a.HPBar }) c.transform.parent = aRow;
+		}
 	}
 }

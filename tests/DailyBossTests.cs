@@ -8,7 +8,8 @@ public class DailyBossTests
 	static void KillDailyBoss(params string[] during)
 	{
 		HeroForm.instance.m_AttackDamage = 1e6;
-		Play.Do("tap 1", "wait 4", "click m_EnterDailyBut", "wait 8");
+		Play.Do("tap 1", "wait 4", "click m_EnterDailyBut", "wait 4");
+		for (int i = 0; i < 20 && !Host.Find("m_ExitDailyBut").activeInHierarchy; i++) Play.Do("wait 1");
 		Assert.Equal("Daily", Play.Label("UI_Control/m_LevelLabel"));
 		Play.Do(during);
 		Play.Do("tap 3", "wait 8");

@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using SimpleJSON;
+using UnityEngine;
+using ZallaDexLogin;
+using Xunit;
+
+public class WeekBossTests
+{
+	static bool Shown(string i_path)
+	{
+		return Host.Find(i_path).activeInHierarchy;
+	}
+
+	// The weekly boss lobby: the boss quest panel's second tab.
+	static void OpenLobby()
+	{
+		Play.Do("click m_DailyBossBtn", "click WeekTab", "wait 1");
+	}
+
+	// Enters the chosen boss's fight and waits for it to walk in (the run-away button comes with the fight).
+	static void Fight()
+	{
+		Play.Do("click m_EnterWeekBut", "click m_YesBtn", "wait 4");
+		for (int i = 0; i < 20 && !Shown("m_ExitWeekBut"); i++) Play.Do("wait 1");
+		Assert.Equal("Week", Play.Label("UI_Control/m_LevelLabel"));
+	}
+
+	[Fact]
+	public void TwoBossesAreFoughtWithOneAndThreePointsOneRunFromOneKilled()
+	{
+		Play.NewAccount();
+		OpenLobby();
+		Assert.Equal("39.0K / 39.0K", Play.Label("Boss1/HPValue"));
+		Assert.Equal("3 / 3", Play.Label("m_WeekBossUI/m_CPValue"));
+		Play.Do("scroll m_BossScrollView -700 0");
+		Assert.Equal("x10", Play.Label("m_WBItemTcCount"));
+		Fight();
+		Assert.True(Shown("m_ExitWeekBut"));
+		Play.Do("tap 20", "wait 2");
+		string hp = Play.Label("UI_Control/m_BakemonoHP");
+		Assert.NotEqual("420K HP", hp);
+		Play.Do("click m_ExitWeekBut", "wait 3");
+		Assert.False(Shown("m_ExitWeekBut"));
+		Assert.Equal("cohtap823", Play.Label("m_WeekBossResultsUI/m_TitleTxt"));
+		Assert.Equal("2 / 3", Play.Label("m_WeekBossResultsUI/m_CPValueTxt"));
+		Play.Do("click m_BackBtn", "wait 6");
+		Assert.Equal("1", Play.Label("UI_Control/m_LevelLabel"));
+
+		OpenLobby();
+		Assert.Equal(hp.Replace(" HP", " / 420K"), Play.Label("Boss2/HPValue"));
+		Play.Do("scroll m_BossScrollView 700 0", "click m_UseCP3Btn", "click m_EnterWeekBut");
+		Assert.Equal("30 gem", Play.Label("ConfirmationWindow/m_CostTxt"));
+		Play.Do("click m_YesBtn", "wait 2");
+		Assert.Equal("3 / 3", Play.Label("m_WeekBossUI/m_CPValue"));
+		Assert.Equal("5", Play.Label("UI_Control/m_GemLabel"));
+		Assert.Equal("Attack 250", Play.Label("m_WBAttack"));
+		Fight();
+		Play.Do("tap 160", "wait 11");
+		Assert.Equal("cohtap822", Play.Label("m_WeekBossResultsUI/m_TitleTxt"));
+		Assert.Equal("0 / 3", Play.Label("m_WeekBossResultsUI/m_CPValueTxt"));
+
+		Play.Do("click m_BackBtn", "wait 6");
+		OpenLobby();
+		Play.Do("click m_UseCP5Btn");
+		Assert.Equal("cohtap808", Play.Label("TextEffect/m_NoticeTxt"));
+		Assert.Equal("Attack 50", Play.Label("m_WBAttack"));
+	}
+
+	[Fact]
+	public void TheRankButtonHiddenForTheFightComesBackAfterIt()
+	{
+		Play.NewAccount();
+		PxTapGameControl.instance.m_RankisStart = 1;
+		PXSave.instance.ReincarnCount = 1;
+		PxTapGameControl.instance.m_Clontrol.m_RankBtn.SetActive(true);
+		OpenLobby();
+		Fight();
+		Assert.False(Shown("m_RankBtn"));
+		Play.Do("click m_ExitWeekBut", "wait 3", "click m_BackBtn", "wait 6");
+		Assert.True(Shown("m_RankBtn"));
+	}
+
+	[Fact]
+	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
+	{
+		Play.NewAccount();
+		string file = Path.Combine(Path.GetDirectoryName(PlayerPrefs.FilePath), "GameServer.json");
+		JSONNode state = JSON.Parse(File.ReadAllText(file));
+		state["challenge"] = JSON.Parse("{\"cp\":0,\"cpmax\":10,\"cpxp\":5,\"next\":\"" + GameServer.ServerTime.AddMinutes(30).ToString("yyyy-MM-dd HH:mm:ss") + "\"}");
+		File.WriteAllText(file, state.ToString());
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5");
+		OpenLobby();
+		UIProgressBar bar = PxTapGameControl.instance.m_WeekBossUI.m_CPExpbar;
+		Assert.Equal(1f, bar.value);
+		GameServer.TestOnlyClockOffset = TimeSpan.FromMinutes(31);
+		try
+		{
+			Play.Do("wait 2");
+			Assert.Equal("1 / 10", Play.Label("m_WeekBossUI/m_CPValue"));
+			Assert.Equal(1f, bar.value);
+			Play.Do("click m_AddCPValue", "click m_YesBtn", "wait 2");
+			Assert.Equal("10 / 10", Play.Label("m_WeekBossUI/m_CPValue"));
+			Assert.Equal(1f, bar.value);
+		}
+		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+	}
+}
