@@ -751,7 +751,7 @@ public class ActivityBossPanel : MonoBehaviour
             m_CP = cpInfo["cp"].AsInt;
             m_CPMax = cpInfo["cpmax"].AsInt;
 
-            m_CPExpbar.value = cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
+            m_CPExpbar.value = m_CPMax >= 10 ? 1 : cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
             m_CPLv.SetText("Lv." + m_CPMax);
             m_CPValue.text = m_CP + " / " + m_CPMax;
             if (cpInfo != null)
@@ -900,9 +900,7 @@ public class ActivityBossPanel : MonoBehaviour
             m_CP = cpInfo["cp"].AsInt;
             m_CPMax = cpInfo["cpmax"].AsInt;
 
-            // No CP-max guard is applied here, unlike OnCheckServerWB, which pins the bar to full
-            // at level 10 or higher.
-            m_CPExpbar.value = cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
+            m_CPExpbar.value = m_CPMax >= 10 ? 1 : cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
             m_CPLv.SetText("Lv." + m_CPMax);
             m_CPValue.text = m_CP + " / " + m_CPMax;
             if (cpInfo != null)

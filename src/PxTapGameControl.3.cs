@@ -264,6 +264,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = 1;
 		m_Clontrol.m_BakemonoHPUI.SetActive(true);
 		m_Clontrol.m_ExitWeekBut.SetActive(m_WeekOrActivity == 0);
+		m_Clontrol.m_ExitActivityBut.SetActive(m_WeekOrActivity == 1);
 		//プレイヤーが出ている時	最初は有効化だけOFF		同時に撮影で反応なくすため入れる
 		if(!m_isEditEM)		{m_TouchPanel.SetActive(true);}
 	}

@@ -143,6 +143,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			{
 				m_TouchPanel.SetActive(false);
 				m_Clontrol.m_ExitWeekBut.SetActive(false);
+				m_Clontrol.m_ExitActivityBut.SetActive(false);
 				// A weekly or activity kill records the boss's full HP as total damage.
 				m_TotalDMG = m_WeekOrActivity == 0 ? m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP : m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP;
 				m_WeekOrActivityBossScene = false;
@@ -353,6 +354,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				else if(m_WeekOrActivityBossScene == true)
 				{
 					m_Clontrol.m_ExitWeekBut.SetActive(false);
+					m_Clontrol.m_ExitActivityBut.SetActive(false);
 					m_WBKill = false;
 					m_WeekOrActivityBossScene = false;
 					WoolControl.Set(1f);

@@ -521,6 +521,7 @@ public partial class PxTapGameControl : MonoBehaviour
         m_TouchPanel.SetActive(false);
         m_Clontrol.m_ExitDailyBut.SetActive(false);
         m_Clontrol.m_ExitWeekBut.SetActive(false);
+        m_Clontrol.m_ExitActivityBut.SetActive(false);
         m_Clontrol.m_BossBut.SetActive(false);
         m_Clontrol.m_BossTimeTxtObj.SetActive(false);
 

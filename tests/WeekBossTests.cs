@@ -7,22 +7,22 @@ using Xunit;
 
 public class WeekBossTests
 {
-	static bool Shown(string i_path)
+	internal static bool Shown(string i_path)
 	{
 		return Host.Find(i_path).activeInHierarchy;
 	}
 
-	// The weekly boss lobby: the boss quest panel's second tab.
-	static void OpenLobby()
+	// The weekly boss lobby: the boss quest panel's second tab (the activity boss lobby is the third).
+	internal static void OpenLobby(string i_tab = "WeekTab")
 	{
-		Play.Do("click m_DailyBossBtn", "click WeekTab", "wait 1");
+		Play.Do("click m_DailyBossBtn", "click " + i_tab, "wait 1");
 	}
 
 	// Enters the chosen boss's fight and waits for it to walk in (the run-away button comes with the fight).
-	static void Fight()
+	internal static void Fight(string i_kind = "Week")
 	{
-		Play.Do("click m_EnterWeekBut", "click m_YesBtn", "wait 4");
-		for (int i = 0; i < 20 && !Shown("m_ExitWeekBut"); i++) Play.Do("wait 1");
+		Play.Do("click m_Enter" + i_kind + "But", "click m_YesBtn", "wait 4");
+		for (int i = 0; i < 20 && !Shown("m_Exit" + i_kind + "But"); i++) Play.Do("wait 1");
 		Assert.Equal("Week", Play.Label("UI_Control/m_LevelLabel"));
 	}
 
@@ -84,6 +84,12 @@ public class WeekBossTests
 	[Fact]
 	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
 	{
+		TopPointLevel("WeekTab", "m_WeekBossUI");
+	}
+
+	// At the top CP level (10) the lobby's bar is full, after a point comes back and after a refill.
+	internal static void TopPointLevel(string i_tab, string i_lobby)
+	{
 		Play.NewAccount();
 		string file = Path.Combine(Path.GetDirectoryName(PlayerPrefs.FilePath), "GameServer.json");
 		JSONNode state = JSON.Parse(File.ReadAllText(file));
@@ -91,17 +97,17 @@ public class WeekBossTests
 		File.WriteAllText(file, state.ToString());
 		Play.Start();
 		Play.Do("click LoginButton", "wait 5");
-		OpenLobby();
-		UIProgressBar bar = PxTapGameControl.instance.m_WeekBossUI.m_CPExpbar;
+		OpenLobby(i_tab);
+		UIProgressBar bar = Host.Find(i_lobby + "/m_CPExpbar").GetComponent<UIProgressBar>();
 		Assert.Equal(1f, bar.value);
 		GameServer.TestOnlyClockOffset = TimeSpan.FromMinutes(31);
 		try
 		{
 			Play.Do("wait 2");
-			Assert.Equal("1 / 10", Play.Label("m_WeekBossUI/m_CPValue"));
+			Assert.Equal("1 / 10", Play.Label(i_lobby + "/m_CPValue"));
 			Assert.Equal(1f, bar.value);
 			Play.Do("click m_AddCPValue", "click m_YesBtn", "wait 2");
-			Assert.Equal("10 / 10", Play.Label("m_WeekBossUI/m_CPValue"));
+			Assert.Equal("10 / 10", Play.Label(i_lobby + "/m_CPValue"));
 			Assert.Equal(1f, bar.value);
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
