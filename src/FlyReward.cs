@@ -218,11 +218,11 @@ public class FlyReward : MonoBehaviour {
             //もし習得していたら順次更新し一周したら中止する
             int l_CheckC = l_Skill;
             // States 2 and 4 mean the skill can't be buffed; step to the next skill, wrapping from
-            // 4 to 2, and give up on returning to the start.
+            // 4 to 1, and give up on returning to the start.
             while (HeroSkillForm.GetSkillState(l_Skill) == 2 || HeroSkillForm.GetSkillState(l_Skill) == 4) {
                 if (l_Skill == 4)
                 {
-                    l_Skill = 2;
+                    l_Skill = 1;
                 }
                 else
                 {
@@ -245,7 +245,6 @@ public class FlyReward : MonoBehaviour {
         }
         else if (l_result > m_addSkill && l_result <= m_addSkill + m_addCoin) {
             double l_per;
-            // The displayed string uses the unboosted amount, while SetCoin gets the boosted one.
             double l_BossMoney = System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10d);
             // Spray count is the ceiled amount, capped at 6; e.g. m_BossMoney 0.25 gives 3 coins.
             if (l_BossMoney < 6){
@@ -255,7 +254,7 @@ public class FlyReward : MonoBehaviour {
                 l_per = 6;
             }
             double l_amount = (PetForm.GetPetSkillCoin() + HeroForm.instance.m_AddCoinServerBuff);
-            string l_getStr = ACValue.instance.SetString(l_BossMoney);
+            string l_getStr = ACValue.instance.SetString(l_BossMoney * (1 + (l_amount/100)));
             
             SprayCGValue.instance.SetCoin((int)l_per,l_BossMoney * (1 + (l_amount/100)),GetBakemonoPosition());
             FloatTextPanel.FloatShow(l_getStr,20,1,new Vector3(0,200,0),3f,2f);
@@ -288,10 +287,10 @@ public class FlyReward : MonoBehaviour {
             //もし習得していたら順次更新し一周したら中止する
             int l_CheckC = l_Skill;
             while (HeroSkillForm.GetSkillState(l_Skill) == 2 || HeroSkillForm.GetSkillState(l_Skill) == 4) {
-                // Here the wrap goes from 5 to 2, so skill 5 is also checked for being owned.
+                // Here the wrap goes from 5 to 1, so skill 5 is also checked for being owned.
                 if (l_Skill == 5)
                 {
-                    l_Skill = 2;
+                    l_Skill = 1;
                 }
                 else
                 {

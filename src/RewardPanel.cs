@@ -62,7 +62,7 @@ public class RewardPanel : MonoBehaviour {
 
     void OnSeeClick(GameObject go)
     {
-        AdsController.instance.showUnityAd();    
+        AdsController.instance.showUnityAd(Collect);    
     }
 
     /// <summary>
@@ -79,10 +79,10 @@ public class RewardPanel : MonoBehaviour {
                 m_SkillUI.SetActive(true);
                 m_CoinUI.SetActive(false);
                 m_GemUI.SetActive(false);
-                // Shown duration is half of skill 5's duration after the artifact cooldown percent
-                // reduction.
-                m_SkillTimeTxt.text = Language.text("cohtap021") + ":" + (HeroSkillForm.GetDurationTime(5) * (1 - ArtifactForm.instance.m_Skill6_CD / 100) / 2).ToString() + Language.text("sec");
-                m_SkillMsgTxt.text = Language.text("cohtap015") + Mathf.Floor(200 * HeroSkillForm.instance.m_HeroAddition[PxTapGameControl.instance.m_Character]) + Language.text("cohtap016");
+                // Shown duration is half of skill 5's duration after the artifact duration percent
+                // bonus, as the buff runs it (HeroSkill.Buff6).
+                m_SkillTimeTxt.text = Language.text("cohtap021") + ":" + (HeroSkillForm.GetDurationTime(5) * (1 + ArtifactForm.instance.m_Skill6_HT / 100) / 2).ToString() + Language.text("sec");
+                m_SkillMsgTxt.text = Language.text("cohtap015") + Mathf.Floor(200 * HeroSkillForm.instance.m_HeroAddition[5]) + Language.text("cohtap016");
                 break;
             case "coin":
                 m_CoinUI.SetActive(true);

@@ -120,8 +120,12 @@ public static class Host
 	public static void Click(GameObject go)
 	{
 		if (go == null) return;
+		// As Unity does for the collider under the pointer, the press and release also bring OnMouseDown and OnMouseUp.
+		bool mouse = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled;
 		UICamera.Notify(go, "OnPress", true);
+		if (mouse && go.activeInHierarchy) go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 		UICamera.Notify(go, "OnPress", false);
+		if (mouse && go.activeInHierarchy) go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 		UICamera.Notify(go, "OnClick", null);
 		Engine.Step();
 	}

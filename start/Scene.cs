@@ -38,7 +38,7 @@ public static class Scene
 		{ "PetItem.m_SkillSprite", 8 }, { "HeroSkill.m_BuffIcon", 5 }, { "HeroSkill.m_BuffSkill", 5 }, { "HeroSkill.m_BuffTimeTxt", 5 },
 		{ "NewAttackItem.m_ItemBtns", 3 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "PxTapGameControl.m_BossBirthPos", 2 },
 		{ "PxTapGameControl.m_FlyReward", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 }, { "ServerBuffActivity.m_Item", 3 },
-		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
+		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 9 },
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
 		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
 	};
@@ -87,6 +87,7 @@ public static class Scene
 	// Values set in the inspector that the code needs ("Class.field").
 	static readonly Dictionary<string, object> Values = new Dictionary<string, object> {
 		{ "FloatTextPanel.m_MaxCount", 20 },
+		{ "FlyReward.m_addSkill", 30f }, { "FlyReward.m_addCoin", 50f }, { "FlyReward.m_addGem", 20f },
 	};
 
 	static Dictionary<Type, Component> s_Shared = new Dictionary<Type, Component>();
@@ -326,6 +327,7 @@ public static class Scene
 		Opens(ui.m_ServerBuffBtn, Get<ServerBuffActivity>().gameObject);
 		Opens(ui.m_PetWeaponBtn, Get<PetWeapon>().gameObject);
 		Opens(ui.m_DailyBossBtn, s_Made["PxTapGameControl.DailyBossPanel"].gameObject);
+		Get<PxTapGameControl>().m_RewardPanelUI.m_CloseBtn.AddComponent<CloseParentBG>();
 		foreach (string panel in Hidden)
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
@@ -355,5 +357,22 @@ public static class Scene
 			foreach (Component c in new Component[] { w.Name, w.BossIcon, w.HPValue, w.HPBar }) c.transform.parent = wRow;
 			foreach (Component c in new Component[] { a.Name, a.BossIcon, a.HPValue, a.HPBar }) c.transform.parent = aRow;
 		}
+
+		// The flying reward creatures: each is tapped through its collider (FlyRewardButton) and shows its art.
+		foreach (FlyReward fly in game.m_FlyReward)
+		{
+			fly.m_Bakemono.AddComponent<FlyRewardButton>().m_Reward = fly;
+			fly.m_Bakemono.GetComponent<UISprite>().spriteName = "RewardBird";
+		}
+		Blank(Get<VideoSwitch>().gameObject);
+		// The spray's gem and crystal flyers are objects of their own (hidden until sprayed), crediting their own
+		// currency (coins are category 0).
+		SprayCGValue spray = Get<SprayCGValue>();
+		spray.m_GemObj = (BezierLine)Make(typeof(BezierLine), "m_GemObj", spray.transform, false);
+		spray.m_AFObj = (BezierLine)Make(typeof(BezierLine), "m_AFObj", spray.transform, false);
+		spray.m_GemObj.m_Category = 1;
+		spray.m_AFObj.m_Category = 2;
+		spray.m_GemObj.gameObject.SetActive(false);
+		spray.m_AFObj.gameObject.SetActive(false);
 	}
 }
