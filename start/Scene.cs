@@ -82,6 +82,8 @@ public static class Scene
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_EquipmentField", "UI_Control.m_FeaturesPanelUI" },
+		{ "RewardPanel.m_SkillTimeTxt", "RewardPanel.m_SkillUI" }, { "RewardPanel.m_SkillMsgTxt", "RewardPanel.m_SkillUI" },
+		{ "RewardPanel.m_CoinTxt", "RewardPanel.m_CoinUI" }, { "RewardPanel.m_GemTxt", "RewardPanel.m_GemUI" },
 	};
 
 	// Values set in the inspector that the code needs ("Class.field").

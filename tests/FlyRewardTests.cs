@@ -40,12 +40,12 @@ public class FlyRewardTests
 		Play.NewAccount();
 		Weights(0, 0, 1);
 		TapCreature();
-		Assert.Equal("getGem1 ~ 10", Play.Label("m_RewardPanelUI/m_GemTxt"));
+		Assert.Equal("getGem1 ~ 10", Play.Label("m_GemUI/m_GemTxt"));
 		Assert.False(WeekBossTests.Shown("m_RewardPanelUI/m_CollectBtn"));
 		Play.Do("click m_RewardPanelUI/m_SeeBtn", "wait 1");
 		Assert.True(WeekBossTests.Shown("m_RewardPanelUI/m_CollectBtn"));
 		Assert.False(WeekBossTests.Shown("m_RewardPanelUI/m_SeeBtn"));
-		int gems = int.Parse(Play.Label("m_RewardPanelUI/m_GemTxt").Substring("getGem".Length));
+		int gems = int.Parse(Play.Label("m_GemUI/m_GemTxt").Substring("getGem".Length));
 		Assert.InRange(gems, 1, 10);
 		Play.Do("click m_RewardPanelUI/m_CollectBtn", "wait 5");
 		Assert.Equal((35 + gems).ToString(), Play.Label("UI_Control/m_GemLabel"));
@@ -63,8 +63,8 @@ public class FlyRewardTests
 		HeroSkillForm.instance.m_HeroAddition[5] = 1.5f;
 		Weights(1, 0, 0);
 		TapCreature();
-		Assert.Equal("cohtap021:" + (HeroSkillForm.GetDurationTime(5) * 1.2f / 2).ToString() + TextLocalization.Language.text("sec"), Play.Label("m_RewardPanelUI/m_SkillTimeTxt"));
-		Assert.Equal("cohtap015300cohtap016", Play.Label("m_RewardPanelUI/m_SkillMsgTxt"));
+		Assert.Equal("cohtap021:" + (HeroSkillForm.GetDurationTime(5) * 1.2f / 2).ToString() + TextLocalization.Language.text("sec"), Play.Label("m_SkillUI/m_SkillTimeTxt"));
+		Assert.Equal("cohtap015300cohtap016", Play.Label("m_SkillUI/m_SkillMsgTxt"));
 		Play.Do("click m_RewardPanelUI/m_SeeBtn", "wait 1", "click m_RewardPanelUI/m_CollectBtn");
 		Assert.Equal(300, PxTapGameControl.instance.m_TouchCoin);
 	}
