@@ -72,6 +72,13 @@ public static class Host
 				if (dragged != null && to.Length == 2) Drag(dragged, new Vector3(float.Parse(to[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(to[1], System.Globalization.CultureInfo.InvariantCulture), 0));
 				else if (dragged != null) i_out.WriteLine("drag: a screen point X Y is needed");
 				break;
+			case "scroll":
+				string[] by = words.Length > 2 ? words[2].Split(' ') : new string[0];
+				GameObject view = Need(words, 2, i_out);
+				UIPanel clip = view == null ? null : view.GetComponent<UIPanel>();
+				if (clip != null && by.Length == 2) Scroll(clip, new Vector2(float.Parse(by[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(by[1], System.Globalization.CultureInfo.InvariantCulture)));
+				else if (view != null) i_out.WriteLine("scroll: a scroll view's panel and DX DY are needed");
+				break;
 			case "show":
 				GameObject at = words.Length > 1 ? Need(words, 2, i_out) : null;
 				if (words.Length > 1 && at == null) break;
@@ -155,6 +162,15 @@ public static class Host
 		float w = Screen.width, h = Screen.height, size = cam.orthographicSize;
 		Vector3 c = cam.transform.position;
 		return new Vector3(((i_world.x - c.x) / (size * w / h) + 1f) * w / 2f, ((i_world.y - c.y) / size + 1f) * h / 2f, 0f);
+	}
+
+	// A finger drags a scroll view's content by i_by pixels: as NGUI's UIScrollView does, the panel moves with it
+	// and its clip offset the other way, showing what lies beyond.
+	public static void Scroll(UIPanel i_panel, Vector2 i_by)
+	{
+		i_panel.transform.localPosition += new Vector3(i_by.x, i_by.y, 0);
+		i_panel.clipOffset -= i_by;
+		Engine.Step();
 	}
 
 	// NGUI's press, release and click; an object with a collider on also gets Unity's OnMouseDown and OnMouseUp.

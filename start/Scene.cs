@@ -43,7 +43,7 @@ public static class Scene
 		{ "PetItem.m_SkillSprite", 8 }, { "HeroSkill.m_BuffIcon", 5 }, { "HeroSkill.m_BuffSkill", 5 }, { "HeroSkill.m_BuffTimeTxt", 5 },
 		{ "NewAttackItem.m_ItemBtns", 3 }, { "NewAttackItem.m_ItemBtnLock", 3 }, { "PxTapGameControl.m_BossBirthPos", 2 },
 		{ "PxTapGameControl.m_FlyReward", 2 }, { "ServerBuffActivity.m_BuffTxt", 3 }, { "ServerBuffActivity.m_Item", 3 },
-		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 8 },
+		{ "EquipmentShop.m_Item", 8 }, { "EarnEquipment.m_Item", 12 }, { "FloatTextPanel.m_DmgColors", 9 },
 		{ "HeroEquipmentStock.m_EqBtn", 6 }, { "TrophyButt.TaskProgress", 5 }, { "DailyButt.MissonProgress", 5 },
 		{ "UI_Control.m_BakemonoNewAttackUI", 3 }, { "DailyBossTask.buttons", 7 }, { "OtherItemField.m_Item", 7 }, { "ActivityBossPanel.m_ABBossDate", 6 }, { "WeekBossPanel.m_WBBossDate", 6 },
 		{ "AFBuyItem.m_AFItem", 30 },
@@ -76,11 +76,13 @@ public static class Scene
 		"UI_Control.m_MapEditPanel",
 		"GuildListPanel.createPanel", "GuildListPanel.detailsPanel",
 		"RankState.m_IsGotoRankPanel",
+		"WeekBossPanel.m_Panel", "ActivityBossPanel.m_Panel",
 	};
 
 	// Fields whose object stands inside a panel object of its own ("Class.field" -> the panel's name).
 	static readonly Dictionary<string, string> InPanel = new Dictionary<string, string> {
 		{ "PxTapGameControl.m_DailyBossUI", "DailyBossPanel" },
+		{ "PxTapGameControl.m_WeekBossUI", "DailyBossPanel" }, { "PxTapGameControl.m_ActivityBossUI", "DailyBossPanel" },
 	};
 
 	// Fields whose object carries more components ("Class.field"), and Resources prefabs by their class ("Class").
@@ -106,6 +108,8 @@ public static class Scene
 		{ "TeachTask.m_CloseBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtn", "TeachTask.m_MessageObj" }, { "TeachTask.m_CollectBtnTxt", "TeachTask.m_MessageObj" },
 		{ "TeachTask.m_MissonNameTxt", "TeachTask.m_MessageObj" }, { "TeachTask.m_MissonMessage", "TeachTask.m_MessageObj" },
 		{ "UI_Control.m_BossButtxt", "UI_Control.m_BossBut" }, { "UI_Control.m_BossTimeTxt", "UI_Control.m_BossTimeTxtObj" }, { "UI_Control.m_BossTimeBar", "UI_Control.m_BossTimeTxtObj" },
+		{ "RewardPanel.m_SkillTimeTxt", "RewardPanel.m_SkillUI" }, { "RewardPanel.m_SkillMsgTxt", "RewardPanel.m_SkillUI" },
+		{ "RewardPanel.m_CoinTxt", "RewardPanel.m_CoinUI" }, { "RewardPanel.m_GemTxt", "RewardPanel.m_GemUI" },
 	};
 
 	// Arrays whose objects are named by their index, as the code reads the index from the name ("Class.field").
@@ -118,6 +122,7 @@ public static class Scene
 		{ "FloatTextPanel.m_MaxCount", 20 },
 		{ "SoulEquipmentMapEdit.m_Speed", 1.5f },
 		{ "URLOpenButton.AndroidURL", "https://www.studio-games.example/" },
+		{ "FlyReward.m_addSkill", 30f }, { "FlyReward.m_addCoin", 50f }, { "FlyReward.m_addGem", 20f },
 	};
 
 	// Where a field's object stands in its parent, as placed in the inspector ("Class.field").
@@ -233,7 +238,7 @@ public static class Scene
 				else
 				{
 					if (Under.TryGetValue(key, out panel)) parent = s_Made[panel];
-					if (InPanel.TryGetValue(key, out panel)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); s_Made[cls + "." + panel] = parent; }
+					if (InPanel.TryGetValue(key, out panel) && !s_Made.TryGetValue(cls + "." + panel, out parent)) { parent = new GameObject(panel).transform; parent.parent = at; Hide(cls + "." + panel, parent.gameObject); s_Made[cls + "." + panel] = parent; }
 					made = Make(ft, f.Name, parent, true);
 				}
 				Type[] carry;
@@ -390,6 +395,7 @@ public static class Scene
 		Opens(ui.m_DailyBossBtn, s_Made["PxTapGameControl.DailyBossPanel"].gameObject);
 		Opens(Child(ui.m_info.transform, "StatisticsButton"), Get<AllStatistics>().gameObject);
 		OnClick(Child(Get<AllStatistics>(), "ShareButton"), Get<AllStatistics>(), "OnShareClick");
+		Get<PxTapGameControl>().m_RewardPanelUI.m_CloseBtn.AddComponent<CloseParentBG>();
 		foreach (string panel in Hidden)
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
@@ -577,5 +583,47 @@ public static class Scene
 		slide.transform.parent = ui.m_CharacterSkillField.transform;
 		NewAttackItem touch = (NewAttackItem)Make(typeof(NewAttackItem), "TouchAttackItem", ui.m_CharacterSkillField.transform, false);
 		touch.m_ItemType = NewAttackItem.ItemType.Touch;
+		DailyBossTask dailyBoss = Get<PxTapGameControl>().m_DailyBossUI;
+		OnClick(dailyBoss.BossBtn, dailyBoss, "Collect");
+		foreach (TrophyBossButt row in dailyBoss.buttons) row.Btn = (CheckinButt)Make(typeof(CheckinButt), "Btn", row.transform, false);
+
+		// The boss quest panel's tabs: the daily boss, the weekly boss lobby, the activity boss lobby; a lobby's challenge
+		// button stands in its content, each boss row in an object of its own.
+		PxTapGameControl game = Get<PxTapGameControl>();
+		GameObject[] pages = { dailyBoss.gameObject, game.m_WeekBossUI.gameObject, game.m_ActivityBossUI.gameObject };
+		ButtonRadioSwitchPanel[] tabs = new ButtonRadioSwitchPanel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			tabs[i] = Child(s_Made["PxTapGameControl.DailyBossPanel"], new[] { "DailyTab", "WeekTab", "ActivityTab" }[i]).AddComponent<ButtonRadioSwitchPanel>();
+			tabs[i].m_Panel = pages[i];
+			tabs[i].m_Group = tabs;
+		}
+		ui.m_EnterWeekBut.transform.parent = game.m_WeekBossUI.m_Panel.transform;
+		ui.m_EnterActivityBut.transform.parent = game.m_ActivityBossUI.m_Panel.transform;
+		for (int i = 0; i < 6; i++)
+		{
+			WeekBossPanel.WBBossDate w = game.m_WeekBossUI.m_WBBossDate[i];
+			ActivityBossPanel.ABBossDate a = game.m_ActivityBossUI.m_ABBossDate[i];
+			Transform wRow = Child(game.m_WeekBossUI, "Boss" + (i + 1)).transform, aRow = Child(game.m_ActivityBossUI, "Boss" + (i + 1)).transform;
+			foreach (Component c in new Component[] { w.Name, w.BossIcon, w.HPValue, w.HPBar }) c.transform.parent = wRow;
+			foreach (Component c in new Component[] { a.Name, a.BossIcon, a.HPValue, a.HPBar }) c.transform.parent = aRow;
+		}
+
+		// The flying reward creatures: each is tapped through its collider (FlyRewardButton) and shows its art.
+		foreach (FlyReward fly in game.m_FlyReward)
+		{
+			fly.m_Bakemono.AddComponent<FlyRewardButton>().m_Reward = fly;
+			fly.m_Bakemono.GetComponent<UISprite>().spriteName = "RewardBird";
+		}
+		Blank(Get<VideoSwitch>().gameObject);
+		// The spray's gem and crystal flyers are objects of their own (hidden until sprayed), crediting their own
+		// currency (coins are category 0).
+		SprayCGValue spray = Get<SprayCGValue>();
+		spray.m_GemObj = (BezierLine)Make(typeof(BezierLine), "m_GemObj", spray.transform, false);
+		spray.m_AFObj = (BezierLine)Make(typeof(BezierLine), "m_AFObj", spray.transform, false);
+		spray.m_GemObj.m_Category = 1;
+		spray.m_AFObj.m_Category = 2;
+		spray.m_GemObj.gameObject.SetActive(false);
+		spray.m_AFObj.gameObject.SetActive(false);
 	}
 }

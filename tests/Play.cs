@@ -16,6 +16,8 @@ public static class Play
 	public static void Fresh()
 	{
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "pxtap-tests", Guid.NewGuid().ToString("N"), "PlayerPrefs.json");
+		// The same rolls each run, so that a test's game goes the same way every time.
+		UnityEngine.Random.InitState(7);
 		Start();
 	}
 

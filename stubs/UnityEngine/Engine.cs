@@ -294,11 +294,11 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
-		// Stand-in only: how far the frames have run ahead of this machine's clock (the host runs them
-		// faster than real time), kept across resets; the server stand-in's clock adds it.
-		static readonly System.Diagnostics.Stopwatch s_Watch = System.Diagnostics.Stopwatch.StartNew();
-		static double s_Banked;
-		internal static TimeSpan Ahead { get { return TimeSpan.FromSeconds(s_Banked + Math.Max(0, s_Real - s_Watch.Elapsed.TotalSeconds)); } }
+		// Stand-in only: this machine's clock at the start, moved on by the frames run since (kept across
+		// resets), so that game time and the server stand-in's clock go together however fast the host runs.
+		static readonly DateTime s_Started = DateTime.Now;
+		static double s_Total;
+		internal static DateTime Clock { get { return s_Started.AddSeconds(s_Total); } }
 
 		internal static void Advance(float frame)
 		{
@@ -308,11 +308,10 @@ namespace UnityEngine
 			s_Time += deltaTime;
 			s_Unscaled += frame;
 			s_Real += frame;
+			s_Total += frame;
 		}
 		internal static void Reset()
 		{
-			s_Banked = Ahead.TotalSeconds;
-			s_Watch.Restart();
 			s_Time = s_Unscaled = s_Real = 0;
 			deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
