@@ -64,7 +64,7 @@ public class GuildTests
 	{
 		Play.NewAccount();
 		RebirthAndGems(60);
-		Play.Do("click createButton", "type createName Shepherds", "submit createName", "wait 1");
+		Play.Do("click createButton", "type createName Flockmates", "submit createName", "wait 1");
 		GuildChat chat = Scene.Get<GuildControl>().MyGuild.GetComponent<GuildChat>();
 		GameServer.sendChat("From my tablet", ChatChannel.Guild, null);
 		Play.Do("wait 4");
