@@ -601,6 +601,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		
 		// Stops the reward loop; FlyRewardShow ends at its next cycle check.
 		m_isReward = false;
+		// The best level keeps the stage the rebirth leaves.
+		PXSave.instance.MaxLevel = Math.Max((int)PXSave.instance.MaxLevel, (int)PXSave.instance.NowLevel + 1);
 		PXSave.instance.NowLevel = 0;
 		m_LevelPoint = 0;
 
@@ -609,7 +611,19 @@ public partial class PxTapGameControl : MonoBehaviour {
 		HeroForm.instance.m_CharacterLV = 1; //招喚師本人恢復到1等
 		PetForm.ResetPet();
 
+		// The skills stop, skill 1's wind-up and its mask too, before they are unlearned, and are set up again after.
+		foreach(HeroSkill _skill in m_Clontrol.m_HeroSkill)
+		{
+			_skill.SkillOrBuffStop(false);
+			_skill.gameObject.SetActive(false);
+			_skill.m_isCD = false;
+		}
+		m_LevelSceneBG.m_SkillMask.color = new Color(0f, 0f, 0f, 0f);
 		HeroSkillForm.ResetSkill();
+		foreach(HeroSkill _skill in m_Clontrol.m_HeroSkill)
+		{
+			_skill.SkillOrBuffStop(true);
+		}
 		HeroForm.instance.m_AttackDamage = 1d;
 		HeroForm.instance.m_SpendCoin = 5d;
 

@@ -69,4 +69,36 @@ public class RebirthTests
 		Assert.Equal("0 / 10", Play.Label("UI_Control/m_LevelPointLabel"));
 		Assert.False(PXSave.instance.IsKillBoss);
 	}
+
+	// Issue 39: the skills are learned by play, the hero's level set as a player who got there has it.
+	[Fact]
+	public void SkillsInUseAtARebirthStopAndStayUnlearnedAndTheBestLevelKeepsTheRebirthsStage()
+	{
+		Play.NewAccount();
+		HeroForm.instance.m_CharacterLV = 25;
+		PXSave.earnCurrency(InGameCurrency.coin, 230);
+		PxTapGameControl.instance.UpdateUI();
+		Play.Do("click m_ChUIMenuBut", "click m_HeroSkillItem1/m_Btn", "click m_HeroSkillItem2/m_Btn", "click m_HeroSkillItem3/m_Btn",
+			"click m_HeroSkill3/m_SkillIconUI", "wait 31", "click m_HeroSkill2/m_SkillIconUI", "click m_HeroSkill1/m_SkillIconUI", "wait 1");
+		Assert.NotNull(Play.Label("m_HeroSkill2/m_TimeTxtUI"));
+		Assert.NotNull(Play.Label("m_HeroSkill1/m_TimeTxtUI"));
+		// Stage 80 is reached after the last report to the server.
+		PXSave.instance.NowLevel = 79;
+		Rebirth();
+		// A flying reward's buff on skill 3, cooling down at the rebirth, ends with the skill unlearned.
+		PxTapGameControl.instance.m_Clontrol.m_HeroSkill[2].BuffSkill();
+		Play.Do("wait 30");
+		Assert.Equal(0f, PxTapGameControl.instance.m_LevelSceneBG.m_SkillMask.color.a);
+		Assert.Equal("0 / 10", Play.Label("UI_Control/m_LevelPointLabel"));
+		Assert.Equal("0", Play.Label("UI_Control/m_MoneyLabel"));
+		Assert.Equal("Lv.0", Play.Label("m_HeroSkillItem2/m_LvText"));
+		for (int i = 1; i <= 3; i++) Assert.Null(Play.Label("m_HeroSkill" + i + "/m_SkillIconUI"));
+		Play.Do("click StatisticsButton");
+		Assert.Equal("80", Play.Label("AllStatistics/m_MaxLevel"));
+
+		Play.Do("click AllStatistics/CloseButton", "wait 6");
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5");
+		for (int i = 1; i <= 3; i++) Assert.Null(Play.Label("m_HeroSkill" + i + "/m_SkillIconUI"));
+	}
 }
