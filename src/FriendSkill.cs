@@ -28,7 +28,7 @@ public class FriendSkill : MonoBehaviour
 
 	protected virtual bool IsAvailable()
 	{
-		return GameServer.FriendList.Length > 0;
+		return Array.Exists(GameServer.FriendList, f => f.friendship == 2);
 	}
 
 	public void SetSkill()

@@ -26,6 +26,18 @@ public class FriendsTests
 		Assert.Equal("[noFriendYet]", Play.Label("m_emptyDataMessage"));
 	}
 
+	// Issue 45: the friends' skill comes with an accepted friend, not with the invitations; the bar shows it from the next sign-in.
+	[Fact]
+	public void TheFriendsSkillComesWithAnAcceptedFriendNotWithAnInvitation()
+	{
+		Play.NewAccount();
+		Assert.Null(Play.Label("m_FriendSkill/m_SkillIconUI"));
+		Play.Do("click m_FriendBtn", "wait 1", "click buttons1/m_acceptButton", "wait 6");
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5");
+		Assert.Equal("[FriendSkill]", Play.Label("m_FriendSkill/m_SkillIconUI"));
+	}
+
 	// The coins are given through the game's own state and its report to the server.
 	[Fact]
 	public void ACoinGiftIsConfirmedAndPaidWithItsFeeOnlyWhenTheServerAcceptsAndAnEmptyIdIsRefused()
