@@ -21,7 +21,7 @@ public static class Scene
 		typeof(MovePath), typeof(EquipmentEran), typeof(UI_Control), typeof(PXHUD), typeof(CheckinTab), typeof(TeachTask),
 		typeof(DailyPanel), typeof(TrophyPanel), typeof(GuildControl), typeof(LeaderBoardController), typeof(SysSettingPanel),
 		typeof(BugReportController), typeof(ExistFriendPanel), typeof(SendMail), typeof(AllStatistics), typeof(NewAttackItem),
-		typeof(ServerBuffActivity), typeof(VIPButt), typeof(PetWeapon), typeof(RankButton), typeof(RankState),
+		typeof(ServerBuffActivity), typeof(VIPButt), typeof(PetWeapon), typeof(RankButton),
 		typeof(URLOpenButton), typeof(ButtonSave), typeof(VideoSwitch), typeof(PxTapGameControl), typeof(MjLogin), typeof(PXInit),
 	};
 
@@ -57,7 +57,7 @@ public static class Scene
 		{ "PXHUD.m_CrystalLabel", "UI_Control.m_AFLabel" }, { "PXHUD.m_CheckinPanel", "CheckinTab" },
 		{ "ArtifactField.m_AFItem", "AFBuyItem.m_AFItem" },
 		{ "FriendButt.m_ManagerPanel", "ExistFriendPanel" }, { "ExistFriendPanel.sendMail", "SendMail" },
-		{ "UI_Control.m_RankBtn", "RankState" }, { "RankState.m_RankPanel", "LeaderBoardController" },
+		{ "RankState.m_RankPanel", "LeaderBoardController" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.
@@ -93,7 +93,7 @@ public static class Scene
 		{ "ArtifactShow.m_AFIconObj", new[] { typeof(SpriteRenderer) } },
 		{ "EquipmentLevelUP.m_Parent", new[] { typeof(UIGrid) } },
 		{ "GuildChat.myInput", new[] { typeof(BoxCollider) } },
-		{ "LeaderBoardController.rowTemplate", new[] { typeof(LeaderBoardRow) } }, { "UI_Control.m_RankBtn", new[] { typeof(UISprite) } },
+		{ "LeaderBoardController.rowTemplate", new[] { typeof(LeaderBoardRow) } }, { "UI_Control.m_RankBtn", new[] { typeof(UISprite), typeof(RankState) } },
 		{ "UI_Control.m_PetWeaponBtn", new[] { typeof(PetWeaponButt) } },
 		{ "NewAttackTouchEffect", new[] { typeof(BoxCollider) } },
 		{ "NewAttackSlideEffect.m_To", new[] { typeof(ParticleSystem) } }, { "NewAttackSlideEffect.m_Aims", new[] { typeof(ParticleSystem) } },
@@ -570,6 +570,8 @@ public static class Scene
 		toRank.m_Button = Get<RankButton>().m_Button;
 		toRank.m_RankInfo = Get<RankButton>().m_RankInfo;
 		toRank.m_RankInfo.gameObject.SetActive(false);
+		// The rank button's panel that leads to the ranking has its art.
+		ui.m_RankBtn.GetComponent<RankState>().m_IsGotoRankPanel.GetComponent<UISprite>().spriteName = "m_IsGotoRankPanel";
 
 		// NGUI's camera, the main one: orthographic, one unit is 640 pixels of the screen's 1280.
 		GameObject cam = new GameObject("UICamera");

@@ -38,7 +38,11 @@ public class RebirthTests
 		// Kept over a restart: the crystals and the rebirth; the pet is not bought any more and can be bought again.
 		Play.Do("wait 6");
 		Play.Start();
-		Play.Do("click LoginButton", "wait 5", "click m_PetUIMenuBut");
+		Play.Do("click LoginButton", "wait 5");
+		// Issue 45: after a rebirth, the rank event that the server runs has its button.
+		Assert.Equal("[DayBattle]", Play.Label("UI_Control/m_RankBtn"));
+		Play.Do("click m_RankBtn", "click m_PetUIMenuBut");
+		Assert.Equal("[m_IsGotoRankPanel]", Play.Label("m_RankBtn/m_IsGotoRankPanel"));
 		Assert.Equal("5", Play.Label("UI_Control/m_AFLabel"));
 		Assert.Equal("0", Play.Label("m_SummonPetField/m_Item1/m_LvText"));
 		Play.Do("click StatisticsButton");

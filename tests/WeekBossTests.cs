@@ -76,9 +76,9 @@ public class WeekBossTests
 		PxTapGameControl.instance.m_Clontrol.m_RankBtn.SetActive(true);
 		OpenLobby();
 		Fight();
-		Assert.False(Shown("UI Root/RankState"));
+		Assert.False(Shown("UI Root/UI_Control/m_RankBtn"));
 		Play.Do("click m_ExitWeekBut", "wait 3", "click m_BackBtn", "wait 6");
-		Assert.True(Shown("UI Root/RankState"));
+		Assert.True(Shown("UI Root/UI_Control/m_RankBtn"));
 	}
 
 	[Fact]
