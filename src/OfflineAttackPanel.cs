@@ -3,10 +3,10 @@ using UnityEngine;
 using ZallaDexLogin;
 
 /// <summary>
-/// The coins the pets earned while the player was away (PXHUD.OfflineAttackPanel). The time counts
-/// from PXSave.OfflineTime, which is saved; the offline-coin button of the battle screen opens the
-/// panel, and its collect button pays the amount once and starts the count again, so a second
-/// collect straight after pays nothing.
+/// The coins the pets earned while the player was away (PXHUD.OfflineAttackPanel). The time away
+/// runs from PXSave.OfflineTime, the time of the last save of the previous session, to the start;
+/// the offline-coin button of the battle screen opens the panel, and its collect button pays the
+/// amount once, so a later collect in the same session pays nothing.
 /// </summary>
 public class OfflineAttackPanel : MonoBehaviour
 {
@@ -20,6 +20,7 @@ public class OfflineAttackPanel : MonoBehaviour
 	public double m_MaxSeconds = 12 * 3600;
 
 	private double m_Coin;
+	private double m_Seconds;
 
 	/// <summary>
 	/// Called by StartGame. A game that never counted (a new account) starts counting now.
@@ -30,6 +31,7 @@ public class OfflineAttackPanel : MonoBehaviour
 		{
 			PXSave.instance.OfflineTime = GameServer.ServerTime;
 		}
+		m_Seconds = Math.Min(Math.Max(GameServer.ServerTime.Subtract(PXSave.instance.OfflineTime).TotalSeconds, 0), m_MaxSeconds);
 		UIEventListener.Get(PxTapGameControl.instance.m_Clontrol.m_OfflineCoinBtn).onClick = OnOpen;
 		UIEventListener.Get(m_CollectBtn).onClick = OnCollect;
 		gameObject.SetActive(false);
@@ -38,9 +40,8 @@ public class OfflineAttackPanel : MonoBehaviour
 	void OnOpen(GameObject i_go)
 	{
 		DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Click");
-		double _seconds = Math.Min(Math.Max(GameServer.ServerTime.Subtract(PXSave.instance.OfflineTime).TotalSeconds, 0), m_MaxSeconds);
-		m_Coin = GetCoin(_seconds);
-		TimeSpan _span = TimeSpan.FromSeconds(_seconds);
+		m_Coin = GetCoin(m_Seconds);
+		TimeSpan _span = TimeSpan.FromSeconds(m_Seconds);
 		m_TimeTxt.text = (int)_span.TotalHours + ":" + _span.Minutes.ToString("00") + ":" + _span.Seconds.ToString("00");
 		m_CoinTxt.text = ACValue.instance.SetString(m_Coin);
 		gameObject.SetActive(true);
@@ -73,7 +74,7 @@ public class OfflineAttackPanel : MonoBehaviour
 		PXSave.earnCurrency(InGameCurrency.coin, m_Coin);
 		TextEffect.Notice(TextLocalization.Language.text("earn") + " " + ACValue.instance.SetString(m_Coin));
 		m_Coin = 0;
-		PXSave.instance.OfflineTime = GameServer.ServerTime;
+		m_Seconds = 0;
 		PxTapGameControl.instance.UIUpdateNOW();
 		PXSave.save();
 	}

@@ -582,7 +582,7 @@ public class PXSave {
         }
 
         //離線金幣
-        json["offlinecoin"] = instance.OfflineTime.ToString();
+        json["offlinecoin"] = GameServer.ServerTime.ToString();
 
         //夥伴廣告時間
         json["petadstime"] = instance.PetAdsTime.ToString();

@@ -42,7 +42,8 @@ public class SaveTests
 		finally { HeroForm.m_EMAxx.Clear(); HeroForm.m_EMAxX.Clear(); HeroForm.m_EMAxY.Clear(); HeroForm.m_EMCount = 0; }
 	}
 
-	// Back after two hours with a pet: the pet is kept, and the offline coins are paid once.
+	// Back after two hours with a pet: the pet is kept, and the offline coins are paid once; ten
+	// minutes played after it add nothing, and the next time away runs from the last save.
 	[Fact]
 	public void OfflineCoinsArePaidOnceOnReturn()
 	{
@@ -64,6 +65,15 @@ public class SaveTests
 			Play.Do("click m_OfflineCoinBtn", "click OfflineAttackPanel/m_CollectBtn");
 			Assert.Equal(coins, (double)PXSave.instance.coin);
 			Assert.Equal("offlineNoCoin", Play.Label("TextEffect/m_NoticeTxt"));
+			Play.Do("wait 600", "click m_OfflineCoinBtn");
+			Assert.Equal("0:00:00", Play.Label("OfflineAttackPanel/m_TimeTxt"));
+			Play.Do("click OfflineAttackPanel/m_CollectBtn");
+			Assert.Equal("offlineNoCoin", Play.Label("TextEffect/m_NoticeTxt"));
+			Play.Do("click ButtonSave", "wait 1");
+
+			SignInAgain(3);
+			Play.Do("click m_OfflineCoinBtn");
+			Assert.StartsWith("1:00:", Play.Label("OfflineAttackPanel/m_TimeTxt"));
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
