@@ -12,7 +12,7 @@ public class CharacterSkillField : MonoBehaviour
 
 
     /// <summary>
-    /// The coin label is set only when the panel opens and does not update while it stays open.
+    /// The coin label is set when the panel opens; PxTapGameControl.UIUpdateNOW keeps it current while it stays open.
     /// </summary>
     public void OpenUI()
     {

@@ -116,6 +116,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		m_Clontrol.m_EquipmentField.SetValue();
 		m_Clontrol.m_EquipmentField.m_GemValue.text = PXSave.instance.gem.ToString("N0");
 		m_Clontrol.m_OtherItemField.m_GemValue.text = PXSave.instance.gem.ToString("N0");
+		m_Clontrol.m_CharacterSkillField.m_CoinValue.text = ACValue.instance.SetString(PXSave.instance.coin);
+		m_Clontrol.m_SummonPetField.m_CoinValue.text = ACValue.instance.SetString(PXSave.instance.coin);
 		m_Clontrol.m_CharacterSkillField.m_HeroItem.SetItem(m_Character, (int)HeroForm.instance.m_CharacterLV);
 		for(int j = 0; j < m_Clontrol.m_CharacterSkillField.m_HeroSkillItem.Length; j++)
 		{

@@ -25,7 +25,7 @@ public class SummonPetField : MonoBehaviour
 
     public void OpenUI()
     {
-        // The coin amount is read when the panel opens and is not refreshed while it stays open.
+        // The coin amount is read when the panel opens; PxTapGameControl.UIUpdateNOW keeps it current while it stays open.
         m_CoinValue.text = ACValue.instance.SetString(PXSave.instance.coin);
 
         this.gameObject.SetActive(true);

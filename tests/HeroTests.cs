@@ -23,6 +23,7 @@ public class HeroTests
 		Assert.Equal("Lv.2", Play.Label("m_HeroItem/m_LvText"));
 		Assert.Equal("2", Play.Label("m_HeroItem/m_DamageText"));
 		Assert.Equal("6", Play.Label("m_HeroItem/m_SpendCoinText"));
+		Assert.Equal(Play.Label("UI_Control/m_MoneyLabel"), Play.Label("m_CharacterSkillField/m_CoinValue"));
 		Play.Do("click m_HeroItem/m_Btn");
 		Assert.Equal("Lv.3", Play.Label("m_HeroItem/m_LvText"));
 		Assert.Equal("3", Play.Label("m_HeroItem/m_DamageText"));

@@ -40,6 +40,7 @@ public class PetTests
 		Assert.True(monster.m_HP < hp && (hp - monster.m_HP) % 5 == 0);
 
 		Assert.Equal(300d, Spent("m_Item2/m_Btn"));
+		Assert.Equal(Play.Label("UI_Control/m_MoneyLabel"), Play.Label("m_SummonPetField/m_CoinValue"));
 		Assert.Equal("54", Play.Label("m_Item1/m_SpendCoinText"));
 		Assert.Equal(54d, Spent("m_Item1/m_Btn"));
 		Assert.Equal("2", Play.Label("m_Item1/m_LvText"));
