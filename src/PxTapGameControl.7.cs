@@ -170,7 +170,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "AllPetDeathCount", (long)(double)_save.AllPetDeathCount), null);
 	}
 
-	//寵物升級道具: 隨機一隻擁有的寵物升級
+	//寵物升級道具: 隨機一隻活著的寵物升一級, 如PetItem的升級先報給伺服器
 	public void ShowPetUP(int i_amount)
 	{
 		for(int n = 0; n < i_amount; n++)
@@ -179,16 +179,26 @@ public partial class PxTapGameControl : MonoBehaviour {
 			for(int i = 0; i < m_Pet.Length; i++)
 			{
 				int _pet = (_start + i) % m_Pet.Length;
-				if(PetForm.GetPetState(_pet) == 0)
+				if(PetForm.GetPetState(_pet) == 0 || PetForm.GetPetState(_pet) == 3)
 					continue;
-				PetForm.instance.m_Lv[_pet] += 1;
-				m_Clontrol.m_SummonPetField.m_Item[_pet].SetItem(PetForm.GetLv(_pet), PetForm.GetPetState(_pet), PetForm.GetEvolution(_pet));
-				m_Pet[_pet].LevelUPEffect();
-				TextEffect.Notice(TextLocalization.Language.text(PetForm.GetName(_pet)) + " Lv " + PetForm.GetLv(_pet));
+				PetItem _item = m_Clontrol.m_SummonPetField.m_Item[_pet];
+				GameServer.petQuery(new PetQuery(PetAction.levelUpPet, PetForm.GetName(_pet), 1, PetForm.GetSkillCount(_pet),
+					_item.GetLearningSkills(PetForm.GetLv(_pet) + 1) == 1 ? PetStatus.alive : PetStatus.dead), delegate(string err, string message)
+				{
+					if(err != null)
+					{
+						TextEffect.Notice(TextLocalization.Language.text("reportFail"));
+						return;
+					}
+					PetForm.instance.m_Lv[_pet] += 1;
+					_item.SetItem(PetForm.GetLv(_pet), PetForm.GetPetState(_pet), PetForm.GetEvolution(_pet));
+					m_Pet[_pet].LevelUPEffect();
+					TextEffect.Notice(TextLocalization.Language.text(PetForm.GetName(_pet)) + " Lv " + PetForm.GetLv(_pet));
+					PXSave.save(false);
+				});
 				break;
 			}
 		}
-		PXSave.save(false);
 	}
 
 	//存檔節流: 太頻繁的存檔延後到Update倒數結束

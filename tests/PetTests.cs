@@ -136,6 +136,23 @@ public class PetTests
 		Assert.Equal("1", Play.Label("m_Item2/m_LvText"));
 	}
 
+	// The shop's pet level-up item raises the pet owned by a level, and the server keeps it.
+	[Fact]
+	public void ThePetLevelUpItemRaisesAnOwnedPetAndTheLevelIsKept()
+	{
+		Play.NewAccount();
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "gem", 40), null);
+		Play.Do("click m_PetUIMenuBut");
+		Give(50);
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "wait 1", "click m_EmShopUI/m_Item8", "click m_EmShopUI/m_Btn", "wait 2");
+		Assert.Equal("PT001 Lv 2", Play.Label("TextEffect/m_NoticeTxt"));
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_PetUIMenuBut");
+		Assert.Equal("2", Play.Label("m_Item1/m_LvText"));
+	}
+
 	[Fact]
 	public void AWeaponItemStrengthensOnePetsWeaponAndIsSpent()
 	{
