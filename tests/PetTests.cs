@@ -40,6 +40,7 @@ public class PetTests
 		Assert.True(monster.m_HP < hp && (hp - monster.m_HP) % 5 == 0);
 
 		Assert.Equal(300d, Spent("m_Item2/m_Btn"));
+		Assert.Equal(Play.Label("UI_Control/m_MoneyLabel"), Play.Label("m_SummonPetField/m_CoinValue"));
 		Assert.Equal("54", Play.Label("m_Item1/m_SpendCoinText"));
 		Assert.Equal(54d, Spent("m_Item1/m_Btn"));
 		Assert.Equal("2", Play.Label("m_Item1/m_LvText"));
@@ -133,6 +134,23 @@ public class PetTests
 		Play.Do("wait 30");
 		Assert.Equal(1, PetForm.GetPetState(1));
 		Assert.Equal("1", Play.Label("m_Item2/m_LvText"));
+	}
+
+	// The shop's pet level-up item raises the pet owned by a level, and the server keeps it.
+	[Fact]
+	public void ThePetLevelUpItemRaisesAnOwnedPetAndTheLevelIsKept()
+	{
+		Play.NewAccount();
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "gem", 40), null);
+		Play.Do("click m_PetUIMenuBut");
+		Give(50);
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "wait 1", "click m_EmShopUI/m_Item8", "click m_EmShopUI/m_Btn", "wait 2");
+		Assert.Equal("PT001 Lv 2", Play.Label("TextEffect/m_NoticeTxt"));
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_PetUIMenuBut");
+		Assert.Equal("2", Play.Label("m_Item1/m_LvText"));
 	}
 
 	[Fact]
