@@ -43,6 +43,8 @@ public class WeekBossTests
 		Play.Do("click m_ExitWeekBut", "wait 3");
 		Assert.False(Shown("m_ExitWeekBut"));
 		Assert.Equal("cohtap823", Play.Label("m_WeekBossResultsUI/m_TitleTxt"));
+		Assert.Equal("Total damage 1.00K", Play.Label("m_WeekBossResultsUI/m_TotalDMGTxt"));
+		Assert.Equal("Boss HP left " + hp.Replace(" HP", " / 420K"), Play.Label("m_WeekBossResultsUI/m_WBLeftHPTxt"));
 		Assert.Equal("2 / 3", Play.Label("m_WeekBossResultsUI/m_CPValueTxt"));
 		Play.Do("click m_BackBtn", "wait 6");
 		Assert.Equal("1", Play.Label("UI_Control/m_LevelLabel"));
