@@ -116,9 +116,8 @@ public class WeekBossChallengeResults : MonoBehaviour
         //存檔
         PXSave.save(true);
 
-        // Target fill is cpxp / cpnext, for example 30 / 120 = 0.25. A cpnext of zero gives
-        // infinity or NaN.
-        StartCoroutine(ExpUp(i_Json["cpInfo"]["cpxp"].AsFloat / i_Json["cpInfo"]["cpnext"].AsFloat));
+        // At 10 or more max CP the bar fills up, as in the lobby; otherwise to cpxp / cpnext.
+        StartCoroutine(ExpUp(m_CPMax >= 10 ? 1 : i_Json["cpInfo"]["cpxp"].AsFloat / i_Json["cpInfo"]["cpnext"].AsFloat));
 
         //升級
         if(m_CPMax > i_CPMax)
@@ -256,7 +255,7 @@ public class WeekBossChallengeResults : MonoBehaviour
 				SimpleJSON.JSONClass info = (SimpleJSON.JSONClass)SimpleJSON.JSONNode.Parse(json["info"]["cpInfo"].ToString());
 				m_CP = info["cp"].AsInt;
                 m_CPMax= info["cpmax"].AsInt;
-				m_CPExp.value = info["cpxp"].AsFloat / info["cpnext"].AsFloat;
+				m_CPExp.value = m_CPMax >= 10 ? 1 : info["cpxp"].AsFloat / info["cpnext"].AsFloat;
                 NguiUtil.SetText(m_CPLvTxt, "Lv." + m_CPMax);
                 m_CPValueTxt.text = m_CP + " / " + m_CPMax;
             }

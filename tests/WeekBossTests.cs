@@ -89,7 +89,7 @@ public class WeekBossTests
 		TopPointLevel("WeekTab", "m_WeekBossUI");
 	}
 
-	// At the top CP level (10) the lobby's bar is full, after a point comes back and after a refill.
+	// At the top CP level (10) the lobby's bar is full, after a point comes back and after a refill, and so is the result's after a fight.
 	internal static void TopPointLevel(string i_tab, string i_lobby)
 	{
 		Play.NewAccount();
@@ -111,6 +111,9 @@ public class WeekBossTests
 			Play.Do("click m_AddCPValue", "click m_YesBtn", "wait 2");
 			Assert.Equal("10 / 10", Play.Label(i_lobby + "/m_CPValue"));
 			Assert.Equal(1f, bar.value);
+			Fight(i_tab.Replace("Tab", ""));
+			Play.Do("click m_Exit" + i_tab.Replace("Tab", "But"), "wait 9");
+			Assert.Equal("(1)", Play.Label("m_WeekBossResultsUI/m_CPExp"));
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
