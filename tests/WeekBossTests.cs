@@ -43,6 +43,8 @@ public class WeekBossTests
 		Play.Do("click m_ExitWeekBut", "wait 3");
 		Assert.False(Shown("m_ExitWeekBut"));
 		Assert.Equal("cohtap823", Play.Label("m_WeekBossResultsUI/m_TitleTxt"));
+		Assert.Equal("Total damage 1.00K", Play.Label("m_WeekBossResultsUI/m_TotalDMGTxt"));
+		Assert.Equal("Boss HP left " + hp.Replace(" HP", " / 420K"), Play.Label("m_WeekBossResultsUI/m_WBLeftHPTxt"));
 		Assert.Equal("2 / 3", Play.Label("m_WeekBossResultsUI/m_CPValueTxt"));
 		Play.Do("click m_BackBtn", "wait 6");
 		Assert.Equal("1", Play.Label("UI_Control/m_LevelLabel"));
@@ -87,7 +89,7 @@ public class WeekBossTests
 		TopPointLevel("WeekTab", "m_WeekBossUI");
 	}
 
-	// At the top CP level (10) the lobby's bar is full, after a point comes back and after a refill.
+	// At the top CP level (10) the lobby's bar is full, after a point comes back and after a refill, and so is the result's after a fight.
 	internal static void TopPointLevel(string i_tab, string i_lobby)
 	{
 		Play.NewAccount();
@@ -109,6 +111,9 @@ public class WeekBossTests
 			Play.Do("click m_AddCPValue", "click m_YesBtn", "wait 2");
 			Assert.Equal("10 / 10", Play.Label(i_lobby + "/m_CPValue"));
 			Assert.Equal(1f, bar.value);
+			Fight(i_tab.Replace("Tab", ""));
+			Play.Do("click m_Exit" + i_tab.Replace("Tab", "But"), "wait 9");
+			Assert.Equal("(1)", Play.Label("m_WeekBossResultsUI/m_CPExp"));
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
