@@ -328,7 +328,7 @@ public static class Scene
 		go.AddComponent<UIButton>();
 	}
 
-	// A Resources prefab: a blank object carrying the asked component, its fields filled by the same rule.
+	// A Resources prefab: a blank object carrying the asked component (the tutorial finger its art too), its fields filled by the same rule.
 	static UnityEngine.Object MakePrefab(Type t, string path)
 	{
 		string name = path.Substring(path.LastIndexOf('/') + 1);
@@ -337,6 +337,7 @@ public static class Scene
 		Component c = go.AddComponent(t);
 		Type[] carry;
 		if (Carry.TryGetValue(t.Name, out carry)) foreach (Type x in carry) go.AddComponent(x);
+		if (name == "Finger") go.AddComponent<UISprite>().spriteName = name;
 		Fill(c);
 		return c;
 	}
@@ -539,6 +540,7 @@ public static class Scene
 		teach.m_CloseBtn.AddComponent<CloseParentBG>();
 		teach.m_MessageObj.SetActive(false);
 		teach.m_UIMaskObj.SetActive(false);
+		teach.m_UIMaskObj.GetComponent<UISprite>().spriteName = "Mask";
 		OnClick(teach.m_CollectBtn, teach, "Collect");
 
 		// The leaderboard's score-key tabs and its me / friends / top tabs.

@@ -27,16 +27,21 @@ public class TutorialTests
 		Assert.Equal("M8002", Play.Label("m_MessageObj/m_MissonNameTxt"));
 	}
 
-	// Collecting the first mission in the same run takes the mask and the finger away.
+	// The first mission, done in play, is offered in the same run; collecting it takes the mask and
+	// the finger away.
 	[Fact]
-	public void CollectingTheFirstMissionRemovesTheMask()
+	public void FirstMissionDoneInPlayIsCollectedInTheSameRun()
 	{
 		Play.NewAccount();
-		Play.Do("click CheckinTab/CloseButton", "click m_MessageObj/m_CloseBtn", "tap 80", "wait 30");
-		TeachTask.Open("M8001", 0);
+		Play.Do("click CheckinTab/CloseButton", "click m_MessageObj/m_CloseBtn", "wait 0.1");
+		Assert.Equal("[Finger]", Play.Label("ObjectPool/Finger"));
+		Play.Do("tap 80", "wait 30");
+		Assert.Equal("collect", Play.Label("m_MessageObj/m_CollectBtnTxt"));
 		Play.Do("click m_MessageObj/m_CollectBtn", "wait 1");
+		Assert.Equal("40", Play.Label("UI_Control/m_GemLabel"));
 		Assert.Equal("M8002", Play.Label("m_MessageObj/m_MissonNameTxt"));
 		Assert.False(Mask.activeSelf);
+		Assert.Null(Play.Label("ObjectPool/Finger"));
 	}
 
 	// The VIP reward: refused while not VIP; once VIP (a purchase, granted here by the test), a
