@@ -72,6 +72,7 @@ public static class Scene
 		"PXInit.offlineAlert", "PXInit.oldVerAlert", "PXInit.passPanel", "PXInit.checkPanel", "PxTapGameControl.DailyBossPanel",
 		"PxTapGameControl.m_WeekBossUI", "PxTapGameControl.m_ActivityBossUI", "PxTapGameControl.m_WeekBossResultsUI",
 		"PxTapGameControl.m_RewardPanelUI", "SprayCGValue.m_CoinObj", "SprayCGValue.m_GemObj", "SprayCGValue.m_AFObj",
+		"SummonPetField.m_Item", "EquipmentField.m_EmShopUI", "EquipmentField.m_EmStockUI", "EquipmentField.m_SolEmStockUI",
 		"AFBuyItem.m_AFItem", "EquipmentShop.m_BoxEM",
 		"UI_Control.m_MapEditPanel",
 		"GuildListPanel.createPanel", "GuildListPanel.detailsPanel",

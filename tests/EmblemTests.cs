@@ -10,7 +10,7 @@ public class EmblemTests
 		Play.NewAccount();
 		PXSave.earnCurrency(InGameCurrency.gem, gems - 35);
 		GameServer.playerStats["gem"].AsDouble += gems - 35;
-		Play.Do("click m_EmUIMenuBut", "click m_EmShopUI/m_Item1", "click m_EmShopUI/m_Btn", "wait 2", "click m_EmShopUI/m_Item2", "click m_EmShopUI/m_Btn", "wait 2",
+		Play.Do("click m_EmUIMenuBut", "click m_EmListBtn", "wait 1", "click m_EmShopBtn", "wait 1", "click m_EmShopUI/m_Item1", "click m_EmShopUI/m_Btn", "wait 2", "click m_EmShopUI/m_Item2", "click m_EmShopUI/m_Btn", "wait 2",
 			"click m_EmListBtn", "wait 1", "click m_EmStockBtn", "wait 1");
 	}
 

@@ -3,7 +3,7 @@ using ZallaDexLogin;
 
 public class EquipmentShopTests
 {
-	// A player whose server holds i_gems gems, signed in with the equipment tab (the shop) open.
+	// A player whose server holds i_gems gems, signed in with the equipment tab's shop open.
 	static void WithGems(int i_gems)
 	{
 		Play.NewAccount();
@@ -15,7 +15,9 @@ public class EquipmentShopTests
 	static void SignIn()
 	{
 		Play.Start();
-		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "wait 1");
+		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut");
+		Assert.Null(Play.Label("m_EmShopUI/m_Gem"));
+		Play.Do("click m_EmListBtn", "wait 1", "click m_EmShopBtn", "wait 1");
 	}
 
 	[Fact]

@@ -28,7 +28,9 @@ public class PetTests
 	{
 		Play.NewAccount();
 		Play.Do("click m_PetUIMenuBut");
+		Assert.Null(Play.Label("m_Item2/m_PetName"));
 		Give(3000);
+		Assert.Equal("PT002", Play.Label("m_Item2/m_PetName"));
 		Assert.Equal("50", Play.Label("m_Item1/m_SpendCoinText"));
 		Assert.Equal(50d, Spent("m_Item1/m_Btn"));
 		Assert.Equal("1", Play.Label("m_Item1/m_LvText"));
