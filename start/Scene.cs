@@ -58,6 +58,7 @@ public static class Scene
 		{ "ArtifactField.m_AFItem", "AFBuyItem.m_AFItem" },
 		{ "FriendButt.m_ManagerPanel", "ExistFriendPanel" }, { "ExistFriendPanel.sendMail", "SendMail" },
 		{ "UI_Control.m_RankBtn", "RankState" }, { "RankState.m_RankPanel", "LeaderBoardController" },
+		{ "TrophyPanel.panelTrans", "TrophyPanel.myPanel" }, { "ExistFriendPanel.panelTrans", "ExistFriendPanel.myPanel" }, { "GuildListPanel.panelTrans", "GuildListPanel.myPanel" },
 	};
 
 	// Fields that the game sets itself at run time (or that stay empty in the scene): left as they are.

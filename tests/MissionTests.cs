@@ -47,16 +47,16 @@ public class MissionTests
 		Assert.Equal("D0011", Play.Label("DailyPanel/button/desLabel"));
 	}
 
-	// Scrolled past two and a half rows, the trophy list moves on one group and its content back one row.
+	// Scrolled past two and a half rows, the trophy list moves on one group and its content back one row;
+	// scrolled back under one and a half, it moves back.
 	[Fact]
-	public void ScrolledTrophyListMovesOnOneGroup()
+	public void ScrolledTrophyListMovesOnOneGroupAndBack()
 	{
 		Play.NewAccount();
-		Play.Do("click CheckinTab/CloseButton", "click m_TrophyBtn");
-		TrophyPanel panel = Scene.Get<TrophyPanel>();
-		panel.panelTrans.localPosition = new Vector3(0, panel.rowHeight * 3, 0);
-		Play.Do("wait 0.04");
-		Assert.Equal(panel.rowHeight * 2, panel.panelTrans.localPosition.y, 3);
+		Play.Do("click CheckinTab/CloseButton", "click m_TrophyBtn", "scroll TrophyPanel/myPanel 0 300");
+		Assert.Equal(300 - Scene.Get<TrophyPanel>().rowHeight, Host.Find("TrophyPanel/myPanel").transform.localPosition.y, 3);
 		Assert.Equal("M0011", Play.Label("TrophyPanel/button/desLabel"));
+		Play.Do("scroll TrophyPanel/myPanel 0 -150");
+		Assert.Equal("M0001", Play.Label("TrophyPanel/button/desLabel"));
 	}
 }
