@@ -99,9 +99,10 @@ public static class Scene
 		{ "UI_Control.m_PetWeaponBtn", new[] { typeof(PetWeaponButt) } },
 		{ "NewAttackTouchEffect", new[] { typeof(BoxCollider) } },
 		{ "NewAttackSlideEffect.m_To", new[] { typeof(ParticleSystem) } }, { "NewAttackSlideEffect.m_Aims", new[] { typeof(ParticleSystem) } },
+		{ "DailyBossTask.BtnLabel", new[] { typeof(UILabel) } }, { "DailyBossTask.NotBtnLabel", new[] { typeof(UILabel) } },
 	};
 
-	// Fields whose object stands under another field's object ("Class.field" -> "Class.field").
+	// Fields whose object stands under another field's object ("Class.field" -> "Class.field"); an array's objects each under the other array's same element.
 	static readonly Dictionary<string, string> Under = new Dictionary<string, string> {
 		{ "UI_Control.m_CharacterSkillField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_SummonPetField", "UI_Control.m_FeaturesPanelUI" },
 		{ "UI_Control.m_ArtifactField", "UI_Control.m_FeaturesPanelUI" }, { "UI_Control.m_OtherItemField", "UI_Control.m_FeaturesPanelUI" },
@@ -112,6 +113,8 @@ public static class Scene
 		{ "UI_Control.m_BossButtxt", "UI_Control.m_BossBut" }, { "UI_Control.m_BossTimeTxt", "UI_Control.m_BossTimeTxtObj" }, { "UI_Control.m_BossTimeBar", "UI_Control.m_BossTimeTxtObj" },
 		{ "RewardPanel.m_SkillTimeTxt", "RewardPanel.m_SkillUI" }, { "RewardPanel.m_SkillMsgTxt", "RewardPanel.m_SkillUI" },
 		{ "RewardPanel.m_CoinTxt", "RewardPanel.m_CoinUI" }, { "RewardPanel.m_GemTxt", "RewardPanel.m_GemUI" },
+		{ "DailyBossTask.BtnLabel", "DailyBossTask.BossBtn" }, { "DailyBossTask.NotBtnLabel", "DailyBossTask.NotBossBtn" },
+		{ "HeroSkill.m_BuffTimeTxt", "HeroSkill.m_BuffSkill" }, { "HeroSkill.m_BuffIcon", "HeroSkill.m_BuffSkill" },
 	};
 
 	// Arrays whose objects are named by their index, as the code reads the index from the name ("Class.field").
@@ -211,7 +214,8 @@ public static class Scene
 			else if (ft.IsArray && (IsObjectType(ft.GetElementType()) || IsSerializableClass(ft.GetElementType())))
 			{
 				Array arr = value as Array;
-				string same;
+				string same, over;
+				Array under = Under.TryGetValue(key, out over) && s_Arrays.ContainsKey(over) ? s_Arrays[over] : null;
 				if (SameAs.TryGetValue(key, out same) && s_Arrays.ContainsKey(same)) arr = s_Arrays[same];
 				else if (arr == null || arr.Length == 0)
 				{
@@ -219,7 +223,8 @@ public static class Scene
 					arr = Array.CreateInstance(ft.GetElementType(), Lengths.TryGetValue(key, out n) ? n : 1);
 				}
 				for (int i = 0; i < arr.Length; i++)
-					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), IndexNamed.Contains(key) ? i.ToString() : f.Name + (i + 1), at, false), i), i);
+					if (IsEmpty(arr.GetValue(i))) arr.SetValue(Numbered(Make(ft.GetElementType(), IndexNamed.Contains(key) ? i.ToString() : f.Name + (i + 1),
+						under == null ? at : (under.GetValue(i) as GameObject ?? ((Component)under.GetValue(i)).gameObject).transform, false), i), i);
 				Type[] each;
 				foreach (object e in arr)
 				{

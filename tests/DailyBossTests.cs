@@ -22,6 +22,7 @@ public class DailyBossTests
 		Play.NewAccount();
 		KillDailyBoss();
 		Play.Do("click m_DailyBossBtn");
+		Assert.Equal("Daily Boss", Play.Label("BossBtn/BtnLabel"));
 		Assert.Equal("collected", Play.Label("buttons1/Btn/qtyLabel"));
 		Assert.Equal("x1", Play.Label("buttons2/Btn/qtyLabel"));
 		Play.Do("click BossBtn", "wait 1");

@@ -67,6 +67,9 @@ public class FlyRewardTests
 		Assert.Equal("cohtap015300cohtap016", Play.Label("m_SkillUI/m_SkillMsgTxt"));
 		Play.Do("click m_RewardPanelUI/m_SeeBtn", "wait 1", "click m_RewardPanelUI/m_CollectBtn");
 		Assert.Equal(300, PxTapGameControl.instance.m_TouchCoin);
+		Assert.NotNull(Play.Label("m_BuffSkill5/m_BuffIcon5"));
+		Play.Do("wait " + (HeroSkillForm.GetDurationTime(5) * 1.2f / 2 + 1));
+		Assert.Null(Play.Label("m_BuffIcon5"));
 	}
 
 	[Fact]
