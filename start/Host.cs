@@ -198,14 +198,19 @@ public static class Host
 	}
 
 	// An object by its path from the root ("A/B/C"), or by a name that only one object has; active ones first.
+	// "PATH#N" is the Nth of the objects at PATH (of rows with one name), active ones counted first.
 	public static GameObject Find(string i_path)
 	{
+		int mark = i_path.LastIndexOf('#'), nth;
+		if (mark > 0 && int.TryParse(i_path.Substring(mark + 1), out nth) && nth > 0) i_path = i_path.Substring(0, mark);
+		else nth = 0;
 		List<GameObject> all = new List<GameObject>();
 		foreach (GameObject root in Engine.Roots) Collect(root.transform, all);
-		GameObject byPath = all.FirstOrDefault(g => PathOf(g) == i_path && g.activeInHierarchy) ?? all.FirstOrDefault(g => PathOf(g) == i_path);
+		GameObject byPath = all.Where(g => PathOf(g) == i_path).OrderBy(g => !g.activeInHierarchy).ElementAtOrDefault(Math.Max(nth - 1, 0));
 		if (byPath != null) return byPath;
 		List<GameObject> named = all.Where(g => g.name == i_path || PathOf(g).EndsWith("/" + i_path)).ToList();
 		List<GameObject> active = named.Where(g => g.activeInHierarchy).ToList();
+		if (nth > 0) return active.Concat(named.Where(g => !g.activeInHierarchy)).ElementAtOrDefault(nth - 1);
 		if (active.Count == 1) return active[0];
 		return named.Count == 1 ? named[0] : null;
 	}

@@ -8,7 +8,8 @@ using ZallaDexLogin;
 public class MissionTests
 {
 	// Ten kills or more, reported to the server: the daily mission and the trophy are collected once each,
-	// their rows move on to the pair's and the group's next one, and an unfinished one is refused.
+	// their rows move on to the pair's and the group's next one, and an unfinished one is refused; a cloned
+	// row, reached by its number, collects its own mission.
 	[Fact]
 	public void KillsAchieveADailyMissionAndATrophyThatAreCollectedOnce()
 	{
@@ -22,6 +23,9 @@ public class MissionTests
 		Assert.EndsWith("/100", Play.Label("DailyPanel/button/collectLabel"));
 		Play.Do("click DailyPanel/button/collectButton", "wait 1");
 		Assert.Equal("37", Play.Label("UI_Control/m_GemLabel"));
+		Assert.Contains("desLabel: D0031", Play.Do("show DailyPanel/button(Clone)#3"));
+		Play.Do("click DailyPanel/button(Clone)/collectButton#3", "wait 1");
+		Assert.Contains("desLabel: D0032", Play.Do("show DailyPanel/button(Clone)#3"));
 
 		Play.Do("click DailyPanel/CloseButton", "click m_TrophyBtn");
 		Assert.True(int.Parse(Play.Label("TrophyPanel/KillCount")) >= 10);
