@@ -8,7 +8,8 @@ using ZallaDexLogin;
 public class MissionTests
 {
 	// Ten kills or more, reported to the server: the daily mission and the trophy are collected once each,
-	// their rows move on to the pair's and the group's next one, and an unfinished one is refused.
+	// their rows move on to the pair's and the group's next one, and an unfinished one is refused; a cloned
+	// row, reached by its number, collects its own mission.
 	[Fact]
 	public void KillsAchieveADailyMissionAndATrophyThatAreCollectedOnce()
 	{
@@ -22,6 +23,9 @@ public class MissionTests
 		Assert.EndsWith("/100", Play.Label("DailyPanel/button/collectLabel"));
 		Play.Do("click DailyPanel/button/collectButton", "wait 1");
 		Assert.Equal("37", Play.Label("UI_Control/m_GemLabel"));
+		Assert.Contains("desLabel: D0031", Play.Do("show DailyPanel/button(Clone)#3"));
+		Play.Do("click DailyPanel/button(Clone)/collectButton#3", "wait 1");
+		Assert.Contains("desLabel: D0032", Play.Do("show DailyPanel/button(Clone)#3"));
 
 		Play.Do("click DailyPanel/CloseButton", "click m_TrophyBtn");
 		Assert.True(int.Parse(Play.Label("TrophyPanel/KillCount")) >= 10);
@@ -47,16 +51,16 @@ public class MissionTests
 		Assert.Equal("D0011", Play.Label("DailyPanel/button/desLabel"));
 	}
 
-	// Scrolled past two and a half rows, the trophy list moves on one group and its content back one row.
+	// Scrolled past two and a half rows, the trophy list moves on one group and its content back one row;
+	// scrolled back under one and a half, it moves back.
 	[Fact]
-	public void ScrolledTrophyListMovesOnOneGroup()
+	public void ScrolledTrophyListMovesOnOneGroupAndBack()
 	{
 		Play.NewAccount();
-		Play.Do("click CheckinTab/CloseButton", "click m_TrophyBtn");
-		TrophyPanel panel = Scene.Get<TrophyPanel>();
-		panel.panelTrans.localPosition = new Vector3(0, panel.rowHeight * 3, 0);
-		Play.Do("wait 0.04");
-		Assert.Equal(panel.rowHeight * 2, panel.panelTrans.localPosition.y, 3);
+		Play.Do("click CheckinTab/CloseButton", "click m_TrophyBtn", "scroll TrophyPanel/myPanel 0 300");
+		Assert.Equal(300 - Scene.Get<TrophyPanel>().rowHeight, Host.Find("TrophyPanel/myPanel").transform.localPosition.y, 3);
 		Assert.Equal("M0011", Play.Label("TrophyPanel/button/desLabel"));
+		Play.Do("scroll TrophyPanel/myPanel 0 -150");
+		Assert.Equal("M0001", Play.Label("TrophyPanel/button/desLabel"));
 	}
 }

@@ -28,7 +28,9 @@ public class PetTests
 	{
 		Play.NewAccount();
 		Play.Do("click m_PetUIMenuBut");
+		Assert.Null(Play.Label("m_Item2/m_PetName"));
 		Give(3000);
+		Assert.Equal("PT002", Play.Label("m_Item2/m_PetName"));
 		Assert.Equal("50", Play.Label("m_Item1/m_SpendCoinText"));
 		Assert.Equal(50d, Spent("m_Item1/m_Btn"));
 		Assert.Equal("1", Play.Label("m_Item1/m_LvText"));
@@ -146,7 +148,7 @@ public class PetTests
 		Give(50);
 		Play.Do("click m_Item1/m_Btn", "wait 0.1");
 		Play.Start();
-		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "wait 1", "click m_EmShopUI/m_Item8", "click m_EmShopUI/m_Btn", "wait 2");
+		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "click m_EmListBtn", "wait 1", "click m_EmShopBtn", "wait 1", "click m_EmShopUI/m_Item8", "click m_EmShopUI/m_Btn", "wait 2");
 		Assert.Equal("PT001 Lv 2", Play.Label("TextEffect/m_NoticeTxt"));
 		Play.Start();
 		Play.Do("click LoginButton", "wait 5", "click m_PetUIMenuBut");
