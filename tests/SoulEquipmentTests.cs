@@ -25,6 +25,8 @@ public class SoulEquipmentTests
 		string name = SoulEquipmentForm.GetSolEmHave(0, 0);
 		Assert.Matches("^SOL00[1-6]1$", name);
 		Assert.Equal("getItem " + name, Play.Label("EquipmentEran/m_BG/m_EmTitle"));
+		Assert.Equal("[N]", Play.Label("EquipmentEran/m_BG/m_EMLevel"));
+		Assert.Equal("[Level1]", Play.Label("EquipmentEran/m_BG/m_EmForm"));
 		Assert.Equal(1, GameServer.ItemList[name].AsInt);
 		Assert.True(SoulEquipmentForm.GetAllDamage() + SoulEquipmentForm.GetCrityDamage() + SoulEquipmentForm.GetAddCoin() > 0);
 		Play.Do("wait 4");
