@@ -49,8 +49,10 @@ public static class Host
 				GameObject field = Need(words, 2, i_out);
 				UIInput input = field == null ? null : field.GetComponent<UIInput>();
 				UIProgressBar bar = field == null ? null : field.GetComponent<UIProgressBar>();
-				if (input == null && bar == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
+				UIPopupList popup = field == null ? null : field.GetComponent<UIPopupList>();
+				if (input == null && bar == null && popup == null) { if (field != null) i_out.WriteLine("no input at " + words[1]); break; }
 				if (bar != null) bar.value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
+				else if (popup != null) popup.value = words.Length > 2 ? words[2] : string.Empty;
 				else input.value = words.Length > 2 ? words[2] : string.Empty;
 				Engine.Step();
 				break;

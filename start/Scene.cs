@@ -423,10 +423,11 @@ public static class Scene
 		foreach (Component c in new Component[] { eran.m_EmTitle, eran.m_EmIcon, eran.m_EmForm, eran.m_EMLevel }) c.transform.parent = eran.m_BG.transform;
 		eran.m_BG.SetActive(false);
 
-		// The soul collection tells its page buttons apart by name; its grade list starts at N; each page holds its own parts.
+		// The soul collection tells its page buttons apart by name; its grade list starts at N and a change of grade shows the page anew; each page holds its own parts.
 		HeroSoulEquipmentStock soul = Get<HeroSoulEquipmentStock>();
 		for (int i = 0; i < soul.m_PageSwitchBtn.Length; i++) soul.m_PageSwitchBtn[i].name = "Btn" + (i + 1);
 		soul.m_LevelSwitchBtn.value = "N";
+		soul.m_LevelSwitchBtn.onChange.Add(new EventDelegate(soul, "SetPage"));
 		soul.m_SolEmItem.NewMask.GetComponent<UISprite>().spriteName = soul.m_DailyNewSolEmItem.NewMask.GetComponent<UISprite>().spriteName = "New";
 		foreach (Component c in new Component[] { soul.m_DailyNewSolEmItem, soul.m_AllSolEmProgress, soul.m_DailyEranTxt }) c.transform.parent = soul.m_Page1.transform;
 		soul.m_DailyEarnSolEmObject.transform.parent = soul.m_Page1.transform;

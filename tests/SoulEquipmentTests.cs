@@ -81,4 +81,15 @@ public class SoulEquipmentTests
 		Play.Do("click m_SolEmStockUI/Btn4", "wait 1");
 		Assert.Equal("SOL0011", Play.Label("m_Page234/m_SolEmNameTxt"));
 	}
+
+	[Fact]
+	public void TheGradeSwitchShowsThatGradesItems()
+	{
+		CollectionWithTwoSoulSheep(50);
+		Assert.Equal("[N]", Play.Label("m_Page234/m_SolEmItem/LevelSp"));
+		Play.Do("type m_LevelSwitchBtn R", "wait 1");
+		Assert.Equal("SOL0052", Play.Label("m_Page234/m_SolEmNameTxt"));
+		Assert.Equal("[R]", Play.Label("m_Page234/m_SolEmItem/LevelSp"));
+		Assert.Equal("Lv.0", Play.Label("m_Page234/m_SolEmLvTxt"));
+	}
 }

@@ -48,7 +48,20 @@ public class UISlider : UIProgressBar { }
 
 public class UIPopupList : MonoBehaviour
 {
-	public string value;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	[SerializeField] string mSelectedItem;
+
+	// Choosing a different item raises onChange, as a pick from the list does.
+	public string value
+	{
+		get { return mSelectedItem; }
+		set
+		{
+			if (mSelectedItem == value) return;
+			mSelectedItem = value;
+			EventDelegate.Execute(onChange);
+		}
+	}
 }
 
 public class UITextList : MonoBehaviour
