@@ -68,6 +68,7 @@ public class EmblemTests
 		Assert.NotNull(placed);
 		Assert.Equal(x, placed.transform.position.x, 3);
 		Assert.Equal(2f, EquipmentForm.GetAllDamage());
+		Assert.Equal(1, HeroForm.m_EMMaxCount);
 	}
 
 	[Fact]

@@ -56,6 +56,29 @@ public class SoulEquipmentTests
 		Assert.Null(Host.Find("SOL005(Clone)"));
 	}
 
+	// The shop's refresh loads the scene anew in the same run and signs in again; the two sheep are saved by play before it.
+	[Fact]
+	public void ABoughtSheepSlotStaysAfterTheShopsRefreshAndARestart()
+	{
+		string[] refresh = { "click m_EmShopBtn", "wait 1", "click m_EmShopUI/m_UpdateBtn", "wait 5", "click LoginButton", "wait 5",
+			"click m_EmUIMenuBut", "click m_EmListBtn", "wait 1", "click m_EmSoulBtn", "wait 1", "click m_SolEmStockUI/Btn2", "wait 1", "click m_CallBtn", "wait 1" };
+		CollectionWithTwoSoulSheep(150);
+		Play.Do("click m_SolEmItem", "click m_CallBtn", "wait 1", "click m_SolEmItem(Clone)", "click m_CallBtn", "wait 1", "tap 40", "wait 6");
+		Play.Do(refresh);
+		Assert.Equal("100 gem", Play.Label("ConfirmationWindow/m_CostTxt"));
+		Play.Do("click m_YesBtn", "wait 1", "click m_CallBtn", "wait 1", "tap 40", "wait 6");
+		Assert.Equal(3, SoulEquipmentForm.m_SolEmMapCount);
+
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut", "click m_EmListBtn", "wait 1", "click m_EmSoulBtn", "wait 1", "click m_SolEmStockUI/Btn2", "wait 1", "click m_CallBtn", "wait 1");
+		Assert.Equal("200 gem", Play.Label("ConfirmationWindow/m_CostTxt"));
+		Assert.Equal(new[] { 3, 3 }, new[] { SoulEquipmentForm.m_SolEmMapCount, SoulEquipmentForm.m_SolEmMapMaxCount });
+		Play.Do("click m_NoBtn", "wait 1");
+		Play.Do(refresh);
+		Assert.Equal("200 gem", Play.Label("ConfirmationWindow/m_CostTxt"));
+		Assert.Equal(new[] { 3, 3 }, new[] { SoulEquipmentForm.m_SolEmMapCount, SoulEquipmentForm.m_SolEmMapMaxCount });
+	}
+
 	[Fact]
 	public void PlacedSoulSheepWanderOnTheMapAgainAfterARestart()
 	{

@@ -631,6 +631,9 @@ namespace ZallaDexLogin
 			Achieve = Obj(s_State, "achieve");
 			DailyDone = Obj(s_State, "daily");
 			ItemList = Obj(s_State, "items");
+			// The bought sheep slots are listed from the start (0 before any is bought): each sign-in sets the game's slot cap from
+			// this item (PXSave.UpdateStats) before the free slots are added to it (SoulEquipmentForm.CheckInitSolEm).
+			if (ItemList["SolItemAmount"] == null) ItemList["SolItemAmount"].AsInt = 0;
 			Daily = Items(Data["daily"]).Select(d => MakeGoal(new DailyMission(), d["name"], d["count"], d["target"].AsDouble, d["reward"], "dailyCollected")).ToArray();
 			var trophies = new List<Trophy>();
 			foreach (JSONNode g in Data["trophyGroups"].AsArray)
