@@ -63,7 +63,7 @@ public class SoulEquipmentTests
 		string[] refresh = { "click m_EmShopBtn", "wait 1", "click m_EmShopUI/m_UpdateBtn", "wait 5", "click LoginButton", "wait 5",
 			"click m_EmUIMenuBut", "click m_EmListBtn", "wait 1", "click m_EmSoulBtn", "wait 1", "click m_SolEmStockUI/Btn2", "wait 1", "click m_CallBtn", "wait 1" };
 		CollectionWithTwoSoulSheep(150);
-		Play.Do("click m_SolEmItem", "click m_CallBtn", "wait 1", "click m_SolEmItem(Clone)", "click m_CallBtn", "wait 1", "tap 40", "wait 6");
+		Play.Do("click m_SolEmItem", "click m_CallBtn", "wait 1", "click m_SolEmItem(Clone)", "click m_CallBtn", "wait 1");
 		Play.Do(refresh);
 		Assert.Equal("100 gem", Play.Label("ConfirmationWindow/m_CostTxt"));
 		Play.Do("click m_YesBtn", "wait 1", "click m_CallBtn", "wait 1", "tap 40", "wait 6");

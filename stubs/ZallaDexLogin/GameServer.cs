@@ -845,8 +845,8 @@ namespace ZallaDexLogin
 		}
 	}
 
-	// Runs the stand-ins' answers on a later frame, from a hidden object "GameServer" (made again,
-	// with nothing pending, when a scene reset destroyed it).
+	// Runs the stand-ins' answers on a later frame, from a hidden object "GameServer" (made again
+	// when a scene load destroyed it; what was asked before the load is still answered, as a server's would be).
 	internal static class LaterFrame
 	{
 		static Runner s_Runner;
@@ -855,7 +855,6 @@ namespace ZallaDexLogin
 		internal static void Run(Action action)
 		{
 			if (s_Runner == null) {
-				Clear();
 				s_Runner = new GameObject("GameServer").AddComponent<Runner>();
 			}
 			s_Next.Add(action);
