@@ -169,17 +169,11 @@ public partial class PxTapGameControl : MonoBehaviour {
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TouchPowCount", (long)(double)_save.CritCount), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "AllPetDeathCount", (long)(double)_save.AllPetDeathCount), null);
 		//第一個未領的新手任務已達成: 教學面板尚未給領取(關閉鈕還在)時打開在它上面(同遊戲開始時), 手指不再等面板關閉
-		for(int i = 0; i < NewAtvice.TeachTrophy.Length; i++)
+		int _teach = Array.FindIndex(NewAtvice.TeachTrophy, t => !t.collected);
+		if(_teach >= 0 && NewAtvice.TeachTrophy[_teach].achieved && TeachTask.instance.m_CloseBtn.activeSelf)
 		{
-			if(!NewAtvice.TeachTrophy[i].collected)
-			{
-				if(NewAtvice.TeachTrophy[i].achieved && TeachTask.instance.m_CloseBtn.activeSelf)
-				{
-					TeachTask.instance.StopAllCoroutines();
-					TeachTask.Open(NewAtvice.TeachTrophy[i].TrophyName, i);
-				}
-				break;
-			}
+			TeachTask.instance.StopAllCoroutines();
+			TeachTask.Open(NewAtvice.TeachTrophy[_teach].TrophyName, _teach);
 		}
 	}
 

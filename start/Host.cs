@@ -212,7 +212,7 @@ public static class Host
 		if (byPath != null) return byPath;
 		List<GameObject> named = all.Where(g => g.name == i_path || PathOf(g).EndsWith("/" + i_path)).ToList();
 		List<GameObject> active = named.Where(g => g.activeInHierarchy).ToList();
-		if (nth > 0) return active.Concat(named.Where(g => !g.activeInHierarchy)).ElementAtOrDefault(nth - 1);
+		if (nth > 0) return named.OrderBy(g => !g.activeInHierarchy).ElementAtOrDefault(nth - 1);
 		if (active.Count == 1) return active[0];
 		return named.Count == 1 ? named[0] : null;
 	}
