@@ -27,6 +27,7 @@ public static class Play
 		Engine.Reset();
 		ResetStatics();
 		ZallaDexLogin.GameServer.Release();
+		ZallaDexLogin.GameServer.TestOnlyError = null;
 		Scene.Build();
 		PXSave.Reset();
 		Engine.Run(1f);

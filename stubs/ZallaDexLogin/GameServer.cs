@@ -33,6 +33,8 @@ namespace ZallaDexLogin
 		public static TimeSpan TestOnlyClockOffset;
 		// This machine's clock as the game's frames move it on (UnityEngine.Time.Clock).
 		public static DateTime ServerTime { get { return Time.Clock + TestOnlyClockOffset; } }
+		// Stand-in only, for tests: while set, every request after sign-in is answered with this error, as with no network.
+		public static string TestOnlyError;
 
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 		static readonly string[] Currencies = { "coin", "credit", "gem", "tickC", "tickR", "tickG", "TransCrystal", "Peeling" };
@@ -837,6 +839,7 @@ namespace ZallaDexLogin
 		{
 			LaterFrame.Run(() => {
 				if (s_State == null) { answer("not signed in", null); return; }
+				if (TestOnlyError != null) { answer(TestOnlyError, null); return; }
 				CheckDay();
 				Answer a = work();
 				Save();
