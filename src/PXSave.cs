@@ -1038,7 +1038,7 @@ public class PXSave {
                     //解密成功代表記錄是新版
                     instance.playerID = Data["playerID"];
                     instance.playerName = Data["playerName"];
-                    if (Data["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName)) {
+                    if (Data["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName + Data["coin"].AsDouble.ToString() + Data["gem"].AsInt.ToString())) {
                         throw new System.Exception();
                     }
                     PlayerPrefs.SetString("backup", s);

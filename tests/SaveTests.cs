@@ -95,4 +95,20 @@ public class SaveTests
 		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
 		Assert.Equal("Lv.1", Play.Label("PXHUD/m_LevelLabel"));
 	}
+
+	// A cloud save in the encrypted format (the cipher stand-in's "plain:" text) that SaveJson wrote
+	// passes its check and loads.
+	[Fact]
+	public void EncryptedCloudSaveLoads()
+	{
+		Play.NewAccount();
+		Play.Do("click CheckinTab/CloseButton", "tap 40", "wait 3", "click ButtonSave", "wait 1");
+		string points = Play.Label("UI_Control/m_LevelPointLabel");
+		GameServer.uploadSave("plain:" + PlayerPrefs.GetString("data"), null, true);
+		Play.Do("wait 1");
+
+		SignInAgain();
+		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
+		Assert.Equal("Lv.1", Play.Label("PXHUD/m_LevelLabel"));
+	}
 }
