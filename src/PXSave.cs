@@ -985,9 +985,18 @@ public class PXSave {
         GameServer.DownLoadOldSave(cloudDataLoad);
     }
 
+    static void cloudDataLoadResume(bool value) {
+        if (value) {
+            Loading.Show();
+            cloudDataLoadRequest();
+        }
+    }
+
     public static void cloudDataLoad(string err, string message) {
         if (message == null) {
             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
+            Loading.Hide();
+            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
             return;
         }
         string s = message;
@@ -1012,6 +1021,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
@@ -1021,6 +1033,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
@@ -1059,6 +1074,9 @@ public class PXSave {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                             LoadCount = 0;
+                            Loading.Hide();
+                            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                            return;
                         } else {
                             LoadCount++;
                         }
@@ -1069,6 +1087,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
