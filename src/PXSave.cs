@@ -1003,7 +1003,7 @@ public class PXSave {
         string decryptedString;
         JSONClass Data = new JSONClass();
 
-        if (s[0] == '{') {
+        if (s.Length > 0 && s[0] == '{') {
             try {
                 Data = (JSONClass)JSONNode.Parse(s);
                 if (Data["saveVersion"].AsInt > 0) {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using SimpleJSON;
 using SystemSettings;
 using UnityEngine;
@@ -110,5 +111,32 @@ public class SaveTests
 		SignInAgain();
 		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
 		Assert.Equal("Lv.1", Play.Label("PXHUD/m_LevelLabel"));
+	}
+
+	// A save that can't be fetched (network error) or read (the server answers an empty save, three
+	// tries) asks the player to resume rather than leaving the loading screen up or asking the server
+	// again and again; resuming once the save is back loads it.
+	[Fact]
+	public void UnfetchableOrUnreadableCloudSaveAsksToResume()
+	{
+		Play.NewAccount();
+		Play.Do("click CheckinTab/CloseButton", "tap 40", "wait 3", "click ButtonSave", "wait 1");
+		string points = Play.Label("UI_Control/m_LevelPointLabel"), file = Path.Combine(Path.GetDirectoryName(PlayerPrefs.FilePath), "GameServer.json");
+		JSONNode state = JSON.Parse(File.ReadAllText(file));
+		string good = state["save"];
+		state["save"] = "";
+		File.WriteAllText(file, state.ToString());
+		Play.Start();
+		GameServer.TestOnlyError = "network error";
+		Play.Do("click LoginButton", "wait 5");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+
+		GameServer.TestOnlyError = null;
+		Play.Do("click ConfirmationWindow/m_YesBtn", "wait 5");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		GameServer.uploadSave(good, null, true);
+		Play.Do("wait 1", "click ConfirmationWindow/m_YesBtn", "wait 5");
+		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
 	}
 }
