@@ -1069,7 +1069,7 @@ public class PXSave {
                     try {
                         decryptedString = StringCipher.Decrypt(s);
                         Data = (JSONClass)JSONNode.Parse(decryptedString);
-                        PlayerPrefs.SetString("data", s);
+                        PlayerPrefs.SetString("data", decryptedString);
                     } catch {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));

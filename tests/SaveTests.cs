@@ -98,19 +98,30 @@ public class SaveTests
 	}
 
 	// A cloud save in the encrypted format (the cipher stand-in's "plain:" text) that SaveJson wrote
-	// passes its check and loads.
+	// passes its check and loads. One whose gems were changed after falls back to it, and the copy
+	// kept on this machine is still readable when a save needs it (hero level 0).
 	[Fact]
-	public void EncryptedCloudSaveLoads()
+	public void EncryptedCloudSaveLoadsAndAChangedOneFallsBackToIt()
 	{
 		Play.NewAccount();
 		Play.Do("click CheckinTab/CloseButton", "tap 40", "wait 3", "click ButtonSave", "wait 1");
-		string points = Play.Label("UI_Control/m_LevelPointLabel");
-		GameServer.uploadSave("plain:" + PlayerPrefs.GetString("data"), null, true);
+		string points = Play.Label("UI_Control/m_LevelPointLabel"), good = PlayerPrefs.GetString("data");
+		GameServer.uploadSave("plain:" + good, null, true);
 		Play.Do("wait 1");
 
 		SignInAgain();
 		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
 		Assert.Equal("Lv.1", Play.Label("PXHUD/m_LevelLabel"));
+		JSONClass changed = (JSONClass)JSON.Parse(good);
+		changed["gem"].AsInt += 1000;
+		GameServer.uploadSave("plain:" + changed.ToString(), null, true);
+		Play.Do("wait 1");
+
+		SignInAgain();
+		Assert.Equal(points, Play.Label("UI_Control/m_LevelPointLabel"));
+		HeroForm.instance.m_CharacterLV = 0;
+		Play.Do("click ButtonSave", "wait 1");
+		Assert.Equal("save", Play.Label("TextEffect/m_NoticeTxt"));
 	}
 
 	// A save that can't be fetched (network error) or read (the server answers an empty save, three
