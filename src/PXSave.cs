@@ -395,16 +395,17 @@ public class PXSave {
 
         PlayerPrefs.SetString("data", jsonvalue.ToString());
         PxTapGameControl.instance.savePxData(jsonvalue, _saveMustBe);
-        cloudDataSave(_saveMustBe);
+        cloudDataSave(_saveMustBe, jsonvalue);
         try{
             PlayerPrefs.SetString("data", jsonvalue.ToString());
         }catch{
         }
     }
 
-    public static void cloudDataSave(bool mustSave = false) {
-        JSONClass jsonvalue = new JSONClass();
-        jsonvalue = SaveJson();
+    public static void cloudDataSave(bool mustSave = false, JSONClass jsonvalue = null) {
+        if (jsonvalue == null) {
+            jsonvalue = SaveJson();
+        }
         GameServer.uploadSave(jsonvalue.ToString(), cloudDataSaveReceive, mustSave);
     }
 

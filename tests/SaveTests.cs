@@ -98,8 +98,8 @@ public class SaveTests
 	}
 
 	// A cloud save in the encrypted format (the cipher stand-in's "plain:" text) that SaveJson wrote
-	// passes its check and loads. One whose gems were changed after falls back to it, and the copy
-	// kept on this machine is still readable when a save needs it (hero level 0).
+	// passes its check and loads. One whose gems were changed after falls back to it, and a save at
+	// hero level 0 keeps that copy (still readable) on this machine and sends it to the server.
 	[Fact]
 	public void EncryptedCloudSaveLoadsAndAChangedOneFallsBackToIt()
 	{
@@ -122,6 +122,10 @@ public class SaveTests
 		HeroForm.instance.m_CharacterLV = 0;
 		Play.Do("click ButtonSave", "wait 1");
 		Assert.Equal("save", Play.Label("TextEffect/m_NoticeTxt"));
+		string sent = null;
+		GameServer.downloadSave((e, m) => sent = m);
+		Play.Do("wait 1");
+		Assert.Equal(1, JSON.Parse(sent)["characterform"]["lv"].AsInt);
 	}
 
 	// A save that can't be fetched (network error) or read (the server answers an empty save, three
