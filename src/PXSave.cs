@@ -189,6 +189,10 @@ public class PXSave {
             return ((float)instance.credit) >= cost.amount;
         case InGameCurrency.gem:
             return ((float)instance.gem) >= cost.amount;
+        case InGameCurrency.tickC:
+            return ((float)instance.ticketC) >= cost.amount;
+        case InGameCurrency.tickG:
+            return ((float)instance.ticketG) >= cost.amount;
         case InGameCurrency.TransCrystal:
             return ((double)instance.TransCrystal) >= cost.amount;
         case InGameCurrency.Peeling:
@@ -205,6 +209,10 @@ public class PXSave {
             return ((float)instance.credit) >= amount;
         case InGameCurrency.gem:
             return ((float)instance.gem) >= amount;
+        case InGameCurrency.tickC:
+            return ((float)instance.ticketC) >= amount;
+        case InGameCurrency.tickG:
+            return ((float)instance.ticketG) >= amount;
         case InGameCurrency.TransCrystal:
             return ((double)instance.TransCrystal) >= amount;
         case InGameCurrency.Peeling:
