@@ -186,6 +186,7 @@ public class PXInit : MonoBehaviour
                 GoUtil.Delay(DownloadNewVersion, 2, true);
             }
         }
+        wwwPost.Dispose();
     }
 	
 
@@ -294,6 +295,7 @@ public class PXInit : MonoBehaviour
             {
                 PxTapGameControl.DeBug("第2次no彈出視窗");
             }
+            wwwPost.Dispose();
         }
     }
 
