@@ -189,6 +189,10 @@ public class PXSave {
             return ((float)instance.credit) >= cost.amount;
         case InGameCurrency.gem:
             return ((float)instance.gem) >= cost.amount;
+        case InGameCurrency.tickC:
+            return ((float)instance.ticketC) >= cost.amount;
+        case InGameCurrency.tickG:
+            return ((float)instance.ticketG) >= cost.amount;
         case InGameCurrency.TransCrystal:
             return ((double)instance.TransCrystal) >= cost.amount;
         case InGameCurrency.Peeling:
@@ -205,6 +209,10 @@ public class PXSave {
             return ((float)instance.credit) >= amount;
         case InGameCurrency.gem:
             return ((float)instance.gem) >= amount;
+        case InGameCurrency.tickC:
+            return ((float)instance.ticketC) >= amount;
+        case InGameCurrency.tickG:
+            return ((float)instance.ticketG) >= amount;
         case InGameCurrency.TransCrystal:
             return ((double)instance.TransCrystal) >= amount;
         case InGameCurrency.Peeling:
@@ -395,16 +403,17 @@ public class PXSave {
 
         PlayerPrefs.SetString("data", jsonvalue.ToString());
         PxTapGameControl.instance.savePxData(jsonvalue, _saveMustBe);
-        cloudDataSave(_saveMustBe);
+        cloudDataSave(_saveMustBe, jsonvalue);
         try{
             PlayerPrefs.SetString("data", jsonvalue.ToString());
         }catch{
         }
     }
 
-    public static void cloudDataSave(bool mustSave = false) {
-        JSONClass jsonvalue = new JSONClass();
-        jsonvalue = SaveJson();
+    public static void cloudDataSave(bool mustSave = false, JSONClass jsonvalue = null) {
+        if (jsonvalue == null) {
+            jsonvalue = SaveJson();
+        }
         GameServer.uploadSave(jsonvalue.ToString(), cloudDataSaveReceive, mustSave);
     }
 
@@ -985,16 +994,25 @@ public class PXSave {
         GameServer.DownLoadOldSave(cloudDataLoad);
     }
 
+    static void cloudDataLoadResume(bool value) {
+        if (value) {
+            Loading.Show();
+            cloudDataLoadRequest();
+        }
+    }
+
     public static void cloudDataLoad(string err, string message) {
         if (message == null) {
             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
+            Loading.Hide();
+            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
             return;
         }
         string s = message;
         string decryptedString;
         JSONClass Data = new JSONClass();
 
-        if (s[0] == '{') {
+        if (s.Length > 0 && s[0] == '{') {
             try {
                 Data = (JSONClass)JSONNode.Parse(s);
                 if (Data["saveVersion"].AsInt > 0) {
@@ -1012,6 +1030,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
@@ -1021,6 +1042,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
@@ -1038,7 +1062,7 @@ public class PXSave {
                     //解密成功代表記錄是新版
                     instance.playerID = Data["playerID"];
                     instance.playerName = Data["playerName"];
-                    if (Data["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName)) {
+                    if (Data["hash"] != EncryptionHash.Md5Sum(instance.playerID + instance.playerName + Data["coin"].AsDouble.ToString() + Data["gem"].AsInt.ToString())) {
                         throw new System.Exception();
                     }
                     PlayerPrefs.SetString("backup", s);
@@ -1054,11 +1078,14 @@ public class PXSave {
                     try {
                         decryptedString = StringCipher.Decrypt(s);
                         Data = (JSONClass)JSONNode.Parse(decryptedString);
-                        PlayerPrefs.SetString("data", s);
+                        PlayerPrefs.SetString("data", decryptedString);
                     } catch {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                             LoadCount = 0;
+                            Loading.Hide();
+                            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                            return;
                         } else {
                             LoadCount++;
                         }
@@ -1069,6 +1096,9 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
+                        Loading.Hide();
+                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        return;
                     } else {
                         LoadCount++;
                     }
