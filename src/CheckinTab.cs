@@ -257,6 +257,11 @@ public class CheckinTab : MonoBehaviour
 
             OnEnable();
 		}
+		else
+		{
+			Loading.Hide();
+			TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
+		}
 	}
     
     void CheckItem09Server(string err, string message)

@@ -34,6 +34,27 @@ public class CheckinTests
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
 
+	// A check-in the server does not answer lets the overlay go with a notice; the day stays due and is collected from its button.
+	[Fact]
+	public void AFailedCheckinLetsTheOverlayGoWithANotice()
+	{
+		Play.NewAccount();
+		try
+		{
+			GameServer.TestOnlyClockOffset = TimeSpan.FromDays(1);
+			GameServer.TestOnlyError = "network error";
+			Play.Do("click CheckinTab/CloseButton");
+			PXHUD.instance.FinishCheckin();
+			Play.Do("wait 1");
+			Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+			Assert.Equal("confirmResumeGame", Play.Label("TextEffect/m_NoticeTxt"));
+			GameServer.TestOnlyError = null;
+			Play.Do("click CheckinTab/buttons2", "wait 1");
+			Assert.Equal("[tick]", Play.Label("CheckinTab/buttons2/tick"));
+		}
+		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+	}
+
 	// Day 23 pays item 161 and takes the loading overlay away.
 	[Fact]
 	public void Day23CreditsItem161()
