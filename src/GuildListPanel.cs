@@ -257,7 +257,8 @@ public class GuildListPanel : MBehaviour {
 	private void OnGuildCreated(string error, string message)
 	{
 		Loading.Hide();
-		if (error != null) { return; }
+		// A failed creation takes back the coins the server was given for its fee.
+		if (error != null) { GameServer.statsQuery(new StatsQuery(StatsAction.spend, InGameCurrency.coin.ToString("G"), 10000L), PxTapGameControl.instance.UpdateUI); return; }
 		canApply = false;
 
 		PXSave.pay(InGameCurrency.gem, CreateGuildGem);

@@ -19,6 +19,10 @@ public class GuildTests
 		RebirthAndGems(60);
 		Assert.Equal("1.", Play.Label("GuildList/button/rank"));
 		Assert.Equal(3, GameServer.GuildSearched.Length);
+		// A name already taken: the coins the server was given for the fee are taken back.
+		double coin = GameServer.playerStats["coin"].AsDouble;
+		Play.Do("click createButton", "type createName Woolly Knights", "submit createName", "wait 1");
+		Assert.Equal(coin, GameServer.playerStats["coin"].AsDouble);
 		Play.Do("click createButton", "type createName Sheep Lovers", "submit createName", "wait 1");
 		Assert.Equal("[FF0000]guildChatGreet[-]", Play.Label("MyGuild/textList"));
 		Assert.Equal(10, (int)PXSave.instance.gem);
