@@ -288,7 +288,7 @@ public class CheckinTab : MonoBehaviour
         }
 
 		ItemName = "1" + UnityEngine.Random.Range(0,7)  + "1";
-		ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,(ItemName),  1), CheckGetItwm08Server);
+		ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,(ItemName + "s"),  1), CheckGetItwm08Server);
 		PXSave.save(true);
     }
 

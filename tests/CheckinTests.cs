@@ -55,7 +55,7 @@ public class CheckinTests
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
 
-	// Day 23 pays item 161 and takes the loading overlay away.
+	// Day 23 pays item 161 and takes the loading overlay away; the cash items drawn on days 7 and 21 are gifts, the server takes no gems for them.
 	[Fact]
 	public void Day23CreditsItem161()
 	{
@@ -74,6 +74,7 @@ public class CheckinTests
 			Assert.Equal("[tick]", Play.Label("CheckinTab/buttons23/tick"));
 			Assert.Equal(had + 1, (int)PxTapGameControl.instance.m_ItemCashItem07);
 			Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+			Assert.Equal((int)PXSave.instance.gem, GameServer.playerStats["gem"].AsInt);
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
