@@ -68,6 +68,7 @@ public class GuildListPanel : MBehaviour {
 	void OnListReceived(string error, string message) 
 	{
 		Loading.Hide();
+		if (error != null) { TextEffect.Notice(Language.text("reportFail")); }
 
 		canApply = ((GameServer.playerInfo.guildID == 0) || ((GameServer.playerInfo.guildRole == 99) && ((GameServer.ServerTime - GameServer.playerInfo.guildTime).TotalHours > 24)));
 		
@@ -82,7 +83,7 @@ public class GuildListPanel : MBehaviour {
 		
 		for (int i = 0; i < buttons.Length; i++)
 		{
-			if (GameServer.GuildSearched.Length > i)
+			if (error == null && GameServer.GuildSearched.Length > i)
 			{
 				buttons[i].Setup(GameServer.GuildSearched[i], canApply, showRank ? 1 + i : 0);
 			}
