@@ -192,6 +192,7 @@ public class FriendButt : MonoBehaviour
 	private void OnModifyFinish(string error, string message)
 	{
 		Loading.Hide();
+		if (error != null) { TextEffect.Notice(Language.text("reportFail")); }
 
 		m_ManagerPanel.SendMessage("OnDataModify");  // ManagerPanel Refresh
 	}
