@@ -62,7 +62,7 @@ public class GuildTests
 		Assert.False(Loading.instance.gameObject.activeSelf);
 	}
 
-	// Another device of the player writes in the chat: the open chat polls it in, a closed one stops polling.
+	// Another device of the player writes in the chat: the open chat polls it in, also after a failed poll; a closed one stops polling.
 	[Fact]
 	public void TheOpenChatPollsNewMessagesAndAClosedOneStops()
 	{
@@ -79,5 +79,12 @@ public class GuildTests
 		Assert.Equal(2, chat.textList.lines.Count);
 		Play.Do("click GuildButton", "wait 1");
 		Assert.Equal("Player: While away", chat.textList.lines[2]);
+		// A poll that fails (no network) does not end the polling.
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 4");
+		GameServer.TestOnlyError = null;
+		GameServer.sendChat("After the outage", ChatChannel.Guild, null);
+		Play.Do("wait 8");
+		Assert.Equal("Player: After the outage", chat.textList.lines[3]);
 	}
 }
