@@ -82,6 +82,7 @@ public class GuildChat : MonoBehaviour
 	private void OnChatSent(string error, string message)
 	{
 		if (error == null) { chatIDList.Add(int.Parse(message)); }
+		else { TextEffect.Notice(TextLocalization.Language.text("reportFail")); }
 	}
 
 	public void OnInputChange()

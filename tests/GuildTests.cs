@@ -62,7 +62,7 @@ public class GuildTests
 		Assert.False(Loading.instance.gameObject.activeSelf);
 	}
 
-	// Another device of the player writes in the chat: the open chat polls it in, also after a failed poll; a closed one stops polling.
+	// Another device of the player writes in the chat: the open chat polls it in, also after a failed poll; a closed one stops polling. A line not sent says so.
 	[Fact]
 	public void TheOpenChatPollsNewMessagesAndAClosedOneStops()
 	{
@@ -86,5 +86,9 @@ public class GuildTests
 		GameServer.sendChat("After the outage", ChatChannel.Guild, null);
 		Play.Do("wait 8");
 		Assert.Equal("Player: After the outage", chat.textList.lines[3]);
+		// A line the server does not take is shown with a notice that it failed.
+		GameServer.TestOnlyError = "network error";
+		Play.Do("type myInput Anyone?", "submit myInput", "wait 1");
+		Assert.Equal("Connection failed", Play.Label("TextEffect/m_NoticeTxt"));
 	}
 }
