@@ -68,6 +68,7 @@ public class GuildListPanel : MBehaviour {
 	void OnListReceived(string error, string message) 
 	{
 		Loading.Hide();
+		if (error != null) { TextEffect.Notice(Language.text("reportFail")); }
 
 		canApply = ((GameServer.playerInfo.guildID == 0) || ((GameServer.playerInfo.guildRole == 99) && ((GameServer.ServerTime - GameServer.playerInfo.guildTime).TotalHours > 24)));
 		
@@ -82,7 +83,7 @@ public class GuildListPanel : MBehaviour {
 		
 		for (int i = 0; i < buttons.Length; i++)
 		{
-			if (GameServer.GuildSearched.Length > i)
+			if (error == null && GameServer.GuildSearched.Length > i)
 			{
 				buttons[i].Setup(GameServer.GuildSearched[i], canApply, showRank ? 1 + i : 0);
 			}
@@ -257,7 +258,8 @@ public class GuildListPanel : MBehaviour {
 	private void OnGuildCreated(string error, string message)
 	{
 		Loading.Hide();
-		if (error != null) { return; }
+		// A failed creation takes back the coins the server was given for its fee.
+		if (error != null) { GameServer.statsQuery(new StatsQuery(StatsAction.spend, InGameCurrency.coin.ToString("G"), 10000L), PxTapGameControl.instance.UpdateUI); return; }
 		canApply = false;
 
 		PXSave.pay(InGameCurrency.gem, CreateGuildGem);

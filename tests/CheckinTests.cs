@@ -34,7 +34,28 @@ public class CheckinTests
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
 
-	// Day 23 pays item 161 and takes the loading overlay away.
+	// A check-in the server does not answer lets the overlay go with a notice; the day stays due and is collected from its button.
+	[Fact]
+	public void AFailedCheckinLetsTheOverlayGoWithANotice()
+	{
+		Play.NewAccount();
+		try
+		{
+			GameServer.TestOnlyClockOffset = TimeSpan.FromDays(1);
+			GameServer.TestOnlyError = "network error";
+			Play.Do("click CheckinTab/CloseButton");
+			PXHUD.instance.FinishCheckin();
+			Play.Do("wait 1");
+			Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+			Assert.Equal("confirmResumeGame", Play.Label("TextEffect/m_NoticeTxt"));
+			GameServer.TestOnlyError = null;
+			Play.Do("click CheckinTab/buttons2", "wait 1");
+			Assert.Equal("[tick]", Play.Label("CheckinTab/buttons2/tick"));
+		}
+		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+	}
+
+	// Day 23 pays item 161 and takes the loading overlay away; the cash items drawn on days 7 and 21 are gifts, the server takes no gems for them.
 	[Fact]
 	public void Day23CreditsItem161()
 	{
@@ -53,6 +74,7 @@ public class CheckinTests
 			Assert.Equal("[tick]", Play.Label("CheckinTab/buttons23/tick"));
 			Assert.Equal(had + 1, (int)PxTapGameControl.instance.m_ItemCashItem07);
 			Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+			Assert.Equal((int)PXSave.instance.gem, GameServer.playerStats["gem"].AsInt);
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}

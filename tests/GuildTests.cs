@@ -19,6 +19,10 @@ public class GuildTests
 		RebirthAndGems(60);
 		Assert.Equal("1.", Play.Label("GuildList/button/rank"));
 		Assert.Equal(3, GameServer.GuildSearched.Length);
+		// A name already taken: the coins the server was given for the fee are taken back.
+		double coin = GameServer.playerStats["coin"].AsDouble;
+		Play.Do("click createButton", "type createName Woolly Knights", "submit createName", "wait 1");
+		Assert.Equal(coin, GameServer.playerStats["coin"].AsDouble);
 		Play.Do("click createButton", "type createName Sheep Lovers", "submit createName", "wait 1");
 		Assert.Equal("[FF0000]guildChatGreet[-]", Play.Label("MyGuild/textList"));
 		Assert.Equal(10, (int)PXSave.instance.gem);
@@ -58,7 +62,7 @@ public class GuildTests
 		Assert.False(Loading.instance.gameObject.activeSelf);
 	}
 
-	// Another device of the player writes in the chat: the open chat polls it in, a closed one stops polling.
+	// Another device of the player writes in the chat: the open chat polls it in, also after a failed poll; a closed one stops polling. A line not sent says so.
 	[Fact]
 	public void TheOpenChatPollsNewMessagesAndAClosedOneStops()
 	{
@@ -75,5 +79,16 @@ public class GuildTests
 		Assert.Equal(2, chat.textList.lines.Count);
 		Play.Do("click GuildButton", "wait 1");
 		Assert.Equal("Player: While away", chat.textList.lines[2]);
+		// A poll that fails (no network) does not end the polling.
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 4");
+		GameServer.TestOnlyError = null;
+		GameServer.sendChat("After the outage", ChatChannel.Guild, null);
+		Play.Do("wait 8");
+		Assert.Equal("Player: After the outage", chat.textList.lines[3]);
+		// A line the server does not take is shown with a notice that it failed.
+		GameServer.TestOnlyError = "network error";
+		Play.Do("type myInput Anyone?", "submit myInput", "wait 1");
+		Assert.Equal("Connection failed", Play.Label("TextEffect/m_NoticeTxt"));
 	}
 }
