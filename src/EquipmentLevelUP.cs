@@ -191,7 +191,9 @@ public class EquipmentLevelUP : MonoBehaviour {
 					m_idx++;
 				}
 			}
-			EquipmentForm.instance.m_NewValue=new GameSecurity.safeInt[m_idx];
+			// Pending points are indexed by skill slot, as the rows and IsGoSave read them, so the
+			// buffer covers every slot and not just the learned ones.
+			EquipmentForm.instance.m_NewValue=new GameSecurity.safeInt[HeroSkillForm.instance.m_SkillLv.Length];
 		} else {//EM
 			m_Title.text = TextLocalization.Language.text("EMtxt024");
 			int testcost=0;

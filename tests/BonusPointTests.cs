@@ -48,6 +48,19 @@ public class BonusPointTests
 		Assert.Equal("10", Play.Label("UI_Control/m_GemLabel"));
 	}
 
+	[Fact]
+	public void ASkillLearnedWithoutTheOneBeforeItTakesItsPoint()
+	{
+		WithPoints(0);
+		HeroForm.instance.m_CharacterLV = 30;
+		PXSave.instance.coin = 1000;
+		Play.Do("click m_ChUIMenuBut", "click m_HeroSkillItem2/m_Btn", "click m_EmUIMenuBut", "wait 1", "click m_SetSkillPointsBtn", "wait 1");
+		Play.Do("click " + First + "m_AddBtn", "click m_EMlevelUpUI/m_SetBtn", "wait 1");
+		Assert.Equal("Lv.1(+1)", Play.Label(First + "m_LvTxt"));
+		Assert.Equal("EMtxt027:0", Play.Label("m_EquipmentField/m_SkillFreeUpValue"));
+		Assert.Equal(1, (int)EquipmentForm.instance.m_SkillPoints[1]);
+	}
+
 	static string ArtifactsRow()
 	{
 		Play.Do("click m_AFUIMenuBut", "wait 1");
