@@ -298,15 +298,26 @@ public class EquipmentShop : MonoBehaviour {
             }
             m_Gem.text = PXSave.instance.gem.ToString("N0");
         } else {
-            TextEffect.Notice(TextLocalization.Language.text("EMtxt013"));
-            NguiUtil.SetColor(m_Btn.GetComponent<UISprite>(), Color.white);
-            m_Btn.GetComponent<BoxCollider>().enabled = true;
-            m_BtnTxt.text = TextLocalization.Language.text("buy");
-            NguiUtil.SetColor(m_BtnTxt, Color.white);
+            // The server has already made the exchange, so only the daily mark failed: the player
+            // is asked to send it again rather than offered the slot to buy a second time.
+            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), OnResendCollect);
         }
         EquipmentForm.SetEMAby();
         PxTapGameControl.instance.m_Clontrol.m_EquipmentField.SetValue();
         PXSave.save(true);
+    }
+
+    /// <summary>
+    /// Resends the daily mark of the exchange just made; on a refusal the bought item is handed
+    /// out without it, as the server already gave it.
+    /// </summary>
+    void OnResendCollect(bool value) {
+        if (value) {
+            Loading.WaitShow();
+            GameServer.dailyQuery(ShopDaily[_nowSPos].TrophyName, OnCollect);
+        } else {
+            OnCollect(null, null);
+        }
     }
 
     void OnClickReturn(GameObject i_go) {

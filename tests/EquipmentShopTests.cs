@@ -50,6 +50,25 @@ public class EquipmentShopTests
 		Assert.Equal("21119", Play.Label("m_EmShopUI/m_BtnTxt"));
 	}
 
+	// The server makes the exchange, then the daily mark that follows fails.
+	[Fact]
+	public void ABuyWhoseDailyMarkFailsIsMarkedOnResumeAndNotOfferedAgain()
+	{
+		WithGems(200);
+		Play.Do("click m_EmShopUI/m_Item2", "click m_EmShopUI/m_Btn", "wait 0.03");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 1");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 1");
+		Assert.Equal("150", Play.Label("m_EmShopUI/m_Gem"));
+		Assert.Equal("21119", Play.Label("m_EmShopUI/m_BtnTxt"));
+		Assert.Equal("EMtxt018 : 1", Play.Label("m_EquipmentField/m_AllEMLevel"));
+		SignIn();
+		Play.Do("click m_EmShopUI/m_Item2");
+		Assert.Equal("21119", Play.Label("m_EmShopUI/m_BtnTxt"));
+	}
+
 	[Fact]
 	public void AMultiBuyOfferCountsItsBuysAcrossASignInUpToItsLimit()
 	{
