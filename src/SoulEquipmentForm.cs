@@ -197,6 +197,8 @@ public class SoulEquipmentForm : MonoBehaviour {
 
         //初始化
         instance.m_SolEmCount = 0;
+        // The owned rows of an earlier call go too, so each item is added once as a new row.
+        Array.Clear(instance.m_SolEmHave, 0, instance.m_SolEmHave.Length);
         // Every item key that contains "SOL" counts as soul equipment. Init mode skips the
         // new-item marks and the per-add stat sum, which is done once at the end.
         for (int l = 0; l < GameServer.ItemList.Count; l++)
