@@ -104,8 +104,9 @@ public class ArtifactShow : MonoBehaviour {
 			_Show.Setup(m_AFIconObj[m_Number].transform.position);
 		}
 
-		// Waits until the pooled effect deactivates itself, which ends this phase.
-		yield return new WaitWhile(() => { return _Show.gameObject.activeInHierarchy; });
+		// Waits until the pooled effect deactivates itself, which ends this phase; with no effect
+		// there is nothing to wait for.
+		yield return new WaitWhile(() => { return _Show != null && _Show.gameObject.activeInHierarchy; });
 
 		NguiUtil.SetColor(m_AFIcon, Color.black);
 		m_AFIconObj[m_Number].SetActive(false);
