@@ -16,7 +16,11 @@ public class EquipmentMapEdit : MonoBehaviour {
         //未拖曳
 	    if ( !m_isDrag )
             return;
-        MobileInput();
+        // A mouse on a desktop brings no touches, so the pointer is followed there instead.
+        if (Input.touchCount > 0)
+            MobileInput();
+        else
+            MouseInput();
     }
 
     void OnMouseDown() {

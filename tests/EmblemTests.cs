@@ -72,6 +72,16 @@ public class EmblemTests
 	}
 
 	[Fact]
+	public void AnEmblemIsDraggedWithAMouseWhereNoTouchesExist()
+	{
+		TwoEmblemsInTheStock(300);
+		Play.Do("click m_EqItem", "click EditorBtn", "wait 1", "click m_YesBtn", "wait 1", "click EditorBtn");
+		Input.TestOnlyNoTouch = true;
+		Play.Do("drag 101(Clone) 540 800");
+		Assert.Equal(PxTapGameControl.instance.m_SheepCamera.ScreenToWorldPoint(new Vector3(540, 800, 1)), Host.Find("101(Clone)").transform.position);
+	}
+
+	[Fact]
 	public void AnEmblemDraggedOutsideTheMapsRangeStaysWhereItWas()
 	{
 		TwoEmblemsInTheStock(300);

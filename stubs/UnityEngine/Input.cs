@@ -23,11 +23,14 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 
+		// Stand-in only, for tests: the pointer is a mouse with no touch mirrored, as on a desktop.
+		public static bool TestOnlyNoTouch;
+
 		public static Touch[] touches
 		{
 			get
 			{
-				if (!s_Pressed && !s_Up) return new Touch[0];
+				if (TestOnlyNoTouch || (!s_Pressed && !s_Up)) return new Touch[0];
 				var phase = s_Down ? TouchPhase.Began : s_Up ? TouchPhase.Ended : TouchPhase.Moved;
 				return new[] { new Touch { fingerId = 0, position = s_Position, phase = phase } };
 			}
@@ -56,7 +59,7 @@ namespace UnityEngine
 		{
 			s_Pending.Clear();
 			s_Position = Vector3.zero;
-			s_Pressed = s_Down = s_Up = false;
+			s_Pressed = s_Down = s_Up = TestOnlyNoTouch = false;
 		}
 	}
 }
