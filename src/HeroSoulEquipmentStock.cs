@@ -188,7 +188,7 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                     foreach (SoulEquipmentItem tmpItem in m_SolEmItems) tmpItem.CloseItem();
                     break;
                 }
-                SoulEquipmentItem[] tmpSetSolEmItems = new SoulEquipmentItem[tmpSetSolEmCount];
+                SoulEquipmentItem[] tmpSetSolEmItems = new SoulEquipmentItem[Mathf.Max(tmpSetSolEmCount, m_SolEmItems.Length)];
                 tmpSetSolEmItems[0] = m_SolEmItem;
                 for (int i = 1; i < tmpSetSolEmCount; i++) {
                     if (m_SolEmItems.Length <= i)
@@ -205,8 +205,9 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                 }//루크 반복문
 
                 // As on the daily page, surplus pooled items are hidden so the pool only grows.
-                for (int i = tmpSetSolEmItems.Length; i < m_SolEmItems.Length; i++) {
+                for (int i = tmpSetSolEmCount; i < m_SolEmItems.Length; i++) {
                     m_SolEmItems[i].CloseItem();
+                    tmpSetSolEmItems[i] = m_SolEmItems[i];
                 }//보유루크보다 적게 그렸으므로 원래 그렸던 루크를 닫아준다.
 
                 m_SolEmItems = tmpSetSolEmItems;

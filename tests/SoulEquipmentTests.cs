@@ -105,6 +105,16 @@ public class SoulEquipmentTests
 		Assert.Equal("SOL0011", Play.Label("m_Page234/m_SolEmNameTxt"));
 	}
 
+	// The WSP page shows three items, the LSP page two: the clone hidden on LSP serves WSP again.
+	[Fact]
+	public void SwitchingToASmallerCategoryAndBackMakesNoNewRows()
+	{
+		CollectionWithTwoSoulSheep(50);
+		Play.Do("click m_SolEmStockUI/Btn3", "wait 1", "click m_SolEmStockUI/Btn2", "wait 1", "click m_SolEmStockUI/Btn3", "wait 1");
+		Assert.True(Host.Find("m_SolEmItem(Clone)#2").activeInHierarchy);
+		Assert.Null(Host.Find("m_SolEmItem(Clone)#3"));
+	}
+
 	[Fact]
 	public void TheGradeSwitchShowsThatGradesItems()
 	{
