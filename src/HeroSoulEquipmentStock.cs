@@ -113,9 +113,9 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                 if (SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count > 0)
                 {//오늘 획득한 루크
                     m_DailyEranTxt.text = TextLocalization.Language.text("EMtxt050").Replace("[EC]", SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count.ToString());
-                    SoulEquipmentItem[] tmpSetDailySolEmItems = new SoulEquipmentItem[SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count];
-                    // The prototype item always fills slot 0, so this array never grows past the
-                    // count of today's items and the template is reused rather than cloned.
+                    SoulEquipmentItem[] tmpSetDailySolEmItems = new SoulEquipmentItem[Mathf.Max(SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count, m_DailyNewSolEmItems.Length)];
+                    // The prototype item always fills slot 0, so the template is reused rather than
+                    // cloned.
                     tmpSetDailySolEmItems[0] = m_DailyNewSolEmItem;
                     // Slot 0 is the template itself, so cloning starts at index 1; existing clones
                     // are reused and new ones are created only when today's list is longer than
@@ -136,16 +136,16 @@ public class HeroSoulEquipmentStock : MonoBehaviour
 
                     // Pooled items beyond today's count are hidden, not destroyed, so the pool
                     // keeps its largest size and later opens can reuse them.
-                    for (int i = tmpSetDailySolEmItems.Length; i < m_DailyNewSolEmItems.Length; i++)
+                    for (int i = SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count; i < m_DailyNewSolEmItems.Length; i++)
                     {
                         m_DailyNewSolEmItems[i].CloseItem();
+                        tmpSetDailySolEmItems[i] = m_DailyNewSolEmItems[i];
                     }//원래 가지고 있는 수보다 오늘 획득한 루크가 적으면 가지고 있는 루크 닫기
 
-                    // The pool is replaced by the new array, so clones beyond the new length are
-                    // no longer referenced here even though their objects stay in the scene.
+                    // The pool is replaced by the new array, which keeps the hidden clones too.
                     m_DailyNewSolEmItems = tmpSetDailySolEmItems;
 
-                    for (int i = 0; i < m_DailyNewSolEmItems.Length; i++)
+                    for (int i = 0; i < SoulEquipmentForm.instance.m_DailyNewEranSolEmItem.Count; i++)
                     {
                         string tmpNoSol = SoulEquipmentForm.instance.m_DailyNewEranSolEmItem[i].ToString();
                         // GetSolEmHave columns 2 and 1 are parsed as integers; a missing or
