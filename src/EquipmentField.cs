@@ -231,6 +231,7 @@ public class EquipmentField : MonoBehaviour {
 
             // The final values are set explicitly because the loop's last step can stop short of
             // t=1.
+            m_EmListUI.transform.localScale = new Vector3(1f, 1f, 1f);
             m_Array.transform.localScale = new Vector3(1f, -1f, 1f);
             m_MoveState = UIMove.Open;
         }

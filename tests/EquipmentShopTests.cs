@@ -17,7 +17,9 @@ public class EquipmentShopTests
 		Play.Start();
 		Play.Do("click LoginButton", "wait 5", "click m_EmUIMenuBut");
 		Assert.Null(Play.Label("m_EmShopUI/m_Gem"));
-		Play.Do("click m_EmListBtn", "wait 1", "click m_EmShopBtn", "wait 1");
+		Play.Do("click m_EmListBtn", "wait 1");
+		Assert.Equal(UnityEngine.Vector3.one, Host.Find("m_EmListUI").transform.localScale);
+		Play.Do("click m_EmShopBtn", "wait 1");
 	}
 
 	[Fact]
