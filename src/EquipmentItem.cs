@@ -66,11 +66,8 @@ public class EquipmentItem : MonoBehaviour {
 			}
 		} else {
 			m_Equipment.SetActive(true);
-			// When i_isShow is true m_Item is left as it was, so an icon from an earlier offer in
-			// this slot can stay visible.
-			if (!i_isShow) {
-				m_Item.SetActive(false);
-			}
+			// Equipment shows no item icon, so one left by an earlier offer in this slot is hidden.
+			m_Item.SetActive(false);
 			if (i_readme=="NormalWP") {
 				m_LevelUI.spriteName="N";
 			} else if (i_readme=="RareWP") {
