@@ -10,9 +10,11 @@ public class EquipmentMapEdit : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // Nothing moves outside edit mode, even when a drag flag was left set.
-        if (!PxTapGameControl.instance.m_isEditEM)
+        // Nothing moves outside edit mode, and a drag still held when it ended is dropped.
+        if (!PxTapGameControl.instance.m_isEditEM) {
+            m_isDrag = false;
             return;
+        }
         //未拖曳
 	    if ( !m_isDrag )
             return;
