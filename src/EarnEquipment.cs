@@ -152,6 +152,9 @@ public class EarnEquipment : MonoBehaviour {
 
             yield return new WaitForSeconds(0.5f);
 
+            // A stop pressed in the pause after an item has no item to snap, so it is dropped.
+            m_isStop = false;
+
 
 
             // The first character of the sprite name is a 1-based category digit. For example,
