@@ -10,13 +10,19 @@ public class EquipmentMapEdit : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // Nothing moves outside edit mode, even when a drag flag was left set.
-        if (!PxTapGameControl.instance.m_isEditEM)
+        // Nothing moves outside edit mode, and a drag still held when it ended is dropped.
+        if (!PxTapGameControl.instance.m_isEditEM) {
+            m_isDrag = false;
             return;
+        }
         //未拖曳
 	    if ( !m_isDrag )
             return;
-        MobileInput();
+        // A mouse on a desktop brings no touches, so the pointer is followed there instead.
+        if (Input.touchCount > 0)
+            MobileInput();
+        else
+            MouseInput();
     }
 
     void OnMouseDown() {
