@@ -298,6 +298,7 @@ public class EquipmentShop : MonoBehaviour {
             }
             m_Gem.text = PXSave.instance.gem.ToString("N0");
         } else {
+            TextEffect.Notice(TextLocalization.Language.text("EMtxt013"));
             // The server has already made the exchange, so only the daily mark failed: the player
             // is asked to send it again rather than offered the slot to buy a second time.
             ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), OnResendCollect);
