@@ -365,8 +365,11 @@ public class PetItem : MonoBehaviour
                 int _Lv = (int)PetForm.instance.m_Lv[m_Number];
                 double spendcoin = 0;
                 double allsc = 0;
+                int _Evolution = PetForm.GetEvolution(m_Number);
+                int _SkillCount = PetForm.GetSkillCount(m_Number);
                 // Evolving writes the evolution flag and resets the skill count in PetForm before
-                // the request is sent. The cost is the evolve price already shown.
+                // the request is sent, and a refused request puts both back. The cost is the
+                // evolve price already shown.
                 if (m_Lv >= 1000 && m_Evolution == 0)
                 {
                     PetForm.instance.m_Evolution[m_Number] = 1;
@@ -452,6 +455,8 @@ public class PetItem : MonoBehaviour
                         }
                         else
                         {
+                            PetForm.instance.m_Evolution[m_Number] = _Evolution;
+                            PetForm.instance.m_SkillCount[m_Number] = _SkillCount;
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         }
                     });

@@ -94,6 +94,15 @@ public class PetTests
 		PetForm.instance.m_SkillCount[0] = 7;
 		Give(1e40);
 		Assert.Equal("cohtap109", Play.Label("m_Item1/m_BtnTitle"));
+		// A refused request leaves the pet unevolved, with its skills.
+		Play.Do("wait 0.1");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		GameServer.TestOnlyError = null;
+		Assert.Equal(0, PetForm.GetEvolution(0));
+		Assert.Equal(7, PetForm.GetSkillCount(0));
+		Assert.Equal(1e40, Coin);
+		Give(1e40);
 		Play.Do("click m_Item1/m_Btn", "wait 0.1");
 		Assert.Equal("1001", Play.Label("m_Item1/m_LvText"));
 		Assert.Equal(0, PetForm.GetSkillCount(0));
