@@ -308,8 +308,8 @@ public class PetItem : MonoBehaviour
             DateTime t = ZallaDexLogin.GameServer.ServerTime;
             TimeSpan RebornSpan = RebornTime.Subtract(t);
             // Gems = 20 * log10(seconds left until rebirth). With 1000 seconds left that is 20 * 3
-            // = 60; with 100 seconds, 40.
-            m_Gem = (int)(20 * Math.Log10(RebornSpan.TotalSeconds));
+            // = 60; with 100 seconds, 40; in the last second, or once the time has passed, 0.
+            m_Gem = (int)(20 * Math.Log10(Math.Max(1d, RebornSpan.TotalSeconds)));
             m_Btn.GetComponent<UISprite>().spriteName = "ADF01";
             // The revive button is always clickable. OnClickBtn checks the gem balance at tap
             // time.

@@ -147,6 +147,35 @@ public class PetTests
 		Assert.Equal("1", Play.Label("m_Item2/m_LvText"));
 	}
 
+	// An artifact upgraded in a dead pet's last second prices its revive again: at no gems, never below.
+	[Fact]
+	public void InItsLastSecondADeadPetRevivesForNoGemsAndNeverForMore()
+	{
+		Play.NewAccount();
+		Play.Do("click m_PetUIMenuBut");
+		Give(50);
+		Play.Do("click m_Item1/m_Btn", "wait 0.1");
+		GameServer.ItemList["AF000"].AsInt = 1;
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TransCrystal", 20), null);
+		GameServer.petQuery(new PetQuery(PetAction.liveDeadPet, "PT001", PetStatus.dead, GameServer.ServerTime.AddSeconds(100)), null);
+		Play.Do("wait 0.1");
+		Play.Start();
+		Play.Do("click LoginButton", "wait 5", "click m_PetUIMenuBut");
+		// Just after the countdown's tick, the clock moves on to half a second before the revive time.
+		string shown = Play.Label("m_Item1/m_BtnText");
+		for (int i = 0; i < 40 && Play.Label("m_Item1/m_BtnText") == shown; i++) Play.Do("wait 0.03");
+		GameServer.TestOnlyClockOffset = Convert.ToDateTime(PetForm.GetRebornTime(0)) - GameServer.ServerTime - TimeSpan.FromSeconds(0.5);
+		try
+		{
+			Play.Do("click m_AFUIMenuBut", "click m_AFItem1/m_Btn", "wait 0.1", "click m_PetUIMenuBut");
+			Assert.Equal(3, PetForm.GetPetState(0));
+			Assert.Equal("0", Play.Label("m_Item1/m_SpendCoinText"));
+			Play.Do("click m_Item1/m_Btn", "wait 0.1");
+			Assert.Equal(35, (int)PXSave.instance.gem);
+		}
+		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
+	}
+
 	// The shop's pet level-up item raises the pet owned by a level, and the server keeps it.
 	[Fact]
 	public void ThePetLevelUpItemRaisesAnOwnedPetAndTheLevelIsKept()
