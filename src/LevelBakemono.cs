@@ -27,11 +27,13 @@ public class LevelBakemono : MonoBehaviour {
         SimpleJSON.JSONClass mTemp = (SimpleJSON.JSONClass)SimpleJSON.JSONNode.Parse((Resources.Load("Config/BakemonoList") as TextAsset).text);
 
         // Each comma-separated value is a prefab name appended to every band while the event runs.
-        // The split and both date conversions run before the presence check, so the start and end
-        // entries must parse as dates even when no event is configured.
+        // The split and both date conversions run before the presence check; a start or end entry
+        // that is missing (no event configured) or not a date reads as DateTime.MinValue, so the
+        // event is skipped.
         string[] temp = TextLocalization.Language.text("LevelAddNumber").Split(','); //檔案中的地圖編號
-        DateTime t1 = Convert.ToDateTime(TextLocalization.Language.text("LevelAddStart")); //檔案中的開始時間
-        DateTime t2 = Convert.ToDateTime(TextLocalization.Language.text("LevelAddEnd")); //檔案中的結束時間
+        DateTime t1, t2;
+        DateTime.TryParse(TextLocalization.Language.text("LevelAddStart"), out t1); //檔案中的開始時間
+        DateTime.TryParse(TextLocalization.Language.text("LevelAddEnd"), out t2); //檔案中的結束時間
         // The localization lookup returns the key itself when the entry is missing, so this test
         // means the event entries exist; without it the event is skipped.
         if (TextLocalization.Language.text("LevelAddNumber")!= "LevelAddNumber")     //檔案中可以找到番號
