@@ -190,8 +190,8 @@ public class Bakemono : Actor {
     }
 
     /// <summary>
-    /// i_Type 2 is a boss and 1 is a money monster. Any other value leaves m_isMoneybakemono as it
-    /// was, so a pooled sheep can keep an earlier money flag.
+    /// i_Type 2 is a boss and 1 is a money monster. Any other value is a normal sheep, so a pooled
+    /// sheep drops an earlier money or boss flag.
     /// </summary>
     public void SetData(int i_Type, double i_hp, double i_money)
     {
@@ -203,6 +203,8 @@ public class Bakemono : Actor {
             transform.localScale = m_NormalSize;
             if (i_Type == 1) {
                 m_isMoneybakemono = true;
+            }else{
+                m_isMoneybakemono = false;
             }
             m_isBoss = false;
         }
