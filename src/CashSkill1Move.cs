@@ -38,7 +38,8 @@ public class CashSkill1Move : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides and recenters all coins before replaying, so a new call restarts every coin.
+    /// Hides and recenters all coins and stops a run still going before replaying, so a new call
+    /// restarts every coin and the panel's slide.
     /// </summary>
     public void Move(double i_money)
     {
@@ -49,6 +50,7 @@ public class CashSkill1Move : MonoBehaviour
             m_CoinObjs[i].gameObject.SetActive(false);
         }
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(MoveGo());
     }
 
