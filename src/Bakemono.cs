@@ -452,8 +452,8 @@ public class Bakemono : Actor {
     }
         
     /// <summary>
-    /// m_isPlayPhiz is never reset here, so after the first reaction PlayPhiz only passes again
-    /// once Kanryou has set m_isKanryou.
+    /// m_isPlayPhiz is set while the reaction plays and cleared at its end, so the next tap can
+    /// start a new one.
     /// </summary>
     IEnumerator PlayPhizC() {
         m_isPlayPhiz = true;
@@ -491,6 +491,7 @@ public class Bakemono : Actor {
             SetAnim(SheepState.Idel);
             yield return new WaitForSeconds(1.5f);
         }
+        m_isPlayPhiz = false;
     }
 
     /// <summary>
