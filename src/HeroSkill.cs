@@ -416,7 +416,7 @@ public class HeroSkill : MonoBehaviour
                     _isSound = true;
                     DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Skill2");
                 }
-                _skill2.SetOpen(PxTapGameControl.instance.m_NowBakemono.transform.position);
+                if (_skill2 != null) _skill2.SetOpen(PxTapGameControl.instance.m_NowBakemono.transform.position);
                 // Damage type 2 is used for skill damage, the same as in the other damage skills.
                 PxTapGameControl.instance.m_NowBakemono.Damage(2, _Damage, 1);
                 PxTapGameControl.instance.BakemonoisDeath(PxTapGameControl.instance.m_NowBakemono.m_HP);
@@ -424,7 +424,7 @@ public class HeroSkill : MonoBehaviour
             }
             else
             {
-                _skill2.SetClose();
+                if (_skill2 != null) _skill2.SetClose();
                 DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("Skill2");
                 _isSound = false;
             }
@@ -437,7 +437,7 @@ public class HeroSkill : MonoBehaviour
         // changed.
         _isSound = false;
         DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("Skill2");
-        _skill2.SetClose();
+        if (_skill2 != null) _skill2.SetClose();
         m_StartMaskUI.fillAmount = 0.0f;
         m_StartMaskUI.SetActive(false);
         HeroSkillForm.instance.m_SkillState[m_SkillNumber] = 3;
@@ -775,14 +775,14 @@ public class HeroSkill : MonoBehaviour
                     _isSound = true;
                     DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Skill2");
                 }
-                _skill2.SetOpen(PxTapGameControl.instance.m_NowBakemono.transform.position);
+                if (_skill2 != null) _skill2.SetOpen(PxTapGameControl.instance.m_NowBakemono.transform.position);
                 PxTapGameControl.instance.m_NowBakemono.Damage(2, _Damage, 1);
                 PxTapGameControl.instance.BakemonoisDeath(PxTapGameControl.instance.m_NowBakemono.m_HP);
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(_Damage), 20, HeroSkillForm.GetSkillState(4) == 2 || HeroSkillForm.GetSkillState(4) == 4 ? 7 : 0, new Vector3(0.0f, 550.0f, 0.0f), 1.2f, 2.0f);
             }
             else
             {
-                _skill2.SetClose();
+                if (_skill2 != null) _skill2.SetClose();
                 DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("Skill2");
                 _isSound = false;
             }
@@ -791,7 +791,7 @@ public class HeroSkill : MonoBehaviour
 
         _isSound = false;
         DarkTonic.MasterAudio.MasterAudio.StopAllOfSound("Skill2");
-        _skill2.SetClose();
+        if (_skill2 != null) _skill2.SetClose();
         // The buff entry is hidden and the grid re-laid out before the state is restored.
         m_BuffSkill[0].SetActive(false);
         m_Grid.enabled = true;
