@@ -38,7 +38,9 @@ public class FloatText : MonoBehaviour {
         m_AlphaSpeed = i_AlphaSpeed;
         m_MoveSpeed = i_MoveSpeed;
         // Activating the object triggers OnEnable, which starts the tween, so all fields must be
-        // set before this line.
+        // set before this line. A slot still on screen is switched off first, which stops its
+        // tween, so OnEnable starts the new one from the new position.
+        gameObject.SetActive(false);
         gameObject.SetActive(true);
     }
     
