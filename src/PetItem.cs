@@ -411,8 +411,8 @@ public class PetItem : MonoBehaviour
                 else
                 {
                     // The max batch is the same as in SetItem: at most 10000 steps, with the last
-                    // unaffordable level removed. If nothing would remain, the level is kept, but
-                    // its daily count stays removed.
+                    // unaffordable level removed. If nothing would remain, the level is kept, with
+                    // its daily count.
                     for (int i = 0; i < 10000; i++)
                     {
                         if (allsc > PXSave.instance.coin)
@@ -424,6 +424,7 @@ public class PetItem : MonoBehaviour
                             {
                                 _Lv++;
                                 allsc += spendcoin;
+                                PXSave.instance.Daily_PetLevel += 1;
                             }
                             break;
                         }
