@@ -367,9 +367,10 @@ public class PetItem : MonoBehaviour
                 double allsc = 0;
                 int _Evolution = PetForm.GetEvolution(m_Number);
                 int _SkillCount = PetForm.GetSkillCount(m_Number);
+                double _DailyPetLevel = PXSave.instance.Daily_PetLevel;
                 // Evolving writes the evolution flag and resets the skill count in PetForm before
-                // the request is sent, and a refused request puts both back. The cost is the
-                // evolve price already shown.
+                // the request is sent, and a refused request puts both back, with the daily count
+                // the levels below add. The cost is the evolve price already shown.
                 if (m_Lv >= 1000 && m_Evolution == 0)
                 {
                     PetForm.instance.m_Evolution[m_Number] = 1;
@@ -458,6 +459,7 @@ public class PetItem : MonoBehaviour
                         {
                             PetForm.instance.m_Evolution[m_Number] = _Evolution;
                             PetForm.instance.m_SkillCount[m_Number] = _SkillCount;
+                            PXSave.instance.Daily_PetLevel = _DailyPetLevel;
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         }
                     });
