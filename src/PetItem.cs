@@ -66,7 +66,7 @@ public class PetItem : MonoBehaviour
         // Price of the current level, reduced by the m_Upgrade_SD percent. Unevolved pets use the
         // sold-coin price; evolved pets use ten times that. The same value is what state 0 shows
         // as the cost to buy.
-        double Baseprice = i_evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, i_lv)) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f) :
+        double Baseprice = i_evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, i_lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
             Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, i_lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
         // DPS = floor(power * g * price / 0.75), times these multipliers: this pet's attack buff
         // plus the all-pet skill buff, as a percent; artifact, equipment and soul-equipment
