@@ -66,7 +66,7 @@ public class PetItem : MonoBehaviour
         // Price of the current level, reduced by the m_Upgrade_SD percent. Unevolved pets use the
         // sold-coin price; evolved pets use ten times that. The same value is what state 0 shows
         // as the cost to buy.
-        double Baseprice = i_evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, i_lv)) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f) :
+        double Baseprice = i_evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, i_lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
             Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, i_lv) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
         // DPS = floor(power * g * price / 0.75), times these multipliers: this pet's attack buff
         // plus the all-pet skill buff, as a percent; artifact, equipment and soul-equipment
@@ -308,8 +308,8 @@ public class PetItem : MonoBehaviour
             DateTime t = ZallaDexLogin.GameServer.ServerTime;
             TimeSpan RebornSpan = RebornTime.Subtract(t);
             // Gems = 20 * log10(seconds left until rebirth). With 1000 seconds left that is 20 * 3
-            // = 60; with 100 seconds, 40.
-            m_Gem = (int)(20 * Math.Log10(RebornSpan.TotalSeconds));
+            // = 60; with 100 seconds, 40; in the last second, or once the time has passed, 0.
+            m_Gem = (int)(20 * Math.Log10(Math.Max(1d, RebornSpan.TotalSeconds)));
             m_Btn.GetComponent<UISprite>().spriteName = "ADF01";
             // The revive button is always clickable. OnClickBtn checks the gem balance at tap
             // time.
@@ -365,8 +365,12 @@ public class PetItem : MonoBehaviour
                 int _Lv = (int)PetForm.instance.m_Lv[m_Number];
                 double spendcoin = 0;
                 double allsc = 0;
+                int _Evolution = PetForm.GetEvolution(m_Number);
+                int _SkillCount = PetForm.GetSkillCount(m_Number);
+                double _DailyPetLevel = PXSave.instance.Daily_PetLevel;
                 // Evolving writes the evolution flag and resets the skill count in PetForm before
-                // the request is sent. The cost is the evolve price already shown.
+                // the request is sent, and a refused request puts both back, with the daily count
+                // the levels below add. The cost is the evolve price already shown.
                 if (m_Lv >= 1000 && m_Evolution == 0)
                 {
                     PetForm.instance.m_Evolution[m_Number] = 1;
@@ -408,8 +412,8 @@ public class PetItem : MonoBehaviour
                 else
                 {
                     // The max batch is the same as in SetItem: at most 10000 steps, with the last
-                    // unaffordable level removed. If nothing would remain, the level is kept, but
-                    // its daily count stays removed.
+                    // unaffordable level removed. If nothing would remain, the level is kept, with
+                    // its daily count.
                     for (int i = 0; i < 10000; i++)
                     {
                         if (allsc > PXSave.instance.coin)
@@ -421,6 +425,7 @@ public class PetItem : MonoBehaviour
                             {
                                 _Lv++;
                                 allsc += spendcoin;
+                                PXSave.instance.Daily_PetLevel += 1;
                             }
                             break;
                         }
@@ -452,6 +457,9 @@ public class PetItem : MonoBehaviour
                         }
                         else
                         {
+                            PetForm.instance.m_Evolution[m_Number] = _Evolution;
+                            PetForm.instance.m_SkillCount[m_Number] = _SkillCount;
+                            PXSave.instance.Daily_PetLevel = _DailyPetLevel;
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         }
                     });
