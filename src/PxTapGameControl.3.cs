@@ -255,7 +255,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 
 		
 		//BOSS戦闘の制限時間開始
-		StartCoroutine(BossTime());
+		StartCoroutine("BossTime");
 		
 		//HP最後に表示
 		m_Clontrol.m_BakemonoHPUI.transform.position 	= new Vector3(m_NowBakemono.transform.position.x,m_NowBakemono.transform.position.y - 1.7f,m_NowBakemono.transform.position.z) / m_SheepCamera.orthographicSize;
@@ -519,8 +519,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Flags are cleared before the draw request so input and the timer stop. StopCoroutine with a
-	/// new enumerator instance does not stop the running BossTime.
+	/// Flags are cleared before the draw request so input and the timer stop. The running BossTime
+	/// is stopped by name, with its text and any time-over message it was showing.
 	/// </summary>
 	void OnGetAwayWeekClick(GameObject go) {
 		if(m_WeekOrActivityBossScene) {
@@ -532,7 +532,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekOrActivityBossScene = false;
 			m_WBKill					= false;
 			m_isPlayBoss				= false;
-			StopCoroutine(BossTime());
+			StopCoroutine("BossTime");
+			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
+			m_Clontrol.m_BossTimeTxt.SetActive(false);
+			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
 			Loading.WaitShow();
 			if(m_WeekOrActivity == 0)
 			{

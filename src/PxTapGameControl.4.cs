@@ -118,7 +118,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		m_BossAttackCount = 0;
 		m_NewAttackSlideShowTime = 0f;
 		// The boss timer starts before the touch panel becomes active.
-		StartCoroutine(BossTime());
+		StartCoroutine("BossTime");
 		yield return new WaitForSeconds(0.1f);
 		m_Clontrol.m_BakemonoHPUI.SetActive(value: true);
 		m_Clontrol.m_ExitDailyBut.SetActive(value: true);
@@ -158,9 +158,12 @@ public partial class PxTapGameControl : MonoBehaviour
 				m_isType = 0;
 			}
 			int i_scenes = (int)PXSave.instance.NowLevel / 5 % 10;
-			// StopCoroutine with a new enumerator instance does not stop the running BossTime
-			// coroutine.
-			StopCoroutine(BossTime());
+			// The running timer is stopped by name (it is started by name), so a time-over it is
+			// showing does not go on to its own exit; its text and message are hidden here.
+			StopCoroutine("BossTime");
+			m_Clontrol.m_BossTimeTxtObj.SetActive(value: false);
+			m_Clontrol.m_BossTimeTxt.SetActive(false);
+			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0f, 0f, 0f, 0f);
 			StartCoroutine(ExitDailyBoss(i_scenes));
 		}
 		else
@@ -566,7 +569,7 @@ public partial class PxTapGameControl : MonoBehaviour
 			m_Clontrol.m_BossTimeBar.fillAmount = 1f;
 			m_BossAttackCount = 0;
 			m_NewAttackSlideShowTime = 0f;
-			StartCoroutine(BossTime());
+			StartCoroutine("BossTime");
 		}
 		else if (i_type != 2 && PXSave.instance.IsKillBoss)
 		{

@@ -25,7 +25,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 		{
 			m_isPlayBoss = false;
 			m_Clontrol.m_BossTimeBar.fillAmount = 0f;
-			StopCoroutine(BossTime());
+			StopCoroutine("BossTime");
+			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
+			m_Clontrol.m_BossTimeTxt.SetActive(false);
+			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
 			if(m_DailyBossScene == false && m_WeekOrActivityBossScene == false)
 			{
 				StartCoroutine(DelayGetMoney(m_BossMoney));

@@ -70,4 +70,18 @@ public class DailyBossTests
 		}
 		finally { GameServer.TestOnlyClockOffset = TimeSpan.Zero; }
 	}
+
+	[Fact]
+	public void LeavingWhileTheTimeOverMessageShowsOnlyLeaves()
+	{
+		Play.NewAccount();
+		// The first time-over fades its message out; the second is left while its message shows.
+		Play.Do("tap 1", "wait 4", "click m_EnterDailyBut", "wait 40", "click m_EnterDailyBut", "wait 32");
+		for (int i = 0; i < 30 && Play.Label("m_BossTimeTxt") != "-0.0"; i++) Play.Do("wait 0.1");
+		Play.Do("click m_ExitDailyBut", "wait 8");
+		Assert.Equal("0 / 10", Play.Label("UI_Control/m_LevelPointLabel"));
+		Assert.False(PXSave.instance.IsKillBoss);
+		Assert.Null(Play.Label("m_BossTimeTxt"));
+		Assert.Equal(0f, LevelSceneBG.instance.m_LevelMassageFrom.color.a);
+	}
 }
