@@ -84,6 +84,23 @@ public class WeekBossTests
 	}
 
 	[Fact]
+	public void AnItemUseLostToTheNetworkIsSentAgainOnResume()
+	{
+		Play.NewAccount();
+		OpenLobby();
+		Fight();
+		// The draw is answered on the frame after the click; the network goes before the item use's answer.
+		Play.Do("tap 20", "wait 2", "click m_ExitWeekBut", "wait 0.03");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 3");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 3");
+		Assert.Equal("Boss HP left 38.0K / 39.0K", Play.Label("m_WeekBossResultsUI/m_WBLeftHPTxt"));
+	}
+
+	[Fact]
 	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
 	{
 		TopPointLevel("WeekTab", "m_WeekBossUI");
