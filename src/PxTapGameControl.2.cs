@@ -400,22 +400,31 @@ public partial class PxTapGameControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Server reply to the HP reset. On error, the reset is sent again with no retry limit. On
-	/// success, the player is asked to confirm the ticket cost, which is read from the weekly
-	/// results panel for both boss kinds.
+	/// Server reply to the HP reset. On error, the player is asked to resume, which sends the reset
+	/// again. On success, the player is asked to confirm the ticket cost, which is read from the
+	/// weekly results panel for both boss kinds.
 	/// </summary>
 	public void OnUpdateBossHP(string err, string message)
 	{
 		if (err != null)
 		{
-			if (this.m_WeekOrActivity == 0)
+			Loading.Hide();
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value)
 			{
-				this.m_WeekBossUI.ResetBossHP();
-			}
-			else
-			{
-				this.m_ActivityBossUI.ResetBossHP();
-			}
+				if (!value)
+				{
+					return;
+				}
+				Loading.WaitShow();
+				if (this.m_WeekOrActivity == 0)
+				{
+					this.m_WeekBossUI.ResetBossHP();
+				}
+				else
+				{
+					this.m_ActivityBossUI.ResetBossHP();
+				}
+			});
 		}
 		else
 		{

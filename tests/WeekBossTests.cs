@@ -101,6 +101,24 @@ public class WeekBossTests
 	}
 
 	[Fact]
+	public void AFailedRefillForTheNextFightAsksToResume()
+	{
+		Play.NewAccount();
+		OpenLobby();
+		Fight();
+		Play.Do("tap 20", "wait 2", "click m_ExitWeekBut", "wait 3");
+		GameServer.ItemList["WBNHP"].AsInt = 0;	// as if the boss had been beaten
+		GameServer.TestOnlyError = "network error";
+		Play.Do("click m_ContinueBtn", "wait 1");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 1");
+		Assert.Equal("Challenge with 1 CP?", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Equal("39000", GameServer.ItemList["WBNHP"].Value);
+	}
+
+	[Fact]
 	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
 	{
 		TopPointLevel("WeekTab", "m_WeekBossUI");
