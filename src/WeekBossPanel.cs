@@ -481,19 +481,23 @@ public class WeekBossPanel : MonoBehaviour
 	}
 	/// <summary>
 	/// The Use and Update callbacks come in pairs, one pair per tier. A successful use is always
-	/// followed by a buy, and a successful buy refreshes that tier's row. An error re-sends the
-	/// same request at once, with no count or delay. The quantity bought must match the other
+	/// followed by a buy, and a successful buy refreshes that tier's row. An error asks the player
+	/// to resume, which sends the same request again. The quantity bought must match the other
 	/// places that buy the same item.
 	/// </summary>
 	private void OnUseBossLGHP(string err, string message){
 		if(err != null){
-			// Re-reads the count from ItemList on each retry, so the amount sent follows whatever
+			// Re-reads the count from ItemList on each resend, so the amount sent follows whatever
 			// the client currently holds.
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBLGHP",
-				ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt),
-				OnUseBossLGHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBLGHP",
+						ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt),
+						OnUseBossLGHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -504,11 +508,15 @@ public class WeekBossPanel : MonoBehaviour
 	}
 	private void OnUpdateBossLGHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBLGHP",
-				120000000),
-				OnUpdateBossLGHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBLGHP",
+						120000000),
+						OnUpdateBossLGHP);
+				}
+			});
 		}else{
 			// Row index 5 is the LG row. The UR, SSR, SR, R and N callbacks use 4, 3, 2, 1 and 0.
 			m_WBBossDate[5].BossHP			 						= GetWeekBossHP(m_WBBossDate[5].BossName);
@@ -519,11 +527,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossURHP(string err,string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBURHP",
-				ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt),
-				OnUseBossURHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBURHP",
+						ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt),
+						OnUseBossURHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -534,11 +546,15 @@ public class WeekBossPanel : MonoBehaviour
 	}
 	private void OnUpdateBossURHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBURHP",
-				43200000),
-				OnUpdateBossURHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBURHP",
+						43200000),
+						OnUpdateBossURHP);
+				}
+			});
 		}else{
 			m_WBBossDate[4].BossHP			 						= GetWeekBossHP(m_WBBossDate[4].BossName);
 			m_WBBossDate[4].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[4].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][4]["bossHP"].AsDouble);
@@ -548,11 +564,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossSSRHP(string err,string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBSSRHP",
-				ZallaDexLogin.GameServer.ItemList["WBSSRHP"].AsInt),
-				OnUseBossSSRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBSSRHP",
+						ZallaDexLogin.GameServer.ItemList["WBSSRHP"].AsInt),
+						OnUseBossSSRHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -564,11 +584,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossSSRHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBSSRHP",
-				19200000),
-				OnUpdateBossSSRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBSSRHP",
+						19200000),
+						OnUpdateBossSSRHP);
+				}
+			});
 		}else{
 			m_WBBossDate[3].BossHP			 						= GetWeekBossHP(m_WBBossDate[3].BossName);
 			m_WBBossDate[3].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[3].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][3]["bossHP"].AsDouble);
@@ -578,11 +602,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossSRHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBSRHP",
-				ZallaDexLogin.GameServer.ItemList["WBSRHP"].AsInt),
-				OnUseBossSRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBSRHP",
+						ZallaDexLogin.GameServer.ItemList["WBSRHP"].AsInt),
+						OnUseBossSRHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -594,11 +622,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossSRHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBSRHP",
-				1350000),
-				OnUpdateBossSRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBSRHP",
+						1350000),
+						OnUpdateBossSRHP);
+				}
+			});
 		}else{
 			m_WBBossDate[2].BossHP			 						= GetWeekBossHP(m_WBBossDate[2].BossName);
 			m_WBBossDate[2].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[2].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][2]["bossHP"].AsDouble);
@@ -608,11 +640,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossRHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBRHP",
-				ZallaDexLogin.GameServer.ItemList["WBRHP"].AsInt),
-				OnUseBossRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBRHP",
+						ZallaDexLogin.GameServer.ItemList["WBRHP"].AsInt),
+						OnUseBossRHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -624,11 +660,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossRHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBRHP",
-				420000),
-				OnUpdateBossRHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBRHP",
+						420000),
+						OnUpdateBossRHP);
+				}
+			});
 		}else{
 			m_WBBossDate[1].BossHP			 						= GetWeekBossHP(m_WBBossDate[1].BossName);
 			m_WBBossDate[1].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[1].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][1]["bossHP"].AsDouble);
@@ -638,11 +678,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossNHP(string err,string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.use,
-				"WBNHP",
-				ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt),
-				OnUseBossNHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.use,
+						"WBNHP",
+						ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt),
+						OnUseBossNHP);
+				}
+			});
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -654,11 +698,15 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossNHP(string err, string message){
 		if(err != null){
-			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-				ZallaDexLogin.ItemAction.buy,
-				"WBNHP",
-				39000),
-				OnUpdateBossNHP);
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+				if(value){
+					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
+						ZallaDexLogin.ItemAction.buy,
+						"WBNHP",
+						39000),
+						OnUpdateBossNHP);
+				}
+			});
 		}else{
 			m_WBBossDate[0].BossHP			 						= GetWeekBossHP(m_WBBossDate[0].BossName);
 			m_WBBossDate[0].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[0].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][0]["bossHP"].AsDouble);

@@ -119,6 +119,21 @@ public class WeekBossTests
 	}
 
 	[Fact]
+	public void AFailedHPRefillInTheLobbyAsksToResume()
+	{
+		Play.NewAccount();
+		// The lobby's check is answered one frame after the click; the network goes before the refills' answers.
+		Play.Do("click m_DailyBossBtn", "click WeekTab", "wait 0.03");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 1");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Equal("0 / 120M", Play.Label("Boss6/HPValue"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 1");
+		Assert.Equal("120M / 120M", Play.Label("Boss6/HPValue"));
+	}
+
+	[Fact]
 	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
 	{
 		TopPointLevel("WeekTab", "m_WeekBossUI");
