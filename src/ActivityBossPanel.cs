@@ -453,14 +453,20 @@ public class ActivityBossPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// On error the same use request is sent again with no retry limit. On success the tier's HP
-    /// item is bought back.
+    /// On error the player is asked to resume, which sends the same use request again. On success
+    /// the tier's HP item is bought back.
     /// </summary>
     void OnUseBossLGHP(string err, string message)
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABLGHP", GameServer.ItemList["ABLGHP"].AsInt), OnUseBossLGHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABLGHP", GameServer.ItemList["ABLGHP"].AsInt), OnUseBossLGHP);
+                }
+            });
         }
         else
         {
@@ -469,14 +475,20 @@ public class ActivityBossPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// On error the buy request is repeated with no retry limit. On success slot 5's HP label and
-    /// bar are refreshed from the item list.
+    /// On error the player is asked to resume, which sends the buy again. On success slot 5's HP
+    /// label and bar are refreshed from the item list.
     /// </summary>
     void OnUpdateBossLGHP(string err, string message)
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABLGHP", 120000000), OnUpdateBossLGHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABLGHP", 120000000), OnUpdateBossLGHP);
+                }
+            });
         }
         else
         {
@@ -492,7 +504,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABURHP", GameServer.ItemList["ABURHP"].AsInt), OnUseBossURHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABURHP", GameServer.ItemList["ABURHP"].AsInt), OnUseBossURHP);
+                }
+            });
         }
         else
         {
@@ -504,7 +522,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABURHP", 43200000), OnUpdateBossURHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABURHP", 43200000), OnUpdateBossURHP);
+                }
+            });
         }
         else
         {
@@ -518,7 +542,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSSRHP", GameServer.ItemList["ABSSRHP"].AsInt), OnUseBossSSRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSSRHP", GameServer.ItemList["ABSSRHP"].AsInt), OnUseBossSSRHP);
+                }
+            });
         }
         else
         {
@@ -530,7 +560,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSSRHP", 19200000), OnUpdateBossSSRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSSRHP", 19200000), OnUpdateBossSSRHP);
+                }
+            });
         }
         else
         {
@@ -544,7 +580,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSRHP", GameServer.ItemList["ABSRHP"].AsInt), OnUseBossSRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSRHP", GameServer.ItemList["ABSRHP"].AsInt), OnUseBossSRHP);
+                }
+            });
         }
         else
         {
@@ -556,7 +598,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSRHP", 1350000), OnUpdateBossSRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSRHP", 1350000), OnUpdateBossSRHP);
+                }
+            });
         }
         else
         {
@@ -570,7 +618,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABRHP", GameServer.ItemList["ABRHP"].AsInt), OnUseBossRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABRHP", GameServer.ItemList["ABRHP"].AsInt), OnUseBossRHP);
+                }
+            });
         }
         else
         {
@@ -582,7 +636,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABRHP", 420000), OnUpdateBossRHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABRHP", 420000), OnUpdateBossRHP);
+                }
+            });
         }
         else
         {
@@ -596,7 +656,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABNHP", GameServer.ItemList["ABNHP"].AsInt), OnUseBossNHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABNHP", GameServer.ItemList["ABNHP"].AsInt), OnUseBossNHP);
+                }
+            });
         }
         else
         {
@@ -608,7 +674,13 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABNHP", 39000), OnUpdateBossNHP);
+            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
+            {
+                if (value)
+                {
+                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABNHP", 39000), OnUpdateBossNHP);
+                }
+            });
         }
         else
         {
