@@ -272,9 +272,9 @@ public partial class PxTapGameControl : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Server reply to the boss "draw" request. The enemy is cleared first, whatever the result. On
-	/// a network error the player is asked to resume, and WBReconnect either resends the request or
-	/// exits.
+	/// Server reply to the boss "draw" request. The enemy is cleared first, whatever the result (a
+	/// killed boss only once, as a resent draw answers here again). On a network error the player
+	/// is asked to resume, and WBReconnect either resends the request or exits.
 	/// </summary>
 	void OnKillWeekBoss(string err, string message){
 		m_isType = 0;
@@ -283,7 +283,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		if(m_WBKill)
 		{
 			//旧ボス規模
-			Destroy(m_NowBakemono.gameObject);
+			if(m_NowBakemono != null) Destroy(m_NowBakemono.gameObject);
 		}else{
 			StartCoroutine(WBNigeru());
 		}
