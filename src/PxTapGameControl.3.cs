@@ -154,9 +154,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			for (float i=0f; i<_Size; i+=Time.deltaTime*0.65f)
 			{
 				i								= Mathf.Min(_Size,i);
-				// If the "ShadowBoss" pool returned null, this line throws even though the block
-				// above checks for null.
-				_BossEffect.SetScale(new Vector3(i,i,i));
+				if(_BossEffect!=null) _BossEffect.SetScale(new Vector3(i,i,i));
 				yield return new WaitForFixedUpdate();
 			}
 			
@@ -189,7 +187,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			MasterAudio.PlaySoundAndForget("WeekBossShow");
 			Wobble();
-			_BossEffect.SetClose();
+			if(_BossEffect!=null) _BossEffect.SetClose();
 
 
 

@@ -26,7 +26,10 @@ public partial class PxTapGameControl : MonoBehaviour
 		for (float i = 0f; i < _Size; i += Time.deltaTime * 0.65f)
 		{
 			i = Mathf.Min(_Size, i);
-			_BossEffect.SetScale(new Vector3(i, i, i));
+			if (_BossEffect != null)
+			{
+				_BossEffect.SetScale(new Vector3(i, i, i));
+			}
 			yield return new WaitForFixedUpdate();
 		}
 		m_NowBakemono.SetAnim(Bakemono.SheepState.Shock);
@@ -46,7 +49,10 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		MasterAudio.PlaySoundAndForget("WeekBossShow");
 		Wobble();
-		_BossEffect.SetClose();
+		if (_BossEffect != null)
+		{
+			_BossEffect.SetClose();
+		}
 		float _MaxSize = m_NowBakemono.transform.localScale.x * 5f;
 		// _MaxDis is the starting distance, and the progress ratio below is measured against it.
 		// If the monster already sits at the target, the loop is skipped and no division happens.
