@@ -40,8 +40,9 @@ public partial class PxTapGameControl : MonoBehaviour {
 				}
 
 				// Roll is 0 to 9999. The thresholds below are chances out of 10000: 2500 = 25%,
-				// 625 = 6.25%, 156 = 1.56%, 39 = 0.39%, 10 = 0.1%, 2 = 0.02%. Level brackets are
-				// inclusive at both ends.
+				// 625 = 6.25%, 156 = 1.56%, 39 = 0.39%, 10 = 0.1%, 2 = 0.02%, unless the language data
+				// sets them. A level bracket runs from its start up to its end, the end itself only in
+				// the last (LG) bracket.
 				int ran = UnityEngine.Random.Range(0, 10000);
 				int SolNStart = (TextLocalization.Language.text("LevelSolNStart") != "LevelSolNStart") ? int.Parse(TextLocalization.Language.text("LevelSolNStart")) : 49;
 				int SolNEnd = (TextLocalization.Language.text("LevelSolNEnd") != "LevelSolNEnd") ? int.Parse(TextLocalization.Language.text("LevelSolNEnd")) : 249;
@@ -67,34 +68,34 @@ public partial class PxTapGameControl : MonoBehaviour {
 				// "SP3(Clone)" at tier 2 gives "SOL32".
 				string _SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty);
 
-				if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 49 && (int)PXSave.instance.NowLevel <= 248 && ran < 2500)
+				if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolNStart && (int)PXSave.instance.NowLevel < SolNEnd && ran < SolNChance)
 				{
 					// Set before the query. DelayGetMoney waits while this flag is true, so the
 					// coin spray follows the card result.
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "1";
 					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
-				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 249 && (int)PXSave.instance.NowLevel <= 498 && ran < 625)
+				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolRStart && (int)PXSave.instance.NowLevel < SolREnd && ran < SolRChance)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "2";
 					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
-				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 499 && (int)PXSave.instance.NowLevel <= 998 && ran < 156)
+				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolSRStart && (int)PXSave.instance.NowLevel < SolSREnd && ran < SolSRChance)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "3";
 					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
-				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 999 && (int)PXSave.instance.NowLevel <= 1498 && ran < 39)
+				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolSSRStart && (int)PXSave.instance.NowLevel < SolSSREnd && ran < SolSSRChance)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "4";
 					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
-				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 1499 && (int)PXSave.instance.NowLevel <= 2498 && ran < 10)
+				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolURStart && (int)PXSave.instance.NowLevel < SolUREnd && ran < SolURChance)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "5";
 					GameServer.itemQuery(new ItemQuery(ZallaDexLogin.ItemAction.buy, _SolString, 1), OnEranBossSol);
-				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= 2499 && (int)PXSave.instance.NowLevel <= 3499 && ran < 2)
+				}else if(m_NowBakemono.m_isBoss == true && (int)PXSave.instance.NowLevel >= SolLGStart && (int)PXSave.instance.NowLevel <= SolLGEnd && ran < SolLGChance)
 				{
 					m_isEranBossSOL = true;
 					_SolString = m_NowBakemono.name.Replace("SP", "SOL").Replace("(Clone)", string.Empty) + "6";
