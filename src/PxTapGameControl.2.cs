@@ -174,6 +174,7 @@ public partial class PxTapGameControl : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		PXHUD.instance.EventPanels.Init(www.texture);
+		www.Dispose();
 		// The sprite suffix tracks the daily boss kill count (0 to 5). When the first daily task
 		// is achieved, the suffix is one lower, and it is clamped to 4 at the top.
 		if (PXSave.instance.DailyBoss == 0.0)
