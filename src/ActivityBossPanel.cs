@@ -897,12 +897,12 @@ public class ActivityBossPanel : MonoBehaviour
 
                 // A difference at or below -700000 days means the timer holds DateTime's default
                 // value, so the panel shows a message and stays open. It then waits until the
-                // player scrolls to another boss before looping again, so the message is not
-                // rewritten every half second.
+                // player scrolls to another boss or the event countdown's second changes before
+                // looping again, so the countdown above and its end check go on.
                 if (_ABChallengeTime.TotalDays <= -700000)
                 {
                     m_ABChallengeTimeLeft.text = Language.text("cohtap812");
-                    yield return new WaitWhile(() => _number == m_SelectBoss);
+                    yield return new WaitWhile(() => _number == m_SelectBoss && PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime).Seconds == _ServerUptateTime.Seconds);
                 }
                 else
                 {

@@ -877,11 +877,11 @@ public class WeekBossPanel : MonoBehaviour
 			}else{
 				_number = m_SelectBoss;
 				// A timer that was never set shows the "not started" text. The loop then waits
-				// until the player scrolls to another boss, so the text is not rewritten every
-				// tick.
+				// until the player scrolls to another boss or the weekly countdown's second
+				// changes, so the countdown above and its reset check go on.
 				if(_WBChallengeTime.TotalDays <= ( - 700000)){
 					m_WBChallengeTimeLeft.text 	= TextLocalization.Language.text("cohtap812");
-					yield return new WaitWhile(()=> _number == m_SelectBoss);
+					yield return new WaitWhile(()=> _number == m_SelectBoss && PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime).Seconds == _ServerUptateTime.Seconds);
 				}else{
 					// A real timer that has run out closes the panel, so the next OnEnable can
 					// refill that boss.
