@@ -371,10 +371,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 			{
 				// With damage dealt, the result UI opens only after the item use reply, in
 				// WBLeftHP or ABLeftHP.
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), WBLeftHP);			//読み込み						
+				GameServer.itemQuery(m_LeftHPQuery = new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), WBLeftHP);			//読み込み						
 			}else
 			{
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), ABLeftHP);			//読み込み
+				GameServer.itemQuery(m_LeftHPQuery = new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), ABLeftHP);			//読み込み
 			}
 		}else 
 		{
@@ -396,96 +396,96 @@ public partial class PxTapGameControl : MonoBehaviour {
 	
 	void WBLeftHP(string err, string message) {
 		Loading.Hide();
-		//倒したボスに与えた武器ダメージ分の残りのボステキストを表示()
-		string				_WBItemName;
-		switch(m_WeekBossUI.m_SelectBoss)
-		{
-			case 0:
-			_WBItemName	= "WBNHP";
-			break;
-			
-			case 1:
-			_WBItemName	= "WBRHP";
-			break;
-			
-			case 2:
-			_WBItemName	= "WBSRHP";
-			break;
-			
-			case 3:
-			_WBItemName	= "WBSSRHP";
-			break;
-			
-			case 4:
-			_WBItemName	= "WBURHP";
-			break;
-			
-			default:
-			_WBItemName	= "WBLGHP";
-			break;
-		}
-		// On error the player may send the item use again, or leave the boss scene, as WBReconnect
-		// does for the draw.
-		if(err != null) {
+		if(err == null) {	
+			//倒したボスに与えた武器ダメージ分の残りのボステキストを表示()
+			string				_WBItemName;
+			switch(m_WeekBossUI.m_SelectBoss)
+			{
+				case 0:
+				_WBItemName	= "WBNHP";
+				break;
+				
+				case 1:
+				_WBItemName	= "WBRHP";
+				break;
+				
+				case 2:
+				_WBItemName	= "WBSRHP";
+				break;
+				
+				case 3:
+				_WBItemName	= "WBSSRHP";
+				break;
+				
+				case 4:
+				_WBItemName	= "WBURHP";
+				break;
+				
+				default:
+				_WBItemName	= "WBLGHP";
+				break;
+			}
+			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);	//結果報酬を表示
+			m_WeekBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
+		} else {
+			// The player may send the item use again, or leave the boss scene, as WBReconnect
+			// does for the draw.
 			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
 				if(!value) {
 					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
 					return;
 				}
 				Loading.WaitShow();
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, Mathf.Min((int)m_TotalDMG, GameServer.ItemList[_WBItemName].AsInt)), WBLeftHP);
+				GameServer.itemQuery(m_LeftHPQuery, WBLeftHP);
 			});
-			return;
 		}
-		m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);	//結果報酬を表示
-		m_WeekBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
 	}
 
 	void ABLeftHP(string err, string message) {
 		Loading.Hide();
-		//倒したボスに与えた武器ダメージ分の残りのボステキストを表示()
-		string				_WBItemName;
-		switch(m_ActivityBossUI.m_SelectBoss)
-		{
-			case 0:
-			_WBItemName	= "ABNHP";
-			break;
-			
-			case 1:
-			_WBItemName	= "ABRHP";
-			break;
-			
-			case 2:
-			_WBItemName	= "ABSRHP";
-			break;
-			
-			case 3:
-			_WBItemName	= "ABSSRHP";
-			break;
-			
-			case 4:
-			_WBItemName	= "ABURHP";
-			break;
-			
-			default:
-			_WBItemName	= "ABLGHP";
-			break;
-		}
-		// On error the player may send the item use again, or leave the boss scene, as WBReconnect
-		// does for the draw.
-		if(err != null) {
+		if(err == null) {	
+			//倒したボスに与えた武器ダメージ分の残りのボステキストを表示()
+			string				_WBItemName;
+			switch(m_ActivityBossUI.m_SelectBoss)
+			{
+				case 0:
+				_WBItemName	= "ABNHP";
+				break;
+				
+				case 1:
+				_WBItemName	= "ABRHP";
+				break;
+				
+				case 2:
+				_WBItemName	= "ABSRHP";
+				break;
+				
+				case 3:
+				_WBItemName	= "ABSSRHP";
+				break;
+				
+				case 4:
+				_WBItemName	= "ABURHP";
+				break;
+				
+				default:
+				_WBItemName	= "ABLGHP";
+				break;
+			}
+			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);	//結果報酬を表示
+			m_ActivityBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
+		} else {
+			// The player may send the item use again, or leave the boss scene, as WBReconnect
+			// does for the draw.
 			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
 				if(!value) {
 					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
 					return;
 				}
 				Loading.WaitShow();
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, Mathf.Min((int)m_TotalDMG, GameServer.ItemList[_WBItemName].AsInt)), ABLeftHP);
+				GameServer.itemQuery(m_LeftHPQuery, ABLeftHP);
 			});
-			return;
 		}
-		m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);	//結果報酬を表示
-		m_ActivityBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
 	}
 
 	/// <summary>

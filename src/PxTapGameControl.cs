@@ -103,6 +103,8 @@ public partial class PxTapGameControl : MonoBehaviour
     private bool m_WBKill = false;
     private int m_WeekOrActivity;
     private JSONClass m_WBKillinfoJSON;
+    // The item use sent after a boss fight, kept to be sent again when its answer is lost.
+    private ZallaDexLogin.ItemQuery m_LeftHPQuery;
     private DateTime m_LoadServerTime;
     // Camera
     private float m_CamZoomTarget = CamZoom.Normal;
