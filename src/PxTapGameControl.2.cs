@@ -174,6 +174,7 @@ public partial class PxTapGameControl : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		PXHUD.instance.EventPanels.Init(www.texture);
+		www.Dispose();
 		// The sprite suffix tracks the daily boss kill count (0 to 5). When the first daily task
 		// is achieved, the suffix is one lower, and it is clamped to 4 at the top.
 		if (PXSave.instance.DailyBoss == 0.0)
@@ -400,22 +401,31 @@ public partial class PxTapGameControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Server reply to the HP reset. On error, the reset is sent again with no retry limit. On
-	/// success, the player is asked to confirm the ticket cost, which is read from the weekly
-	/// results panel for both boss kinds.
+	/// Server reply to the HP reset. On error, the player is asked to resume, which sends the reset
+	/// again. On success, the player is asked to confirm the ticket cost, which is read from the
+	/// weekly results panel for both boss kinds.
 	/// </summary>
 	public void OnUpdateBossHP(string err, string message)
 	{
 		if (err != null)
 		{
-			if (this.m_WeekOrActivity == 0)
+			Loading.Hide();
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value)
 			{
-				this.m_WeekBossUI.ResetBossHP();
-			}
-			else
-			{
-				this.m_ActivityBossUI.ResetBossHP();
-			}
+				if (!value)
+				{
+					return;
+				}
+				Loading.WaitShow();
+				if (this.m_WeekOrActivity == 0)
+				{
+					this.m_WeekBossUI.ResetBossHP();
+				}
+				else
+				{
+					this.m_ActivityBossUI.ResetBossHP();
+				}
+			});
 		}
 		else
 		{

@@ -154,9 +154,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			for (float i=0f; i<_Size; i+=Time.deltaTime*0.65f)
 			{
 				i								= Mathf.Min(_Size,i);
-				// If the "ShadowBoss" pool returned null, this line throws even though the block
-				// above checks for null.
-				_BossEffect.SetScale(new Vector3(i,i,i));
+				if(_BossEffect!=null) _BossEffect.SetScale(new Vector3(i,i,i));
 				yield return new WaitForFixedUpdate();
 			}
 			
@@ -189,7 +187,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			MasterAudio.PlaySoundAndForget("WeekBossShow");
 			Wobble();
-			_BossEffect.SetClose();
+			if(_BossEffect!=null) _BossEffect.SetClose();
 
 
 
@@ -255,7 +253,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 
 		
 		//BOSS戦闘の制限時間開始
-		StartCoroutine(BossTime());
+		StartCoroutine("BossTime");
 		
 		//HP最後に表示
 		m_Clontrol.m_BakemonoHPUI.transform.position 	= new Vector3(m_NowBakemono.transform.position.x,m_NowBakemono.transform.position.y - 1.7f,m_NowBakemono.transform.position.z) / m_SheepCamera.orthographicSize;
@@ -272,9 +270,9 @@ public partial class PxTapGameControl : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Server reply to the boss "draw" request. The enemy is cleared first, whatever the result. On
-	/// a network error the player is asked to resume, and WBReconnect either resends the request or
-	/// exits.
+	/// Server reply to the boss "draw" request. The enemy is cleared first, whatever the result (a
+	/// killed boss only once, as a resent draw answers here again). On a network error the player
+	/// is asked to resume, and WBReconnect either resends the request or exits.
 	/// </summary>
 	void OnKillWeekBoss(string err, string message){
 		m_isType = 0;
@@ -283,7 +281,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		if(m_WBKill)
 		{
 			//旧ボス規模
-			Destroy(m_NowBakemono.gameObject);
+			if(m_NowBakemono != null) Destroy(m_NowBakemono.gameObject);
 		}else{
 			StartCoroutine(WBNigeru());
 		}
@@ -373,10 +371,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 			{
 				// With damage dealt, the result UI opens only after the item use reply, in
 				// WBLeftHP or ABLeftHP.
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), WBLeftHP);			//読み込み						
+				GameServer.itemQuery(m_LeftHPQuery = new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), WBLeftHP);			//読み込み						
 			}else
 			{
-				GameServer.itemQuery(new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), ABLeftHP);			//読み込み
+				GameServer.itemQuery(m_LeftHPQuery = new ItemQuery(ItemAction.use, _WBItemName, _TotalNumber), ABLeftHP);			//読み込み
 			}
 		}else 
 		{
@@ -397,7 +395,6 @@ public partial class PxTapGameControl : MonoBehaviour {
 	}
 	
 	void WBLeftHP(string err, string message) {
-		// On error the loading screen is hidden but no result UI opens.
 		Loading.Hide();
 		if(err == null) {	
 			//倒したボスに与えた武器ダメージ分の残りのボステキストを表示()
@@ -430,6 +427,17 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);	//結果報酬を表示
 			m_WeekBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
+		} else {
+			// The player may send the item use again, or leave the boss scene, as WBReconnect
+			// does for the draw.
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
+				if(!value) {
+					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
+					return;
+				}
+				Loading.WaitShow();
+				GameServer.itemQuery(m_LeftHPQuery, WBLeftHP);
+			});
 		}
 	}
 
@@ -466,6 +474,17 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);	//結果報酬を表示
 			m_ActivityBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
+		} else {
+			// The player may send the item use again, or leave the boss scene, as WBReconnect
+			// does for the draw.
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
+				if(!value) {
+					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
+					return;
+				}
+				Loading.WaitShow();
+				GameServer.itemQuery(m_LeftHPQuery, ABLeftHP);
+			});
 		}
 	}
 
@@ -519,8 +538,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Flags are cleared before the draw request so input and the timer stop. StopCoroutine with a
-	/// new enumerator instance does not stop the running BossTime.
+	/// Flags are cleared before the draw request so input and the timer stop. The running BossTime
+	/// is stopped by name, with its text and any time-over message it was showing.
 	/// </summary>
 	void OnGetAwayWeekClick(GameObject go) {
 		if(m_WeekOrActivityBossScene) {
@@ -532,7 +551,10 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekOrActivityBossScene = false;
 			m_WBKill					= false;
 			m_isPlayBoss				= false;
-			StopCoroutine(BossTime());
+			StopCoroutine("BossTime");
+			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
+			m_Clontrol.m_BossTimeTxt.SetActive(false);
+			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
 			Loading.WaitShow();
 			if(m_WeekOrActivity == 0)
 			{

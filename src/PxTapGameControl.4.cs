@@ -26,7 +26,10 @@ public partial class PxTapGameControl : MonoBehaviour
 		for (float i = 0f; i < _Size; i += Time.deltaTime * 0.65f)
 		{
 			i = Mathf.Min(_Size, i);
-			_BossEffect.SetScale(new Vector3(i, i, i));
+			if (_BossEffect != null)
+			{
+				_BossEffect.SetScale(new Vector3(i, i, i));
+			}
 			yield return new WaitForFixedUpdate();
 		}
 		m_NowBakemono.SetAnim(Bakemono.SheepState.Shock);
@@ -46,7 +49,10 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		MasterAudio.PlaySoundAndForget("WeekBossShow");
 		Wobble();
-		_BossEffect.SetClose();
+		if (_BossEffect != null)
+		{
+			_BossEffect.SetClose();
+		}
 		float _MaxSize = m_NowBakemono.transform.localScale.x * 5f;
 		// _MaxDis is the starting distance, and the progress ratio below is measured against it.
 		// If the monster already sits at the target, the loop is skipped and no division happens.
@@ -118,7 +124,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		m_BossAttackCount = 0;
 		m_NewAttackSlideShowTime = 0f;
 		// The boss timer starts before the touch panel becomes active.
-		StartCoroutine(BossTime());
+		StartCoroutine("BossTime");
 		yield return new WaitForSeconds(0.1f);
 		m_Clontrol.m_BakemonoHPUI.SetActive(value: true);
 		m_Clontrol.m_ExitDailyBut.SetActive(value: true);
@@ -158,9 +164,12 @@ public partial class PxTapGameControl : MonoBehaviour
 				m_isType = 0;
 			}
 			int i_scenes = (int)PXSave.instance.NowLevel / 5 % 10;
-			// StopCoroutine with a new enumerator instance does not stop the running BossTime
-			// coroutine.
-			StopCoroutine(BossTime());
+			// The running timer is stopped by name (it is started by name), so a time-over it is
+			// showing does not go on to its own exit; its text and message are hidden here.
+			StopCoroutine("BossTime");
+			m_Clontrol.m_BossTimeTxtObj.SetActive(value: false);
+			m_Clontrol.m_BossTimeTxt.SetActive(false);
+			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0f, 0f, 0f, 0f);
 			StartCoroutine(ExitDailyBoss(i_scenes));
 		}
 		else
@@ -566,7 +575,7 @@ public partial class PxTapGameControl : MonoBehaviour
 			m_Clontrol.m_BossTimeBar.fillAmount = 1f;
 			m_BossAttackCount = 0;
 			m_NewAttackSlideShowTime = 0f;
-			StartCoroutine(BossTime());
+			StartCoroutine("BossTime");
 		}
 		else if (i_type != 2 && PXSave.instance.IsKillBoss)
 		{

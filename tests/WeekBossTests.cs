@@ -84,6 +84,56 @@ public class WeekBossTests
 	}
 
 	[Fact]
+	public void AnItemUseLostToTheNetworkIsSentAgainOnResume()
+	{
+		Play.NewAccount();
+		OpenLobby();
+		Fight();
+		// The draw is answered on the frame after the click; the network goes before the item use's answer.
+		Play.Do("tap 20", "wait 2", "click m_ExitWeekBut", "wait 0.03");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 3");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 3");
+		Assert.Equal("Boss HP left 38.0K / 39.0K", Play.Label("m_WeekBossResultsUI/m_WBLeftHPTxt"));
+	}
+
+	[Fact]
+	public void AFailedRefillForTheNextFightAsksToResume()
+	{
+		Play.NewAccount();
+		OpenLobby();
+		Fight();
+		Play.Do("tap 20", "wait 2", "click m_ExitWeekBut", "wait 3");
+		GameServer.ItemList["WBNHP"].AsInt = 0;	// as if the boss had been beaten
+		GameServer.TestOnlyError = "network error";
+		Play.Do("click m_ContinueBtn", "wait 1");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Null(Play.Label("Loading/m_LoadingTxt"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 1");
+		Assert.Equal("Challenge with 1 CP?", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Equal("39000", GameServer.ItemList["WBNHP"].Value);
+	}
+
+	[Fact]
+	public void AFailedHPRefillInTheLobbyAsksToResume()
+	{
+		Play.NewAccount();
+		// The lobby's check is answered one frame after the click; the network goes before the refills' answers.
+		Play.Do("click m_DailyBossBtn", "click WeekTab", "wait 0.03");
+		GameServer.TestOnlyError = "network error";
+		Play.Do("wait 1");
+		Assert.Equal("confirmResumeGame", Play.Label("ConfirmationWindow/m_MessageTxt"));
+		Assert.Equal("0 / 120M", Play.Label("Boss6/HPValue"));
+		GameServer.TestOnlyError = null;
+		Play.Do("click m_YesBtn", "wait 1");
+		Assert.Equal("120M / 120M", Play.Label("Boss6/HPValue"));
+	}
+
+	[Fact]
 	public void AtTheTopPointLevelTheBarStaysFullAfterARefillAndAPointComingBack()
 	{
 		TopPointLevel("WeekTab", "m_WeekBossUI");
