@@ -428,16 +428,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossHP,m_WeekBossUI.m_CPMax,m_WeekBossUI.m_UseCP);	//結果報酬を表示
 			m_WeekBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
 		} else {
-			// The player may send the item use again, or leave the boss scene, as WBReconnect
-			// does for the draw.
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
-				if(!value) {
-					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
-					return;
-				}
-				Loading.WaitShow();
-				GameServer.itemQuery(m_LeftHPQuery, WBLeftHP);
-			});
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), LeftHPReconnect);
 		}
 	}
 
@@ -475,16 +466,26 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekBossResultsUI.OpenUI(m_WBKillinfoJSON,m_TotalDMG,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName,GameServer.ItemList[_WBItemName].AsDouble,m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossHP,m_ActivityBossUI.m_CPMax,m_ActivityBossUI.m_UseCP);	//結果報酬を表示
 			m_ActivityBossUI.m_CPMax	= m_WBKillinfoJSON["cpInfo"]["cpmax"].AsInt;			//LVが上がっているのかもしれないので入れたが
 		} else {
-			// The player may send the item use again, or leave the boss scene, as WBReconnect
-			// does for the draw.
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value) {
-				if(!value) {
-					OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
-					return;
-				}
-				Loading.WaitShow();
-				GameServer.itemQuery(m_LeftHPQuery, ABLeftHP);
-			});
+			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), LeftHPReconnect);
+		}
+	}
+
+	/// <summary>
+	/// As WBReconnect does for the draw: true sends the item use after the fight again, false exits
+	/// the boss scene.
+	/// </summary>
+	void LeftHPReconnect(bool value) {
+		if(!value) {
+			OnExitWeekClick(m_WeekBossResultsUI.m_BackBtn);
+			return;
+		}
+		Loading.WaitShow();
+		if(m_WeekOrActivity == 0)
+		{
+			GameServer.itemQuery(m_LeftHPQuery, WBLeftHP);
+		}else
+		{
+			GameServer.itemQuery(m_LeftHPQuery, ABLeftHP);
 		}
 	}
 
