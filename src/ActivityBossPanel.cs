@@ -453,6 +453,14 @@ public class ActivityBossPanel : MonoBehaviour
     }
 
     /// <summary>
+    /// Asks the player to resume; yes sends the request again.
+    /// </summary>
+    void AskResend(ItemQuery i_Query, ZallaDexProfileCallback i_Callback)
+    {
+        ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value) { if (value) GameServer.itemQuery(i_Query, i_Callback); });
+    }
+
+    /// <summary>
     /// On error the player is asked to resume, which sends the same use request again. On success
     /// the tier's HP item is bought back.
     /// </summary>
@@ -460,13 +468,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABLGHP", GameServer.ItemList["ABLGHP"].AsInt), OnUseBossLGHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABLGHP", GameServer.ItemList["ABLGHP"].AsInt), OnUseBossLGHP);
         }
         else
         {
@@ -482,13 +484,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABLGHP", 120000000), OnUpdateBossLGHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABLGHP", 120000000), OnUpdateBossLGHP);
         }
         else
         {
@@ -504,13 +500,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABURHP", GameServer.ItemList["ABURHP"].AsInt), OnUseBossURHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABURHP", GameServer.ItemList["ABURHP"].AsInt), OnUseBossURHP);
         }
         else
         {
@@ -522,13 +512,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABURHP", 43200000), OnUpdateBossURHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABURHP", 43200000), OnUpdateBossURHP);
         }
         else
         {
@@ -542,13 +526,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSSRHP", GameServer.ItemList["ABSSRHP"].AsInt), OnUseBossSSRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABSSRHP", GameServer.ItemList["ABSSRHP"].AsInt), OnUseBossSSRHP);
         }
         else
         {
@@ -560,13 +538,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSSRHP", 19200000), OnUpdateBossSSRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABSSRHP", 19200000), OnUpdateBossSSRHP);
         }
         else
         {
@@ -580,13 +552,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABSRHP", GameServer.ItemList["ABSRHP"].AsInt), OnUseBossSRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABSRHP", GameServer.ItemList["ABSRHP"].AsInt), OnUseBossSRHP);
         }
         else
         {
@@ -598,13 +564,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSRHP", 1350000), OnUpdateBossSRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABSRHP", 1350000), OnUpdateBossSRHP);
         }
         else
         {
@@ -618,13 +578,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABRHP", GameServer.ItemList["ABRHP"].AsInt), OnUseBossRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABRHP", GameServer.ItemList["ABRHP"].AsInt), OnUseBossRHP);
         }
         else
         {
@@ -636,13 +590,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABRHP", 420000), OnUpdateBossRHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABRHP", 420000), OnUpdateBossRHP);
         }
         else
         {
@@ -656,13 +604,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.use, "ABNHP", GameServer.ItemList["ABNHP"].AsInt), OnUseBossNHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.use, "ABNHP", GameServer.ItemList["ABNHP"].AsInt), OnUseBossNHP);
         }
         else
         {
@@ -674,13 +616,7 @@ public class ActivityBossPanel : MonoBehaviour
     {
         if (err != null)
         {
-            ConfirmationWindow.Create(Language.text("confirmResumeGame"), delegate(bool value)
-            {
-                if (value)
-                {
-                    GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABNHP", 39000), OnUpdateBossNHP);
-                }
-            });
+            AskResend(new ItemQuery(ItemAction.buy, "ABNHP", 39000), OnUpdateBossNHP);
         }
         else
         {

@@ -480,6 +480,14 @@ public class WeekBossPanel : MonoBehaviour
 		}
 	}
 	/// <summary>
+	/// Asks the player to resume; yes sends the request again.
+	/// </summary>
+	private void AskResend(ZallaDexLogin.ItemQuery i_Query, ZallaDexLogin.ZallaDexProfileCallback i_Callback){
+		ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
+			if(value) ZallaDexLogin.GameServer.itemQuery(i_Query, i_Callback);
+		});
+	}
+	/// <summary>
 	/// The Use and Update callbacks come in pairs, one pair per tier. A successful use is always
 	/// followed by a buy, and a successful buy refreshes that tier's row. An error asks the player
 	/// to resume, which sends the same request again. The quantity bought must match the other
@@ -487,17 +495,13 @@ public class WeekBossPanel : MonoBehaviour
 	/// </summary>
 	private void OnUseBossLGHP(string err, string message){
 		if(err != null){
-			// Re-reads the count from ItemList on each resend, so the amount sent follows whatever
+			// Re-reads the count from ItemList on each error, so the amount resent follows whatever
 			// the client currently holds.
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBLGHP",
-						ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt),
-						OnUseBossLGHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBLGHP",
+				ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt),
+				OnUseBossLGHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -508,15 +512,11 @@ public class WeekBossPanel : MonoBehaviour
 	}
 	private void OnUpdateBossLGHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBLGHP",
-						120000000),
-						OnUpdateBossLGHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBLGHP",
+				120000000),
+				OnUpdateBossLGHP);
 		}else{
 			// Row index 5 is the LG row. The UR, SSR, SR, R and N callbacks use 4, 3, 2, 1 and 0.
 			m_WBBossDate[5].BossHP			 						= GetWeekBossHP(m_WBBossDate[5].BossName);
@@ -527,15 +527,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossURHP(string err,string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBURHP",
-						ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt),
-						OnUseBossURHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBURHP",
+				ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt),
+				OnUseBossURHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -546,15 +542,11 @@ public class WeekBossPanel : MonoBehaviour
 	}
 	private void OnUpdateBossURHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBURHP",
-						43200000),
-						OnUpdateBossURHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBURHP",
+				43200000),
+				OnUpdateBossURHP);
 		}else{
 			m_WBBossDate[4].BossHP			 						= GetWeekBossHP(m_WBBossDate[4].BossName);
 			m_WBBossDate[4].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[4].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][4]["bossHP"].AsDouble);
@@ -564,15 +556,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossSSRHP(string err,string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBSSRHP",
-						ZallaDexLogin.GameServer.ItemList["WBSSRHP"].AsInt),
-						OnUseBossSSRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBSSRHP",
+				ZallaDexLogin.GameServer.ItemList["WBSSRHP"].AsInt),
+				OnUseBossSSRHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -584,15 +572,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossSSRHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBSSRHP",
-						19200000),
-						OnUpdateBossSSRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBSSRHP",
+				19200000),
+				OnUpdateBossSSRHP);
 		}else{
 			m_WBBossDate[3].BossHP			 						= GetWeekBossHP(m_WBBossDate[3].BossName);
 			m_WBBossDate[3].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[3].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][3]["bossHP"].AsDouble);
@@ -602,15 +586,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossSRHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBSRHP",
-						ZallaDexLogin.GameServer.ItemList["WBSRHP"].AsInt),
-						OnUseBossSRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBSRHP",
+				ZallaDexLogin.GameServer.ItemList["WBSRHP"].AsInt),
+				OnUseBossSRHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -622,15 +602,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossSRHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBSRHP",
-						1350000),
-						OnUpdateBossSRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBSRHP",
+				1350000),
+				OnUpdateBossSRHP);
 		}else{
 			m_WBBossDate[2].BossHP			 						= GetWeekBossHP(m_WBBossDate[2].BossName);
 			m_WBBossDate[2].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[2].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][2]["bossHP"].AsDouble);
@@ -640,15 +616,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossRHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBRHP",
-						ZallaDexLogin.GameServer.ItemList["WBRHP"].AsInt),
-						OnUseBossRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBRHP",
+				ZallaDexLogin.GameServer.ItemList["WBRHP"].AsInt),
+				OnUseBossRHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -660,15 +632,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossRHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBRHP",
-						420000),
-						OnUpdateBossRHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBRHP",
+				420000),
+				OnUpdateBossRHP);
 		}else{
 			m_WBBossDate[1].BossHP			 						= GetWeekBossHP(m_WBBossDate[1].BossName);
 			m_WBBossDate[1].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[1].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][1]["bossHP"].AsDouble);
@@ -678,15 +646,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUseBossNHP(string err,string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.use,
-						"WBNHP",
-						ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt),
-						OnUseBossNHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.use,
+				"WBNHP",
+				ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt),
+				OnUseBossNHP);
 		}else{
 			ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 				ZallaDexLogin.ItemAction.buy,
@@ -698,15 +662,11 @@ public class WeekBossPanel : MonoBehaviour
 
 	private void OnUpdateBossNHP(string err, string message){
 		if(err != null){
-			ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), delegate(bool value){
-				if(value){
-					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
-						ZallaDexLogin.ItemAction.buy,
-						"WBNHP",
-						39000),
-						OnUpdateBossNHP);
-				}
-			});
+			AskResend(new ZallaDexLogin.ItemQuery(
+				ZallaDexLogin.ItemAction.buy,
+				"WBNHP",
+				39000),
+				OnUpdateBossNHP);
 		}else{
 			m_WBBossDate[0].BossHP			 						= GetWeekBossHP(m_WBBossDate[0].BossName);
 			m_WBBossDate[0].HPValue.text 							= ACValue.instance.SetString(m_WBBossDate[0].BossHP) + " / " + ACValue.instance.SetString(m_WBInfoJSON["wbInfo"][0]["bossHP"].AsDouble);
