@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The rebirth row in CharacterSkillField. From stage level m_NeedLevel on (where the bosses
-/// start to spray crystals, PxTapGameControl.5) it offers a rebirth for Trans Crystals: one per 15
+/// start to spray crystals, PxTapGameControl.BakemonoisDeath) it offers a rebirth for Trans Crystals: one per 15
 /// stage levels reached and one per 100 hero levels. Confirmed, PxTapGameControl.HeroReincarnGO
 /// puts the game back to its start and ReincarnAnimation pays the crystals.
 /// </summary>

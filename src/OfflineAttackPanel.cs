@@ -49,7 +49,7 @@ public class OfflineAttackPanel : MonoBehaviour
 
 	/// <summary>
 	/// The pets kill the current level's monsters at their DPS for the time away; each kill pays a
-	/// monster's coins (PxTapGameControl.4's curves for HP and coins), raised by the offline-coin
+	/// monster's coins (PxTapGameControl.NextBakemono's curves for HP and coins), raised by the offline-coin
 	/// artifact.
 	/// </summary>
 	public static double GetCoin(double i_seconds)
