@@ -159,9 +159,9 @@ public class Bakemono : Actor {
             if (ZallaDexLogin.GameServer.ServerTime < PxTapGameControl.instance.m_CashSkillBakemonoTonTonOverTime) {
 
                 if (m_TonEffect != null && m_TonEffect.gameObject.activeSelf){
-                    m_TonEffect.SetOpen(GetTonTonPostion());
+                    m_TonEffect.SetOpen(GetTonTonPosition());
                 }else if(m_TonEffect != null && !m_TonEffect.gameObject.activeSelf){
-                    m_TonEffect.SetOpen(GetTonTonPostion());
+                    m_TonEffect.SetOpen(GetTonTonPosition());
                 }
             }else{
                 if(m_TonEffect != null && m_TonEffect.gameObject.activeSelf){
@@ -355,9 +355,9 @@ public class Bakemono : Actor {
     /// <param name="i_CriticalStrikeMultiple">クリティカル倍率</param>
     /// <param name="i_isCriticalStrike">クリティカルかどうか</param>
     /// <param name="i_isTonTon">特殊攻撃</param>
-    /// <param name="i_isNewAttackTouct">タップスキル</param>
+    /// <param name="i_isNewAttackTouch">タップスキル</param>
     /// <param name="i_isNewAttackSlide">スライドスキル</param>
-    public void Damage(int i_SourceofDamage,double i_Damage,float i_CriticalStrikeMultiple,bool i_isCriticalStrike = false,bool i_isTonTon = false,bool i_isNewAttackTouct = false,bool i_isNewAttackSlide = false) {
+    public void Damage(int i_SourceofDamage,double i_Damage,float i_CriticalStrikeMultiple,bool i_isCriticalStrike = false,bool i_isTonTon = false,bool i_isNewAttackTouch = false,bool i_isNewAttackSlide = false) {
         // HP can go negative, and nothing here clamps it or triggers Death. Example: 100 damage
         // times crit 2 with a 50% pet boss bonus is 100 × 2 × 1.5 = 300 taken.
         if (m_isBoss) {
@@ -381,7 +381,7 @@ public class Bakemono : Actor {
 
                 _particle = ObjectPool.instance.GetObj<GFX>("Touch_Ton");
                 if (_particle != null) {
-                    _particle.Setup(GetTonTonPostion());
+                    _particle.Setup(GetTonTonPosition());
                 }
             }
 
@@ -399,7 +399,7 @@ public class Bakemono : Actor {
                     if (_TouchEffect.gameObject.activeInHierarchy) {
                         _TouchEffect.OnEnable();
                     }else{
-                        _TouchEffect.SetOpen(GetRangePostion());
+                        _TouchEffect.SetOpen(GetRangePosition());
                     }
                 }
             }else{
@@ -410,27 +410,27 @@ public class Bakemono : Actor {
                     }else{
                         _TouchEffect.transform.localScale = Vector3.one;
                     }
-                    _TouchEffect.SetOpen(GetRangePostion());
+                    _TouchEffect.SetOpen(GetRangePosition());
                 }
             }
 
             // The branch order matters. Single-flag cases are matched first, and the final else
             // catches every mixed or plain combination. The numbers passed are size, colour style,
             // offset and timing.
-            if (i_isTonTon && i_isCriticalStrike && i_isNewAttackTouct == false && i_isNewAttackSlide == false) {
+            if (i_isTonTon && i_isCriticalStrike && i_isNewAttackTouch == false && i_isNewAttackSlide == false) {
                 // 特殊攻撃だけ
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(i_Damage * i_CriticalStrikeMultiple), 40, 4, new Vector3(0, 500, 0), 0.9f, 1f);
-            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouct && i_isNewAttackSlide == false) {
+            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouch && i_isNewAttackSlide == false) {
                 // タップスキル
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(i_Damage * i_CriticalStrikeMultiple), 40, 5, new Vector3(0, 500, 0), 0.9f, 1f);
-            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouct == false && i_isNewAttackSlide) {
+            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouch == false && i_isNewAttackSlide) {
                 // スライドスキル
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(i_Damage * i_CriticalStrikeMultiple), 40, 6, new Vector3(0, 500, 0), 0.9f, 1f);
 
-            }else if (i_isTonTon && i_isCriticalStrike == false && i_isNewAttackTouct == false && i_isNewAttackSlide == false) {
+            }else if (i_isTonTon && i_isCriticalStrike == false && i_isNewAttackTouch == false && i_isNewAttackSlide == false) {
                 // 特殊攻撃だけ
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(i_Damage * i_CriticalStrikeMultiple), 25, 4, new Vector3(0, 500, 0), 1.1f, 1.5f);
-            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouct == false && i_isNewAttackSlide == false) {
+            }else if (i_isTonTon == false && i_isCriticalStrike && i_isNewAttackTouch == false && i_isNewAttackSlide == false) {
                 // クリティカル出てたら
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(i_Damage * i_CriticalStrikeMultiple), 30, (HeroSkillForm.GetSkillState(4) == 2 || HeroSkillForm.GetSkillState(4) == 4) ? 7 : 0, new Vector3(0, 500, 0), 1f, 1f);
             }else {
@@ -506,11 +506,11 @@ public class Bakemono : Actor {
         return _pos;
     }
 
-    private Vector3 GetTonTonPostion() {
+    private Vector3 GetTonTonPosition() {
         return m_TonTonObj.transform.position;
     }
 
-    public Vector3 GetRangePostion() {
+    public Vector3 GetRangePosition() {
         // A random point inside the hitbox, offset by its centre, so tap effects scatter over the
         // body. z is 0.
         float _x = Random.Range(-(hitbox.Size.x / 2.0f), hitbox.Size.x / 2.0f);
@@ -525,7 +525,7 @@ public class Bakemono : Actor {
         }
     }
 
-    public bool GetSheepIsDamge {
+    public bool GetSheepIsDamage {
         get {
             return m_isDamage;
         }

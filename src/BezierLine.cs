@@ -17,7 +17,7 @@ public class BezierLine : MonoBehaviour {
     public Transform m_MoveObject;
     public int m_Category;
 
-    private float CurveLenght;
+    private float CurveLength;
     private double m_currency;
 
     public void SetCurrency (double i_currency, Vector3 i_startpos)

@@ -71,7 +71,7 @@ public class LevelBakemono : MonoBehaviour {
         this.m_DailyBoss = new Bakemono[mTemp["DailyBossData"].Count];
 
         // These are prefab references only and are not instantiated here. An unknown name leaves a
-        // null slot that fails later, when BakamonoInit instantiates it.
+        // null slot that fails later, when BakemonoInit instantiates it.
         for (int j = 0; j < this.m_bakemono_00.Length; j++)
         {
             this.m_bakemono_00[j] = Resources.Load<Bakemono>
@@ -146,7 +146,7 @@ public class LevelBakemono : MonoBehaviour {
     /// i_Type is not read. m_BakemonoList must already be non-null, for example as an inspector
     /// array, or the first loop throws.
     /// </summary>
-    public void BakamonoInit(int i_level,int i_Type)
+    public void BakemonoInit(int i_level,int i_Type)
     {
         for (int j = 0; j < m_BakemonoList.Length; j++)
         {

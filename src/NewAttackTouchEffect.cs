@@ -108,7 +108,7 @@ public class NewAttackTouchEffect : MonoBehaviour {
     IEnumerator AttackAnimation()
     {
         // With no monster standing the orb stays where it is, and Damage below frees its slot.
-        Vector3 _pos = PxTapGameControl.instance.m_NowBakemono != null ? PxTapGameControl.instance.m_NowBakemono.GetRangePostion() : this.transform.position;
+        Vector3 _pos = PxTapGameControl.instance.m_NowBakemono != null ? PxTapGameControl.instance.m_NowBakemono.GetRangePosition() : this.transform.position;
         // Moves at 20 units per second until it reaches the target exactly, which MoveTowards
         // guarantees.
         while (Vector3.Distance(this.transform.position, _pos) > 0)

@@ -136,7 +136,7 @@ public partial class PxTapGameControl : MonoBehaviour
             _ef1.Setup(Vector3.zero);
         }
        MasterAudio.PlaySoundAndForget("CashSkill0");
-       SprayCGValue.instance.SetCoin(20, _addCoin, WoolControl.Posinion);
+       SprayCGValue.instance.SetCoin(20, _addCoin, WoolControl.Position);
 
         yield return new WaitForSeconds(0.5f);
         // _ef is used here without the null check made above, so the pooled "CashSkill1" effect

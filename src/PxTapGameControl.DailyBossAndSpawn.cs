@@ -325,7 +325,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		yield return new WaitWhile(() => m_isEranBossSOL);
 		m_BakemonoType = 0;
 		Resources.UnloadUnusedAssets();
-		m_LevelBakemono.BakamonoInit(i_scenes, m_BakemonoType);
+		m_LevelBakemono.BakemonoInit(i_scenes, m_BakemonoType);
 		yield return new WaitForSeconds(0.2f);
 		StartCoroutine(NextBakemono(m_isType));
 	}

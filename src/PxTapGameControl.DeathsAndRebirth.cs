@@ -36,7 +36,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				// 99, ...).
 				if(PXSave.instance.NowLevel >= 79 && ((int)PXSave.instance.NowLevel - 79) % 10 == 0 && m_NowBakemono.m_isBoss == true)
 				{
-					SprayCGValue.instance.SetTC(1, 1, WoolControl.Posinion);
+					SprayCGValue.instance.SetTC(1, 1, WoolControl.Position);
 				}
 
 				// Roll is 0 to 9999. The thresholds below are chances out of 10000: 2500 = 25%,

@@ -69,7 +69,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				NewAttackTouchEffect _orb = ObjectPool.instance.GetObj<NewAttackTouchEffect>(HeroForm.instance.m_TouchAttackState == 1 ? "TouchAttack1" : "TouchAttack2");
 				if(_orb != null)
 				{
-					_orb.Setup(m_NowBakemono.GetRangePostion() + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(2f, 4f), 0));
+					_orb.Setup(m_NowBakemono.GetRangePosition() + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(2f, 4f), 0));
 					m_NewAttackTouchEffectMax = (int)m_NewAttackTouchEffectMax + 1;
 				}
 			}

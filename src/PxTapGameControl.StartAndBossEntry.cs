@@ -162,7 +162,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		this.m_BakemonoType = 0;
 		Loading.ShowProgress(UnityEngine.Random.Range(21f, 31f) / 100f);
 		yield return new WaitForSeconds(0.1f);
-		this.m_LevelBakemono.BakamonoInit(i_scenes, this.m_BakemonoType);
+		this.m_LevelBakemono.BakemonoInit(i_scenes, this.m_BakemonoType);
 		Loading.ShowProgress(UnityEngine.Random.Range(31f, 41f) / 100f);
 		yield return new WaitForSeconds(0.1f);
 		WWW www = new WWW(PXHUD.instance.EventPanels.m_URL + "?lang=" + SystemSettings.SettingData.instance.language);

@@ -60,7 +60,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		
 		//旧ボス
 		if(m_WeekBossResultsUI.gameObject.activeInHierarchy) m_WeekBossResultsUI.Close();			//結果報酬を閉じます
-		Bakemono			_NowWeekliBoss = null;
+		Bakemono			_NowWeeklyBoss = null;
 		if(m_WeekOrActivity == 0)		//週間
 		{
 			m_WeekBossUI.transform.parent.gameObject.SetActive(false);					//ボスクエストのUIを閉じる
@@ -72,12 +72,12 @@ public partial class PxTapGameControl : MonoBehaviour {
 				yield return new WaitForEndOfFrame();
 				// The prefab name is the first five characters of BossName. A name shorter than
 				// five characters throws here.
-				_NowWeekliBoss = (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName.Substring(0,5)) );	//死んだ状態のだけを出現
-				_NowWeekliBoss.transform.parent	= m_LevelBakemono.transform;
-				_NowWeekliBoss.Init();		//出現したボスの初期設定
+				_NowWeeklyBoss = (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName.Substring(0,5)) );	//死んだ状態のだけを出現
+				_NowWeeklyBoss.transform.parent	= m_LevelBakemono.transform;
+				_NowWeeklyBoss.Init();		//出現したボスの初期設定
 			}else
 			{
-				_NowWeekliBoss = m_NowBakemono;
+				_NowWeeklyBoss = m_NowBakemono;
 			}
 			// The name is localised after replacing "SP" with "SOL", so localisation keys must use
 			// the "SOL" form.
@@ -85,7 +85,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_BossHP							= m_WeekBossUI.GetWeekBossHP(m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName);							//今のボスのHP
 			m_AllBossHP							= m_WeekBossUI.m_WBInfoJSON["wbInfo"][m_WeekBossUI.m_SelectBoss]["bossHP"].AsDouble;
 			m_BossMoney							= 0;																//ボスのお金
-			_NowWeekliBoss.SetData(i_type, m_BossHP, m_BossMoney);													//ボスで生成したボスデータ
+			_NowWeeklyBoss.SetData(i_type, m_BossHP, m_BossMoney);													//ボスで生成したボスデータ
 			m_Clontrol.m_BakemonoHP.text		= ACValue.instance.SetString(m_BossHP) + " HP";									//HP表示
 			// Fill is current HP over the full boss HP from wbInfo. Example: 250 left of 1000
 			// gives a bar at 0.25. A bossHP of zero gives infinity or NaN.
@@ -97,12 +97,12 @@ public partial class PxTapGameControl : MonoBehaviour {
 			if(m_WBKill)
 			{
 				yield return new WaitForEndOfFrame();
-				_NowWeekliBoss	= (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName.Substring(0,5)) );
-				_NowWeekliBoss.transform.parent	= m_LevelBakemono.transform;
-				_NowWeekliBoss.Init();
+				_NowWeeklyBoss	= (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName.Substring(0,5)) );
+				_NowWeeklyBoss.transform.parent	= m_LevelBakemono.transform;
+				_NowWeeklyBoss.Init();
 			}else
 			{
-				_NowWeekliBoss = m_NowBakemono;
+				_NowWeeklyBoss = m_NowBakemono;
 			}
 			m_Clontrol.m_BakemonoName.text		= TextLocalization.Language.text(m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName.Replace("SP","SOL"));
 			m_BossHP							= m_ActivityBossUI.GetActivityBossHP(m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName);
@@ -110,7 +110,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			// info.
 			m_AllBossHP							= m_ActivityBossUI.m_ABInfoJSON["wbInfo"][m_ActivityBossUI.m_SelectBoss]["bossHP"].AsDouble;
 			m_BossMoney							= 0;																//ボスのお金
-			_NowWeekliBoss.SetData(i_type, m_BossHP, m_BossMoney);													//ボスで生成したボスデータ
+			_NowWeeklyBoss.SetData(i_type, m_BossHP, m_BossMoney);													//ボスで生成したボスデータ
 			m_Clontrol.m_BakemonoHP.text		= ACValue.instance.SetString(m_BossHP) + " HP";									//HP表示
 			m_Clontrol.m_BakemonoHPBar.fillAmount = (float)(m_BossHP / m_ActivityBossUI.m_ABInfoJSON["wbInfo"][m_ActivityBossUI.m_SelectBoss]["bossHP"].AsDouble);
 		}
@@ -132,8 +132,8 @@ public partial class PxTapGameControl : MonoBehaviour {
 		//ボスが生成されていれば
 		if(m_WBKill)
 		{
-			_NowWeekliBoss.transform.localScale		= _NowWeekliBoss.m_BossSize;
-			_NowWeekliBoss.SetAnim(Bakemono.SheepState.Feed);
+			_NowWeeklyBoss.transform.localScale		= _NowWeeklyBoss.m_BossSize;
+			_NowWeeklyBoss.SetAnim(Bakemono.SheepState.Feed);
 			GFXS				_BossEffect			= ObjectPool.instance.GetObj<GFXS>("ShadowBoss");
 			if(_BossEffect!=null)
 			{
@@ -144,11 +144,11 @@ public partial class PxTapGameControl : MonoBehaviour {
 				}
 				else
 				{
-					_BossEffect.SetOpen(_NowWeekliBoss.m_FixedPos);
+					_BossEffect.SetOpen(_NowWeeklyBoss.m_FixedPos);
 				}
 			}
 			
-			float				_Size				= _NowWeekliBoss.m_BossSize.x;
+			float				_Size				= _NowWeeklyBoss.m_BossSize.x;
 			// The shadow grows from 0 to the boss width at 0.65 units per second. Example: a width
 			// of 2 takes about 3.1 s. Mathf.Min keeps the last step from overshooting.
 			for (float i=0f; i<_Size; i+=Time.deltaTime*0.65f)
@@ -175,14 +175,14 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			
 			//ボスの出現
-			_NowWeekliBoss.transform.position	= new Vector3(0,25,0);
-			_NowWeekliBoss.Open();
+			_NowWeeklyBoss.transform.position	= new Vector3(0,25,0);
+			_NowWeeklyBoss.Open();
 			// The loop ends only when the distance is exactly 0. MoveTowards lands exactly on the
 			// target, but the loop mixes position (world) with localPosition, so it needs a parent
 			// at the origin to finish.
-			while(Vector3.Distance(_NowWeekliBoss.transform.localPosition,_NowWeekliBoss.m_FixedPos) > 0)
+			while(Vector3.Distance(_NowWeeklyBoss.transform.localPosition,_NowWeeklyBoss.m_FixedPos) > 0)
 			{
-				_NowWeekliBoss.transform.localPosition 	= Vector3.MoveTowards(_NowWeekliBoss.transform.position,_NowWeekliBoss.m_FixedPos,45*Time.deltaTime);
+				_NowWeeklyBoss.transform.localPosition 	= Vector3.MoveTowards(_NowWeeklyBoss.transform.position,_NowWeeklyBoss.m_FixedPos,45*Time.deltaTime);
 				yield return new WaitForEndOfFrame();
 			}
 			MasterAudio.PlaySoundAndForget("WeekBossShow");
@@ -215,7 +215,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			}
 			// From here on the spawned boss is the current enemy, so the kill and exit code
 			// destroys it.
-			m_NowBakemono					= _NowWeekliBoss;
+			m_NowBakemono					= _NowWeeklyBoss;
 		}else
 		{
 			// Boss walk-in: the current enemy starts transparent at the birth point and fades in,

@@ -410,7 +410,7 @@ public partial class PxTapGameControl : MonoBehaviour
                 m_CamZoomTarget = CamZoom.Normal;
                 if (m_NowBakemono != null)
                 {
-                    if (m_NowBakemono.GetSheepIsDamge)
+                    if (m_NowBakemono.GetSheepIsDamage)
                     {
                         m_NowBakemono.Kanryou();
                     }

@@ -21,37 +21,37 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 		// matches the copies: they are made at scale one and keep their world scale when parented.
 		Vector2 size = new Vector2(sprite.bounds.size.x / transform.localScale.x, sprite.bounds.size.y / transform.localScale.y);
 
-		GameObject templet = new GameObject();
-		SpriteRenderer sr = templet.AddComponent<SpriteRenderer>();
+		GameObject template = new GameObject();
+		SpriteRenderer sr = template.AddComponent<SpriteRenderer>();
 
-		templet.transform.position = transform.position;
+		template.transform.position = transform.position;
 		sr.sprite = sprite.sprite;
 		sr.sortingOrder = sprite.sortingOrder;
 		
 		GameObject obj;
 		for(int i = 0; i<=x; i++) {
 			for(int j = 0; j<=y; j++) {
-				obj = Instantiate(templet) as GameObject;
+				obj = Instantiate(template) as GameObject;
 				obj.transform.position = transform.position + new Vector3(size.x * i, size.y * j, 0);
 				obj.transform.parent = transform;
 				sr = obj.GetComponent<SpriteRenderer>();
 				sr.sortingOrder = sprite.sortingOrder;
 				if(i>0 && j>0) {
-					obj = Instantiate(templet) as GameObject;
+					obj = Instantiate(template) as GameObject;
 					obj.transform.position = transform.position + new Vector3(-1 * size.x * i, -1 * size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();
 					sr.sortingOrder = sprite.sortingOrder;
 				}
 				if(i>0) {
-					obj = Instantiate(templet) as GameObject;
+					obj = Instantiate(template) as GameObject;
 					obj.transform.position = transform.position + new Vector3(-1 * size.x * i, size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();
 					sr.sortingOrder = sprite.sortingOrder;
 				}
 				if(j>0) {
-					obj = Instantiate(templet) as GameObject;
+					obj = Instantiate(template) as GameObject;
 					obj.transform.position = transform.position + new Vector3(size.x * i, -1 * size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();
@@ -60,7 +60,7 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 			}
 		}
 
-		templet.transform.parent = transform;
+		template.transform.parent = transform;
 		// Hide the source renderer so only the copies draw.
 		sprite.enabled = false;
 	}

@@ -44,12 +44,12 @@ public class RewardPanel : MonoBehaviour {
                 PxTapGameControl.instance.m_FlyReward[0].m_HeroSkill[5].BuffSkill();
                 break;
             case "coin":
-                SprayCGValue.instance.SetCoin(10, Currency, WoolControl.Posinion);
+                SprayCGValue.instance.SetCoin(10, Currency, WoolControl.Position);
                 FloatTextPanel.FloatShow(ACValue.instance.SetString(Currency), 20, 1, new Vector3(0, 200, 0), 3f, 2f);
                 break;
             case "gem":
                 // The gem amount is truncated to int for the spray effect.
-                SprayCGValue.instance.SetGem((int)Currency, 1, WoolControl.Posinion);
+                SprayCGValue.instance.SetGem((int)Currency, 1, WoolControl.Position);
                 FloatTextPanel.FloatShow(Currency.ToString(), 20, 2, new Vector3(0, 200, 0), 3f, 2f);
                 break;
             default:

@@ -101,7 +101,7 @@ public class WoolControl : MBehaviour {
 			return Instance.m_Target;
 		}
 	}
-	public static Vector3 Posinion{
+	public static Vector3 Position{
 		get{
 			return Instance.transform.position;
 		}

@@ -10,7 +10,7 @@ public class arror : MonoBehaviour {
 
 
 	void OnEnable() {
-		StartCoroutine (ShowArror ());
+		StartCoroutine (ShowArrow ());
 	}
 
 	void Update(){
@@ -26,7 +26,7 @@ public class arror : MonoBehaviour {
 	/// Alpha drops by 0.05 per physics step, about 20 steps from 1 to 0, then jumps back to 1. It
 	/// only changes while the arrow is active.
 	/// </summary>
-	IEnumerator ShowArror(){
+	IEnumerator ShowArrow(){
 		float _alpha = 1;
 		while(true){
 			if(m_Arror.gameObject.activeInHierarchy){
