@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Spins the target clockwise about Z at one full turn per second, independent of frame rate.
 /// </summary>
-public class rotae : MonoBehaviour
+public class Rotate : MonoBehaviour
 {
     public GameObject rote;
     void Update()

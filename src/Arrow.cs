@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class arror : MonoBehaviour {
+public class Arrow : MonoBehaviour {
 
 
 	public UILabel m_Message;
