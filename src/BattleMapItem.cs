@@ -92,13 +92,13 @@ public class BattleMapItem : MonoBehaviour {
     /// </summary>
     public void EMCreate(string _WPNumber, string _x, string _y, int _idx){
         Vector3 _pos = new Vector3(float.Parse(_x), float.Parse(_y), 1);
-        HeroForm.m_EMObj[_idx] = (EquipmentMapEdit)Instantiate(Resources.Load<EquipmentMapEdit>("Parfeb/Item/" + _WPNumber), _pos, Quaternion.identity);
+        HeroForm.m_EMObj[_idx] = Instantiate(Resources.Load<EquipmentMapEdit>("Parfeb/Item/" + _WPNumber), _pos, Quaternion.identity);
     }
 
     public void SolEMCreate(string _SOLName, int _idx){
         // Only the first 6 characters of the name choose the prefab, so shorter names throw.
         // Positions wrap around the path: with length 4, index 5 uses point 1.
-        SoulEquipmentForm.m_SolEMObj[_idx] = (SoulEquipmentMapEdit)Instantiate(Resources.Load<SoulEquipmentMapEdit>("Parfeb/SolItem/" + _SOLName.Substring(0,6)), Vector3.one, Quaternion.identity);
+        SoulEquipmentForm.m_SolEMObj[_idx] = Instantiate(Resources.Load<SoulEquipmentMapEdit>("Parfeb/SolItem/" + _SOLName.Substring(0,6)), Vector3.one, Quaternion.identity);
         SoulEquipmentForm.m_SolEMObj[_idx].transform.position = MovePath.GetSheepMovePoint(_idx % MovePath.SheepMoveLength);
         SoulEquipmentForm.m_SolEMObj[_idx].transform.localScale = new Vector3(0.7f,0.7f,0.7f);
         SoulEquipmentForm.m_SolEMObj[_idx].OpenSheep();

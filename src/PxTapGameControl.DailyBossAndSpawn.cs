@@ -9,7 +9,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		WoolControl.Set(0f);
 		// The saved DailyBoss value is taken modulo the roster length, so any counter picks a
 		// valid entry.
-		Bakemono _NowShowBoss = m_LevelBakemono.m_DailyBoss[(int)(double)PXSave.instance.DailyBoss % m_LevelBakemono.m_DailyBoss.Length];
+		Bakemono _NowShowBoss = m_LevelBakemono.m_DailyBoss[(int)PXSave.instance.DailyBoss % m_LevelBakemono.m_DailyBoss.Length];
 		m_isPlayBoss = true;
 		_NowShowBoss.transform.localScale = _NowShowBoss.m_BossSize;
 		_NowShowBoss.SetAnim(Bakemono.SheepState.Feed);
@@ -115,7 +115,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		m_AllBossHP = m_BossHP;
 		// The reward is a share of total health: 2% plus 0.045% per level, capped at level 150. At
 		// level 1 that is 2.045% of health, rounded up.
-		m_BossMoney = Math.Ceiling(m_AllBossHP * (0.02 + 0.00045 * (float)Mathf.Min(PXSave.instance.DailyBossHPLevel + 1, 150)));
+		m_BossMoney = Math.Ceiling(m_AllBossHP * (0.02 + 0.00045 * Mathf.Min(PXSave.instance.DailyBossHPLevel + 1, 150)));
 		m_Clontrol.m_BakemonoHP.text = ACValue.instance.SetString(m_BossHP) + " HP";
 		m_Clontrol.m_BakemonoHPBar.fillAmount = 1f;
 		_NowShowBoss.SetData(i_type, m_BossHP, m_BossMoney);
@@ -478,20 +478,20 @@ public partial class PxTapGameControl : MonoBehaviour
 			// m_AF10Coin_Ordinary.
 			if (UnityEngine.Random.Range(10, 10001) / 100 <= ArtifactForm.instance.m_AF10Coin_Ordinary)
 			{
-				m_BossMoney = Math.Ceiling(_bossMoney * 10.0 * (0.02 + 0.00045 * (float)Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (double)(ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Ordinary + (float)EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
+				m_BossMoney = Math.Ceiling(_bossMoney * 10.0 * (0.02 + 0.00045 * Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Ordinary + EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
 			}
 			else
 			{
-				m_BossMoney = Math.Ceiling(_bossMoney * (0.02 + 0.00045 * (float)Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (double)(ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Ordinary + (float)EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
+				m_BossMoney = Math.Ceiling(_bossMoney * (0.02 + 0.00045 * Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Ordinary + EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
 			}
 			break;
 		case 1:
 			// Money monsters always get the tenfold base and also add pet and equipment money
 			// bonuses that other types do not get.
-			m_BossMoney = Math.Ceiling(_bossMoney * 10.0 * (0.02 + 0.00045 * (float)Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (double)(ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Money + PetForm.GetPetSkillMoneyCoin() + (float)EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + (float)EquipmentForm.GetMoneyCoin() + (float)SoulEquipmentForm.GetMoneyCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
+			m_BossMoney = Math.Ceiling(_bossMoney * 10.0 * (0.02 + 0.00045 * Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Money + PetForm.GetPetSkillMoneyCoin() + EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + EquipmentForm.GetMoneyCoin() + (float)SoulEquipmentForm.GetMoneyCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
 			break;
 		case 2:
-			m_BossMoney = Math.Ceiling(_bossMoney * (0.02 + 0.00045 * (float)Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (double)(ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Boss + (float)EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
+			m_BossMoney = Math.Ceiling(_bossMoney * (0.02 + 0.00045 * Mathf.Min((int)PXSave.instance.NowLevel + 1, 150))) * (1.0 + (ArtifactForm.instance.m_AFAddCoin_Off + ArtifactForm.instance.m_AFAddCoin_On + ArtifactForm.instance.m_AFAddCoin_Boss + EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin() + HeroForm.instance.m_AddCoinServerBuff) / 100.0);
 			break;
 		}
 		// The skill multiplier is applied after rounding, so the final value can be fractional.

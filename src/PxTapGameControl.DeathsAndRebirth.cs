@@ -319,7 +319,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				m_NowBakemono.m_BossAttackProbability += 5f;
 			}
 
-			if((float)m_BossTimeCount <= 0.0f)
+			if(m_BossTimeCount <= 0.0f)
 			{
 				m_isPlayBoss = false;
 				m_TouchPanel.SetActive(false);

@@ -35,9 +35,9 @@ public partial class PxTapGameControl : MonoBehaviour {
 		if(!m_TouchPanel.activeInHierarchy || m_isEditEM || m_NowBakemono == null || m_NowBakemono.m_HP <= 0 || BakemonoisDeathRepeat)
 			return;
 
-		float _crit = m_Crit + PetForm.GetPetSkillCrit() + (ArtifactForm.instance.m_Crit + (float)EquipmentForm.GetCrity() + (float)SoulEquipmentForm.GetCrity()) / 100f;
+		float _crit = m_Crit + PetForm.GetPetSkillCrit() + (ArtifactForm.instance.m_Crit + EquipmentForm.GetCrity() + (float)SoulEquipmentForm.GetCrity()) / 100f;
 		bool _isCrit = UnityEngine.Random.Range(0f, 1f) < _crit;
-		float _multiple = _isCrit ? m_CritDamage * (1 + (ArtifactForm.instance.m_CritDamage + PetForm.GetPetSkillCritDamage() + (float)EquipmentForm.GetCrityDamage() + (float)SoulEquipmentForm.GetCrityDamage()) / 100f) : 1f;
+		float _multiple = _isCrit ? m_CritDamage * (1 + (ArtifactForm.instance.m_CritDamage + PetForm.GetPetSkillCritDamage() + EquipmentForm.GetCrityDamage() + (float)SoulEquipmentForm.GetCrityDamage()) / 100f) : 1f;
 		bool _isTonTon = GameServer.ServerTime < m_CashSkillBakemonoTonTonOverTime;
 		if(_isTonTon)
 			_multiple *= 2f;
@@ -158,16 +158,16 @@ public partial class PxTapGameControl : MonoBehaviour {
 		GameServer.DailyDone["TouchSmallEye"].AsDouble = (double)_save.Daily_TouchRewardCount;
 
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "coin", (long)Math.Min((double)_save.coin, long.MaxValue)), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "gem", (long)(int)_save.gem), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TransCrystal", (long)(double)_save.TransCrystal), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TopTransCrystal", (long)(double)_save.TcCount), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "NowLevel", (long)(int)_save.NowLevel), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "gem", (long)_save.gem), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TransCrystal", (long)_save.TransCrystal), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TopTransCrystal", (long)_save.TcCount), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "NowLevel", (long)_save.NowLevel), null);
 		GameServer.statsQuery(new StatsQuery(StatsAction.set, "playerLvl", (long)((int)_save.NowLevel + 1)), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "myLv", (long)(int)HeroForm.instance.m_CharacterLV), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "PrestigeCount", (long)(double)_save.ReincarnCount), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TouchCount", (long)(double)_save.TouchCount), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TouchPowCount", (long)(double)_save.CritCount), null);
-		GameServer.statsQuery(new StatsQuery(StatsAction.set, "AllPetDeathCount", (long)(double)_save.AllPetDeathCount), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "myLv", (long)HeroForm.instance.m_CharacterLV), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "PrestigeCount", (long)_save.ReincarnCount), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TouchCount", (long)_save.TouchCount), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "TouchPowCount", (long)_save.CritCount), null);
+		GameServer.statsQuery(new StatsQuery(StatsAction.set, "AllPetDeathCount", (long)_save.AllPetDeathCount), null);
 		//第一個未領的新手任務已達成: 教學面板尚未給領取(關閉鈕還在)時打開在它上面(同遊戲開始時), 手指不再等面板關閉
 		int _teach = Array.FindIndex(NewAtvice.TeachTrophy, t => !t.collected);
 		if(_teach >= 0 && NewAtvice.TeachTrophy[_teach].achieved && TeachTask.instance.m_CloseBtn.activeSelf)

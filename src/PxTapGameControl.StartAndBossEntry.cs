@@ -12,7 +12,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		{
 			this.m_Character = 0;
 		}
-		GameServer.LoadServerTime(new ZallaDexProfileCallback(this.LoadServerTime));
+		GameServer.LoadServerTime(this.LoadServerTime);
 		this.m_NewAttackSlideEffectMax = 0;
 		this.m_NewAttackTouchEffectMax = 0;
 		// The localization lookup returns its key unchanged when no entry exists, so comparing
@@ -276,12 +276,12 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		int _TopY = (int)Mathf.Max(this.m_Clontrol.m_TopUI.localPosition.y, _Pos.y);
 		int _BotY = (int)Mathf.Min(this.m_Clontrol.m_BotUI.localPosition.y, -_Pos.y);
-		while ((float)_TopY > _Pos.y && (float)_BotY < _Pos.y)
+		while (_TopY > _Pos.y && _BotY < _Pos.y)
 		{
 			_TopY = (int)Mathf.Max(this.m_Clontrol.m_TopUI.localPosition.y, _Pos.y);
 			_BotY = (int)Mathf.Min(this.m_Clontrol.m_BotUI.localPosition.y, -_Pos.y);
-			this.m_Clontrol.m_TopUI.localPosition = Vector3.Lerp(new Vector3(0f, (float)_TopY, 0f), new Vector3(0f, _Pos.y, 0f), 0.2f);
-			this.m_Clontrol.m_BotUI.localPosition = Vector3.Lerp(new Vector3(0f, (float)_BotY, 0f), new Vector3(0f, -_Pos.y, 0f), 0.2f);
+			this.m_Clontrol.m_TopUI.localPosition = Vector3.Lerp(new Vector3(0f, _TopY, 0f), new Vector3(0f, _Pos.y, 0f), 0.2f);
+			this.m_Clontrol.m_BotUI.localPosition = Vector3.Lerp(new Vector3(0f, _BotY, 0f), new Vector3(0f, -_Pos.y, 0f), 0.2f);
 			yield return new WaitForFixedUpdate();
 		}
 		// Periodic jobs (reward fly-ins, server saves, DPS tracking) start only after loading has
@@ -432,11 +432,11 @@ public partial class PxTapGameControl : MonoBehaviour
 			Loading.Hide();
 			if (this.m_WeekOrActivity == 0)
 			{
-				ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossResultsUI.m_UseCP.ToString()), new GenericCallback<bool>(this.CheckWBChallenge));
+				ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossResultsUI.m_UseCP.ToString()), this.CheckWBChallenge);
 			}
 			else
 			{
-				ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossResultsUI.m_UseCP.ToString()), new GenericCallback<bool>(this.CheckABChallenge));
+				ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossResultsUI.m_UseCP.ToString()), this.CheckABChallenge);
 			}
 		}
 	}
@@ -452,7 +452,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		else
 		{
 			this.m_TouchPanel.SetActive(false);
-			ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossUI.m_UseCP.ToString()), new GenericCallback<bool>(this.CheckWBChallenge));
+			ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_WeekBossUI.m_UseCP.ToString()), this.CheckWBChallenge);
 		}
 	}
 
@@ -470,7 +470,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		else
 		{
-			GameServer.Internetconnection(new ZallaDexProfileDailyBossCallback(this.LoadWeekBossScene));
+			GameServer.Internetconnection(this.LoadWeekBossScene);
 		}
 	}
 
@@ -543,7 +543,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		else
 		{
 			this.m_TouchPanel.SetActive(false);
-			ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_ActivityBossUI.m_UseCP.ToString()), new GenericCallback<bool>(this.CheckABChallenge));
+			ConfirmationWindow.Create(TextLocalization.Language.text("cohtap813").Replace("[cp]", this.m_ActivityBossUI.m_UseCP.ToString()), this.CheckABChallenge);
 		}
 	}
 
@@ -559,7 +559,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		else
 		{
-			GameServer.Internetconnection(new ZallaDexProfileDailyBossCallback(this.LoadActivityBossScene));
+			GameServer.Internetconnection(this.LoadActivityBossScene);
 		}
 	}
 

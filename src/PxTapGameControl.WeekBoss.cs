@@ -72,7 +72,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				yield return new WaitForEndOfFrame();
 				// The prefab name is the first five characters of BossName. A name shorter than
 				// five characters throws here.
-				_NowWeeklyBoss = (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName.Substring(0,5)) );	//死んだ状態のだけを出現
+				_NowWeeklyBoss = Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_WeekBossUI.m_WBBossDate[m_WeekBossUI.m_SelectBoss].BossName.Substring(0,5)) );	//死んだ状態のだけを出現
 				_NowWeeklyBoss.transform.parent	= m_LevelBakemono.transform;
 				_NowWeeklyBoss.Init();		//出現したボスの初期設定
 			}else
@@ -97,7 +97,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			if(m_WBKill)
 			{
 				yield return new WaitForEndOfFrame();
-				_NowWeeklyBoss	= (Bakemono)Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName.Substring(0,5)) );
+				_NowWeeklyBoss	= Instantiate( Resources.Load<Bakemono>("Parfeb/Sheep/"+m_ActivityBossUI.m_ABBossDate[m_ActivityBossUI.m_SelectBoss].BossName.Substring(0,5)) );
 				_NowWeeklyBoss.transform.parent	= m_LevelBakemono.transform;
 				_NowWeeklyBoss.Init();
 			}else
@@ -240,7 +240,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 				
 				//HP最後に表示
 				m_Clontrol.m_BakemonoHPUI.transform.position 	= new Vector3(m_NowBakemono.transform.position.x,m_NowBakemono.transform.position.y - 1.7f,m_NowBakemono.transform.position.z) / m_SheepCamera.orthographicSize;
-				m_Clontrol.m_BakemonoHPUI.transform.localScale = Vector3.one * (float)HpBarZoom.Normal;
+				m_Clontrol.m_BakemonoHPUI.transform.localScale = Vector3.one * HpBarZoom.Normal;
 				m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = m_HpbarAlphaCurve.Evaluate(1-Vector3.Distance(m_NowBakemono.transform.localPosition, m_NowBakemono.m_FixedPos) / Vector3.Distance(m_BossBirthPos[0].transform.position, m_NowBakemono.m_FixedPos));
 				m_NowBakemono.SetSheepAlphaCurve(1 - Vector3.Distance(m_NowBakemono.transform.localPosition, m_NowBakemono.m_FixedPos) / Vector3.Distance(m_BossBirthPos[0].transform.position, m_NowBakemono.m_FixedPos));
 				// The step is a fixed 0.2 units per fixed update, not scaled by time.

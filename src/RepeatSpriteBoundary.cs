@@ -31,27 +31,27 @@ public class RepeatSpriteBoundary : MonoBehaviour {
 		GameObject obj;
 		for(int i = 0; i<=x; i++) {
 			for(int j = 0; j<=y; j++) {
-				obj = Instantiate(template) as GameObject;
+				obj = Instantiate(template);
 				obj.transform.position = transform.position + new Vector3(size.x * i, size.y * j, 0);
 				obj.transform.parent = transform;
 				sr = obj.GetComponent<SpriteRenderer>();
 				sr.sortingOrder = sprite.sortingOrder;
 				if(i>0 && j>0) {
-					obj = Instantiate(template) as GameObject;
+					obj = Instantiate(template);
 					obj.transform.position = transform.position + new Vector3(-1 * size.x * i, -1 * size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();
 					sr.sortingOrder = sprite.sortingOrder;
 				}
 				if(i>0) {
-					obj = Instantiate(template) as GameObject;
+					obj = Instantiate(template);
 					obj.transform.position = transform.position + new Vector3(-1 * size.x * i, size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();
 					sr.sortingOrder = sprite.sortingOrder;
 				}
 				if(j>0) {
-					obj = Instantiate(template) as GameObject;
+					obj = Instantiate(template);
 					obj.transform.position = transform.position + new Vector3(size.x * i, -1 * size.y * j, 0);
 					obj.transform.parent = transform;
 					sr = obj.GetComponent<SpriteRenderer>();

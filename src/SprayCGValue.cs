@@ -38,7 +38,7 @@ public class SprayCGValue : MonoBehaviour {
 			if(i<=0){
 				m_CoinObjCount[0] = m_CoinObj;
 			}else{
-				m_CoinObjCount[i] = Instantiate(m_CoinObj,gameObject.transform) as BezierLine;
+				m_CoinObjCount[i] = Instantiate(m_CoinObj,gameObject.transform);
 				m_CoinObjCount[i].transform.localScale = Vector3.one;
 				m_CoinObjCount[i].transform.localPosition = Vector3.one;
 				SetCurrencyObj(m_CoinObjCount[i]);
@@ -49,7 +49,7 @@ public class SprayCGValue : MonoBehaviour {
 			if(i==0){
 				m_GemObjCount[0] = m_GemObj;
 			}else{
-				m_GemObjCount[i] = Instantiate(m_GemObj,gameObject.transform) as BezierLine;
+				m_GemObjCount[i] = Instantiate(m_GemObj,gameObject.transform);
 				m_GemObjCount[i].transform.localScale = Vector3.one;
 				m_GemObjCount[i].transform.localPosition = Vector3.one;
 				SetCurrencyObj(m_GemObjCount[i]);
@@ -60,7 +60,7 @@ public class SprayCGValue : MonoBehaviour {
 			if(i==0){
 				m_AFObjCount[0] = m_AFObj;
 			}else{
-				m_AFObjCount[i] = Instantiate(m_AFObj,gameObject.transform) as BezierLine;
+				m_AFObjCount[i] = Instantiate(m_AFObj,gameObject.transform);
 				m_AFObjCount[i].transform.localScale = Vector3.one;
 				m_AFObjCount[i].transform.localPosition = Vector3.one;
 				SetCurrencyObj(m_AFObjCount[i]);

@@ -47,7 +47,7 @@ public class SpriteNumber : MonoBehaviour
         }
         // One separator per full group of three past the first. Example: "1234567" has 7
         // characters, so (7-1)/3 = 2 dots.
-        long dotCount = ((long)i_numText.Length - 1) / 3;
+        long dotCount = (i_numText.Length - 1) / 3;
         for (int i = 0; i < m_Dot.Length; i++)
         {
             m_Dot[i].SetActive(i < dotCount);
