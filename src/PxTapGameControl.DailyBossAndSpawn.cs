@@ -80,7 +80,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		m_NowBakemono = _NowShowBoss;
 		m_BossTimeCount = m_BossTim * (1f + ArtifactForm.instance.m_BossTime_AD / 100f);
 		m_Clontrol.m_BossTimeBar.fillAmount = 1f;
-		m_Clontrol.m_BossTimeTxtObj.SetActive(value: true);
+		m_Clontrol.m_BossTimeTxtObj.SetActive(true);
 		m_Clontrol.m_BakemonoName.text = TextLocalization.Language.text(m_NowBakemono.name);
 		// A localization key that returns itself means no override exists, so the factor falls
 		// back to 1. If TryParse fails, the factor becomes 0 and so does the health.
@@ -126,11 +126,11 @@ public partial class PxTapGameControl : MonoBehaviour
 		// The boss timer starts before the touch panel becomes active.
 		StartCoroutine("BossTime");
 		yield return new WaitForSeconds(0.1f);
-		m_Clontrol.m_BakemonoHPUI.SetActive(value: true);
-		m_Clontrol.m_ExitDailyBut.SetActive(value: true);
+		m_Clontrol.m_BakemonoHPUI.SetActive(true);
+		m_Clontrol.m_ExitDailyBut.SetActive(true);
 		if (!m_isEditEM)
 		{
-			m_TouchPanel.SetActive(value: true);
+			m_TouchPanel.SetActive(true);
 		}
 	}
 
@@ -149,10 +149,10 @@ public partial class PxTapGameControl : MonoBehaviour
 			}
 			m_isKillPet = false;
 			m_DailyBossScene = false;
-			m_TouchPanel.SetActive(value: false);
+			m_TouchPanel.SetActive(false);
 			m_isPlayBoss = false;
 			m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = 0f;
-			m_Clontrol.m_ExitDailyBut.SetActive(value: false);
+			m_Clontrol.m_ExitDailyBut.SetActive(false);
 			// If the stage points are full, the next spawn is a stage boss (type 2); otherwise it
 			// is a normal monster.
 			if (m_LevelPoint == m_LevelPointMax)
@@ -167,14 +167,14 @@ public partial class PxTapGameControl : MonoBehaviour
 			// The running timer is stopped by name (it is started by name), so a time-over it is
 			// showing does not go on to its own exit; its text and message are hidden here.
 			StopCoroutine("BossTime");
-			m_Clontrol.m_BossTimeTxtObj.SetActive(value: false);
+			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
 			m_Clontrol.m_BossTimeTxt.SetActive(false);
 			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0f, 0f, 0f, 0f);
 			StartCoroutine(ExitDailyBoss(i_scenes));
 		}
 		else
 		{
-			m_Clontrol.m_ExitDailyBut.SetActive(value: false);
+			m_Clontrol.m_ExitDailyBut.SetActive(false);
 		}
 	}
 
@@ -197,7 +197,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		if (PXSave.instance.IsKillBoss)
 		{
-			m_Clontrol.m_BossBut.SetActive(value: true);
+			m_Clontrol.m_BossBut.SetActive(true);
 		}
 		int _level = (int)PXSave.instance.NowLevel + 1;
 		if (m_isType != 2)
@@ -222,7 +222,7 @@ public partial class PxTapGameControl : MonoBehaviour
 	private void OverBoss()
 	{
 		PXSave.instance.IsKillBoss = true;
-		m_TouchPanel.SetActive(value: false);
+		m_TouchPanel.SetActive(false);
 		// Points are set one short of max, so the stage boss can be challenged again later through
 		// the Boss button.
 		m_LevelPoint = m_LevelPointMax - 1;
@@ -289,8 +289,8 @@ public partial class PxTapGameControl : MonoBehaviour
 
 	private void OnBossButClick(GameObject go)
 	{
-		m_TouchPanel.SetActive(value: false);
-		m_Clontrol.m_BossBut.SetActive(value: false);
+		m_TouchPanel.SetActive(false);
+		m_Clontrol.m_BossBut.SetActive(false);
 		m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = 0f;
 		// If IsKillBoss is set, the button re-enters the boss. Otherwise it abandons the current
 		// boss fight.
@@ -332,7 +332,7 @@ public partial class PxTapGameControl : MonoBehaviour
 
 	private IEnumerator NextBakemono(int i_type)
 	{
-		m_TouchPanel.SetActive(value: false);
+		m_TouchPanel.SetActive(false);
 		yield return new WaitWhile(() => m_isEranBossSOL);
 		if (m_isDeathPet)
 		{
@@ -569,9 +569,9 @@ public partial class PxTapGameControl : MonoBehaviour
 			MasterAudio.PlaySoundAndForget("BossShow");
 			m_isPlayBoss = true;
 			m_Clontrol.m_BossButtxt.text = "Exit";
-			m_Clontrol.m_BossBut.SetActive(value: true);
+			m_Clontrol.m_BossBut.SetActive(true);
 			m_BossTimeCount = m_BossTim * (1f + ArtifactForm.instance.m_BossTime_AD / 100f);
-			m_Clontrol.m_BossTimeTxtObj.SetActive(value: true);
+			m_Clontrol.m_BossTimeTxtObj.SetActive(true);
 			m_Clontrol.m_BossTimeBar.fillAmount = 1f;
 			m_BossAttackCount = 0;
 			m_NewAttackSlideShowTime = 0f;
@@ -580,13 +580,13 @@ public partial class PxTapGameControl : MonoBehaviour
 		else if (i_type != 2 && PXSave.instance.IsKillBoss)
 		{
 			m_Clontrol.m_BossButtxt.text = "Boss";
-			m_Clontrol.m_BossBut.SetActive(value: true);
+			m_Clontrol.m_BossBut.SetActive(true);
 		}
 		// The daily boss entry button is re-checked on every spawn.
 		m_Clontrol.m_EnterDailyBut.SetActive(m_DailyBossUI.CheckIsDailyBoss());
 		if (!m_isEditEM)
 		{
-			m_TouchPanel.SetActive(value: true);
+			m_TouchPanel.SetActive(true);
 		}
 		// After a daily boss kill the daily boss panel is refreshed, now that the battle is back.
 		if (m_DailyBossUpdate == 1)

@@ -138,8 +138,6 @@ public partial class PxTapGameControl : MonoBehaviour {
 				{
 					m_isType = 0;
 				}
-				int _level = (int)PXSave.instance.NowLevel + 1;
-				int _AZscenes = (int)PXSave.instance.NowLevel % 5;
 				int _scenes = ((int)PXSave.instance.NowLevel / 5) % 10;
 				StartCoroutine(ExitDailyBoss(_scenes));
 			}
@@ -350,8 +348,6 @@ public partial class PxTapGameControl : MonoBehaviour {
 					{
 						m_isType = 0;
 					}
-					int _level = (int)PXSave.instance.NowLevel + 1;
-					int _AZscenes = (int)PXSave.instance.NowLevel % 5;
 					int _scenes = ((int)PXSave.instance.NowLevel/5)%10;
 					StartCoroutine(ExitDailyBoss(_scenes));
 				}

@@ -179,7 +179,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		// is achieved, the suffix is one lower, and it is clamped to 4 at the top.
 		if (PXSave.instance.DailyBoss == 0.0)
 		{
-			this.m_Clontrol.m_DailyBossBtn.GetComponent<UISprite>().spriteName = ((!DailyBossTask.Daily[0].achieved) ? "DayBoss0" : "DayBoss0");
+			this.m_Clontrol.m_DailyBossBtn.GetComponent<UISprite>().spriteName = "DayBoss0";
 		}
 		else if (PXSave.instance.DailyBoss > 0.0 && PXSave.instance.DailyBoss < 5.0)
 		{
@@ -187,7 +187,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		else if (PXSave.instance.DailyBoss == 5.0)
 		{
-			this.m_Clontrol.m_DailyBossBtn.GetComponent<UISprite>().spriteName = ((!DailyBossTask.Daily[0].achieved) ? "DayBoss4" : "DayBoss4");
+			this.m_Clontrol.m_DailyBossBtn.GetComponent<UISprite>().spriteName = "DayBoss4";
 		}
 		Loading.ShowProgress(UnityEngine.Random.Range(91f, 95f) / 100f);
 		yield return new WaitForSeconds(0.1f);
@@ -243,14 +243,7 @@ public partial class PxTapGameControl : MonoBehaviour
 				int _mm = _all.Minutes;
 				int _ss = _all.Seconds;
 				this.m_Clontrol.m_SummonPetField.m_Item[i].SetItem(PetForm.GetLv(i), PetForm.GetPetState(i), PetForm.GetEvolution(i));
-				this.m_Clontrol.m_SummonPetField.m_Item[i].m_BtnText.text = string.Concat(new object[]
-				{
-					_hh,
-					":",
-					_mm,
-					":",
-					_ss
-				});
+				this.m_Clontrol.m_SummonPetField.m_Item[i].m_BtnText.text = _hh + ":" + _mm + ":" + _ss;
 				base.StartCoroutine(this.RebornPet());
 			}
 			else
@@ -500,11 +493,9 @@ public partial class PxTapGameControl : MonoBehaviour
 			this.m_Clontrol.m_LeaderboardBtn.SetActive(false);
 			this.m_Clontrol.m_BotUI.gameObject.SetActive(false);
 			this.m_Clontrol.m_BakemonoHPUI.SetActive(false);
-			HeroSkill[] heroSkill = this.m_Clontrol.m_HeroSkill;
-			for (int i = 0; i < heroSkill.Length; i++)
+			for (int i = 0; i < this.m_Clontrol.m_HeroSkill.Length; i++)
 			{
-				HeroSkill heroSkill2 = heroSkill[i];
-				heroSkill2.SkillOrBuffStop(false);
+				this.m_Clontrol.m_HeroSkill[i].SkillOrBuffStop(false);
 			}
 			this.m_Clontrol.m_FriendSkill.SkillOrBuffStop(false);
 			this.m_Clontrol.m_GuildSkill.SkillOrBuffStop(false);
@@ -587,11 +578,9 @@ public partial class PxTapGameControl : MonoBehaviour
 			this.m_Clontrol.m_LeaderboardBtn.SetActive(false);
 			this.m_Clontrol.m_BotUI.gameObject.SetActive(false);
 			this.m_Clontrol.m_BakemonoHPUI.SetActive(false);
-			HeroSkill[] heroSkill = this.m_Clontrol.m_HeroSkill;
-			for (int i = 0; i < heroSkill.Length; i++)
+			for (int i = 0; i < this.m_Clontrol.m_HeroSkill.Length; i++)
 			{
-				HeroSkill heroSkill2 = heroSkill[i];
-				heroSkill2.SkillOrBuffStop(false);
+				this.m_Clontrol.m_HeroSkill[i].SkillOrBuffStop(false);
 			}
 			this.m_Clontrol.m_FriendSkill.SkillOrBuffStop(false);
 			this.m_Clontrol.m_GuildSkill.SkillOrBuffStop(false);

@@ -17,18 +17,15 @@ public class SpriteNumber : MonoBehaviour
     /// </summary>
     public void SetNumber(long i_num)
     {
-        string i_numText = i_num.ToString();
-        SetNumber(i_numText);
+        SetNumber(i_num.ToString());
     }
     public void SetNumber(int i_num)
     {
-        string i_numText = i_num.ToString();
-        SetNumber(i_numText);
+        SetNumber(i_num.ToString());
     }
     public void SetNumber(ulong i_num)
     {
-        string i_numText = i_num.ToString();
-        SetNumber(i_numText);
+        SetNumber(i_num.ToString());
     }
 
     public void SetNumber(string i_numText)
