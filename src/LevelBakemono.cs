@@ -24,32 +24,32 @@ public class LevelBakemono : MonoBehaviour {
     private int m_count;
     public void Init()
     {
-        SimpleJSON.JSONClass mTemp = (SimpleJSON.JSONClass)SimpleJSON.JSONNode.Parse((Resources.Load("Config/BakemonoList") as TextAsset).text);
+        SimpleJSON.JSONClass _config = (SimpleJSON.JSONClass)SimpleJSON.JSONNode.Parse((Resources.Load("Config/BakemonoList") as TextAsset).text);
 
         // Each comma-separated value is a prefab name appended to every band while the event runs.
         // The split and both date conversions run before the presence check; a start or end entry
         // that is missing (no event configured) or not a date reads as DateTime.MinValue, so the
         // event is skipped.
-        string[] temp = TextLocalization.Language.text("LevelAddNumber").Split(','); //檔案中的地圖編號
-        DateTime t1, t2;
-        DateTime.TryParse(TextLocalization.Language.text("LevelAddStart"), out t1); //檔案中的開始時間
-        DateTime.TryParse(TextLocalization.Language.text("LevelAddEnd"), out t2); //檔案中的結束時間
+        string[] _addNames = TextLocalization.Language.text("LevelAddNumber").Split(','); //檔案中的地圖編號
+        DateTime _start, _end;
+        DateTime.TryParse(TextLocalization.Language.text("LevelAddStart"), out _start); //檔案中的開始時間
+        DateTime.TryParse(TextLocalization.Language.text("LevelAddEnd"), out _end); //檔案中的結束時間
         // The localization lookup returns the key itself when the entry is missing, so this test
         // means the event entries exist; without it the event is skipped.
         if (TextLocalization.Language.text("LevelAddNumber")!= "LevelAddNumber")     //檔案中可以找到番號
         {
             // The event applies only strictly between start and end by server time, so a device
             // clock change has no effect.
-            if (temp.Length > 0 && t1 < ZallaDexLogin.GameServer.ServerTime && t2 > ZallaDexLogin.GameServer.ServerTime)
+            if (_addNames.Length > 0 && _start < ZallaDexLogin.GameServer.ServerTime && _end > ZallaDexLogin.GameServer.ServerTime)
             {
-                for (int i = 0; i < temp.Length; i++)
+                for (int i = 0; i < _addNames.Length; i++)
                 {
-                    for (int j = 0; j < mTemp["BakemonoList"].Count; j++)
+                    for (int j = 0; j < _config["BakemonoList"].Count; j++)
                     {
                         // Writing at index Count+i appends after the band's current entries. For
                         // example, a band with 5 names and an event list of "A,B" ends with A at
                         // index 5 and B at index 6, and every band gets the same extra names.
-                        mTemp["BakemonoList"][j][mTemp["BakemonoList"][j].Count + i] = temp[i];
+                        _config["BakemonoList"][j][_config["BakemonoList"][j].Count + i] = _addNames[i];
                     }
                 }
             }
@@ -58,78 +58,78 @@ public class LevelBakemono : MonoBehaviour {
         // The config must hold at least ten bands under BakemonoList, since bands 0 to 9 are read
         // by fixed index. The arrays are sized after the event names are appended, so those extras
         // are included.
-        this.m_bakemono_00 = new Bakemono[mTemp["BakemonoList"][0].Count];
-        this.m_bakemono_10 = new Bakemono[mTemp["BakemonoList"][1].Count];
-        this.m_bakemono_20 = new Bakemono[mTemp["BakemonoList"][2].Count];
-        this.m_bakemono_30 = new Bakemono[mTemp["BakemonoList"][3].Count];
-        this.m_bakemono_40 = new Bakemono[mTemp["BakemonoList"][4].Count];
-        this.m_bakemono_50 = new Bakemono[mTemp["BakemonoList"][5].Count];
-        this.m_bakemono_60 = new Bakemono[mTemp["BakemonoList"][6].Count];
-        this.m_bakemono_70 = new Bakemono[mTemp["BakemonoList"][7].Count];
-        this.m_bakemono_80 = new Bakemono[mTemp["BakemonoList"][8].Count];
-        this.m_bakemono_90 = new Bakemono[mTemp["BakemonoList"][9].Count];
-        this.m_DailyBoss = new Bakemono[mTemp["DailyBossData"].Count];
+        this.m_bakemono_00 = new Bakemono[_config["BakemonoList"][0].Count];
+        this.m_bakemono_10 = new Bakemono[_config["BakemonoList"][1].Count];
+        this.m_bakemono_20 = new Bakemono[_config["BakemonoList"][2].Count];
+        this.m_bakemono_30 = new Bakemono[_config["BakemonoList"][3].Count];
+        this.m_bakemono_40 = new Bakemono[_config["BakemonoList"][4].Count];
+        this.m_bakemono_50 = new Bakemono[_config["BakemonoList"][5].Count];
+        this.m_bakemono_60 = new Bakemono[_config["BakemonoList"][6].Count];
+        this.m_bakemono_70 = new Bakemono[_config["BakemonoList"][7].Count];
+        this.m_bakemono_80 = new Bakemono[_config["BakemonoList"][8].Count];
+        this.m_bakemono_90 = new Bakemono[_config["BakemonoList"][9].Count];
+        this.m_DailyBoss = new Bakemono[_config["DailyBossData"].Count];
 
         // These are prefab references only and are not instantiated here. An unknown name leaves a
         // null slot that fails later, when BakemonoInit instantiates it.
         for (int j = 0; j < this.m_bakemono_00.Length; j++)
         {
             this.m_bakemono_00[j] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][0][j]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][0][j]);
         }
         for (int k = 0; k < this.m_bakemono_10.Length; k++)
         {
             this.m_bakemono_10[k] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][1][k]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][1][k]);
         }
         for (int l = 0; l < this.m_bakemono_20.Length; l++)
         {
             this.m_bakemono_20[l] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][2][l]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][2][l]);
         }
         for (int m = 0; m < this.m_bakemono_30.Length; m++)
         {
             
             this.m_bakemono_30[m] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][3][m]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][3][m]);
             
         }
         for (int n = 0; n < this.m_bakemono_40.Length; n++)
         {
             this.m_bakemono_40[n] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][4][n]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][4][n]);
         }
         for (int j1 = 0; j1 < this.m_bakemono_50.Length; j1++)
         {
             this.m_bakemono_50[j1] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][5][j1]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][5][j1]);
         }
         for (int k1 = 0; k1 < this.m_bakemono_60.Length; k1++)
         {
             this.m_bakemono_60[k1] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][6][k1]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][6][k1]);
         }
         for (int l1 = 0; l1 < this.m_bakemono_70.Length; l1++)
         {
             this.m_bakemono_70[l1] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][7][l1]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][7][l1]);
         }
         for (int m1 = 0; m1 < this.m_bakemono_80.Length; m1++)
         {
             this.m_bakemono_80[m1] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][8][m1]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][8][m1]);
         }
         for (int n1 = 0; n1 < this.m_bakemono_90.Length; n1++)
         {
             this.m_bakemono_90[n1] = Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["BakemonoList"][9][n1]);
+                ("Parfeb/Sheep/" + _config["BakemonoList"][9][n1]);
         }
         // Daily bosses are instantiated once here and kept for the whole session, unlike band
         // monsters, which are rebuilt per level.
         for (int o = 0; o < this.m_DailyBoss.Length; o++)
         {
             this.m_DailyBoss[o] = Instantiate(Resources.Load<Bakemono>
-                ("Parfeb/Sheep/" + mTemp["DailyBossData"][o]), Vector3.zero, Quaternion.identity,
+                ("Parfeb/Sheep/" + _config["DailyBossData"][o]), Vector3.zero, Quaternion.identity,
                 base.gameObject.transform);
             this.m_DailyBoss[o].Init();
         }

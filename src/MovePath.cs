@@ -61,33 +61,33 @@ public class MovePath : MonoBehaviour
     }
 
     /// <summary>
-    /// Ray casting: a horizontal ray going left from the point flips the flag at each edge it
-    /// crosses. num trails i, so the first edge joins the last point to point 0 and closes the
+    /// Ray casting: a horizontal ray going left from the point flips _inside at each edge it
+    /// crosses. _prev trails i, so the first edge joins the last point to point 0 and closes the
     /// polygon. The strict less-than against the greater-or-equal test counts a vertex lying
     /// exactly at the point's height only once. Returns false with no points.
     /// </summary>
     public static bool IsSPPosInPolygon(Vector3 i_Pos)
     {
-        bool flag = false;
-        int num = MovePath.SheepMoveLength - 1;
+        bool _inside = false;
+        int _prev = MovePath.SheepMoveLength - 1;
         for (int i = 0; i < MovePath.SheepMoveLength; i++)
         {
-            if ((MovePath.instance.m_SheepMovePoints[i].position.y < i_Pos.y && MovePath.instance.m_SheepMovePoints[num].position.y >= i_Pos.y) || (MovePath.instance.m_SheepMovePoints[num].position.y < i_Pos.y && MovePath.instance.m_SheepMovePoints[i].position.y >= i_Pos.y))
+            if ((MovePath.instance.m_SheepMovePoints[i].position.y < i_Pos.y && MovePath.instance.m_SheepMovePoints[_prev].position.y >= i_Pos.y) || (MovePath.instance.m_SheepMovePoints[_prev].position.y < i_Pos.y && MovePath.instance.m_SheepMovePoints[i].position.y >= i_Pos.y))
             {
-                if (MovePath.instance.m_SheepMovePoints[i].position.x <= i_Pos.x || MovePath.instance.m_SheepMovePoints[num].position.x <= i_Pos.x)
+                if (MovePath.instance.m_SheepMovePoints[i].position.x <= i_Pos.x || MovePath.instance.m_SheepMovePoints[_prev].position.x <= i_Pos.x)
                 {
                     // Divides by the edge's height difference. The height test above guarantees
                     // the two ends differ in y, so this never divides by zero.
-                    if (MovePath.instance.m_SheepMovePoints[i].position.x + (i_Pos.y - MovePath.instance.m_SheepMovePoints[i].position.y) / (MovePath.instance.m_SheepMovePoints[num].position.y - MovePath.instance.m_SheepMovePoints[i].position.y) * (MovePath.instance.m_SheepMovePoints[num].position.x - MovePath.instance.m_SheepMovePoints[i].position.x) < i_Pos.x)
+                    if (MovePath.instance.m_SheepMovePoints[i].position.x + (i_Pos.y - MovePath.instance.m_SheepMovePoints[i].position.y) / (MovePath.instance.m_SheepMovePoints[_prev].position.y - MovePath.instance.m_SheepMovePoints[i].position.y) * (MovePath.instance.m_SheepMovePoints[_prev].position.x - MovePath.instance.m_SheepMovePoints[i].position.x) < i_Pos.x)
                     {
-                        flag = !flag;
+                        _inside = !_inside;
                     }
                 }
             }
-            num = i;
+            _prev = i;
         }
 
-        return flag;
+        return _inside;
     }
     //使用射線交點演算法判定點是否存在於這個多角形內
     public static int EMDecorativeRange
@@ -111,23 +111,23 @@ public class MovePath : MonoBehaviour
     /// </summary>
     public static bool IsEMPosInPolygon(Vector3 i_Pos)
     {
-        bool flag = false;
-        int num = MovePath.EMDecorativeRange - 1;
+        bool _inside = false;
+        int _prev = MovePath.EMDecorativeRange - 1;
         for (int i = 0; i < MovePath.EMDecorativeRange; i++)
         {
-            if ((MovePath.instance.m_EMDecorativeRange[i].position.y < i_Pos.y && MovePath.instance.m_EMDecorativeRange[num].position.y >= i_Pos.y) || (MovePath.instance.m_EMDecorativeRange[num].position.y < i_Pos.y && MovePath.instance.m_EMDecorativeRange[i].position.y >= i_Pos.y))
+            if ((MovePath.instance.m_EMDecorativeRange[i].position.y < i_Pos.y && MovePath.instance.m_EMDecorativeRange[_prev].position.y >= i_Pos.y) || (MovePath.instance.m_EMDecorativeRange[_prev].position.y < i_Pos.y && MovePath.instance.m_EMDecorativeRange[i].position.y >= i_Pos.y))
             {
-                if (MovePath.instance.m_EMDecorativeRange[i].position.x <= i_Pos.x || MovePath.instance.m_EMDecorativeRange[num].position.x <= i_Pos.x)
+                if (MovePath.instance.m_EMDecorativeRange[i].position.x <= i_Pos.x || MovePath.instance.m_EMDecorativeRange[_prev].position.x <= i_Pos.x)
                 {
-                    if (MovePath.instance.m_EMDecorativeRange[i].position.x + (i_Pos.y - MovePath.instance.m_EMDecorativeRange[i].position.y) / (MovePath.instance.m_EMDecorativeRange[num].position.y - MovePath.instance.m_EMDecorativeRange[i].position.y) * (MovePath.instance.m_EMDecorativeRange[num].position.x - MovePath.instance.m_EMDecorativeRange[i].position.x) < i_Pos.x)
+                    if (MovePath.instance.m_EMDecorativeRange[i].position.x + (i_Pos.y - MovePath.instance.m_EMDecorativeRange[i].position.y) / (MovePath.instance.m_EMDecorativeRange[_prev].position.y - MovePath.instance.m_EMDecorativeRange[i].position.y) * (MovePath.instance.m_EMDecorativeRange[_prev].position.x - MovePath.instance.m_EMDecorativeRange[i].position.x) < i_Pos.x)
                     {
-                        flag = !flag;
+                        _inside = !_inside;
                     }
                 }
             }
-            num = i;
+            _prev = i;
         }
-        return flag;
+        return _inside;
     }
     public static int SolSheepMoveLength
     {
@@ -141,24 +141,24 @@ public class MovePath : MonoBehaviour
     /// </summary>
     public static bool IsSolPosInPolygon(Vector3 i_Pos)
     {
-        bool flag = false;
-        int num = MovePath.SolSheepMoveLength - 1;
+        bool _inside = false;
+        int _prev = MovePath.SolSheepMoveLength - 1;
         for (int i = 0;i < MovePath.SolSheepMoveLength; i++)
         {
-            if ((MovePath.instance.m_SolSheepMovePoints[i].position.y < i_Pos.y && MovePath.instance.m_SolSheepMovePoints[num].position.y >= i_Pos.y)
-                || (MovePath.instance.m_SolSheepMovePoints[num].position.y < i_Pos.y && MovePath.instance.m_SolSheepMovePoints[i].position.y >= i_Pos.y))
+            if ((MovePath.instance.m_SolSheepMovePoints[i].position.y < i_Pos.y && MovePath.instance.m_SolSheepMovePoints[_prev].position.y >= i_Pos.y)
+                || (MovePath.instance.m_SolSheepMovePoints[_prev].position.y < i_Pos.y && MovePath.instance.m_SolSheepMovePoints[i].position.y >= i_Pos.y))
             {
-                if (MovePath.instance.m_SolSheepMovePoints[i].position.x <= i_Pos.x || MovePath.instance.m_SolSheepMovePoints[num].position.x <= i_Pos.x)
+                if (MovePath.instance.m_SolSheepMovePoints[i].position.x <= i_Pos.x || MovePath.instance.m_SolSheepMovePoints[_prev].position.x <= i_Pos.x)
                 {
-                    if (MovePath.instance.m_SolSheepMovePoints[i].position.x + (i_Pos.y - MovePath.instance.m_SolSheepMovePoints[i].position.y) / (MovePath.instance.m_SolSheepMovePoints[num].position.y - MovePath.instance.m_SolSheepMovePoints[i].position.y) * (MovePath.instance.m_SolSheepMovePoints[num].position.x - MovePath.instance.m_SolSheepMovePoints[i].position.x) < i_Pos.x)
+                    if (MovePath.instance.m_SolSheepMovePoints[i].position.x + (i_Pos.y - MovePath.instance.m_SolSheepMovePoints[i].position.y) / (MovePath.instance.m_SolSheepMovePoints[_prev].position.y - MovePath.instance.m_SolSheepMovePoints[i].position.y) * (MovePath.instance.m_SolSheepMovePoints[_prev].position.x - MovePath.instance.m_SolSheepMovePoints[i].position.x) < i_Pos.x)
                     {
-                        flag = !flag;
+                        _inside = !_inside;
                     }
                 }
             }
-            num = i;
+            _prev = i;
         }
-        return flag;
+        return _inside;
     }
     private void OnDrawGizmos()
     {

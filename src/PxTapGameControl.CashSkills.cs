@@ -158,7 +158,7 @@ public partial class PxTapGameControl : MonoBehaviour
     IEnumerator CashSkill2()
     {
         SetCameraZoom();
-        GFX _skill1 = ObjectPool.instance.GetObj<GFX>("CashSkill2");
+        GFX _effect = ObjectPool.instance.GetObj<GFX>("CashSkill2");
         float _color = Mathf.Min(m_LevelSceneBG.m_SkillMask.color.a + Time.deltaTime * 0.3f, 0.5f);
         // Fades the skill mask toward alpha 0.5; Mathf.Min clamps the value to exactly 0.5, so the
         // float comparison does end the loop.
@@ -169,7 +169,7 @@ public partial class PxTapGameControl : MonoBehaviour
             yield return new WaitForFixedUpdate();
         }
         Wobble();
-        _skill1.Setup(m_NowBakemono.transform.position);
+        _effect.Setup(m_NowBakemono.transform.position);
 
         yield return new WaitForSeconds(0.2f);
 

@@ -142,8 +142,8 @@ public partial class PxTapGameControl : MonoBehaviour
 			// into normal play.
 			if ((int)m_NewAttackSlideEffectMax > 0)
 			{
-				NewAttackSlideEffect obj = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
-				obj.Close();
+				NewAttackSlideEffect _newAttackEffect = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
+				_newAttackEffect.Close();
 				m_NewAttackSlideEffectMax = 0;
 				m_NewAttackSlideShowTime = 0f;
 			}
@@ -303,10 +303,10 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		if ((int)m_NewAttackSlideEffectMax >= 1)
 		{
-			NewAttackSlideEffect obj = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
-			if (obj != null)
+			NewAttackSlideEffect _newAttackEffect = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
+			if (_newAttackEffect != null)
 			{
-				obj.Close();
+				_newAttackEffect.Close();
 			}
 			m_NewAttackSlideEffectMax = 0;
 		}
@@ -538,17 +538,17 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		else
 		{
-			Vector3 _f = new Vector3(0f, 8.5f, 0f);
-			while (_X < _f.x + 0.1f && _Y > _f.y && m_NowBakemono != null)
+			Vector3 _turnPos = new Vector3(0f, 8.5f, 0f);
+			while (_X < _turnPos.x + 0.1f && _Y > _turnPos.y && m_NowBakemono != null)
 			{
-				_X = Mathf.Min(m_NowBakemono.transform.localPosition.x, _f.x);
-				_Y = Mathf.Max(m_NowBakemono.transform.localPosition.y, _f.y);
+				_X = Mathf.Min(m_NowBakemono.transform.localPosition.x, _turnPos.x);
+				_Y = Mathf.Max(m_NowBakemono.transform.localPosition.y, _turnPos.y);
 				m_NowBakemono.SetSheepAlphaCurve(1f - Vector3.Distance(m_NowBakemono.transform.localPosition, m_NowBakemono.m_FixedPos) / Vector3.Distance(m_BossBirthPos[_path].transform.position, m_NowBakemono.m_FixedPos));
-				m_NowBakemono.transform.localPosition = Vector3.MoveTowards(new Vector3(_X, _Y), _f, 0.2f);
+				m_NowBakemono.transform.localPosition = Vector3.MoveTowards(new Vector3(_X, _Y), _turnPos, 0.2f);
 				yield return new WaitForFixedUpdate();
 			}
-			_X = _f.x;
-			_Y = _f.y;
+			_X = _turnPos.x;
+			_Y = _turnPos.y;
 			m_NowBakemono.transform.localScale = Vector3.one;
 			while (_X < m_NowBakemono.m_FixedPos.x + 0.1f && _Y > m_NowBakemono.m_FixedPos.y && m_NowBakemono != null)
 			{
@@ -556,7 +556,7 @@ public partial class PxTapGameControl : MonoBehaviour
 				_Y = Mathf.Max(m_NowBakemono.transform.localPosition.y, m_NowBakemono.m_FixedPos.y);
 				m_Clontrol.m_BakemonoHPUI.transform.position = new Vector3(m_NowBakemono.transform.position.x, m_NowBakemono.transform.position.y - 1.7f, m_NowBakemono.transform.position.z) / m_SheepCamera.orthographicSize;
 				m_Clontrol.m_BakemonoHPUI.transform.localScale = Vector3.one * HpBarZoom.Normal;
-				m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = m_HpbarAlphaCurve.Evaluate(1f - Vector3.Distance(m_NowBakemono.transform.localPosition, m_NowBakemono.m_FixedPos) / Vector3.Distance(_f, m_NowBakemono.m_FixedPos));
+				m_Clontrol.m_BakemonoHPUI.GetComponent<UIWidget>().alpha = m_HpbarAlphaCurve.Evaluate(1f - Vector3.Distance(m_NowBakemono.transform.localPosition, m_NowBakemono.m_FixedPos) / Vector3.Distance(_turnPos, m_NowBakemono.m_FixedPos));
 				m_NowBakemono.transform.localPosition = Vector3.MoveTowards(new Vector3(_X, _Y), m_NowBakemono.m_FixedPos, 0.2f);
 				yield return new WaitForFixedUpdate();
 			}

@@ -226,47 +226,47 @@ public partial class PxTapGameControl : MonoBehaviour {
 					// The trailing 99 keeps m_BossAttackCount inside the array after the last real
 					// attack, as long as the boss timer is under 99 s.
 					m_BossDelay = new float[6] {5,10,15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 1:
-					m_isBossAttac = false;
+					m_isBossAttack = false;
 					break;
 				case 2:
 					m_BossDelay = new float[3] {20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 3:
 					m_BossDelay = new float[4] {15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 4:
 					m_BossDelay = new float[5] {10,15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 5:
 					m_BossDelay = new float[6] {5,10,15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 6:
-					m_isBossAttac = false;
+					m_isBossAttack = false;
 					break;
 				case 7:
 					m_BossDelay = new float[3] {20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 8:
 					m_BossDelay = new float[4] {15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 				case 9:
 					m_BossDelay = new float[5] {10,15,20,25,99};
-					m_isBossAttac = true;
+					m_isBossAttack = true;
 					break;
 			}
 		}
 		else
 		{
-			m_isBossAttac = false;
+			m_isBossAttack = false;
 		}
 		// Attack chance starts at 5% per fight and rises by 5 points after each attack check.
 		m_NowBakemono.m_BossAttackProbability = 5f;
@@ -289,7 +289,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_Clontrol.m_BossTimeTxt.text = m_BossTimeCount.ToString("#0.0");
 			m_Clontrol.m_BossTimeBar.fillAmount = m_BossTimeCount/m_BossTim;
 			// No attacks while the pet-protection skill's end time is still ahead of server time.
-			if(m_isBossAttac == true && GameServer.ServerTime > m_CashSkillPetNotDeathOverTime && Math.Round(m_BossTim-m_BossTimeCount,1) == m_BossDelay[m_BossAttackCount])
+			if(m_isBossAttack == true && GameServer.ServerTime > m_CashSkillPetNotDeathOverTime && Math.Round(m_BossTim-m_BossTimeCount,1) == m_BossDelay[m_BossAttackCount])
 			{
 				//新的攻擊判斷式
 				m_BossAttackCount += 1;

@@ -22,11 +22,11 @@ public partial class PxTapGameControl : MonoBehaviour
 		{
 			// Convert.ToDateTime and double.Parse/int.Parse throw on malformed entries, so a
 			// present but badly formatted bonus entry stops StartGame here.
-			DateTime time = Convert.ToDateTime(TextLocalization.Language.text("ServerBuffStart"));
-			DateTime time2 = Convert.ToDateTime(TextLocalization.Language.text("ServerBuffEnd"));
+			DateTime _start = Convert.ToDateTime(TextLocalization.Language.text("ServerBuffStart"));
+			DateTime _end = Convert.ToDateTime(TextLocalization.Language.text("ServerBuffEnd"));
 			// Both bounds are exclusive. Outside the window the bonuses are zeroed so a bonus from
 			// an earlier session does not carry over.
-			if (GameServer.ServerTime > time && GameServer.ServerTime < time2)
+			if (GameServer.ServerTime > _start && GameServer.ServerTime < _end)
 			{
 				this.m_Clontrol.m_ServerBuffBtn.SetActive(true);
 				if (TextLocalization.Language.text("ServerBuffDMG") != "ServerBuffDMG")
@@ -142,8 +142,8 @@ public partial class PxTapGameControl : MonoBehaviour
 		// every 5 levels and repeats after 10 sets. Example: NowLevel 57 gives 57 / 5 = 11, 11 %
 		// 10 = 1.
 		int intNowLv = (int)(PXSave.instance.NowLevel + 1);
-		int num = (int)PXSave.instance.NowLevel / 5 % 10;
-		base.StartCoroutine(this.LoginGame(num, intNowLv));
+		int _scenes = (int)PXSave.instance.NowLevel / 5 % 10;
+		base.StartCoroutine(this.LoginGame(_scenes, intNowLv));
 	}
 
 	/// <summary>
@@ -342,8 +342,8 @@ public partial class PxTapGameControl : MonoBehaviour
 			this.m_isType = 0;
 		}
 		int intNowLv = (int)(PXSave.instance.NowLevel + 1);
-		int i_bg = (int)PXSave.instance.NowLevel % 5;
-		int num = (int)PXSave.instance.NowLevel / 5 % 10;
+		int _bg = (int)PXSave.instance.NowLevel % 5;
+		int _scenes = (int)PXSave.instance.NowLevel / 5 % 10;
 		if (this.m_isType != 2)
 		{
 			this.m_Clontrol.m_LevelPointLabel.text = (((int)PXSave.instance.NowLevel != 3499) ? (this.m_LevelPoint + " / " + this.m_LevelPointMax) : "MaxLevel");
@@ -361,9 +361,9 @@ public partial class PxTapGameControl : MonoBehaviour
 		}
 		// The first point of every fifth stage starts a new scene set, so a background swap runs
 		// instead of just spawning the next monster.
-		if (i_bg == 0 && this.m_LevelPoint == 0)
+		if (_bg == 0 && this.m_LevelPoint == 0)
 		{
-			base.StartCoroutine(this.ExChangeWait(num, intNowLv));
+			base.StartCoroutine(this.ExChangeWait(_scenes, intNowLv));
 		}
 		else
 		{

@@ -64,7 +64,7 @@ public partial class PxTapGameControl : MonoBehaviour
     private bool m_isKillPet = false;
     private bool m_isDeathPet = false;
     private System.Collections.ArrayList m_PetDeathList;
-    private bool m_isBossAttac = false;
+    private bool m_isBossAttack = false;
     private double m_AllBossHP = 0;
     private float m_BossTimeCount;
     private bool m_isPlayBoss = false;
@@ -353,9 +353,9 @@ public partial class PxTapGameControl : MonoBehaviour
         {
             float targetSize = m_SheepCamera.orthographicSize - (Time.deltaTime * m_CamZoomSpeed);
             // The HP bar scale follows how far the camera has travelled relative to the distance
-            // between the target and 25. It is capped at m_HpbarZoomTarget, so the bar never grows
+            // between the target and CamZoom.Normal. It is capped at m_HpbarZoomTarget, so the bar never grows
             // past its target scale.
-            float hpBarSize = HpBarZoom.Normal + Mathf.Abs(targetSize - 25f) / Mathf.Abs(m_CamZoomTarget - 25f);
+            float hpBarSize = HpBarZoom.Normal + Mathf.Abs(targetSize - CamZoom.Normal) / Mathf.Abs(m_CamZoomTarget - CamZoom.Normal);
             if (targetSize <= m_CamZoomTarget)
             {
                 m_SheepCamera.orthographicSize = m_CamZoomTarget;
@@ -376,9 +376,9 @@ public partial class PxTapGameControl : MonoBehaviour
         else if (m_SheepCamera.orthographicSize < m_CamZoomTarget)
         {
             float targetSize = m_SheepCamera.orthographicSize + (Time.deltaTime * m_CamZoomSpeed);
-            // When zooming back out, the scale shrinks by the fraction of the way from 6.5 to the
+            // When zooming back out, the scale shrinks by the fraction of the way from CamZoom.Close to the
             // target. It is floored at m_HpbarZoomTarget.
-            float hpBarSize = HpBarZoom.Close - (targetSize - 6.5f) / (m_CamZoomTarget - 6.5f);
+            float hpBarSize = HpBarZoom.Close - (targetSize - CamZoom.Close) / (m_CamZoomTarget - CamZoom.Close);
             if (targetSize >= m_CamZoomTarget)
             {
                 m_SheepCamera.orthographicSize = m_CamZoomTarget;

@@ -16,11 +16,11 @@ public class SprayCGValue : MonoBehaviour {
     public int m_GemQuantity = 20;
     public int m_AFQuantity = 20;
 			
-	private BezierLine[] m_CoinObjCount;
+	private BezierLine[] m_CoinObjs;
 
-	private BezierLine[] m_GemObjCount;
+	private BezierLine[] m_GemObjs;
 
-	private BezierLine[] m_AFObjCount;
+	private BezierLine[] m_AFObjs;
 
 	private int m_count;
 
@@ -30,44 +30,44 @@ public class SprayCGValue : MonoBehaviour {
 
 		// Slot 0 reuses the scene object; the rest are clones under this transform, each with a
 		// random curve.
-		m_CoinObjCount = new BezierLine[m_CoinQuantity];
-        m_GemObjCount = new BezierLine[m_GemQuantity];
-        m_AFObjCount = new BezierLine[m_AFQuantity];
+		m_CoinObjs = new BezierLine[m_CoinQuantity];
+        m_GemObjs = new BezierLine[m_GemQuantity];
+        m_AFObjs = new BezierLine[m_AFQuantity];
 
-		for(int i=0;i<m_CoinObjCount.Length;i++){
+		for(int i=0;i<m_CoinObjs.Length;i++){
 			if(i<=0){
-				m_CoinObjCount[0] = m_CoinObj;
+				m_CoinObjs[0] = m_CoinObj;
 			}else{
-				m_CoinObjCount[i] = Instantiate(m_CoinObj,gameObject.transform);
-				m_CoinObjCount[i].transform.localScale = Vector3.one;
-				m_CoinObjCount[i].transform.localPosition = Vector3.one;
-				SetCurrencyObj(m_CoinObjCount[i]);
+				m_CoinObjs[i] = Instantiate(m_CoinObj,gameObject.transform);
+				m_CoinObjs[i].transform.localScale = Vector3.one;
+				m_CoinObjs[i].transform.localPosition = Vector3.one;
+				SetCurrencyObj(m_CoinObjs[i]);
 			}
 		}
 
-		for(int i=0;i<m_GemObjCount.Length;i++){
+		for(int i=0;i<m_GemObjs.Length;i++){
 			if(i==0){
-				m_GemObjCount[0] = m_GemObj;
+				m_GemObjs[0] = m_GemObj;
 			}else{
-				m_GemObjCount[i] = Instantiate(m_GemObj,gameObject.transform);
-				m_GemObjCount[i].transform.localScale = Vector3.one;
-				m_GemObjCount[i].transform.localPosition = Vector3.one;
-				SetCurrencyObj(m_GemObjCount[i]);
+				m_GemObjs[i] = Instantiate(m_GemObj,gameObject.transform);
+				m_GemObjs[i].transform.localScale = Vector3.one;
+				m_GemObjs[i].transform.localPosition = Vector3.one;
+				SetCurrencyObj(m_GemObjs[i]);
 			}
 		}
 
-		for(int i=0;i<m_AFObjCount.Length;i++){
+		for(int i=0;i<m_AFObjs.Length;i++){
 			if(i==0){
-				m_AFObjCount[0] = m_AFObj;
+				m_AFObjs[0] = m_AFObj;
 			}else{
-				m_AFObjCount[i] = Instantiate(m_AFObj,gameObject.transform);
-				m_AFObjCount[i].transform.localScale = Vector3.one;
-				m_AFObjCount[i].transform.localPosition = Vector3.one;
-				SetCurrencyObj(m_AFObjCount[i]);
+				m_AFObjs[i] = Instantiate(m_AFObj,gameObject.transform);
+				m_AFObjs[i].transform.localScale = Vector3.one;
+				m_AFObjs[i].transform.localPosition = Vector3.one;
+				SetCurrencyObj(m_AFObjs[i]);
 			}
 		}
 
-		m_count = UnityEngine.Random.Range(0,m_CoinObjCount.Length);
+		m_count = UnityEngine.Random.Range(0,m_CoinObjs.Length);
 	}
 
 	/// <summary>
@@ -79,7 +79,7 @@ public class SprayCGValue : MonoBehaviour {
 		// m_count is shared by all three pools and wraps by the length of whichever pool is in
 		// use.
 		m_count++;
-		if(m_count>m_CoinObjCount.Length-1){
+		if(m_count>m_CoinObjs.Length-1){
 			m_count = 0;
 		}
 
@@ -91,12 +91,12 @@ public class SprayCGValue : MonoBehaviour {
 			d_money -= _money;
 
 			if(i==i_quantity-1){
-				m_CoinObjCount[m_count].SetCurrency(System.Math.Floor(d_money+_money), i_startpos);
+				m_CoinObjs[m_count].SetCurrency(System.Math.Floor(d_money+_money), i_startpos);
 			}else{
-				m_CoinObjCount[m_count].SetCurrency(_money, i_startpos);
+				m_CoinObjs[m_count].SetCurrency(_money, i_startpos);
 			}
 			m_count++;
-			if(m_count>m_CoinObjCount.Length-1){
+			if(m_count>m_CoinObjs.Length-1){
 				m_count = 0;
 			}
 		}
@@ -108,7 +108,7 @@ public class SprayCGValue : MonoBehaviour {
 
         PxTapGameControl.instance.m_Clontrol.m_GemLabel.GetComponent<UIMove>().Show();
 
-        if (m_count > m_GemObjCount.Length - 1)
+        if (m_count > m_GemObjs.Length - 1)
         {
             m_count = 0;
         }
@@ -118,9 +118,9 @@ public class SprayCGValue : MonoBehaviour {
         // Unlike coins and AF, every gem flyer carries the full i_gem amount.
         for (int i = 0; i < i_quantity; i++)
         {
-            m_GemObjCount[m_count].SetCurrency(d_gem, i_startpos);
+            m_GemObjs[m_count].SetCurrency(d_gem, i_startpos);
             m_count++;
-            if (m_count > m_GemObjCount.Length - 1)
+            if (m_count > m_GemObjs.Length - 1)
             {
                 m_count = 0;
             }
@@ -133,7 +133,7 @@ public class SprayCGValue : MonoBehaviour {
 
         PxTapGameControl.instance.m_Clontrol.m_AFLabel.GetComponent<UIMove>().Show();
 
-        if (m_count > m_AFObjCount.Length - 1)
+        if (m_count > m_AFObjs.Length - 1)
         {
             m_count = 0;
         }
@@ -147,12 +147,12 @@ public class SprayCGValue : MonoBehaviour {
             d_af -= _af;
 			
 			if(i==i_quantity-1){
-				m_AFObjCount[m_count].SetCurrency(System.Math.Floor(d_af+_af), i_startpos);
+				m_AFObjs[m_count].SetCurrency(System.Math.Floor(d_af+_af), i_startpos);
 			}else{
-				m_AFObjCount[m_count].SetCurrency(_af, i_startpos);
+				m_AFObjs[m_count].SetCurrency(_af, i_startpos);
 			}
 			m_count++;
-			if(m_count>m_AFObjCount.Length-1){
+			if(m_count>m_AFObjs.Length-1){
 				m_count = 0;
 			}
         }
@@ -161,71 +161,71 @@ public class SprayCGValue : MonoBehaviour {
 	/// <summary>
 	/// Gives one of ten preset control-point sets so the flyers take different curves.
 	/// </summary>
-	public void SetCurrencyObj(BezierLine m_Obj){
+	public void SetCurrencyObj(BezierLine i_Obj){
 
-		int Ran = UnityEngine.Random.Range(0,10);
+		int _curve = UnityEngine.Random.Range(0,10);
 		
-		switch(Ran){
+		switch(_curve){
 
 		case 0:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = 1f;
-			m_Obj.m_p2t1 = 1f;
-			m_Obj.m_p2t2 = 0f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = 1f;
+			i_Obj.m_p2t1 = 1f;
+			i_Obj.m_p2t2 = 0f;
 			break;
 		case 1:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = -0.5f;
-			m_Obj.m_p2t1 = 0.5f;
-			m_Obj.m_p2t2 = 0f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = -0.5f;
+			i_Obj.m_p2t1 = 0.5f;
+			i_Obj.m_p2t2 = 0f;
 			break;
 		case 2:
-			m_Obj.m_p1t1 = 0.6f;
-			m_Obj.m_p1t2 = 1f;
-			m_Obj.m_p2t1 = 0.6f;
-			m_Obj.m_p2t2 = 1f;
+			i_Obj.m_p1t1 = 0.6f;
+			i_Obj.m_p1t2 = 1f;
+			i_Obj.m_p2t1 = 0.6f;
+			i_Obj.m_p2t2 = 1f;
 			break;
 		case 3:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = -0.5f;
-			m_Obj.m_p2t1 = 1f;
-			m_Obj.m_p2t2 = -0.5f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = -0.5f;
+			i_Obj.m_p2t1 = 1f;
+			i_Obj.m_p2t2 = -0.5f;
 			break;
 		case 4:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = 1f;
-			m_Obj.m_p2t1 = 0.5f;
-			m_Obj.m_p2t2 = 0f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = 1f;
+			i_Obj.m_p2t1 = 0.5f;
+			i_Obj.m_p2t2 = 0f;
 			break;
 		case 5:
-			m_Obj.m_p1t1 = -0.5f;
-			m_Obj.m_p1t2 = 0f;
-			m_Obj.m_p2t1 = 0.5f;
-			m_Obj.m_p2t2 = -0.5f;
+			i_Obj.m_p1t1 = -0.5f;
+			i_Obj.m_p1t2 = 0f;
+			i_Obj.m_p2t1 = 0.5f;
+			i_Obj.m_p2t2 = -0.5f;
 			break;
 		case 6:
-			m_Obj.m_p1t1 = 0.3f;
-			m_Obj.m_p1t2 = 0.5f;
-			m_Obj.m_p2t1 = 0.5f;
-			m_Obj.m_p2t2 = 0.3f;
+			i_Obj.m_p1t1 = 0.3f;
+			i_Obj.m_p1t2 = 0.5f;
+			i_Obj.m_p2t1 = 0.5f;
+			i_Obj.m_p2t2 = 0.3f;
 			break;
 		case 7:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = 0f;
-			m_Obj.m_p2t1 = -0.4f;
-			m_Obj.m_p2t2 = -0.5f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = 0f;
+			i_Obj.m_p2t1 = -0.4f;
+			i_Obj.m_p2t2 = -0.5f;
 			break;
 		case 8:
-			m_Obj.m_p1t1 = -0.2f;
-			m_Obj.m_p1t2 = 0f;
-			m_Obj.m_p2t1 = 0f;
-			m_Obj.m_p2t2 = -1f;
+			i_Obj.m_p1t1 = -0.2f;
+			i_Obj.m_p1t2 = 0f;
+			i_Obj.m_p2t1 = 0f;
+			i_Obj.m_p2t2 = -1f;
 			break;
 		default:
-			m_Obj.m_p1t1 = 0f;
-			m_Obj.m_p1t2 = 0.6f;
-			m_Obj.m_p2t1 = 0.6f;
-			m_Obj.m_p2t2 = 0f;
+			i_Obj.m_p1t1 = 0f;
+			i_Obj.m_p1t2 = 0.6f;
+			i_Obj.m_p2t1 = 0.6f;
+			i_Obj.m_p2t2 = 0f;
 			break;
 		}
 	}
