@@ -22,109 +22,108 @@ public class MjConfig
         // The default AI strength for stages 0-19. The localization entry "aiCfg" can replace it
         // in the Instance getter.
         aiCfg = new int[] { 2, 2, 4, 4, 6, 6, 10, 10, 12, 12, 14, 22, 26, 28, 30, 15, 23, 27, 29, 31 };
-        Dictionary<string, string> _temptitleBack = new Dictionary<string, string>();
-        _temptitleBack.Add("TLE00000", "TLECMN00");
-        _temptitleBack.Add("TLE00001", "TLECMN00");
-        _temptitleBack.Add("TLE00002", "TLECMN00");
-        _temptitleBack.Add("TLE00003", "TLECMN00");
-        _temptitleBack.Add("TLE00004", "TLECMN00");
-        _temptitleBack.Add("TLE00005", "TLECMN00");
-        _temptitleBack.Add("TLE00006", "TLECMN01");
-        _temptitleBack.Add("TLE00007", "TLECMN01");
-        _temptitleBack.Add("TLE00008", "TLECMN01");
-        _temptitleBack.Add("TLE00009", "TLECMN01");
-        _temptitleBack.Add("TLE00010", "TLECMN01");
-        _temptitleBack.Add("TLE00011", "TLECMN01");
-        _temptitleBack.Add("TLE00012", "TLECMN02");
-        _temptitleBack.Add("TLE00013", "TLECMN02");
-        _temptitleBack.Add("TLE00014", "TLECMN02");
-        _temptitleBack.Add("TLE00015", "TLECMN02");
+        titleBack = new Dictionary<string, string>();
+        titleBack.Add("TLE00000", "TLECMN00");
+        titleBack.Add("TLE00001", "TLECMN00");
+        titleBack.Add("TLE00002", "TLECMN00");
+        titleBack.Add("TLE00003", "TLECMN00");
+        titleBack.Add("TLE00004", "TLECMN00");
+        titleBack.Add("TLE00005", "TLECMN00");
+        titleBack.Add("TLE00006", "TLECMN01");
+        titleBack.Add("TLE00007", "TLECMN01");
+        titleBack.Add("TLE00008", "TLECMN01");
+        titleBack.Add("TLE00009", "TLECMN01");
+        titleBack.Add("TLE00010", "TLECMN01");
+        titleBack.Add("TLE00011", "TLECMN01");
+        titleBack.Add("TLE00012", "TLECMN02");
+        titleBack.Add("TLE00013", "TLECMN02");
+        titleBack.Add("TLE00014", "TLECMN02");
+        titleBack.Add("TLE00015", "TLECMN02");
 
-        _temptitleBack.Add("TLC00000", "TLECMN00");
-        _temptitleBack.Add("TLC00001", "TLECMN00");
-        _temptitleBack.Add("TLC00002", "TLECMN00");
-        _temptitleBack.Add("TLC00003", "TLECMN00");
-        _temptitleBack.Add("TLC00004", "TLECMN00");
-        _temptitleBack.Add("TLC00005", "TLECMN01");
-        _temptitleBack.Add("TLC00006", "TLECMN01");
-        _temptitleBack.Add("TLC00007", "TLECMN01");
-        _temptitleBack.Add("TLC00008", "TLECMN01");
-        _temptitleBack.Add("TLC00009", "TLECMN02");
-        _temptitleBack.Add("TLC00010", "TLECMN02");
+        titleBack.Add("TLC00000", "TLECMN00");
+        titleBack.Add("TLC00001", "TLECMN00");
+        titleBack.Add("TLC00002", "TLECMN00");
+        titleBack.Add("TLC00003", "TLECMN00");
+        titleBack.Add("TLC00004", "TLECMN00");
+        titleBack.Add("TLC00005", "TLECMN01");
+        titleBack.Add("TLC00006", "TLECMN01");
+        titleBack.Add("TLC00007", "TLECMN01");
+        titleBack.Add("TLC00008", "TLECMN01");
+        titleBack.Add("TLC00009", "TLECMN02");
+        titleBack.Add("TLC00010", "TLECMN02");
 
-        _temptitleBack.Add("TLG00000", "TLECMN01");
-        _temptitleBack.Add("TLG00001", "TLECMN02");
+        titleBack.Add("TLG00000", "TLECMN01");
+        titleBack.Add("TLG00001", "TLECMN02");
 
-        _temptitleBack.Add("TLJ00026", "TLECMN00");
-        _temptitleBack.Add("TLJ00027", "TLECMN01");
-        _temptitleBack.Add("TLJ00028", "TLECMN02");
-        _temptitleBack.Add("TLJ00037", "TLECMN00");
-        _temptitleBack.Add("TLJ00038", "TLECMN00");
+        titleBack.Add("TLJ00026", "TLECMN00");
+        titleBack.Add("TLJ00027", "TLECMN01");
+        titleBack.Add("TLJ00028", "TLECMN02");
+        titleBack.Add("TLJ00037", "TLECMN00");
+        titleBack.Add("TLJ00038", "TLECMN00");
 
-        _temptitleBack.Add("TLJ00039", "TLECMN00");
-        _temptitleBack.Add("TLJ00040", "TLECMN00");
+        titleBack.Add("TLJ00039", "TLECMN00");
+        titleBack.Add("TLJ00040", "TLECMN00");
 
-        _temptitleBack.Add("TLJ00041", "TLECMN01");
-        _temptitleBack.Add("TLJ00042", "TLECMN01");
-        _temptitleBack.Add("TLJ00043", "TLECMN01");
+        titleBack.Add("TLJ00041", "TLECMN01");
+        titleBack.Add("TLJ00042", "TLECMN01");
+        titleBack.Add("TLJ00043", "TLECMN01");
 
-        _temptitleBack.Add("TLJ00044", "TLECMN02");
-        _temptitleBack.Add("TLJ00045", "TLECMN02");
+        titleBack.Add("TLJ00044", "TLECMN02");
+        titleBack.Add("TLJ00045", "TLECMN02");
 
-        _temptitleBack.Add("TLJ00052", "TLECMN01");
-        _temptitleBack.Add("TLJ00053", "TLECMN00");
-        _temptitleBack.Add("TLJ00054", "TLECMN01");
-        _temptitleBack.Add("TLJ00055", "TLECMN02");
-        _temptitleBack.Add("TLJ00056", "TLECMN01");
-        _temptitleBack.Add("TLJ00057", "TLECMN01");
-        _temptitleBack.Add("TLJ00058", "TLECMN02");
-        _temptitleBack.Add("TLJ00059", "TLECMN01");
-        _temptitleBack.Add("TLJ00060", "TLECMN02");
-        _temptitleBack.Add("TLJ00061", "TLECMN01");
-        _temptitleBack.Add("TLJ00062", "TLECMN02");
-        _temptitleBack.Add("TLJ00063", "TLECMN01");
-        _temptitleBack.Add("TLJ00064", "TLECMN02");
-        _temptitleBack.Add("TLJ00065", "TLECMN01");
-        _temptitleBack.Add("TLJ00066", "TLECMN02");
+        titleBack.Add("TLJ00052", "TLECMN01");
+        titleBack.Add("TLJ00053", "TLECMN00");
+        titleBack.Add("TLJ00054", "TLECMN01");
+        titleBack.Add("TLJ00055", "TLECMN02");
+        titleBack.Add("TLJ00056", "TLECMN01");
+        titleBack.Add("TLJ00057", "TLECMN01");
+        titleBack.Add("TLJ00058", "TLECMN02");
+        titleBack.Add("TLJ00059", "TLECMN01");
+        titleBack.Add("TLJ00060", "TLECMN02");
+        titleBack.Add("TLJ00061", "TLECMN01");
+        titleBack.Add("TLJ00062", "TLECMN02");
+        titleBack.Add("TLJ00063", "TLECMN01");
+        titleBack.Add("TLJ00064", "TLECMN02");
+        titleBack.Add("TLJ00065", "TLECMN01");
+        titleBack.Add("TLJ00066", "TLECMN02");
 
-        _temptitleBack.Add("TLJ00073", "TLECMN01");
-        _temptitleBack.Add("TLJ00074", "TLECMN02");
-        _temptitleBack.Add("TLJ00075", "TLECMN01");
-        _temptitleBack.Add("TLJ00076", "TLECMN02");
-        _temptitleBack.Add("TLJ00077", "TLECMN01");
-        _temptitleBack.Add("TLJ00078", "TLECMN02");
-        _temptitleBack.Add("TLJ00079", "TLECMN01");
-        _temptitleBack.Add("TLJ00080", "TLECMN02");
-        _temptitleBack.Add("TLJ00081", "TLECMN01");
-        _temptitleBack.Add("TLJ00082", "TLECMN02");
-        _temptitleBack.Add("TLJ00083", "TLECMN01");
-        _temptitleBack.Add("TLJ00084", "TLECMN02");
-        _temptitleBack.Add("TLJ00085", "TLECMN01");
-        _temptitleBack.Add("TLJ00086", "TLECMN02");
-        _temptitleBack.Add("TLJ00087", "TLECMN01");
-        _temptitleBack.Add("TLJ00088", "TLECMN02");
-        _temptitleBack.Add("TLJ00089", "TLECMN01");
-        _temptitleBack.Add("TLJ00090", "TLECMN02");
-        _temptitleBack.Add("TLJ00091", "TLECMN01");
-        _temptitleBack.Add("TLJ00092", "TLECMN02");
-        _temptitleBack.Add("TLJ00093", "TLECMN01");
-        _temptitleBack.Add("TLJ00094", "TLECMN02");
-        _temptitleBack.Add("TLJ00095", "TLECMN01");
-        _temptitleBack.Add("TLJ00096", "TLECMN02");
-        _temptitleBack.Add("TLJ00097", "TLECMN02");
-        _temptitleBack.Add("TLJ00098", "TLECMN02");
-        _temptitleBack.Add("TLJ00099", "TLECMN02");
-        _temptitleBack.Add("TLJ00100", "TLECMN02");
-        _temptitleBack.Add("TLJ00101", "TLECMN02");
-        _temptitleBack.Add("TLJ00102", "TLECMN02");
-        _temptitleBack.Add("TLJ00103", "TLECMN02");
-        _temptitleBack.Add("TLJ00104", "TLECMN02");
-        _temptitleBack.Add("TLJ00105", "TLECMN02");
-        _temptitleBack.Add("TLJ00106", "TLECMN02");
-        _temptitleBack.Add("TLJ00107", "TLECMN02");
-        _temptitleBack.Add("TLJ00109", "TLECMN02");
-        _temptitleBack.Add("TLJ00110", "TLECMN02");
-        titleBack = _temptitleBack;
+        titleBack.Add("TLJ00073", "TLECMN01");
+        titleBack.Add("TLJ00074", "TLECMN02");
+        titleBack.Add("TLJ00075", "TLECMN01");
+        titleBack.Add("TLJ00076", "TLECMN02");
+        titleBack.Add("TLJ00077", "TLECMN01");
+        titleBack.Add("TLJ00078", "TLECMN02");
+        titleBack.Add("TLJ00079", "TLECMN01");
+        titleBack.Add("TLJ00080", "TLECMN02");
+        titleBack.Add("TLJ00081", "TLECMN01");
+        titleBack.Add("TLJ00082", "TLECMN02");
+        titleBack.Add("TLJ00083", "TLECMN01");
+        titleBack.Add("TLJ00084", "TLECMN02");
+        titleBack.Add("TLJ00085", "TLECMN01");
+        titleBack.Add("TLJ00086", "TLECMN02");
+        titleBack.Add("TLJ00087", "TLECMN01");
+        titleBack.Add("TLJ00088", "TLECMN02");
+        titleBack.Add("TLJ00089", "TLECMN01");
+        titleBack.Add("TLJ00090", "TLECMN02");
+        titleBack.Add("TLJ00091", "TLECMN01");
+        titleBack.Add("TLJ00092", "TLECMN02");
+        titleBack.Add("TLJ00093", "TLECMN01");
+        titleBack.Add("TLJ00094", "TLECMN02");
+        titleBack.Add("TLJ00095", "TLECMN01");
+        titleBack.Add("TLJ00096", "TLECMN02");
+        titleBack.Add("TLJ00097", "TLECMN02");
+        titleBack.Add("TLJ00098", "TLECMN02");
+        titleBack.Add("TLJ00099", "TLECMN02");
+        titleBack.Add("TLJ00100", "TLECMN02");
+        titleBack.Add("TLJ00101", "TLECMN02");
+        titleBack.Add("TLJ00102", "TLECMN02");
+        titleBack.Add("TLJ00103", "TLECMN02");
+        titleBack.Add("TLJ00104", "TLECMN02");
+        titleBack.Add("TLJ00105", "TLECMN02");
+        titleBack.Add("TLJ00106", "TLECMN02");
+        titleBack.Add("TLJ00107", "TLECMN02");
+        titleBack.Add("TLJ00109", "TLECMN02");
+        titleBack.Add("TLJ00110", "TLECMN02");
 
         // Throws if the Config/mjCheat resource is missing.
         cheatCfg = (JSONClass)JSON.Parse(((TextAsset)Resources.Load("Config/mjCheat")).text);
@@ -143,15 +142,15 @@ public class MjConfig
                 string cfg = TextLocalization.Language.text("aiCfg");
                 if (cfg != "aiCfg")
                 {
-                    string[] s = cfg.Split(',');
+                    string[] values = cfg.Split(',');
                     // Only the first 20 values are read, and missing values keep their defaults. A
                     // value that fails to parse sets that entry to 0, because TryParse assigns its
                     // out value.
                     for (int i = 0; i < 20; i++)
                     {
-                        if (s.Length > i)
+                        if (values.Length > i)
                         {
-                            int.TryParse(s[i], out _instance.aiCfg[i]);
+                            int.TryParse(values[i], out _instance.aiCfg[i]);
                         }
                     }
                 }
@@ -190,46 +189,46 @@ public class MjConfig
         key += stg;
         for (int i = 0; i < cheatCfg[key].Count; i++)
         {
-            MjCheat tempcheat = new MjCheat();
+            MjCheat cheat = new MjCheat();
             // Stays -1 when the entry has no random or suit rule. If a type appears more than
             // once, the later one wins.
-            tempcheat.type = -1;
-            tempcheat.percent = cheatCfg[key][i]["chance"].AsFloat;
+            cheat.type = -1;
+            cheat.percent = cheatCfg[key][i]["chance"].AsFloat;
             for (int j = 0; j < cheatCfg[key][i]["cheat"].Count; j++)
             {
                 switch ((string)cheatCfg[key][i]["cheat"][j]["TYPE"])
                 {
                     case "random":
-                        tempcheat.type = 3;
-                        tempcheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.type = 3;
+                        cheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                     case "character":
-                        tempcheat.type = 0;
-                        tempcheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.type = 0;
+                        cheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                     case "bamboo":
-                        tempcheat.type = 1;
-                        tempcheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.type = 1;
+                        cheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                     case "circle":
-                        tempcheat.type = 2;
-                        tempcheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.type = 2;
+                        cheat.typeMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.typeMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                     case "wind":
-                        tempcheat.windMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.windMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.windMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.windMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                     case "pair":
-                        tempcheat.pairMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
-                        tempcheat.pairMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
+                        cheat.pairMax = cheatCfg[key][i]["cheat"][j]["max"].AsInt;
+                        cheat.pairMin = cheatCfg[key][i]["cheat"][j]["min"].AsInt;
                         break;
                 }
             }
-            lst.Add(tempcheat);
+            lst.Add(cheat);
         }
         return lst;
     }
@@ -240,12 +239,12 @@ public class MjConfig
     private static int[] basePoint = new int[] { 1, 2, 5 };
     private static int Pow(int num, int pow)
     {
-        int numrt = 1;
+        int result = 1;
         for (int j = 0; j < pow; j++)
         {
-            numrt *= num;
+            result *= num;
         }
-        return numrt;
+        return result;
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ public class ObjectPool : MonoBehaviour {
 		_pool = new Component[Mathf.Max(i_Count, 1)];
 		for (int i = 0; i < _pool.Length; i++)
 		{
-			T _obj = Instantiate(_prefab, transform) as T;
+			T _obj = Instantiate(_prefab, transform);
 			_obj.name = i_Name;
 			_obj.gameObject.SetActive(false);
 			_pool[i] = _obj;
