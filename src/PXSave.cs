@@ -806,7 +806,7 @@ public class PXSave {
         }
 
         //夥伴資訊
-        int m_PetCount = 0;
+        int petCount = 0;
         for (int i = 0; i < GameServer.PetList.Length; i++) {
             if (GameServer.PetList[i].type.IndexOf("PT0") > -1) {
                 int iPetChange = 0;
@@ -915,26 +915,26 @@ public class PXSave {
                 PetForm.instance.m_SkillCount[iPetChange] = GameServer.PetList[i].rank;
                 PetForm.instance.m_State[iPetChange] = GameServer.PetList[i].status;
                 PetForm.instance.m_RebornTime[iPetChange] = GameServer.PetList[i].cooldown1.ToString();
-                m_PetCount++;
+                petCount++;
 
             }
         }
-        PxTapGameControl.instance.m_PetCount = m_PetCount;
+        PxTapGameControl.instance.m_PetCount = petCount;
 
         //武器資訊
         int iItemCount = ArtifactForm.instance.GetAFHaveCount();
         int iiItemCount = iItemCount;
         for (int i2 = 0; i2 < GameServer.ItemList.Count; i2++) {
             if (GameServer.ItemList.getKeyAt(i2).IndexOf("AF0") > -1) {
-                bool fall = false;
+                bool found = false;
                 for (int ii = 0; ii < iItemCount; ii++) {
                     if (ArtifactForm.instance.GetAFHave(ii, 1) == GameServer.ItemList.getKeyAt(i2)) {
-                        fall = true;
+                        found = true;
                         break;
                     }
                 }
 
-                if (!fall && GameServer.ItemList[i2].AsInt > 0) {
+                if (!found && GameServer.ItemList[i2].AsInt > 0) {
                     ArtifactForm.instance.m_AFHave[iiItemCount, 0] = int.Parse(GameServer.ItemList.getKeyAt(i2).Remove(0, 3)).ToString();
                     ArtifactForm.instance.m_AFHave[iiItemCount, 1] = GameServer.ItemList.getKeyAt(i2);
                     ArtifactForm.instance.m_AFHave[iiItemCount, 2] = GameServer.ItemList[i2];
