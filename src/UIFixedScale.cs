@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [AddComponentMenu("NGUI/UI/Display Fixed Object")]
-public class UIFixedScal : MonoBehaviour
+public class UIFixedScale : MonoBehaviour
 {
     void Start()
     {
