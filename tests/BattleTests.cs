@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: tap the monster, earn coins, clear stages.
+// Tap the monster, earn coins, clear stages.
 public class BattleTests
 {
 	static double HP()

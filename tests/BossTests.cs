@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 12: fight the stage boss, let its time run out, challenge it again, give up.
+// Fight the stage boss, let its time run out, challenge it again, give up.
 public class BossTests
 {
 	static void TapToTheBoss()

@@ -26,7 +26,7 @@ public class FriendsTests
 		Assert.Equal("[noFriendYet]", Play.Label("m_emptyDataMessage"));
 	}
 
-	// Issue 45: the friends' skill comes with an accepted friend, not with the invitations; the bar shows it from the next sign-in.
+	// The friends' skill comes with an accepted friend, not with the invitations; the bar shows it from the next sign-in.
 	[Fact]
 	public void TheFriendsSkillComesWithAnAcceptedFriendNotWithAnInvitation()
 	{

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: level up the hero with coins, and read the statistics screen.
+// Level up the hero with coins, and read the statistics screen.
 public class HeroTests
 {
 	static double Coins()

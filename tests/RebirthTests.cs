@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 15: rebirth for Trans Crystals. Stage 80 is reached by setting the game's own
+// Rebirth for Trans Crystals. Stage 80 is reached by setting the game's own
 // PXSave.NowLevel, as a player who got there has it.
 public class RebirthTests
 {
@@ -39,7 +39,7 @@ public class RebirthTests
 		Play.Do("wait 6");
 		Play.Start();
 		Play.Do("click LoginButton", "wait 5");
-		// Issue 45: after a rebirth, the rank event that the server runs has its button.
+		// After a rebirth, the rank event that the server runs has its button.
 		Assert.Equal("[DayBattle]", Play.Label("UI_Control/m_RankBtn"));
 		Play.Do("click m_RankBtn", "click m_PetUIMenuBut");
 		Assert.Equal("[m_IsGotoRankPanel]", Play.Label("m_RankBtn/m_IsGotoRankPanel"));
@@ -74,7 +74,7 @@ public class RebirthTests
 		Assert.False(PXSave.instance.IsKillBoss);
 	}
 
-	// Issue 39: the skills are learned by play, the hero's level set as a player who got there has it.
+	// The skills are learned by play, the hero's level set as a player who got there has it.
 	[Fact]
 	public void SkillsInUseAtARebirthStopAndStayUnlearnedAndTheBestLevelKeepsTheRebirthsStage()
 	{
