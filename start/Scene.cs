@@ -387,9 +387,9 @@ public static class Scene
 	{
 		PXInit init = Get<PXInit>();
 		MjLogin login = Get<MjLogin>();
-		OnClick(Child(init.normalLogin.GetComponent<Transform>(), "LoginButton"), login, "Login");
-		OnClick(Child(init.newAccount.GetComponent<Transform>(), "NewAccountButton"), login, "NewAccount");
-		Child(init.passPanel.GetComponent<Transform>(), "CloseButton").AddComponent<CloseParentBG>();
+		OnClick(Child(init.normalLogin.transform, "LoginButton"), login, "Login");
+		OnClick(Child(init.newAccount.transform, "NewAccountButton"), login, "NewAccount");
+		Child(init.passPanel.transform, "CloseButton").AddComponent<CloseParentBG>();
 
 		// The main screen's buttons open their panels; each panel closes with its close button.
 		UI_Control ui = Get<UI_Control>();
@@ -407,7 +407,7 @@ public static class Scene
 		foreach (string panel in Hidden)
 			if (s_Made.ContainsKey(panel) && s_Made[panel].GetComponentsInChildren<CloseParentBG>(true).Length == 0)
 				Child(s_Made[panel], "CloseButton").AddComponent<CloseParentBG>();
-		OnClick(Child(init.checkPanel.GetComponent<Transform>(), "YesButton"), init, "checkYes");
+		OnClick(Child(init.checkPanel.transform, "YesButton"), init, "checkYes");
 		Get<ArtifactShow>().m_Btn = Get<AFBuyItem>();
 		Get<ArtifactShow>().gameObject.SetActive(false);
 		Get<AFInfo>().gameObject.SetActive(false);
