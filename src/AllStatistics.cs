@@ -45,7 +45,7 @@ public class AllStatistics : MonoBehaviour {
 
 		// A save time with year 1 is the DateTime default, meaning no rebirth yet, so the span is
 		// left at zero.
-		TimeSpan timeTotil = PXSave.instance.LastTransTime.Year == 1 ? new TimeSpan() : (ZallaDexLogin.GameServer.ServerTime.Subtract(PXSave.instance.LastTransTime));
+		TimeSpan timeTotal = PXSave.instance.LastTransTime.Year == 1 ? new TimeSpan() : (ZallaDexLogin.GameServer.ServerTime.Subtract(PXSave.instance.LastTransTime));
 
 		// Any save time before 2017 is treated as never having reborn, which also covers the year
 		// 1 default.
@@ -54,12 +54,12 @@ public class AllStatistics : MonoBehaviour {
 		} else {
 			// Under a day with at least an hour shows hours and minutes; under an hour shows
 			// minutes only; otherwise days, hours and minutes.
-			if (timeTotil.Days <= 0 && timeTotil.Hours > 0) {
-				m_ReincarnLastTime.text = timeTotil.Hours + "hour".text() + timeTotil.Minutes + "minute".text();
-			} else if (timeTotil.Hours <= 0 && timeTotil.Days <= 0) {
-				m_ReincarnLastTime.text = timeTotil.Minutes + "minute".text();
+			if (timeTotal.Days <= 0 && timeTotal.Hours > 0) {
+				m_ReincarnLastTime.text = timeTotal.Hours + "hour".text() + timeTotal.Minutes + "minute".text();
+			} else if (timeTotal.Hours <= 0 && timeTotal.Days <= 0) {
+				m_ReincarnLastTime.text = timeTotal.Minutes + "minute".text();
 			} else {
-				m_ReincarnLastTime.text = timeTotil.Days + "day".text() + timeTotil.Hours + "hour".text() + timeTotil.Minutes + "minute".text();
+				m_ReincarnLastTime.text = timeTotal.Days + "day".text() + timeTotal.Hours + "hour".text() + timeTotal.Minutes + "minute".text();
 			}
 		}
 		

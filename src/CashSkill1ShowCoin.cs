@@ -47,8 +47,8 @@ public class CashSkill1ShowCoin : MonoBehaviour
             Vector3 _Center = (_Start + _End) * 0.5F;
             // The arc center is pulled up to 1 unit toward its projection onto the start–end line,
             // which bends the path.
-            Vector3 _CentorP = Vector3.Project(_Center, (_Start - _End));
-            _Center = Vector3.MoveTowards(_Center, _CentorP, 1);
+            Vector3 _CenterP = Vector3.Project(_Center, (_Start - _End));
+            _Center = Vector3.MoveTowards(_Center, _CenterP, 1);
             Vector3 riseRelCenter = _Start - _Center;
             Vector3 setRelCenter = _End - _Center;
             m_Time += Time.deltaTime;

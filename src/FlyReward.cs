@@ -115,7 +115,7 @@ public class FlyReward : MonoBehaviour {
                 m_State = 3;
                 // m_State is set to 3 before the coroutine starts because the coroutine picks
                 // fade-in or fade-out from it.
-                StartCoroutine(RWAplhaAnimator());
+                StartCoroutine(RWAlphaAnimator());
             }
         }
     }
@@ -131,10 +131,10 @@ public class FlyReward : MonoBehaviour {
             i_ren.color = new Color(1, 1, 1, 0);
         }
         m_Bakemono.transform.position = m_InPos.position;
-        StartCoroutine(RWAplhaAnimator());
+        StartCoroutine(RWAlphaAnimator());
     }
 
-    private IEnumerator RWAplhaAnimator() {
+    private IEnumerator RWAlphaAnimator() {
         m_BA.SetBool("run",false);
         // Fade-in runs only from -1; the creature cannot be tapped until state 0 is reached after
         // about one second.
