@@ -30,7 +30,7 @@ public class CashSkill1Move : MonoBehaviour
             }
             else
             {
-                m_CoinObjs[i] = (CashSkill1ShowCoin)Instantiate(m_CoinObj, gameObject.transform.parent);
+                m_CoinObjs[i] = Instantiate(m_CoinObj, gameObject.transform.parent);
                 m_CoinObjs[i].gameObject.SetActive(false);
             }
         }

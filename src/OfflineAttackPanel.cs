@@ -58,7 +58,7 @@ public class OfflineAttackPanel : MonoBehaviour
 		int _level = (int)PXSave.instance.NowLevel + 1;
 		double _hp = 18.5 * _ctrl.m_BakemonoHpX * Math.Pow(1.57 * _ctrl.m_BakemonoHpY, Mathf.Min(_level, 156)) * Math.Pow(1.17 * _ctrl.m_BakemonoHpZ, Mathf.Max(0, _level - 156));
 		double _money = Math.Ceiling(18.5 * _ctrl.m_BakemonoMyX * Math.Pow(1.57 * _ctrl.m_BakemonoMyY, Mathf.Min(_level, 156)) * Math.Pow(1.17 * _ctrl.m_BakemonoMyZ, Mathf.Max(0, _level - 156)) * (0.02 + 0.00045 * Mathf.Min(_level, 150)));
-		double _kills = (double)PetForm.GetAllDPS() * i_seconds / _hp;
+		double _kills = PetForm.GetAllDPS() * i_seconds / _hp;
 		return Math.Floor(_kills * _money * (1.0 + ArtifactForm.instance.m_AFAddCoin_Off / 100.0));
 	}
 

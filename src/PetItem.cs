@@ -173,7 +173,7 @@ public class PetItem : MonoBehaviour
             {
                 // Works from the stored level in PetForm rather than i_lv, summing the price of
                 // each level up to the chosen step count.
-                int _Lv = (int)PetForm.instance.m_Lv[m_Number];
+                int _Lv = PetForm.instance.m_Lv[m_Number];
 
                 double spendcoin = 0;
                 double allsc = 0;
@@ -362,7 +362,7 @@ public class PetItem : MonoBehaviour
             case 1:
                 // The level-up path recomputes the batch at tap time instead of reusing the
                 // figures SetItem displayed.
-                int _Lv = (int)PetForm.instance.m_Lv[m_Number];
+                int _Lv = PetForm.instance.m_Lv[m_Number];
                 double spendcoin = 0;
                 double allsc = 0;
                 int _Evolution = PetForm.GetEvolution(m_Number);
