@@ -330,8 +330,7 @@ public class NewAttackItem : MonoBehaviour {
             float time = 0;
             while (time <= 1)
             {
-                float temp = Mathf.Min(1f, time);
-                m_ItemList.transform.localScale = new Vector3(1f, temp, 1f);
+                m_ItemList.transform.localScale = new Vector3(1f, Mathf.Min(1f, time), 1f);
                 yield return new WaitForFixedUpdate();
                 // Time advances at nine times real time, so for example 0.1 s of frames moves the
                 // scale by 0.9; the loop exits once time passes 1.
@@ -347,8 +346,7 @@ public class NewAttackItem : MonoBehaviour {
             float time = 1;
             while (time >= 0)
             {
-                float temp = Mathf.Max(0f, time);
-                m_ItemList.transform.localScale = new Vector3(1f, temp, 1f);
+                m_ItemList.transform.localScale = new Vector3(1f, Mathf.Max(0f, time), 1f);
                 yield return new WaitForFixedUpdate();
                 time -= Time.deltaTime * 9f;
             }

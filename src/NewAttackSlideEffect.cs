@@ -97,8 +97,7 @@ public class NewAttackSlideEffect : MonoBehaviour {
             // 0.0015625 is 1/640, which scales the screen-pixel swipe length into the same units
             // as m_Distance, plus 0.05 of slack.
             float _to = Vector3.Distance(m_StartPos, Input.mousePosition) * 0.0015625f + 0.05f;
-            Vector3 _temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            float _distance = Vector3.Distance(_temp, m_Aims.transform.position);
+            float _distance = Vector3.Distance(Camera.main.ScreenToWorldPoint(Input.mousePosition), m_Aims.transform.position);
             // The swipe must be at least as long as the marker-to-target distance and end within
             // 0.15 world units of the target.
             if (_to >= m_Distance && _distance <= 0.15f)

@@ -305,8 +305,7 @@ public class PetItem : MonoBehaviour
             // State 3 is reviving a dead pet for gems. PetForm.GetRebornTime returns a date string
             // (in server time) that is parsed with the current culture.
             System.DateTime RebornTime = Convert.ToDateTime(PetForm.GetRebornTime(m_Number));
-            DateTime t = ZallaDexLogin.GameServer.ServerTime;
-            TimeSpan RebornSpan = RebornTime.Subtract(t);
+            TimeSpan RebornSpan = RebornTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
             // Gems = 20 * log10(seconds left until rebirth). With 1000 seconds left that is 20 * 3
             // = 60; with 100 seconds, 40; in the last second, or once the time has passed, 0.
             m_Gem = (int)(20 * Math.Log10(Math.Max(1d, RebornSpan.TotalSeconds)));
