@@ -39,9 +39,9 @@ public class CashSkill1ShowCoin : MonoBehaviour
 
         Vector3 _Start = transform.position;
         Vector3 _End = m_HomePos.position;
-        float m_Time = 0;
+        float _time = 0;
         // The loop exits only when the position exactly equals the home position; Slerp reaches
-        // the end point once m_Time passes 1.
+        // the end point once _time passes 1.
         while (transform.position != m_HomePos.position)
         {
             Vector3 _Center = (_Start + _End) * 0.5F;
@@ -51,8 +51,8 @@ public class CashSkill1ShowCoin : MonoBehaviour
             _Center = Vector3.MoveTowards(_Center, _CenterP, 1);
             Vector3 riseRelCenter = _Start - _Center;
             Vector3 setRelCenter = _End - _Center;
-            m_Time += Time.deltaTime;
-            transform.position = Vector3.Slerp(riseRelCenter, setRelCenter, m_Time);
+            _time += Time.deltaTime;
+            transform.position = Vector3.Slerp(riseRelCenter, setRelCenter, _time);
             transform.position += _Center;
             yield return new WaitForEndOfFrame();
         }

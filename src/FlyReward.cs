@@ -121,10 +121,10 @@ public class FlyReward : MonoBehaviour {
     }
     private SpriteRenderer[] m_Renderers;
 
-    public void Show(int i_a) {
+    public void Show(int i_count) {
         // Must be set before fading in, since circling only ends when this reaches zero.
         m_RingCount = MovePath.SheepMoveLength * m_Ring;
-        m_DoubleRW = i_a > 1 ? true : false;
+        m_DoubleRW = i_count > 1 ? true : false;
 
         m_Renderers = m_Bakemono.GetComponentsInChildren<SpriteRenderer>();
         foreach (var i_ren in m_Renderers) {
@@ -216,7 +216,7 @@ public class FlyReward : MonoBehaviour {
             }
 
             //もし習得していたら順次更新し一周したら中止する
-            int l_CheckC = l_Skill;
+            int l_FirstSkill = l_Skill;
             // States 2 and 4 mean the skill can't be buffed; step to the next skill, wrapping from
             // 4 to 1, and give up on returning to the start.
             while (HeroSkillForm.GetSkillState(l_Skill) == 2 || HeroSkillForm.GetSkillState(l_Skill) == 4) {
@@ -228,7 +228,7 @@ public class FlyReward : MonoBehaviour {
                 {
                     l_Skill++;
                 }
-                if (l_Skill == l_CheckC) {
+                if (l_Skill == l_FirstSkill) {
                     l_Skill = 0;
                     break;
                 }
@@ -244,19 +244,19 @@ public class FlyReward : MonoBehaviour {
             m_HeroSkill[l_Skill].BuffSkill();
         }
         else if (l_result > m_addSkill && l_result <= m_addSkill + m_addCoin) {
-            double l_per;
+            double l_quantity;
             double l_BossMoney = System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10d);
             // Spray count is the ceiled amount, capped at 6; e.g. m_BossMoney 0.25 gives 3 coins.
             if (l_BossMoney < 6){
-                l_per = (int)l_BossMoney;
+                l_quantity = (int)l_BossMoney;
             }
             else{
-                l_per = 6;
+                l_quantity = 6;
             }
-            double l_amount = (PetForm.GetPetSkillCoin() + HeroForm.instance.m_AddCoinServerBuff);
-            string l_getStr = ACValue.instance.SetString(l_BossMoney * (1 + (l_amount/100)));
+            double l_bonus = (PetForm.GetPetSkillCoin() + HeroForm.instance.m_AddCoinServerBuff);
+            string l_getStr = ACValue.instance.SetString(l_BossMoney * (1 + (l_bonus/100)));
             
-            SprayCGValue.instance.SetCoin((int)l_per,l_BossMoney * (1 + (l_amount/100)),GetBakemonoPosition());
+            SprayCGValue.instance.SetCoin((int)l_quantity,l_BossMoney * (1 + (l_bonus/100)),GetBakemonoPosition());
             FloatTextPanel.FloatShow(l_getStr,20,1,new Vector3(0,200,0),3f,2f);
         }
     }
@@ -285,7 +285,7 @@ public class FlyReward : MonoBehaviour {
             }
 
             //もし習得していたら順次更新し一周したら中止する
-            int l_CheckC = l_Skill;
+            int l_FirstSkill = l_Skill;
             while (HeroSkillForm.GetSkillState(l_Skill) == 2 || HeroSkillForm.GetSkillState(l_Skill) == 4) {
                 // Here the wrap goes from 5 to 1, so skill 5 is also checked for being owned.
                 if (l_Skill == 5)
@@ -296,7 +296,7 @@ public class FlyReward : MonoBehaviour {
                 {
                     l_Skill++;
                 }
-                if (l_Skill == l_CheckC) {
+                if (l_Skill == l_FirstSkill) {
                     l_Skill = 0;
                     break;
                 }
@@ -320,18 +320,18 @@ public class FlyReward : MonoBehaviour {
             // times m_BossMoney with the same bonus.
             int l_rewardtype = Random.Range(1, 9999);
             if (l_rewardtype <= 7685) {
-                double l_per;
+                double l_quantity;
                 double l_BossMoney = System.Math.Ceiling(PxTapGameControl.instance.m_BossMoney * 10d);
                 if (l_BossMoney < 6){
-                    l_per = (int)l_BossMoney;
+                    l_quantity = (int)l_BossMoney;
                 }
                 else{
-                    l_per = 6;
+                    l_quantity = 6;
                 }
-                double l_amount = (PetForm.GetPetSkillCoin() + HeroForm.instance.m_AddCoinServerBuff);
-                string l_getStr = ACValue.instance.SetString(l_BossMoney * (1 + (l_amount/100)));
+                double l_bonus = (PetForm.GetPetSkillCoin() + HeroForm.instance.m_AddCoinServerBuff);
+                string l_getStr = ACValue.instance.SetString(l_BossMoney * (1 + (l_bonus/100)));
             
-                SprayCGValue.instance.SetCoin((int)l_per,l_BossMoney * (1 + (l_amount/100)),GetBakemonoPosition());
+                SprayCGValue.instance.SetCoin((int)l_quantity,l_BossMoney * (1 + (l_bonus/100)),GetBakemonoPosition());
                 FloatTextPanel.FloatShow(l_getStr,20,1,new Vector3(0,200,0),3f,2f);
             }
             else if (l_rewardtype > 7685 && l_rewardtype <= 9999) {

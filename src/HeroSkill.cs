@@ -865,10 +865,10 @@ public class HeroSkill : MonoBehaviour
     private IEnumerator Buff4()
     {
         float _Time = HeroSkillForm.GetDurationTime(m_SkillNumber) * (1.0f + ArtifactForm.instance.m_Skill4_HT / 100.0f) / 2.0f;
-        int _as = HeroSkillForm.GetSkillLv(m_SkillNumber) != 0 ? (int)((HeroSkillForm.GetSkillLv(m_SkillNumber) + (int)EquipmentForm.instance.m_SkillPoints[m_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(m_SkillNumber) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber]) : (int)(HeroSkillForm.GetSkillFunction(m_SkillNumber) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber]);
+        int _PetBuff = HeroSkillForm.GetSkillLv(m_SkillNumber) != 0 ? (int)((HeroSkillForm.GetSkillLv(m_SkillNumber) + (int)EquipmentForm.instance.m_SkillPoints[m_SkillNumber] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)HeroForm.instance.m_ChangeBuffSkillLevel) * HeroSkillForm.GetSkillFunction(m_SkillNumber) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber]) : (int)(HeroSkillForm.GetSkillFunction(m_SkillNumber) * HeroSkillForm.instance.m_HeroAddition[m_SkillNumber]);
         for (int i = 0; i < PxTapGameControl.instance.m_Pet.Length; ++i)
         {
-            PetForm.instance.m_AsBuff[i] += _as;
+            PetForm.instance.m_AsBuff[i] += _PetBuff;
         }
 
         System.DateTime _St = ZallaDexLogin.GameServer.ServerTime.AddSeconds(_Time);
@@ -881,7 +881,7 @@ public class HeroSkill : MonoBehaviour
         }
         for (int i = 0; i < PxTapGameControl.instance.m_Pet.Length; ++i)
         {
-            PetForm.instance.m_AsBuff[i] -= _as;
+            PetForm.instance.m_AsBuff[i] -= _PetBuff;
         }
         m_BuffSkill[2].SetActive(false);
         m_Grid.enabled = true;

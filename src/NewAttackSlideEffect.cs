@@ -165,14 +165,14 @@ public class NewAttackSlideEffect : MonoBehaviour {
         PxTapGameControl.instance.m_BossHP = PxTapGameControl.instance.m_NowBakemono.m_HP;
         PxTapGameControl.instance.BakemonoisDeath(PxTapGameControl.instance.m_BossHP);
         DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("NasBoom");
-        GFX _temp = null;
+        GFX _effect = null;
         if (HeroForm.instance.m_SlideAttackState == 1 || HeroForm.instance.m_SlideAttackState == 2)
         {
-            _temp = ObjectPool.instance.GetObj<GFX>("NewAttackChopped");
+            _effect = ObjectPool.instance.GetObj<GFX>("NewAttackChopped");
         }else if (HeroForm.instance.m_SlideAttackState == 3)
         {
-            _temp = ObjectPool.instance.GetObj<GFX>("NewAttackChopped");
+            _effect = ObjectPool.instance.GetObj<GFX>("NewAttackChopped");
         }
-        if (_temp != null) _temp.Setup(PxTapGameControl.instance.m_NowBakemono.transform.position);
+        if (_effect != null) _effect.Setup(PxTapGameControl.instance.m_NowBakemono.transform.position);
     }
 }

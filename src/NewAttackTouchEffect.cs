@@ -22,8 +22,8 @@ public class NewAttackTouchEffect : MonoBehaviour {
             SetAngles();
         if (m_isEnough) return;
         // Scale grows linearly from 0.5 at 0 taps to 1.0 at 20 taps, e.g. 10 taps gives 0.75.
-        float _temp = (float)PxTapGameControl.instance.m_NewAttackTouchCount / 20f * 0.5f;
-        this.transform.localScale = new Vector3(0.5f + _temp, 0.5f + _temp, 0.5f+_temp);
+        float _growth = (float)PxTapGameControl.instance.m_NewAttackTouchCount / 20f * 0.5f;
+        this.transform.localScale = new Vector3(0.5f + _growth, 0.5f + _growth, 0.5f+_growth);
         if ((int)PxTapGameControl.instance.m_NewAttackTouchCount >= 20)
         {
             m_isEnough = true;
@@ -155,7 +155,7 @@ public class NewAttackTouchEffect : MonoBehaviour {
         PxTapGameControl.instance.m_BossHP = PxTapGameControl.instance.m_NowBakemono.m_HP;
         PxTapGameControl.instance.BakemonoisDeath(PxTapGameControl.instance.m_BossHP);
         DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("NasBoom");
-        TouchTap _temp = ObjectPool.instance.GetObj<TouchTap>("NewAttackBoom");
-        if (_temp != null) _temp.SetOpen(this.transform.position);
+        TouchTap _boom = ObjectPool.instance.GetObj<TouchTap>("NewAttackBoom");
+        if (_boom != null) _boom.SetOpen(this.transform.position);
     }
 }

@@ -176,7 +176,7 @@ public class PetItem : MonoBehaviour
                 int _Lv = PetForm.instance.m_Lv[m_Number];
 
                 double spendcoin = 0;
-                double allsc = 0;
+                double allSpendCoin = 0;
 
                 // m_LvUpxN picks the step size: exactly 1, 10 or 100 levels. Any other value means
                 // "as many as the coins allow", handled in the last branch.
@@ -187,7 +187,7 @@ public class PetItem : MonoBehaviour
                     // 1.075^10 times the sold price, less the discount.
                     spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                          Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
-                    allsc += spendcoin;
+                    allSpendCoin += spendcoin;
                 }
                 else if (PetForm.instance.m_LvUpxN == 10 || PetForm.instance.m_LvUpxN == 100)
                 {
@@ -196,7 +196,7 @@ public class PetItem : MonoBehaviour
                         _Lv++;
                         spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                         Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
-                        allsc += spendcoin;
+                        allSpendCoin += spendcoin;
                     }
                 }
                 else
@@ -208,21 +208,21 @@ public class PetItem : MonoBehaviour
                     // out below.
                     for (int i = 0; i < 10000; i++)
                     {
-                        if (allsc > PXSave.instance.coin)
+                        if (allSpendCoin > PXSave.instance.coin)
                         {
                             _Lv--;
-                            allsc -= spendcoin;
-                            if (allsc == 0)
+                            allSpendCoin -= spendcoin;
+                            if (allSpendCoin == 0)
                             {
                                 _Lv++;
-                                allsc += spendcoin;
+                                allSpendCoin += spendcoin;
                             }
                             break;
                         }
                         _Lv++;
                         spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                         Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)); ;
-                        allsc += spendcoin;
+                        allSpendCoin += spendcoin;
                     }
                 }
 
@@ -240,7 +240,7 @@ public class PetItem : MonoBehaviour
             * Math.Max(1, PetEnhancement() * 10) + HeroForm.instance.m_ChangeBuffPetDPS * Mathf.Min(1, i_lv);
 
                 // The shown cost is the sum over every level in the batch, and OnClickBtn pays it.
-                this.m_SpendCoin = allsc;
+                this.m_SpendCoin = allSpendCoin;
                 m_Btn.GetComponent<UISprite>().spriteName = "ADF01";
                 // "X" in the localized title is replaced with the number of levels gained, _Lv -
                 // i_lv.
@@ -268,12 +268,12 @@ public class PetItem : MonoBehaviour
             // The level threshold of the next skill to learn, taken from the evolved or unevolved
             // table. GetSkillCount must be less than the table length here; state 2 is only set
             // while some unlearned index has been reached.
-            int tempSkill = m_Evolution == 0 ? PetForm.instance.m_LearningSkills[PetForm.GetSkillCount(m_Number)] : PetForm.instance.m_EvoLearningSkills[PetForm.GetSkillCount(m_Number)]; ;
+            int nextSkillLevel = m_Evolution == 0 ? PetForm.instance.m_LearningSkills[PetForm.GetSkillCount(m_Number)] : PetForm.instance.m_EvoLearningSkills[PetForm.GetSkillCount(m_Number)]; ;
 
             // Skill cost = sold price * 1.075^threshold, times 5 for unevolved pets or 0.5 for
             // evolved pets, less the discount.
-            this.m_SpendCoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(m_Number) * Math.Pow(1.075, tempSkill) * 5 * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f))
-                : Math.Ceiling(PetForm.GetSoldCoin(m_Number) * Math.Pow(1.075, tempSkill) * 0.5 * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
+            this.m_SpendCoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(m_Number) * Math.Pow(1.075, nextSkillLevel) * 5 * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f))
+                : Math.Ceiling(PetForm.GetSoldCoin(m_Number) * Math.Pow(1.075, nextSkillLevel) * 0.5 * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
             if (PXSave.instance.coin >= this.m_SpendCoin)
             {
                 m_Btn.GetComponent<UISprite>().spriteName = "ADF01";
@@ -363,7 +363,7 @@ public class PetItem : MonoBehaviour
                 // figures SetItem displayed.
                 int _Lv = PetForm.instance.m_Lv[m_Number];
                 double spendcoin = 0;
-                double allsc = 0;
+                double allSpendCoin = 0;
                 int _Evolution = PetForm.GetEvolution(m_Number);
                 int _SkillCount = PetForm.GetSkillCount(m_Number);
                 double _DailyPetLevel = PXSave.instance.Daily_PetLevel;
@@ -376,7 +376,7 @@ public class PetItem : MonoBehaviour
                     PetForm.instance.m_SkillCount[m_Number] = 0;
                     _Lv++;
                     spendcoin = this.m_SpendCoin;
-                    allsc = spendcoin;
+                    allSpendCoin = spendcoin;
                 }
                 else if (PetForm.instance.m_LvUpxN == 1)
                 {
@@ -385,7 +385,7 @@ public class PetItem : MonoBehaviour
                     // level bought.
                     spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                     Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
-                    allsc += spendcoin;
+                    allSpendCoin += spendcoin;
                     PXSave.instance.Daily_PetLevel += 1;
                 }
                 else if (PetForm.instance.m_LvUpxN == 10 || PetForm.instance.m_LvUpxN == 100)
@@ -394,17 +394,17 @@ public class PetItem : MonoBehaviour
                     {
                         // The x10 and x100 batches stop early when the running total goes past the
                         // coins, removing the last level and its daily count.
-                        if (allsc > PXSave.instance.coin)
+                        if (allSpendCoin > PXSave.instance.coin)
                         {
                             _Lv--;
-                            allsc -= spendcoin;
+                            allSpendCoin -= spendcoin;
                             PXSave.instance.Daily_PetLevel -= 1;
                             break;
                         }
                         _Lv++;
                         spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                        Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
-                        allsc += spendcoin;
+                        allSpendCoin += spendcoin;
                         PXSave.instance.Daily_PetLevel += 1;
                     }
                 }
@@ -415,15 +415,15 @@ public class PetItem : MonoBehaviour
                     // its daily count.
                     for (int i = 0; i < 10000; i++)
                     {
-                        if (allsc > PXSave.instance.coin)
+                        if (allSpendCoin > PXSave.instance.coin)
                         {
                             _Lv--;
-                            allsc -= spendcoin;
+                            allSpendCoin -= spendcoin;
                             PXSave.instance.Daily_PetLevel -= 1;
-                            if (allsc == 0)
+                            if (allSpendCoin == 0)
                             {
                                 _Lv++;
-                                allsc += spendcoin;
+                                allSpendCoin += spendcoin;
                                 PXSave.instance.Daily_PetLevel += 1;
                             }
                             break;
@@ -431,7 +431,7 @@ public class PetItem : MonoBehaviour
                         _Lv++;
                         spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
                            Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
-                        allsc += spendcoin;
+                        allSpendCoin += spendcoin;
                         PXSave.instance.Daily_PetLevel += 1;
                     }
                 }
@@ -451,7 +451,7 @@ public class PetItem : MonoBehaviour
                             PetForm.instance.m_Lv[m_Number] = _Lv;
                             PetForm.instance.m_State[m_Number] = GetLearningSkills(PetForm.GetLv(m_Number));
                             PxTapGameControl.instance.m_Pet[m_Number].LevelUPEffect();
-                            PXSave.pay(InGameCurrency.coin, allsc);
+                            PXSave.pay(InGameCurrency.coin, allSpendCoin);
                             PxTapGameControl.instance.UIUpdateNOW();
                         }
                         else
@@ -578,22 +578,22 @@ public class PetItem : MonoBehaviour
     /// </summary>
     public int PetEnhancement()
     {
-        int strengthenCode = 0;
+        int lowestCount = 0;
         for (int i = 0; i < PxTapGameControl.instance.m_Pet.Length; i++)
         {
             if (i == 0)
             {
-                strengthenCode = PetForm.GetStrengthenCount(i);
+                lowestCount = PetForm.GetStrengthenCount(i);
             }
             else
             {
-                if (strengthenCode > PetForm.GetStrengthenCount(i))
+                if (lowestCount > PetForm.GetStrengthenCount(i))
                 {
-                    strengthenCode = PetForm.GetStrengthenCount(i);
+                    lowestCount = PetForm.GetStrengthenCount(i);
                 }
             }
         }
-        return strengthenCode;
+        return lowestCount;
     }
     /// <summary>
     /// Rebuilds this pet's skill bonuses from how many skills it has learned. Index i is the i-th

@@ -62,10 +62,10 @@ public class PetWeapon : MonoBehaviour
 		
 		// Each clickable sprite's GameObject name must be its weapon index as a plain integer, or
 		// int.Parse throws.
-		int m_num = int.Parse(i_go.name);
-		m_PetHead.spriteName = PetForm.GetName(m_num);
-		m_PetName.text = TextLocalization.Language.text(PetForm.GetName(m_num));
-		m_Wcount.text = PetForm.GetStrengthenCount(m_num).ToString();
-		m_Txt.text = "+"+PetForm.GetStrengthenCount(m_num)*50+"% DPS";
+		int _number = int.Parse(i_go.name);
+		m_PetHead.spriteName = PetForm.GetName(_number);
+		m_PetName.text = TextLocalization.Language.text(PetForm.GetName(_number));
+		m_Wcount.text = PetForm.GetStrengthenCount(_number).ToString();
+		m_Txt.text = "+"+PetForm.GetStrengthenCount(_number)*50+"% DPS";
 	}
 }
