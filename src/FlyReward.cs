@@ -124,7 +124,7 @@ public class FlyReward : MonoBehaviour {
     public void Show(int i_count) {
         // Must be set before fading in, since circling only ends when this reaches zero.
         m_RingCount = MovePath.SheepMoveLength * m_Ring;
-        m_DoubleRW = i_count > 1 ? true : false;
+        m_DoubleRW = i_count > 1;
 
         m_Renderers = m_Bakemono.GetComponentsInChildren<SpriteRenderer>();
         foreach (var i_ren in m_Renderers) {

@@ -221,7 +221,7 @@ public class PetItem : MonoBehaviour
                         }
                         _Lv++;
                         spendcoin = m_Evolution == 0 ? Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)) :
-                        Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f)); ;
+                        Math.Ceiling(PetForm.GetSoldCoin(this.m_Number) * 10d * Math.Pow(1.075f, _Lv - 1f) * (1.0f - ArtifactForm.instance.m_Upgrade_SD / 100f));
                         allSpendCoin += spendcoin;
                     }
                 }
@@ -268,7 +268,7 @@ public class PetItem : MonoBehaviour
             // The level threshold of the next skill to learn, taken from the evolved or unevolved
             // table. GetSkillCount must be less than the table length here; state 2 is only set
             // while some unlearned index has been reached.
-            int nextSkillLevel = m_Evolution == 0 ? PetForm.instance.m_LearningSkills[PetForm.GetSkillCount(m_Number)] : PetForm.instance.m_EvoLearningSkills[PetForm.GetSkillCount(m_Number)]; ;
+            int nextSkillLevel = m_Evolution == 0 ? PetForm.instance.m_LearningSkills[PetForm.GetSkillCount(m_Number)] : PetForm.instance.m_EvoLearningSkills[PetForm.GetSkillCount(m_Number)];
 
             // Skill cost = sold price * 1.075^threshold, times 5 for unevolved pets or 0.5 for
             // evolved pets, less the discount.
