@@ -18,10 +18,10 @@ public class VideoSwitch : MonoBehaviour {
             m_txt.text = TextLocalization.Language.text("videon");
         }
 
-        UIEventListener.Get(this.gameObject).onPress = Sw;
+        UIEventListener.Get(this.gameObject).onPress = OnSwitchPress;
 	}
 
-    void Sw(GameObject go, bool state)
+    void OnSwitchPress(GameObject go, bool state)
     {
         // Gray on press, white on release. Only the release performs the toggle.
         go.GetComponent<UISprite>().color = Color.gray;
