@@ -771,7 +771,7 @@ public class ActivityBossPanel : MonoBehaviour
 
     IEnumerator ABChallengeTime()
     {
-        var _ServerUptateTime = new TimeSpan();
+        var _ServerUpdateTime = new TimeSpan();
         var _ABChallengeTime = new TimeSpan();
 
         int _number;
@@ -797,14 +797,14 @@ public class ActivityBossPanel : MonoBehaviour
                 _ABChallengeTime = PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime);
             }
 
-            _ServerUptateTime = PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime);
+            _ServerUpdateTime = PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime);
 
-            if (_ServerUptateTime.TotalMilliseconds > 0)
+            if (_ServerUpdateTime.TotalMilliseconds > 0)
             {
                 m_ABUptateTime.text = Language.text("waitAction") + "\n"
-                    + _ServerUptateTime.Days + Language.text("day") + _ServerUptateTime.Hours
-                    + Language.text("hour") + _ServerUptateTime.Minutes + Language.text("minute")
-                    + _ServerUptateTime.Seconds + Language.text("sec");
+                    + _ServerUpdateTime.Days + Language.text("day") + _ServerUpdateTime.Hours
+                    + Language.text("hour") + _ServerUpdateTime.Minutes + Language.text("minute")
+                    + _ServerUpdateTime.Seconds + Language.text("sec");
             }
             else
             {
@@ -838,7 +838,7 @@ public class ActivityBossPanel : MonoBehaviour
                 if (_ABChallengeTime.TotalDays <= -700000)
                 {
                     m_ABChallengeTimeLeft.text = Language.text("cohtap812");
-                    yield return new WaitWhile(() => _number == m_SelectBoss && PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime).Seconds == _ServerUptateTime.Seconds);
+                    yield return new WaitWhile(() => _number == m_SelectBoss && PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
                 }
                 else
                 {

@@ -288,11 +288,11 @@ public class CheckinTab : MonoBehaviour
         }
 
 		ItemName = "1" + UnityEngine.Random.Range(0,7)  + "1";
-		ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,(ItemName + "s"),  1), CheckGetItwm08Server);
+		ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,(ItemName + "s"),  1), CheckGetItem08Server);
 		PXSave.save(true);
     }
 
-	void CheckGetItwm08Server(string err, string message)
+	void CheckGetItem08Server(string err, string message)
 	{
 		Loading.Hide();
 		if (err != null)

@@ -241,11 +241,11 @@ public class DailyBossTask : MonoBehaviour {
         // is 0..6, matching the seven cases below.
         ItemName = "1" + UnityEngine.Random.Range(0, 7) + "1s";
         // ItemName is a field, so the buy callback reads whichever name was generated last.
-        ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,ItemName, 1), CheckGetItwm08Server);
+        ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(ZallaDexLogin.ItemAction.buy,ItemName, 1), CheckGetItem08Server);
         PXSave.save(true);
     }
     
-    void CheckGetItwm08Server(string err, string message)
+    void CheckGetItem08Server(string err, string message)
     {
         Loading.Hide();
 

@@ -90,7 +90,7 @@ public class DailyButt : MBehaviour
 			collectButton.collider.enabled = false;
 		}
 
-		CheckDailyMisson();
+		CheckDailyMission();
 	}
 	
 	public void Collect()
@@ -134,7 +134,7 @@ public class DailyButt : MBehaviour
 			collectButton.color = OFF;
 			collectButton.collider.enabled = false;
 
-			CheckDailyMisson();
+			CheckDailyMission();
 
 			// 이벤트트로피 로딩시번호맞추기위함
 			if (NewAtvice.TeachTrophy[2].collected == true)
@@ -151,7 +151,7 @@ public class DailyButt : MBehaviour
 		}
 	}
 
-	public void CheckDailyMisson()
+	public void CheckDailyMission()
 	{
 		if (NewAtvice.Daily[idx].collected)
 		{

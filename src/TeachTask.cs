@@ -23,7 +23,7 @@ public class TeachTask : MonoBehaviour {
 
 	public UILabel m_MissonMessage;
 
-	private int m_MissonIdx;
+	private int m_MissionIdx;
 
 	private GFXS m_Finger;
 
@@ -34,24 +34,24 @@ public class TeachTask : MonoBehaviour {
 	/// <summary>
 	/// The finger pointer is taken from the pool once and kept for later missions.
 	/// </summary>
-	public static void Open(string i_MissonName, int i_MissonIdx){
+	public static void Open(string i_MissionName, int i_MissionIdx){
 
 		if(instance.m_Finger == null){
 			instance.m_Finger = ObjectPool.instance.GetObj<GFXS>("Finger");
 		}
 
-		instance.m_MissonIdx = i_MissonIdx;
+		instance.m_MissionIdx = i_MissionIdx;
 
-		instance.m_MissonNameTxt.text = TextLocalization.Language.text(i_MissonName);
+		instance.m_MissonNameTxt.text = TextLocalization.Language.text(i_MissionName);
 		// An achieved mission shows the shared M8000Msg text instead of its own message.
-		instance.m_MissonMessage.text = !NewAtvice.TeachTrophy[instance.m_MissonIdx].achieved ?TextLocalization.Language.text(i_MissonName+"Msg") : TextLocalization.Language.text("M8000Msg");
+		instance.m_MissonMessage.text = !NewAtvice.TeachTrophy[instance.m_MissionIdx].achieved ?TextLocalization.Language.text(i_MissionName+"Msg") : TextLocalization.Language.text("M8000Msg");
 	
 		instance.CheckBtn();
 		instance.m_Finger.SetClose();
 		
 		instance.m_MessageObj.SetActive(true);
 
-		if(!NewAtvice.TeachTrophy[instance.m_MissonIdx].achieved){
+		if(!NewAtvice.TeachTrophy[instance.m_MissionIdx].achieved){
 			instance.SetState();
 		}
 	}
@@ -62,7 +62,7 @@ public class TeachTask : MonoBehaviour {
 	/// </summary>
 	private void SetState(){
 		
-		switch(m_MissonIdx ){
+		switch(m_MissionIdx ){
 			case 0:
 				StartCoroutine(Step1());
 				break;
@@ -142,13 +142,13 @@ public class TeachTask : MonoBehaviour {
 	/// must be taken. Otherwise: greyed out.
 	/// </summary>
 	private void CheckBtn(){
-		if(NewAtvice.TeachTrophy[m_MissonIdx].collected){
+		if(NewAtvice.TeachTrophy[m_MissionIdx].collected){
 			m_CollectBtn.GetComponent<BoxCollider>().enabled = false;
 			NguiUtil.SetColor(m_CollectBtn.GetComponent<UISprite>(), new Color(1,1,1,1));
 			NguiUtil.SetColor(m_CollectBtnTxt, new Color(1,1,1,1));
 			m_CollectBtnTxt.text = TextLocalization.Language.text("collected");
 			m_CloseBtn.SetActive(true);
-		}else if(NewAtvice.TeachTrophy[m_MissonIdx].achieved){
+		}else if(NewAtvice.TeachTrophy[m_MissionIdx].achieved){
 			m_CollectBtn.GetComponent<BoxCollider>().enabled = true;
 			NguiUtil.SetColor(m_CollectBtn.GetComponent<UISprite>(), new Color(1,1,1,1));
 			NguiUtil.SetColor(m_CollectBtnTxt, new Color(1,1,1,1));
@@ -177,14 +177,14 @@ public class TeachTask : MonoBehaviour {
 	public void Collect(){
 		Loading.WaitShow();
 		// The reward is only marked collected in OnCollect when the server reports no error.
-		ZallaDexLogin.GameServer.trophyQuery(NewAtvice.TeachTrophy[m_MissonIdx].TrophyName, OnCollect);
+		ZallaDexLogin.GameServer.trophyQuery(NewAtvice.TeachTrophy[m_MissionIdx].TrophyName, OnCollect);
 	}
 
 	private void OnCollect(string error,string message){
 		Loading.Hide();
 		if(error == null){
-			NewAtvice.TeachTrophy[m_MissonIdx].collected = true;
-			ZallaDexLogin.Reward rd = NewAtvice.TeachTrophy[m_MissonIdx].reward;
+			NewAtvice.TeachTrophy[m_MissionIdx].collected = true;
+			ZallaDexLogin.Reward rd = NewAtvice.TeachTrophy[m_MissionIdx].reward;
 			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");
 			if( rd.rewardType == (int)RewardType.CURRENCY ){
 				PXSave.earnCurrency((InGameCurrency)rd.rewardEnum,rd.amount);
@@ -196,22 +196,22 @@ public class TeachTask : MonoBehaviour {
 			m_Finger.SetClose();
 			m_UIMaskObj.SetActive(false);
 			// Missions 0 to 7 chain straight on to the next one; after 7 the panel closes.
-			if(m_MissonIdx == 0){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 1){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 2){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 3){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 4){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 5){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 6){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
-			}else 	if(m_MissonIdx == 7){
-				Open(NewAtvice.TeachTrophy[m_MissonIdx+1].TrophyName, m_MissonIdx+1);
+			if(m_MissionIdx == 0){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 1){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 2){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 3){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 4){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 5){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 6){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
+			}else 	if(m_MissionIdx == 7){
+				Open(NewAtvice.TeachTrophy[m_MissionIdx+1].TrophyName, m_MissionIdx+1);
 			}else{
 				m_MessageObj.SetActive(false);
 			}

@@ -214,16 +214,16 @@ public class WeekBossPanel : MonoBehaviour
 			// 04:00 and the server is on Wednesday, the result is the following Monday 04:00. The
 			// text round trip keeps the value at whole seconds, so the equality check against the
 			// saved WeekBossOverTime below can match.
-			DateTime _ServerUptateTime = Convert.ToDateTime(TextLocalization.Language.text("newSysStartDate"));
-			while(_ServerUptateTime < ZallaDexLogin.GameServer.ServerTime){
-				_ServerUptateTime = _ServerUptateTime.AddDays(7);
-				_ServerUptateTime = Convert.ToDateTime(_ServerUptateTime.Year+"-"+_ServerUptateTime.Month+"-"+_ServerUptateTime.Day+" "
-				                                            +_ServerUptateTime.Hour+":"+_ServerUptateTime.Minute+":"+_ServerUptateTime.Second);
+			DateTime _ServerUpdateTime = Convert.ToDateTime(TextLocalization.Language.text("newSysStartDate"));
+			while(_ServerUpdateTime < ZallaDexLogin.GameServer.ServerTime){
+				_ServerUpdateTime = _ServerUpdateTime.AddDays(7);
+				_ServerUpdateTime = Convert.ToDateTime(_ServerUpdateTime.Year+"-"+_ServerUpdateTime.Month+"-"+_ServerUpdateTime.Day+" "
+				                                            +_ServerUpdateTime.Hour+":"+_ServerUpdateTime.Minute+":"+_ServerUpdateTime.Second);
 			}
 
 			// Same week as the one already saved: only bosses whose HP item is at or below zero
 			// are refilled. Any other case is treated as a new week (see the else branch).
-			if(PXSave.instance.WeekBossOverTime > ZallaDexLogin.GameServer.ServerTime && PXSave.instance.WeekBossOverTime == _ServerUptateTime){
+			if(PXSave.instance.WeekBossOverTime > ZallaDexLogin.GameServer.ServerTime && PXSave.instance.WeekBossOverTime == _ServerUpdateTime){
 				#region 週王進度回復  回復數量計算.
 				if(ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt <= 0){
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
@@ -368,7 +368,7 @@ public class WeekBossPanel : MonoBehaviour
 				// New week: store the new reset boundary and clear all three tier timers. Then
 				// every boss spends its remaining HP item before being bought again, so the HP
 				// items never carry over from the previous week.
-				PXSave.instance.WeekBossOverTime				=	_ServerUptateTime;
+				PXSave.instance.WeekBossOverTime				=	_ServerUpdateTime;
 				PXSave.instance.WeekBoss_SSRTime 				= new DateTime();
 				PXSave.instance.WeekBoss_URTime 				= new DateTime();
 				PXSave.instance.WeekBoss_LGTime 				= new DateTime();
@@ -803,7 +803,7 @@ public class WeekBossPanel : MonoBehaviour
 	/// challenge-time text.
 	/// </summary>
 	IEnumerator WBChallengeTime(){
-		TimeSpan _ServerUptateTime;
+		TimeSpan _ServerUpdateTime;
 		TimeSpan _WBChallengeTime;
 		int _number;
 		while(true){
@@ -816,11 +816,11 @@ public class WeekBossPanel : MonoBehaviour
 			}else{
 				_WBChallengeTime = (TimeSpan)PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			}
-			_ServerUptateTime = (TimeSpan)PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
-			if(_ServerUptateTime.TotalMilliseconds > 0){
-				m_WBUptateTime.text = TextLocalization.Language.text("waitAction") + "\n" + _ServerUptateTime.Days + TextLocalization.Language.text("day") 
-					+ _ServerUptateTime.Hours + TextLocalization.Language.text("hour") + _ServerUptateTime.Minutes + TextLocalization.Language.text("minute") 
-						+ _ServerUptateTime.Seconds + TextLocalization.Language.text("sec");
+			_ServerUpdateTime = (TimeSpan)PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+			if(_ServerUpdateTime.TotalMilliseconds > 0){
+				m_WBUptateTime.text = TextLocalization.Language.text("waitAction") + "\n" + _ServerUpdateTime.Days + TextLocalization.Language.text("day") 
+					+ _ServerUpdateTime.Hours + TextLocalization.Language.text("hour") + _ServerUpdateTime.Minutes + TextLocalization.Language.text("minute") 
+						+ _ServerUpdateTime.Seconds + TextLocalization.Language.text("sec");
 			}else{
 				// Once the weekly reset passes, the parent is closed. That triggers OnDisable and
 				// stops this loop, and reopening the panel runs the weekly check again.
@@ -841,7 +841,7 @@ public class WeekBossPanel : MonoBehaviour
 				// changes, so the countdown above and its reset check go on.
 				if(_WBChallengeTime.TotalDays <= ( - 700000)){
 					m_WBChallengeTimeLeft.text 	= TextLocalization.Language.text("cohtap812");
-					yield return new WaitWhile(()=> _number == m_SelectBoss && PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime).Seconds == _ServerUptateTime.Seconds);
+					yield return new WaitWhile(()=> _number == m_SelectBoss && PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
 				}else{
 					// A real timer that has run out closes the panel, so the next OnEnable can
 					// refill that boss.
