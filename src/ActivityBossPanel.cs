@@ -228,7 +228,7 @@ public class ActivityBossPanel : MonoBehaviour
             {
                 if (GameServer.ExchangeRate[i].to == "cpup")
                 {
-                    m_PayGem = (int)GameServer.ExchangeRate[i].pay;
+                    m_PayGem = GameServer.ExchangeRate[i].pay;
                 }
             }
 

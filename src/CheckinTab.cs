@@ -273,7 +273,7 @@ public class CheckinTab : MonoBehaviour
             return;
         }
         var d = ZallaDexLogin.GameServer.ServerTime;
-        PxTapGameControl.instance.m_DoubleRewardsOverTime = d.AddHours(Convert.ToDouble(24));
+        PxTapGameControl.instance.m_DoubleRewardsOverTime = d.AddHours(24);
 	    PxTapGameControl.instance.m_DoubleRewards = true;
     }
 

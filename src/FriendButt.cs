@@ -61,7 +61,7 @@ public class FriendButt : MonoBehaviour
 			}
 			else if (tempCoolTime.Minutes > 1)
 			{
-				int checkMinutes = Convert.ToInt32(tempCoolTime.Minutes);
+				int checkMinutes = tempCoolTime.Minutes;
 				m_cooldown.text = Language.text("lastLogin") + checkMinutes.ToString() + Language.text("minutesAgo");
 			}
 			else

@@ -103,10 +103,10 @@ public class GuildListPanel : MBehaviour {
 		
 		for (int i = 1; i < buttons.Length; i++)
 		{
-			buttons[i] = Instantiate(button) as GuildListItem;
+			buttons[i] = Instantiate(button);
 			buttons[i].transform.parent = button.transform.parent;
 			buttons[i].transform.localScale = button.transform.localScale;
-			buttons[i].transform.localPosition = button.transform.localPosition + Vector3.up * rowHeight * (float)(-i);
+			buttons[i].transform.localPosition = button.transform.localPosition + Vector3.up * rowHeight * -i;
 		}
 
 		buttonInited = true;

@@ -27,7 +27,7 @@ public class LeaderBoardController : MonoBehaviour {
 			Vector3 pos = rowTemplate.transform.localPosition;
 			Transform par = rowTemplate.transform.parent;
 			for(int i=1;i<rows.Length;i++) {
-				rows[i] = (Instantiate(rowTemplate) as GameObject).GetComponent<LeaderBoardRow>();
+				rows[i] = Instantiate(rowTemplate).GetComponent<LeaderBoardRow>();
 				Transform mt = rows[i].transform;
 				mt.parent = par;
 				mt.localPosition = pos;

@@ -37,10 +37,10 @@ public class TrophyPanel : MBehaviour
                 continue;
             }
 
-            buttons[i] = Instantiate(button) as TrophyButt;
+            buttons[i] = Instantiate(button);
             buttons[i].transform.parent = button.transform.parent;
             buttons[i].transform.localScale = button.transform.localScale;
-            buttons[i].transform.localPosition = button.transform.localPosition + Vector3.up * rowHeight * (float)-i;
+            buttons[i].transform.localPosition = button.transform.localPosition + Vector3.up * rowHeight * -i;
             // The index of the first trophy in the group. For example, with start 0, row 3 and 70
             // trophies, this gives 15.
             buttons[i].Setup((start + i) * 5 % NewAtvice.Trophy.Length);

@@ -57,8 +57,8 @@ public class WeekBossChallengeResults : MonoBehaviour
         }
 
 
-        m_TotalDMGTxt.text = TextLocalization.Language.text("cohtap816").Replace("[dmg]", ACValue.instance.SetString((double)i_TotalDMG));
-        m_WBLeftHPTxt.text = TextLocalization.Language.text("cohtap817").Replace("[hp]", ACValue.instance.SetString((double)i_WBLeftHP) + " / " +ACValue.instance.SetString((double)i_WBHPMax));
+        m_TotalDMGTxt.text = TextLocalization.Language.text("cohtap816").Replace("[dmg]", ACValue.instance.SetString(i_TotalDMG));
+        m_WBLeftHPTxt.text = TextLocalization.Language.text("cohtap817").Replace("[hp]", ACValue.instance.SetString(i_WBLeftHP) + " / " +ACValue.instance.SetString(i_WBHPMax));
 
 
 
@@ -272,7 +272,7 @@ public class WeekBossChallengeResults : MonoBehaviour
     {
         i_name = i_name.Replace("SOL", "SP").Substring(0, 5);
 
-        Texture texture = (Texture)Resources.Load<Texture2D>("SVN_Art_PNG/" + i_name);
+        Texture texture = Resources.Load<Texture2D>("SVN_Art_PNG/" + i_name);
 
         if (texture != null)
         {

@@ -250,8 +250,8 @@ public class WeekBossPanel : MonoBehaviour
 				// Subtracting any present-day server time from MinValue gives far fewer than
 				// -700000 days, roughly 1917 years back. So a result above -700000 days means a
 				// real timer that has run out, and a result at or below it means no timer is set.
-				if(((TimeSpan)PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalSeconds < 0){
-					if((((TimeSpan)PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalDays) > ( - 700000)){
+				if(PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalSeconds < 0){
+					if((PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalDays) > ( - 700000)){
 						// Expired timer: clear the timer, use up whatever HP remains, then buy the
 						// boss again. The Use callback chains into the buy.
 						PXSave.instance.WeekBoss_SSRTime 				= new DateTime();
@@ -291,8 +291,8 @@ public class WeekBossPanel : MonoBehaviour
 							OnUpdateBossSSRHP);
 					}
 				}				
-				if(((TimeSpan)PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalSeconds < 0){
-					if((((TimeSpan)PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalDays) > ( - 700000)){
+				if(PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalSeconds < 0){
+					if((PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalDays) > ( - 700000)){
 						PXSave.instance.WeekBoss_URTime 				= new DateTime();
 						if(ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt > 0){
 							ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
@@ -327,8 +327,8 @@ public class WeekBossPanel : MonoBehaviour
 							OnUpdateBossURHP);
 					}
 				}
-				if(((TimeSpan)PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalSeconds < 0){
-					if((((TimeSpan)PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime)).TotalDays) > ( - 700000)){
+				if(PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalSeconds < 0){
+					if((PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime).TotalDays) > ( - 700000)){
 						PXSave.instance.WeekBoss_LGTime 				= new DateTime();
 						if(ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt > 0){
 							ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
@@ -808,15 +808,15 @@ public class WeekBossPanel : MonoBehaviour
 		int _number;
 		while(true){
 			if(m_SelectBoss == 3){
-				_WBChallengeTime = (TimeSpan)PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+				_WBChallengeTime = PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			}else if(m_SelectBoss == 4){
-				_WBChallengeTime = (TimeSpan)PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+				_WBChallengeTime = PXSave.instance.WeekBoss_URTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			}else if(m_SelectBoss == 5){
-				_WBChallengeTime = (TimeSpan)PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+				_WBChallengeTime = PXSave.instance.WeekBoss_LGTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			}else{
-				_WBChallengeTime = (TimeSpan)PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+				_WBChallengeTime = PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			}
-			_ServerUpdateTime = (TimeSpan)PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+			_ServerUpdateTime = PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			if(_ServerUpdateTime.TotalMilliseconds > 0){
 				m_WBUptateTime.text = TextLocalization.Language.text("waitAction") + "\n" + _ServerUpdateTime.Days + TextLocalization.Language.text("day") 
 					+ _ServerUpdateTime.Hours + TextLocalization.Language.text("hour") + _ServerUpdateTime.Minutes + TextLocalization.Language.text("minute") 
@@ -832,7 +832,7 @@ public class WeekBossPanel : MonoBehaviour
 				}else{
 					// Hours include whole days, so 1 day 2 h 5 min 3 s shows as "26:05:03".
 					m_WBChallengeTimeLeft.text 	= TextLocalization.Language.text("cohtap814").Replace("[time]",
-						((int)_WBChallengeTime.Hours + (int)_WBChallengeTime.Days * 24) + ":" + _WBChallengeTime.Minutes.ToString("00") + ":" + _WBChallengeTime.Seconds.ToString("00"));
+						(_WBChallengeTime.Hours + _WBChallengeTime.Days * 24) + ":" + _WBChallengeTime.Minutes.ToString("00") + ":" + _WBChallengeTime.Seconds.ToString("00"));
 				}
 			}else{
 				_number = m_SelectBoss;
@@ -871,11 +871,11 @@ public class WeekBossPanel : MonoBehaviour
 			// ServerTime. For example, with DSTime 1 the shift is -4 hours. If the result is
 			// already past, the loop is skipped and the server is asked at once.
 			DateTime _cpnexttime = new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(i_TimeINT).AddHours( (-3 - _dstime) );
-			TimeSpan _cpcdtime = (TimeSpan)_cpnexttime.Subtract(ZallaDexLogin.GameServer.ServerTime);
+			TimeSpan _cpcdtime = _cpnexttime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 			while(_cpcdtime.TotalMilliseconds > 0){
 				m_CPCd.text =  _cpcdtime.Hours.ToString("00") + ":" + _cpcdtime.Minutes.ToString("00") + ":" + 
 						_cpcdtime.Seconds.ToString("00");
-				_cpcdtime = (TimeSpan)(_cpnexttime).Subtract(ZallaDexLogin.GameServer.ServerTime);
+				_cpcdtime = _cpnexttime.Subtract(ZallaDexLogin.GameServer.ServerTime);
 				yield return new WaitForSeconds(.5f);
 			}
 			// When the countdown ends, the server is asked again. CheckServerCP restarts the
