@@ -272,8 +272,7 @@ public class CheckinTab : MonoBehaviour
             TextEffect.Notice(TextLocalization.Language.text("confirmResumeGame"));
             return;
         }
-        var d = ZallaDexLogin.GameServer.ServerTime;
-        PxTapGameControl.instance.m_DoubleRewardsOverTime = d.AddHours(24);
+        PxTapGameControl.instance.m_DoubleRewardsOverTime = ZallaDexLogin.GameServer.ServerTime.AddHours(24);
 	    PxTapGameControl.instance.m_DoubleRewards = true;
     }
 

@@ -218,10 +218,9 @@ public class DailyBossTask : MonoBehaviour {
             return;
         }
         
-        DateTime temp = ZallaDexLogin.GameServer.ServerTime;
         // Double rewards last one day from server time rather than device time. For example, a
         // server time of 10:00 gives an end time of 10:00 the next day.
-        PxTapGameControl.instance.m_DoubleRewardsOverTime = temp.AddDays(1.0f);
+        PxTapGameControl.instance.m_DoubleRewardsOverTime = ZallaDexLogin.GameServer.ServerTime.AddDays(1.0f);
         PxTapGameControl.instance.m_DoubleRewards = true;
         PXSave.save(true);
     }

@@ -80,8 +80,7 @@ public class ExistFriendPanel : MonoBehaviour
 		{
 			if (start + i < ZallaDexLogin.GameServer.FriendList.Length)
 			{
-				ZallaDexLogin.Friend friend = ZallaDexLogin.GameServer.FriendList[start + i];
-				buttons[i].Setup(friend, FriendPanelType.Friend);
+				buttons[i].Setup(ZallaDexLogin.GameServer.FriendList[start + i], FriendPanelType.Friend);
 			}
 			else
 			{

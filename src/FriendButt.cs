@@ -38,8 +38,7 @@ public class FriendButt : MonoBehaviour
 		m_HeroType = iData.hero.type;
 
 		// 1. Nick Name
-		string[] tempAlias = iData.nick.Split('|');
-		m_nickName.text = tempAlias[0];
+		m_nickName.text = iData.nick.Split('|')[0];
 
 		// 2. Level Text
 		m_level.text = iData.toplevel.ToString();
@@ -51,18 +50,15 @@ public class FriendButt : MonoBehaviour
 
 			if (tempCoolTime.TotalDays > 1)
 			{
-				int checkDay = Convert.ToInt32(tempCoolTime.TotalDays);
-				m_cooldown.text = Language.text("lastLogin") + checkDay.ToString() + Language.text("daysAgo");
+				m_cooldown.text = Language.text("lastLogin") + Convert.ToInt32(tempCoolTime.TotalDays).ToString() + Language.text("daysAgo");
 			}
 			else if (tempCoolTime.TotalHours > 1)
 			{
-				int checkHour = Convert.ToInt32(tempCoolTime.TotalHours);
-				m_cooldown.text = Language.text("lastLogin") + checkHour.ToString() + Language.text("hoursAgo");
+				m_cooldown.text = Language.text("lastLogin") + Convert.ToInt32(tempCoolTime.TotalHours).ToString() + Language.text("hoursAgo");
 			}
 			else if (tempCoolTime.Minutes > 1)
 			{
-				int checkMinutes = tempCoolTime.Minutes;
-				m_cooldown.text = Language.text("lastLogin") + checkMinutes.ToString() + Language.text("minutesAgo");
+				m_cooldown.text = Language.text("lastLogin") + tempCoolTime.Minutes.ToString() + Language.text("minutesAgo");
 			}
 			else
 			{

@@ -93,8 +93,7 @@ public class WeekBossChallengeResults : MonoBehaviour
                 // The frame sprite comes from the boss name, not from the item.
                 m_EquipmentForm.spriteName = SetItemFormName(i_WBName);
 
-                string _SOLInfo = i_Json["reward"][0]["result"];
-                SoulEquipmentForm.AddSolEm(_SOLInfo, 1, false);
+                SoulEquipmentForm.AddSolEm(i_Json["reward"][0]["result"], 1, false);
             }
         }
 
