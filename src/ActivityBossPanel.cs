@@ -774,7 +774,7 @@ public class ActivityBossPanel : MonoBehaviour
         var _ServerUpdateTime = new TimeSpan();
         var _ABChallengeTime = new TimeSpan();
 
-        int _number;
+        int _shownBoss;
 
         while (true)
         {
@@ -829,7 +829,7 @@ public class ActivityBossPanel : MonoBehaviour
             }
             else
             {
-                _number = m_SelectBoss;
+                _shownBoss = m_SelectBoss;
 
                 // A difference at or below -700000 days means the timer holds DateTime's default
                 // value, so the panel shows a message and stays open. It then waits until the
@@ -838,7 +838,7 @@ public class ActivityBossPanel : MonoBehaviour
                 if (_ABChallengeTime.TotalDays <= -700000)
                 {
                     m_ABChallengeTimeLeft.text = Language.text("cohtap812");
-                    yield return new WaitWhile(() => _number == m_SelectBoss && PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
+                    yield return new WaitWhile(() => _shownBoss == m_SelectBoss && PXSave.instance.ActivityBossOverTime.Subtract(GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
                 }
                 else
                 {
@@ -981,35 +981,35 @@ public class ActivityBossPanel : MonoBehaviour
     /// </summary>
     public void ResetBossHP()
     {
-        bool _errMessage = false;
+        bool _buying = false;
 
         switch (m_SelectBoss)
         {
             case 0:
                 if (GameServer.ItemList["ABNHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABNHP", 39000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
                 break;
             case 1:
                 if (GameServer.ItemList["ABRHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABRHP", 420000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
                 break;
             case 2:
                 if (GameServer.ItemList["ABSRHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSRHP", 1350000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
                 break;
             case 3:
                 if (GameServer.ItemList["ABSSRHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     PXSave.instance.ActivityBoss_SSRTime = new System.DateTime();
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABSSRHP", 19200000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
@@ -1017,7 +1017,7 @@ public class ActivityBossPanel : MonoBehaviour
             case 4:
                 if (GameServer.ItemList["ABURHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     PXSave.instance.ActivityBoss_URTime = new System.DateTime();
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABURHP", 43200000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
@@ -1025,14 +1025,14 @@ public class ActivityBossPanel : MonoBehaviour
             default:
                 if (GameServer.ItemList["ABLGHP"].AsInt <= 0)
                 {
-                    _errMessage = true;
+                    _buying = true;
                     PXSave.instance.ActivityBoss_LGTime = new System.DateTime();
                     GameServer.itemQuery(new ItemQuery(ItemAction.buy, "ABLGHP", 120000000), PxTapGameControl.instance.OnUpdateBossHP);
                 }
                 break;
         }
 
-        if (_errMessage == false)
+        if (_buying == false)
         {
             PxTapGameControl.instance.OnUpdateBossHP(null, null);
         }

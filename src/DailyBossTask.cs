@@ -15,7 +15,7 @@ public class DailyBossTask : MonoBehaviour {
 
     public UILabel PanelName;
 
-    bool Ebe;
+    bool initialized;
 
     String ItemName;
     public void Init()
@@ -35,7 +35,7 @@ public class DailyBossTask : MonoBehaviour {
 
         // Marks setup as done so OnEnable only refreshes the buttons on later openings instead of
         // filtering and rebinding again.
-        Ebe = true;
+        initialized = true;
 
         UIEventListener.Get(NotBossBtn).onClick = OnBossBtnSound;
     }
@@ -187,7 +187,7 @@ public class DailyBossTask : MonoBehaviour {
     {
         PanelName.text = TextLocalization.Language.text("dailyboss");
 
-        if (Ebe)
+        if (initialized)
         {
             Refresh();
         }

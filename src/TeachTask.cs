@@ -184,13 +184,13 @@ public class TeachTask : MonoBehaviour {
 		Loading.Hide();
 		if(error == null){
 			NewAtvice.TeachTrophy[m_MissionIdx].collected = true;
-			ZallaDexLogin.Reward rd = NewAtvice.TeachTrophy[m_MissionIdx].reward;
+			ZallaDexLogin.Reward reward = NewAtvice.TeachTrophy[m_MissionIdx].reward;
 			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");
-			if( rd.rewardType == (int)RewardType.CURRENCY ){
-				PXSave.earnCurrency((InGameCurrency)rd.rewardEnum,rd.amount);
-				TextEffect.Notice(TextLocalization.Language.text("earn")+' '+rd.amount.ToString("N0")+ ' '+TextLocalization.Language.text(CheckinTab.currencyString[rd.rewardEnum]));
+			if( reward.rewardType == (int)RewardType.CURRENCY ){
+				PXSave.earnCurrency((InGameCurrency)reward.rewardEnum,reward.amount);
+				TextEffect.Notice(TextLocalization.Language.text("earn")+' '+reward.amount.ToString("N0")+ ' '+TextLocalization.Language.text(CheckinTab.currencyString[reward.rewardEnum]));
 			}else{
-				TextEffect.Notice(TextLocalization.Language.text("earn")+" "+TextLocalization.Language.text(rd.item));
+				TextEffect.Notice(TextLocalization.Language.text("earn")+" "+TextLocalization.Language.text(reward.item));
 			}
 
 			m_Finger.SetClose();

@@ -15,7 +15,7 @@ public class TrophyPanel : MBehaviour
     private int buttonCount;
     private TrophyButt[] buttons;
     private int start;
-    private bool Ebe;
+    private bool initialized;
 
     // Use this for initialization
     void Start()
@@ -46,7 +46,7 @@ public class TrophyPanel : MBehaviour
             buttons[i].Setup((start + i) * 5 % NewAtvice.Trophy.Length);
         }
         // Marks the rows as built, so OnEnable refreshes only after Start has created them.
-        Ebe = true;
+        initialized = true;
     }
 
     void Refresh()
@@ -59,7 +59,7 @@ public class TrophyPanel : MBehaviour
 
     void OnEnable()
     {
-        if (Ebe)
+        if (initialized)
             Refresh();
         gemValue.text = PXSave.instance.gem.ToString("N0");
     }

@@ -157,16 +157,16 @@ public class WeekBossPanel : MonoBehaviour
 			TextEffect.Notice(TextLocalization.Language.text("reportFail"));
 			Loading.Hide();
 		}else if(message != null){
-			JSONClass m_SC = (JSONClass)JSONClass.Parse(message);
-			JSONClass m_CPInfo = (JSONClass)JSONClass.Parse(m_SC["info"]["cpInfo"].ToString());	
-			m_WBInfoJSON	 	=	(JSONClass)JSONClass.Parse(m_SC["info"].ToString());
-			m_CP				=	m_CPInfo["cp"].AsInt;
-			m_CPMax				=	m_CPInfo["cpmax"].AsInt;
+			JSONClass info = (JSONClass)JSONClass.Parse(message);
+			JSONClass cpInfo = (JSONClass)JSONClass.Parse(info["info"]["cpInfo"].ToString());	
+			m_WBInfoJSON	 	=	(JSONClass)JSONClass.Parse(info["info"].ToString());
+			m_CP				=	cpInfo["cp"].AsInt;
+			m_CPMax				=	cpInfo["cpmax"].AsInt;
 			// The base damage follows the saved MaxLevel with a floor of 50. For example, MaxLevel
 			// 30 gives 50, and MaxLevel 120 gives 120.
 			m_DMG				=	Math.Max(50,(int)PXSave.instance.MaxLevel);
 			m_DmgMultiple 		=	1;
-			m_ChallengeBossTime	=	m_CPInfo["lt"].AsFloat;
+			m_ChallengeBossTime	=	cpInfo["lt"].AsFloat;
 			m_UseCP 			=	1;
 
 			// If several exchange entries target "cpup", the last one wins. If none do, m_PayGem
@@ -183,7 +183,7 @@ public class WeekBossPanel : MonoBehaviour
 
 			// At 10 or more max CP the bar is shown full. Otherwise it shows cpxp / cpnext. A
 			// cpnext of 0 gives Infinity or NaN, because float division does not throw.
-			m_CPExpbar.value = m_CPMax >= 10? 1:m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
+			m_CPExpbar.value = m_CPMax >= 10? 1:cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
 			NguiUtil.SetText(m_CPLv, "Lv." + m_CPMax);
 			NguiUtil.SetText(m_CPValue, m_CP +" / "+ m_CPMax);
 			m_WBChallengeTime.text	= TextLocalization.Language.text("cohtap810").Replace("[time]", m_ChallengeBossTime.ToString());
@@ -469,7 +469,7 @@ public class WeekBossPanel : MonoBehaviour
 			}
 			// The server's cpt value is multiplied by 60 here. It is int arithmetic, so any cpt
 			// above 35,791,394 wraps around.
-			StartCoroutine(CPcdtime(m_CPInfo["cpt"].AsInt*60));
+			StartCoroutine(CPcdtime(cpInfo["cpt"].AsInt*60));
 			StartCoroutine(WBChallengeTime());
 			m_Panel.SetActive(true);
 			// The coroutines and the panel are started before saving, so the cleared timers and
@@ -783,17 +783,17 @@ public class WeekBossPanel : MonoBehaviour
 		}else if(message != null){
 			PXSave.pay(new ItemCost(InGameCurrency.gem,m_PayGem));
 
-			JSONClass m_SC = (JSONClass)JSONClass.Parse(message);
-			JSONClass m_CPInfo = (JSONClass)JSONClass.Parse(m_SC["info"]["cpInfo"].ToString());	
-			m_CP				=	m_CPInfo["cp"].AsInt;
-			m_CPMax				=	m_CPInfo["cpmax"].AsInt;
-			m_CPExpbar.value = m_CPMax >= 10? 1:m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
+			JSONClass info = (JSONClass)JSONClass.Parse(message);
+			JSONClass cpInfo = (JSONClass)JSONClass.Parse(info["info"]["cpInfo"].ToString());	
+			m_CP				=	cpInfo["cp"].AsInt;
+			m_CPMax				=	cpInfo["cpmax"].AsInt;
+			m_CPExpbar.value = m_CPMax >= 10? 1:cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
 			NguiUtil.SetText(m_CPLv, "Lv." + m_CPMax);
 			m_CPValue.text	 	=	m_CP +" / "+ m_CPMax;
 			// Each call starts another countdown, and countdowns already running are not stopped
 			// here.
-			if(m_CPInfo != null)
-				StartCoroutine(CPcdtime(m_CPInfo["cpt"].AsInt*60));
+			if(cpInfo != null)
+				StartCoroutine(CPcdtime(cpInfo["cpt"].AsInt*60));
 		}
 	}
 
@@ -805,7 +805,7 @@ public class WeekBossPanel : MonoBehaviour
 	IEnumerator WBChallengeTime(){
 		TimeSpan _ServerUpdateTime;
 		TimeSpan _WBChallengeTime;
-		int _number;
+		int _shownBoss;
 		while(true){
 			if(m_SelectBoss == 3){
 				_WBChallengeTime = PXSave.instance.WeekBoss_SSRTime.Subtract(ZallaDexLogin.GameServer.ServerTime);
@@ -835,13 +835,13 @@ public class WeekBossPanel : MonoBehaviour
 						(_WBChallengeTime.Hours + _WBChallengeTime.Days * 24) + ":" + _WBChallengeTime.Minutes.ToString("00") + ":" + _WBChallengeTime.Seconds.ToString("00"));
 				}
 			}else{
-				_number = m_SelectBoss;
+				_shownBoss = m_SelectBoss;
 				// A timer that was never set shows the "not started" text. The loop then waits
 				// until the player scrolls to another boss or the weekly countdown's second
 				// changes, so the countdown above and its reset check go on.
 				if(_WBChallengeTime.TotalDays <= ( - 700000)){
 					m_WBChallengeTimeLeft.text 	= TextLocalization.Language.text("cohtap812");
-					yield return new WaitWhile(()=> _number == m_SelectBoss && PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
+					yield return new WaitWhile(()=> _shownBoss == m_SelectBoss && PXSave.instance.WeekBossOverTime.Subtract(ZallaDexLogin.GameServer.ServerTime).Seconds == _ServerUpdateTime.Seconds);
 				}else{
 					// A real timer that has run out closes the panel, so the next OnEnable can
 					// refill that boss.
@@ -893,15 +893,15 @@ public class WeekBossPanel : MonoBehaviour
 			return;
 		}
 		if(message != null){
-			JSONClass m_SC = (JSONClass)JSONClass.Parse(message);
-			JSONClass m_CPInfo = (JSONClass)JSONClass.Parse(m_SC["info"]["cpInfo"].ToString());	
-			m_CP				=	m_CPInfo["cp"].AsInt;
-			m_CPMax				=	m_CPInfo["cpmax"].AsInt;
-			m_CPExpbar.value = m_CPMax >= 10? 1:m_CPInfo["cpxp"].AsFloat / m_CPInfo["cpnext"].AsFloat;
+			JSONClass info = (JSONClass)JSONClass.Parse(message);
+			JSONClass cpInfo = (JSONClass)JSONClass.Parse(info["info"]["cpInfo"].ToString());	
+			m_CP				=	cpInfo["cp"].AsInt;
+			m_CPMax				=	cpInfo["cpmax"].AsInt;
+			m_CPExpbar.value = m_CPMax >= 10? 1:cpInfo["cpxp"].AsFloat / cpInfo["cpnext"].AsFloat;
 			NguiUtil.SetText(m_CPLv, "Lv." + m_CPMax);
 			m_CPValue.text	 	=	m_CP +" / "+ m_CPMax;
-			if(m_CPInfo != null)
-				StartCoroutine(CPcdtime(m_CPInfo["cpt"].AsInt*60));
+			if(cpInfo != null)
+				StartCoroutine(CPcdtime(cpInfo["cpt"].AsInt*60));
 		}			
 	}
 	#endregion
@@ -972,11 +972,11 @@ public class WeekBossPanel : MonoBehaviour
 	/// exactly once: with the buy reply, or directly with (null, null) when nothing is bought.
 	/// </summary>
 	public void ResetBossHP(){
-		bool _refload = false;
+		bool _buying = false;
 		switch(m_SelectBoss){
 			case 0:
 				if(ZallaDexLogin.GameServer.ItemList["WBNHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 					ZallaDexLogin.ItemAction.buy,
 					"WBNHP",
@@ -986,7 +986,7 @@ public class WeekBossPanel : MonoBehaviour
 				break;
 			case 1:
 				if(ZallaDexLogin.GameServer.ItemList["WBRHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 						ZallaDexLogin.ItemAction.buy,
 						"WBRHP",
@@ -996,7 +996,7 @@ public class WeekBossPanel : MonoBehaviour
 				break;
 			case 2:
 				if(ZallaDexLogin.GameServer.ItemList["WBSRHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 						ZallaDexLogin.ItemAction.buy,
 						"WBSRHP",
@@ -1006,7 +1006,7 @@ public class WeekBossPanel : MonoBehaviour
 				break;
 			case 3:
 				if(ZallaDexLogin.GameServer.ItemList["WBSSRHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					PXSave.instance.WeekBoss_SSRTime 					= new DateTime();
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 						ZallaDexLogin.ItemAction.buy,
@@ -1017,7 +1017,7 @@ public class WeekBossPanel : MonoBehaviour
 				break;
 			case 4:
 				if(ZallaDexLogin.GameServer.ItemList["WBURHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					PXSave.instance.WeekBoss_URTime 					= new DateTime();
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 						ZallaDexLogin.ItemAction.buy,
@@ -1029,7 +1029,7 @@ public class WeekBossPanel : MonoBehaviour
 			// Also covers index 5 and any out-of-range selection.
 			default:
 				if(ZallaDexLogin.GameServer.ItemList["WBLGHP"].AsInt <= 0){
-					_refload = true;
+					_buying = true;
 					PXSave.instance.WeekBoss_LGTime 					= new DateTime();
 					ZallaDexLogin.GameServer.itemQuery(new ZallaDexLogin.ItemQuery(
 						ZallaDexLogin.ItemAction.buy,
@@ -1039,7 +1039,7 @@ public class WeekBossPanel : MonoBehaviour
 				}
 				break;
 		}
-		if(!_refload){
+		if(!_buying){
 			PxTapGameControl.instance.OnUpdateBossHP(null,null);
 		}
 	}
