@@ -119,18 +119,7 @@ public class CheckinTab : MonoBehaviour
 		
 		for (int i = 0; i < buttons.Length; i++ )
 		{
-			if (ZallaDexLogin.GameServer.CheckinList[i].amount < 2)
-            {
-				buttons[i].qtyLabel.text = 'x' + ZallaDexLogin.GameServer.CheckinList[i].amount.ToString("N0");
-			}
-			else if (ZallaDexLogin.GameServer.CheckinList[i].rewardType == 0 && ZallaDexLogin.GameServer.CheckinList[i].rewardEnum == (int)InGameCurrency.silver)
-            {
-				buttons[i].qtyLabel.text = 'x' + ZallaDexLogin.GameServer.CheckinList[i].amount.ToString("N0");
-			}
-			else
-            {
-                buttons[i].qtyLabel.text = 'x' + ZallaDexLogin.GameServer.CheckinList[i].amount.ToString("N0");
-			}
+			buttons[i].qtyLabel.text = 'x' + ZallaDexLogin.GameServer.CheckinList[i].amount.ToString("N0");
 			
 			if (ZallaDexLogin.GameServer.CheckinList[i].rewardType == 0)
 			{

@@ -42,14 +42,7 @@ public class DailyButt : MBehaviour
 			MissonProgress[i].color = new Color(1f, 1f, 1f);
 		}
 
-		if (NewAtvice.Daily[trophyIdx].reward.rewardType == 0 && NewAtvice.Daily[trophyIdx].reward.rewardEnum == 0)
-		{
-			rewardSprite.qtyLabel.text = NewAtvice.Daily[trophyIdx].reward.amount.ToString("N0");
-		}
-		else
-		{
-			rewardSprite.qtyLabel.text = NewAtvice.Daily[trophyIdx].reward.amount.ToString("N0");
-		}
+		rewardSprite.qtyLabel.text = NewAtvice.Daily[trophyIdx].reward.amount.ToString("N0");
 
 		if (NewAtvice.Daily[trophyIdx].reward.rewardType == 0)
 		{

@@ -29,15 +29,7 @@ public class TrophyBossButt : MonoBehaviour {
         }
         else
         {
-            if (DailyBossTask.Trophy[Idx].reward.rewardType == 0 && DailyBossTask.Trophy[Idx].reward.rewardEnum == 0)
-            {
-                Btn.qtyLabel.text = "x" + ACValue.instance.SetString(DailyBossTask.Trophy[Idx].reward.amount);
-            }
-            else
-            {
-                Btn.qtyLabel.text = "x" + ACValue.instance.SetString(DailyBossTask.Trophy[Idx].reward.amount);
-            }
-           
+            Btn.qtyLabel.text = "x" + ACValue.instance.SetString(DailyBossTask.Trophy[Idx].reward.amount);
         }
 
         // rewardType 0 means a currency indexed by rewardEnum. Any other type is an item looked up
@@ -64,14 +56,7 @@ public class TrophyBossButt : MonoBehaviour {
         }
         else
         {
-            if (DailyBossTask.Trophy[Idx].achieved)
-            {
-                Btn.tick.enabled = false;
-            }
-            else
-            {
-                Btn.tick.enabled = false;
-            }
+            Btn.tick.enabled = false;
         }
 
     }
@@ -82,31 +67,15 @@ public class TrophyBossButt : MonoBehaviour {
     /// </summary>
     private string BossIconName(int _Idx, bool _Achieved)
     {
-        if (_Achieved)
-        {
-            if (_Idx % 5 == 0)
-                return "DB001";
-            else if (_Idx % 5 == 1)
-                return "DB002";
-            else if (_Idx % 5 == 2)
-                return "DB003";
-            else if (_Idx % 5 == 3)
-                return "DB004";
-            else
-                return "DB005";
-        }
+        if (_Idx % 5 == 0)
+            return "DB001";
+        else if (_Idx % 5 == 1)
+            return "DB002";
+        else if (_Idx % 5 == 2)
+            return "DB003";
+        else if (_Idx % 5 == 3)
+            return "DB004";
         else
-        {
-            if (_Idx % 5 == 0)
-                return "DB001";
-            else if (_Idx % 5 == 1)
-                return "DB002";
-            else if (_Idx % 5 == 2)
-                return "DB003";
-            else if (_Idx % 5 == 3)
-                return "DB004";
-            else
-                return "DB005";
-        }
+            return "DB005";
     }
 }

@@ -154,14 +154,7 @@ public class TrophyButt : MBehaviour
             NguiUtil.SetColor(TaskProgress[i], ON);
         }
 
-        if (NewAtvice.Trophy[trophyIdx].reward.rewardType == 0 && NewAtvice.Trophy[trophyIdx].reward.rewardEnum == 0)
-        {
-            rewardSprite.qtyLabel.text = 'x' + ACValue.instance.SetString(NewAtvice.Trophy[trophyIdx].reward.amount);
-        }
-        else
-        {
-            rewardSprite.qtyLabel.text = 'x' + ACValue.instance.SetString(NewAtvice.Trophy[trophyIdx].reward.amount);
-        }
+        rewardSprite.qtyLabel.text = 'x' + ACValue.instance.SetString(NewAtvice.Trophy[trophyIdx].reward.amount);
         // A rewardType of 0 is a currency, indexed by rewardEnum. Any other type is an item, keyed
         // by reward.item.
         if (NewAtvice.Trophy[trophyIdx].reward.rewardType == 0)

@@ -113,14 +113,7 @@ public class VIPButt : MonoBehaviour {
             {
                 PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);
 
-                if (reward.rewardEnum == 0)
-                {
-                    TextEffect.Notice(TextLocalization.Language.text("earn") + ' ' + reward.amount.ToString("N0") + ' ' + TextLocalization.Language.text(CheckinTab.currencyString[reward.rewardEnum]));
-                }
-                else
-                {
-                    TextEffect.Notice(TextLocalization.Language.text("earn") + ' ' + reward.amount.ToString("N0") + ' ' + TextLocalization.Language.text(CheckinTab.currencyString[reward.rewardEnum]));
-                }
+                TextEffect.Notice(TextLocalization.Language.text("earn") + ' ' + reward.amount.ToString("N0") + ' ' + TextLocalization.Language.text(CheckinTab.currencyString[reward.rewardEnum]));
             }
             else
             {
