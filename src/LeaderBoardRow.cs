@@ -14,7 +14,7 @@ public class LeaderBoardRow : UnityEngine.MonoBehaviour {
 		// The player's own row is red and every other row is black.
 		rank.color = isMe?Color.red:Color.black;
 		playerName.color = isMe?Color.red:Color.black;
-		score.color = isMe?Color.red:Color.black;;
+		score.color = isMe?Color.red:Color.black;
 		// Reactivates a row that disable hid earlier.
 		gameObject.SetActive(true);
 	}

@@ -17,10 +17,7 @@ public class ServerBuffActivity : MonoBehaviour {
 
     void OnEnable()
     {
-        for (int i = 0; i < m_Item.Length; i++)
-        {
-            GoUtil.SetActive(m_Item, false);
-        }
+        GoUtil.SetActive(m_Item, false);
         // Language.text returns the key itself when it is missing, which here means there is no
         // event.
         if (Language.text("ServerBuffStart") != "ServerBuffStart")
@@ -84,10 +81,7 @@ public class ServerBuffActivity : MonoBehaviour {
             // When the window closes, the panel reverts to the no-buff state and hides all items.
             m_NotServerBuff.SetActive(true);
             m_Txt.SetActive(false);
-            for (int i = 0; i < m_Item.Length; i++)
-            {
-                GoUtil.SetActive(m_Item, false);
-            }
+            GoUtil.SetActive(m_Item, false);
         }
     }
 }
