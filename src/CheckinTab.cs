@@ -47,11 +47,11 @@ public class CheckinTab : MonoBehaviour
 
     public static System.Collections.Generic.Dictionary<int, SpriteInfo> dailyBosscurrencySpriteInfo = new System.Collections.Generic.Dictionary<int, SpriteInfo>()
     {
-        { 0, new SpriteInfo("o1b", 58, 76) }, 
-        { 1, new SpriteInfo("jk6", 94, 76) },
-        { 2, new SpriteInfo("o2b", 70, 76) },
-        { 6, new SpriteInfo("Tc", 70, 76) },
-        { 7, new SpriteInfo("o11", 72, 76) }
+        { (int)InGameCurrency.silver, new SpriteInfo("o1b", 58, 76) }, 
+        { (int)InGameCurrency.credit1, new SpriteInfo("jk6", 94, 76) },
+        { (int)InGameCurrency.credit2, new SpriteInfo("o2b", 70, 76) },
+        { (int)InGameCurrency.credit3, new SpriteInfo("Tc", 70, 76) },
+        { (int)InGameCurrency.crystal, new SpriteInfo("o11", 72, 76) }
     };
 
 	public static System.Collections.Generic.Dictionary<string, SpriteInfo> dailyBossItemSpriteInfo = new System.Collections.Generic.Dictionary<string, SpriteInfo>()
@@ -121,7 +121,7 @@ public class CheckinTab : MonoBehaviour
 		{
 			buttons[i].qtyLabel.text = 'x' + ZallaDexLogin.GameServer.CheckinList[i].amount.ToString("N0");
 			
-			if (ZallaDexLogin.GameServer.CheckinList[i].rewardType == 0)
+			if (ZallaDexLogin.GameServer.CheckinList[i].rewardType == (int)RewardType.CURRENCY)
 			{
 				buttons[i].itemSprite.SetSprite( CheckinSpriteInfo[ ZallaDexLogin.GameServer.CheckinList[i].rewardEnum ] );
                 buttons[i].Setup(currencyString[ZallaDexLogin.GameServer.CheckinList[i].rewardEnum], i);
@@ -175,7 +175,7 @@ public class CheckinTab : MonoBehaviour
 			Reward reward = ZallaDexLogin.GameServer.CheckinList[day-1];
 			DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");
 			
-			if (reward.rewardType == 0)
+			if (reward.rewardType == (int)RewardType.CURRENCY)
 			{
 				PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);
 				TextEffect.Notice(TextLocalization.Language.text("earn") + ' ' + reward.amount.ToString("N0") + ' '  + TextLocalization.Language.text(currencyString[reward.rewardEnum]));

@@ -81,7 +81,7 @@ public class DailyBossTask : MonoBehaviour {
             
             // rewardType 0 grants currency directly; any other type treats reward.item as a
             // numeric item id.
-            if (reward.rewardType == 0)
+            if (reward.rewardType == (int)RewardType.CURRENCY)
             {
                 Loading.Hide();
                 PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);

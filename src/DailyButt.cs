@@ -44,7 +44,7 @@ public class DailyButt : MBehaviour
 
 		rewardSprite.qtyLabel.text = NewAtvice.Daily[trophyIdx].reward.amount.ToString("N0");
 
-		if (NewAtvice.Daily[trophyIdx].reward.rewardType == 0)
+		if (NewAtvice.Daily[trophyIdx].reward.rewardType == (int)RewardType.CURRENCY)
 		{
 			NguiUtil.SetSprite(rewardSprite.itemSprite, CheckinTab.AchieveSpriteInfo[NewAtvice.Daily[trophyIdx].reward.rewardEnum]);
 			rewardSprite.Setup(CheckinTab.currencyString[NewAtvice.Daily[trophyIdx].reward.rewardEnum], -1);
@@ -102,7 +102,7 @@ public class DailyButt : MBehaviour
 			Reward reward = NewAtvice.Daily[idx].reward;
 			
 			MasterAudio.PlaySoundAndForget("Get");
-			if (reward.rewardType == 0)
+			if (reward.rewardType == (int)RewardType.CURRENCY)
 			{
 				PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);
 				TextEffect.Notice(Language.text("earn") + ' ' + reward.amount.ToString("N0") + ' ' + Language.text(CheckinTab.currencyString[reward.rewardEnum]));

@@ -34,7 +34,7 @@ public class TrophyBossButt : MonoBehaviour {
 
         // rewardType 0 means a currency indexed by rewardEnum. Any other type is an item looked up
         // by its item key.
-        if (DailyBossTask.Trophy[Idx].reward.rewardType == 0)
+        if (DailyBossTask.Trophy[Idx].reward.rewardType == (int)RewardType.CURRENCY)
         {
             NguiUtil.SetSprite(Btn.itemSprite, CheckinTab.dailyBosscurrencySpriteInfo[DailyBossTask.Trophy[Idx].reward.rewardEnum]);
             Btn.Setup(CheckinTab.currencyString[DailyBossTask.Trophy[Idx].reward.rewardEnum], -1);

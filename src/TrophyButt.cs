@@ -157,7 +157,7 @@ public class TrophyButt : MBehaviour
         rewardSprite.qtyLabel.text = 'x' + ACValue.instance.SetString(NewAtvice.Trophy[trophyIdx].reward.amount);
         // A rewardType of 0 is a currency, indexed by rewardEnum. Any other type is an item, keyed
         // by reward.item.
-        if (NewAtvice.Trophy[trophyIdx].reward.rewardType == 0)
+        if (NewAtvice.Trophy[trophyIdx].reward.rewardType == (int)RewardType.CURRENCY)
         {
             NguiUtil.SetSprite(rewardSprite.itemSprite, CheckinTab.AchieveSpriteInfo[NewAtvice.Trophy[trophyIdx].reward.rewardEnum]);
             rewardSprite.Setup(CheckinTab.currencyString[NewAtvice.Trophy[trophyIdx].reward.rewardEnum], -1);
@@ -224,7 +224,7 @@ public class TrophyButt : MBehaviour
             NewAtvice.Trophy[idx].collected = true;
             var reward = NewAtvice.Trophy[idx].reward;
             DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get", 1);
-            if (reward.rewardType == 0)
+            if (reward.rewardType == (int)RewardType.CURRENCY)
             {
                 // Currency is credited here on the client. Item rewards only show a notice.
                 PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);

@@ -109,7 +109,7 @@ public class VIPButt : MonoBehaviour {
             DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Get");
 
             // Currency rewards are credited locally. Item rewards only show a notice here.
-            if (reward.rewardType == 0)
+            if (reward.rewardType == (int)RewardType.CURRENCY)
             {
                 PXSave.earnCurrency((InGameCurrency)reward.rewardEnum, reward.amount);
 
