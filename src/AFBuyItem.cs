@@ -75,7 +75,7 @@ public class AFBuyItem  : MonoBehaviour
             ArtifactForm.instance.m_AFHaveCount++;
             m_ShowPanel.Show(m_AFnumber);
             // After the increment, count - 1 is the slot just filled.
-            m_AFItem[ArtifactForm.instance.GetAFHaveCount() - 1].SetInfor(m_AFnumber);
+            m_AFItem[ArtifactForm.instance.GetAFHaveCount() - 1].SetInfo(m_AFnumber);
             SetSpendLabel();
             // Crystals are deducted locally and reported to the server as spent, then saved.
             PXSave.pay(InGameCurrency.TransCrystal, _spend);

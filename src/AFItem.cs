@@ -27,7 +27,7 @@ public class AFItem : MonoBehaviour {
 	/// affordability part only compares with == to the max level, so a stored level above the max
 	/// would still show a cost.
 	/// </summary>
-	public void SetInfor(int i_AFNumber){
+	public void SetInfo(int i_AFNumber){
 		m_AFNumber = i_AFNumber;
 		m_AFName.text = TextLocalization.Language.text(ArtifactForm.instance.GetAFHave(m_ItemNumber,1));
 		SetIcon(m_AFNumber);
@@ -161,7 +161,7 @@ public class AFItem : MonoBehaviour {
 	}
 	/// <summary>
 	/// The collider is disabled at once so repeated taps cannot send several buy queries. It is
-	/// re-enabled only by SetLevelUP after success, or by a later SetInfor.
+	/// re-enabled only by SetLevelUP after success, or by a later SetInfo.
 	/// </summary>
 	void OnLevelUP(GameObject i_go){
 		DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("LevelUp");
@@ -170,7 +170,7 @@ public class AFItem : MonoBehaviour {
 		double cost;
 		level = int.Parse(ArtifactForm.instance.GetAFHave(m_ItemNumber,2));
 		max_level = int.Parse(ArtifactForm.instance.GetAFData(m_AFNumber,3));
-		// Same cost formula as in SetInfor, computed from the stored level + 1.
+		// Same cost formula as in SetInfo, computed from the stored level + 1.
 		cost = Mathf.RoundToInt(float.Parse(ArtifactForm.instance.GetAFData(m_AFNumber,8)) * Mathf.Pow(float.Parse(ArtifactForm.instance.GetAFHave(m_ItemNumber,2)) + 1,float.Parse(ArtifactForm.instance.GetAFData(m_AFNumber,9))));
 		
 		// Both the max level and the affordability are checked again here, because the state may

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One slot in the equipment list or the shop; the same prefab serves both, so SetEMList and
-/// SetMEShop each set every sprite they rely on.
+/// SetEMShop each set every sprite they rely on.
 /// </summary>
 public class EquipmentItem : MonoBehaviour {
 	public GameSecurity.safeInt m_EMNumber;
@@ -18,7 +18,7 @@ public class EquipmentItem : MonoBehaviour {
 		m_EMNumber = i_number;
 		// Field 3 of the owned-equipment record is parsed as an int grade for the frame, so a
 		// non-numeric value there throws FormatException.
-		m_FromUI.spriteName = SetFrom(int.Parse(EquipmentForm.GetEMHave(i_shirei, m_EMNumber, 3)));
+		m_FromUI.spriteName = SetForm(int.Parse(EquipmentForm.GetEMHave(i_shirei, m_EMNumber, 3)));
 		m_Equipment.spriteName = EquipmentForm.GetEMHave(i_shirei, m_EMNumber, 0);
 		
 		// The NEW marker shows when field 1 of the record is listed in m_NewEMItem.
@@ -28,12 +28,12 @@ public class EquipmentItem : MonoBehaviour {
 		gameObject.SetActive(true);
 	}
 	/// <summary>
-	/// i_readme picks the frame via SetFrom(string); i_shirei picks the icon; i_isShow switches the
+	/// i_readme picks the frame via SetForm(string); i_shirei picks the icon; i_isShow switches the
 	/// item icon to its smaller size.
 	/// </summary>
-	public void SetMEShop(string i_shirei, int i_number, string i_readme, string i_BuyCurrency, bool i_isShow) {
+	public void SetEMShop(string i_shirei, int i_number, string i_readme, string i_BuyCurrency, bool i_isShow) {
 		m_EMNumber = i_number;
-		m_FromUI.spriteName = SetFrom(i_readme);
+		m_FromUI.spriteName = SetForm(i_readme);
 
 		// Consumable offers have no equipment art: the generic item icon is shown with the N
 		// badge.
@@ -90,7 +90,7 @@ public class EquipmentItem : MonoBehaviour {
 	/// <summary>
 	/// Grades 0 and 1 share the Level1 frame; any value above 2, or below 0, gets Level3.
 	/// </summary>
-	public string SetFrom(int i_EMlevel) {
+	public string SetForm(int i_EMlevel) {
 		if (i_EMlevel == 0 || i_EMlevel == 1) {
 			return "Level1";
 		} else if (i_EMlevel == 2) {
@@ -102,7 +102,7 @@ public class EquipmentItem : MonoBehaviour {
 	/// <summary>
 	/// Strings not matched here, including null, get the Level3 frame.
 	/// </summary>
-	public string SetFrom(string i_EMlevel) {
+	public string SetForm(string i_EMlevel) {
 		if (i_EMlevel=="Peeling" || i_EMlevel == "PetRandomUP") {
 			return "Level1";
 		} else if (i_EMlevel == "NormalWP" || i_EMlevel=="SmallBox") {

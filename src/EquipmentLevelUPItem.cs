@@ -67,33 +67,33 @@ public class EquipmentLevelUPItem : MonoBehaviour {
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(0, i_idx, 0);
                 // Column 3 is parsed as an integer and turned into a frame sprite. A non-numeric
                 // value makes int.Parse throw before the level text is set.
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(0, i_idx, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(0, i_idx, 3)));
                 // Emblems have no shared bonus term, so only the per-emblem points are shown.
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(0, i_idx, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             } else if (i_idx > 25 && i_idx <= 33) {
                 m_ItemNameTxt.text = TextLocalization.Language.text(EquipmentForm.GetEMHave(1, i_idx - 26, 1));
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(1, i_idx - 26, 0);
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(1, i_idx - 26, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(1, i_idx - 26, 3)));
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(1, i_idx - 26, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             } else if (i_idx > 33 && i_idx <= 42) {
                 m_ItemNameTxt.text = TextLocalization.Language.text(EquipmentForm.GetEMHave(2, i_idx - 34, 1));
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(2, i_idx - 34, 0);
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(2, i_idx - 34, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(2, i_idx - 34, 3)));
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(2, i_idx - 34, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             } else if (i_idx > 42 && i_idx <= 49) {
                 m_ItemNameTxt.text = TextLocalization.Language.text(EquipmentForm.GetEMHave(3, i_idx - 43, 1));
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(3, i_idx - 43, 0);
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(3, i_idx - 43, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(3, i_idx - 43, 3)));
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(3, i_idx - 43, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             } else if (i_idx > 49 && i_idx <= 53) {
                 m_ItemNameTxt.text = TextLocalization.Language.text(EquipmentForm.GetEMHave(4, i_idx - 50, 1));
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(4, i_idx - 50, 0);
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(4, i_idx - 50, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(4, i_idx - 50, 3)));
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(4, i_idx - 50, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             } else if (i_idx > 53 && i_idx <= 62) {
                 m_ItemNameTxt.text = TextLocalization.Language.text(EquipmentForm.GetEMHave(5, i_idx - 54, 1));
                 m_EMIcon.spriteName = EquipmentForm.GetEMHave(5, i_idx - 54, 0);
-                m_From.spriteName = SetEMFrom(int.Parse(EquipmentForm.GetEMHave(5, i_idx - 54, 3)));
+                m_From.spriteName = SetEMForm(int.Parse(EquipmentForm.GetEMHave(5, i_idx - 54, 3)));
                 m_LvTxt.text = "Lv." + EquipmentForm.GetEMHave(5, i_idx - 54, 4) + "(+" + EquipmentForm.instance.m_EMPoints[i_idx] + ")";
             }
         }
@@ -276,7 +276,7 @@ public class EquipmentLevelUPItem : MonoBehaviour {
     /// Maps an emblem level to a frame sprite. Levels 0 and 1 both give "Level1", 2 gives "Level2",
     /// and any other value, including negatives, gives "Level3".
     /// </summary>
-    public string SetEMFrom( int i_EMlevel ) {
+    public string SetEMForm( int i_EMlevel ) {
         if (i_EMlevel == 0 || i_EMlevel == 1 )
             return "Level1";
         if ( i_EMlevel == 2 )

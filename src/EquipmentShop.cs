@@ -14,7 +14,7 @@ using ZallaDexLogin;
 /// "&lt;readme&gt;BuyLimit" entry.
 /// </summary>
 public class EquipmentShop : MonoBehaviour {
-    private string [] m_NowDate                         = new string[5];
+    private string [] m_NowData                         = new string[5];
     public UILabel m_UpdateTimeTxt;
     public GameObject m_UpdateUI;
     public GameObject m_UpdateBtn;
@@ -63,7 +63,7 @@ public class EquipmentShop : MonoBehaviour {
             int shopNum = int.Parse(GameServer.ExchangeRate[i].remarks.Replace("store", string.Empty).Replace("sale", string.Empty));
             // The index i into GameServer.ExchangeRate is stored on the item so a click can find
             // its exchange row again.
-            m_Item[shopNum - 1].SetMEShop(GameServer.ExchangeRate[i].to, i, GameServer.ExchangeRate[i].readme, GameServer.ExchangeRate[i].from, false);
+            m_Item[shopNum - 1].SetEMShop(GameServer.ExchangeRate[i].to, i, GameServer.ExchangeRate[i].readme, GameServer.ExchangeRate[i].from, false);
         }
         m_NameAbyTxt.text = TextLocalization.Language.text("EMtxt010");
         UIEventListener.Get(m_Btn).onClick = OnClickBuy;
@@ -160,34 +160,34 @@ public class EquipmentShop : MonoBehaviour {
         } else {
             for (int i = 0; i < EquipmentForm.instance.m_EMData.GetLength(0); i++) {
                 if (EquipmentForm.GetEMData(i, 1) == _nowID) {
-                    m_NowDate[0] = EquipmentForm.GetEMData(i, 0);     //0 裝備類型
-                    m_NowDate[1] = EquipmentForm.GetEMData(i, 1);     //1 名稱
-                    m_NowDate[2] = EquipmentForm.GetEMData(i, 2);     //2 對應能力
-                    m_NowDate[3] = EquipmentForm.GetEMData(i, 3);     //3 裝備稀有度
+                    m_NowData[0] = EquipmentForm.GetEMData(i, 0);     //0 裝備類型
+                    m_NowData[1] = EquipmentForm.GetEMData(i, 1);     //1 名稱
+                    m_NowData[2] = EquipmentForm.GetEMData(i, 2);     //2 對應能力
+                    m_NowData[3] = EquipmentForm.GetEMData(i, 3);     //3 裝備稀有度
                     // Quantity comes from the receive field of the clicked row; EarnEM adds this
                     // amount to the stock.
-                    m_NowDate[4] = GameServer.ExchangeRate[i_go.GetComponent<EquipmentItem>().m_EMNumber].receive.ToString();
-                    _nowName = TextLocalization.Language.text(m_NowDate[1]);
+                    m_NowData[4] = GameServer.ExchangeRate[i_go.GetComponent<EquipmentItem>().m_EMNumber].receive.ToString();
+                    _nowName = TextLocalization.Language.text(m_NowData[1]);
                     // The first digit of the equipment type picks the effect label; types 6 and
                     // above share the default text.
-                    switch (int.Parse(m_NowDate[0].Substring(0, 1))) {
+                    switch (int.Parse(m_NowData[0].Substring(0, 1))) {
                         case 1:
-                            _nowAby = TextLocalization.Language.text("cohtap032") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap032") + m_NowData[2] + "%";
                             break;
                         case 2:
-                            _nowAby = TextLocalization.Language.text("cohtap127") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap127") + m_NowData[2] + "%";
                             break;
                         case 3:
-                            _nowAby = TextLocalization.Language.text("cohtap126") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap126") + m_NowData[2] + "%";
                             break;
                         case 4:
-                            _nowAby = TextLocalization.Language.text("cohtap118") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap118") + m_NowData[2] + "%";
                             break;
                         case 5:
-                            _nowAby = TextLocalization.Language.text("cohtap123") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap123") + m_NowData[2] + "%";
                             break;
                         default:
-                            _nowAby = TextLocalization.Language.text("cohtap125") + m_NowDate[2] + "%";
+                            _nowAby = TextLocalization.Language.text("cohtap125") + m_NowData[2] + "%";
                             break;
                     }
                     break;
@@ -248,15 +248,15 @@ public class EquipmentShop : MonoBehaviour {
                 // Each box entry is shown in m_BoxEM and also added to the inventory, one unit per
                 // entry.
                 for (int j = 0; j < _BoxContent["wpInfo"].Count; j++) {
-                    m_BoxEM.m_Item[j].SetMEShop((string)_BoxContent["wpInfo"][j]["toCur"], j, (string)_BoxContent["wpInfo"][j]["readme"], "gem", true);
+                    m_BoxEM.m_Item[j].SetEMShop((string)_BoxContent["wpInfo"][j]["toCur"], j, (string)_BoxContent["wpInfo"][j]["readme"], "gem", true);
                     for (int i = 0; i < EquipmentForm.instance.m_EMData.GetLength(0); i++) {
                         string _ItemID = (string)_BoxContent["wpInfo"][j]["toCur"];
                         if (EquipmentForm.GetEMData(i, 1) == _ItemID) {
-                            m_NowDate[0] = EquipmentForm.GetEMData(i, 0);     //0 裝備類型
-                            m_NowDate[1] = EquipmentForm.GetEMData(i, 1);     //1 名稱
-                            m_NowDate[2] = EquipmentForm.GetEMData(i, 2);     //2 對應能力
-                            m_NowDate[3] = EquipmentForm.GetEMData(i, 3);     //3 稀有度
-                            m_NowDate[4] = (1).ToString();  //4 數量
+                            m_NowData[0] = EquipmentForm.GetEMData(i, 0);     //0 裝備類型
+                            m_NowData[1] = EquipmentForm.GetEMData(i, 1);     //1 名稱
+                            m_NowData[2] = EquipmentForm.GetEMData(i, 2);     //2 對應能力
+                            m_NowData[3] = EquipmentForm.GetEMData(i, 3);     //3 稀有度
+                            m_NowData[4] = (1).ToString();  //4 數量
                             EarnEM();
                             break;
                         }
@@ -274,9 +274,9 @@ public class EquipmentShop : MonoBehaviour {
                 GFX gfx = null;
                 // Rarity 0 or 1 uses the common effect, 2 the A effect, and anything higher the S
                 // effect.
-                if (int.Parse(m_NowDate[3]) == 0 || int.Parse(m_NowDate[3]) == 1) {
+                if (int.Parse(m_NowData[3]) == 0 || int.Parse(m_NowData[3]) == 1) {
                     gfx = ObjectPool.instance.GetObj<GFX>("BuyItem");
-                } else if (int.Parse(m_NowDate[3]) == 2) {
+                } else if (int.Parse(m_NowData[3]) == 2) {
                     gfx = ObjectPool.instance.GetObj<GFX>("EMEranA");
                 } else {
                     gfx = ObjectPool.instance.GetObj<GFX>("EMEranS");
@@ -426,37 +426,37 @@ public class EquipmentShop : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// Adds one stack of m_NowDate to the inventory table chosen by the first digit of the type;
-    /// m_NowDate must be filled first.
+    /// Adds one stack of m_NowData to the inventory table chosen by the first digit of the type;
+    /// m_NowData must be filled first.
     /// </summary>
     void EarnEM() {
         // Remembers the item as newly obtained, listed once.
-        if (!EquipmentForm.instance.m_NewEMItem.Contains(m_NowDate[1]))
-            EquipmentForm.instance.m_NewEMItem.Add(m_NowDate[1]);
+        if (!EquipmentForm.instance.m_NewEMItem.Contains(m_NowData[1]))
+            EquipmentForm.instance.m_NewEMItem.Add(m_NowData[1]);
         // Type digit 1-5 maps to tables 0-4; any other digit falls to the sixth table.
-        int _fEM = int.Parse(m_NowDate[0].Substring(0, 1)) - 1;
+        int _fEM = int.Parse(m_NowData[0].Substring(0, 1)) - 1;
         bool _EMhave = false;
         for (int i = 0; i < EquipmentForm.GetEMQuantity((_fEM)); i++) {
-            if (EquipmentForm.GetEMHave(_fEM, i, 1) == m_NowDate[1]) {
+            if (EquipmentForm.GetEMHave(_fEM, i, 1) == m_NowData[1]) {
                 _EMhave = true;
                 switch (_fEM) {
                     case 0:
-                        EquipmentForm.instance.m_1xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_1xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_1xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_1xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                     case 1:
-                        EquipmentForm.instance.m_2xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_2xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_2xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_2xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                     case 2:
-                        EquipmentForm.instance.m_3xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_3xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_3xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_3xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                     case 3:
-                        EquipmentForm.instance.m_4xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_4xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_4xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_4xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                     case 4:
-                        EquipmentForm.instance.m_5xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_5xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_5xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_5xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                     default:
-                        EquipmentForm.instance.m_6xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_6xxShiRei[i, 4]) + int.Parse(m_NowDate[4])).ToString();
+                        EquipmentForm.instance.m_6xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_6xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
                 }
                 break;
@@ -467,46 +467,46 @@ public class EquipmentShop : MonoBehaviour {
         if (!_EMhave) {
             switch (_fEM) {
                 case 0:
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
                 case 1:
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
                 case 2:
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
                 case 3:
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
                 case 4:
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
                 default:
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowDate[0];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowDate[1];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowDate[2];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowDate[3];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowDate[4];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
                     break;
             }
             EquipmentForm.instance.m_EquipmentQuantity[_fEM] ++;

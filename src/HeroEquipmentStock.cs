@@ -48,7 +48,7 @@ public class HeroEquipmentStock : MonoBehaviour {
             UIEventListener.Get(m_FBShareBtn).onClick = OnFBShare;
         }
         //list button click event
-        UIEventListener.Get(m_ListBtn).onClick = OnListClicl;
+        UIEventListener.Get(m_ListBtn).onClick = OnListClick;
         //editor button click event
         UIEventListener.Get(m_EmInfo.EditorBtn).onClick = OnEditorClick;
         //delete button click event
@@ -159,7 +159,7 @@ public class HeroEquipmentStock : MonoBehaviour {
     /// <summary>
     /// Open and close the element list here
     /// </summary>
-    void OnListClicl(GameObject go) {
+    void OnListClick(GameObject go) {
         // While the list is sliding, clicks are ignored. The Move state also makes ListUIMove do
         // nothing if it starts during a slide.
         if (m_nowListState == EmListState.Move) {
@@ -619,7 +619,7 @@ public class HeroEquipmentStock : MonoBehaviour {
     /// <summary>
     /// Equipment quality
     /// </summary>
-    public string SetFrom(int i_EMlevel) {
+    public string SetForm(int i_EMlevel) {
         // Levels 0 and 1 share the lowest frame, and any level above 2 gets the top frame.
         if (i_EMlevel == 0 || i_EMlevel == 1) {
             return "PICCmn53";

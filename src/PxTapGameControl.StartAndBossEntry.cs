@@ -70,7 +70,7 @@ public partial class PxTapGameControl : MonoBehaviour
 		// as many entries as the player owns artifacts.
 		for (int i = 0; i < ArtifactForm.instance.GetAFHaveCount(); i++)
 		{
-			this.m_Clontrol.m_ArtifactField.m_AFItem[i].SetInfor(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)));
+			this.m_Clontrol.m_ArtifactField.m_AFItem[i].SetInfo(int.Parse(ArtifactForm.instance.GetAFHave(i, 0)));
 		}
 		for (int j = 0; j < this.m_Clontrol.m_CharacterSkillField.m_HeroSkillItem.Length; j++)
 		{

@@ -46,7 +46,7 @@ public class SettingsTests
 		for (int i = 0; i < 3; i++) ArtifactForm.instance.m_AFHave[0, i] = ArtifactForm.instance.GetAFData(1, i);
 		ArtifactForm.instance.m_AFHaveCount = 1;
 		Play.Do("click m_AFUIMenuBut");
-		PxTapGameControl.instance.m_Clontrol.m_ArtifactField.m_AFItem[0].SetInfor(1);
+		PxTapGameControl.instance.m_Clontrol.m_ArtifactField.m_AFItem[0].SetInfo(1);
 		Assert.EndsWith("%All damage", Play.Label("m_AFItem1/m_AFResult2"));
 		Play.Do("click m_SettingBtn", "click langButtons1", "click ApplyButton", "wait 1");
 		Assert.EndsWith("%全傷害", Play.Label("m_AFItem1/m_AFResult2"));
