@@ -81,7 +81,7 @@ public class ArtifactForm : MonoBehaviour {
 	}
 	
 	public int GetAllAFDPS() {
-		return (int)m_AFDPS;
+		return m_AFDPS;
 	}
 	
 	/// <summary>

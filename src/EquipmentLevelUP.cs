@@ -160,7 +160,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 						if (m_idx==0) {
 							m_Item.SetItem(m_Type,i);
 						} else {
-							m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+							m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 							m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 							m_Items[m_idx-1].SetItem(m_Type,i);
 						}
@@ -184,7 +184,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 					if (m_idx==0) {
 						m_Item.SetItem(m_Type,i);
 					} else {
-						m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+						m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 						m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 						m_Items[m_idx-1].SetItem(m_Type,i);
 					}
@@ -225,7 +225,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}
@@ -236,7 +236,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}
@@ -247,7 +247,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}
@@ -258,7 +258,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}
@@ -269,7 +269,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}
@@ -280,7 +280,7 @@ public class EquipmentLevelUP : MonoBehaviour {
 							if (m_idx==0) {
 								m_Item.SetItem(m_Type,j+tempType[i]);
 							} else {
-								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent) as EquipmentLevelUPItem;
+								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
 								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
 							}

@@ -116,7 +116,7 @@ public class EquipmentLevelUPItem : MonoBehaviour {
         if (m_Type == 0 ) {
             // Every branch first checks the remaining points for its type and shows the notice
             // when none are left.
-            if ((int)EquipmentForm.GetRemainAFPoints() <= 0) {
+            if (EquipmentForm.GetRemainAFPoints() <= 0) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
@@ -130,7 +130,7 @@ public class EquipmentLevelUPItem : MonoBehaviour {
                                       "(+" + ((int)EquipmentForm.instance.m_AFPoints[m_Idx] + (int)EquipmentForm.instance.m_AllAFPoints + (int)EquipmentForm.instance.m_NewValue[m_Idx]) + ")";
 
         } else if (m_Type == 1 ) {
-            if ((int)EquipmentForm.GetRemainSkillPoints() <= 0) {
+            if (EquipmentForm.GetRemainSkillPoints() <= 0) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
@@ -141,7 +141,7 @@ public class EquipmentLevelUPItem : MonoBehaviour {
             m_LvTxt.text = "Lv." + HeroSkillForm.GetSkillLv(m_Idx) +
                                       "(+" + ((int)EquipmentForm.instance.m_SkillPoints[m_Idx] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)EquipmentForm.instance.m_NewValue[m_Idx]) + ")";
         } else {
-            if ((int)EquipmentForm.GetRemainEMPoints() <= 0) {
+            if (EquipmentForm.GetRemainEMPoints() <= 0) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
@@ -185,12 +185,12 @@ public class EquipmentLevelUPItem : MonoBehaviour {
         DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("Click");
 
         if (m_Type == 0) {
-            if ((int)EquipmentForm.GetRemainAFPoints() <= 0 ) {
+            if (EquipmentForm.GetRemainAFPoints() <= 0 ) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
             //重撿檢查是否超過剩餘點數
-            int remainingPoints = (int)EquipmentForm.GetRemainAFPoints();
+            int remainingPoints = EquipmentForm.GetRemainAFPoints();
             // The loop subtracts every entry of m_NewValue, not only this row's. For example, with
             // 5 remaining and pending values 2 and 3 elsewhere, the result is 0 and the add is
             // refused.
@@ -208,12 +208,12 @@ public class EquipmentLevelUPItem : MonoBehaviour {
             m_LvTxt.text = "Lv." + ArtifactForm.instance.GetAFHave(m_Idx, 2) +
                                       "(+" + ((int)EquipmentForm.instance.m_AFPoints[m_Idx] + (int)EquipmentForm.instance.m_AllAFPoints + (int)EquipmentForm.instance.m_NewValue[m_Idx]) + ")";
         } else if (m_Type == 1) {
-            if ((int)EquipmentForm.GetRemainSkillPoints() <= 0 ) {
+            if (EquipmentForm.GetRemainSkillPoints() <= 0 ) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
             //重撿檢查是否超過剩餘點數
-            int remainingPoints = (int)EquipmentForm.GetRemainSkillPoints();
+            int remainingPoints = EquipmentForm.GetRemainSkillPoints();
             for (int i = 0; i < EquipmentForm.instance.m_NewValue.Length; i++) {
                 remainingPoints -= (int)EquipmentForm.instance.m_NewValue[i];
             }
@@ -226,12 +226,12 @@ public class EquipmentLevelUPItem : MonoBehaviour {
             m_LvTxt.text = "Lv." + HeroSkillForm.GetSkillLv(m_Idx) +
                                       "(+" + ((int)EquipmentForm.instance.m_SkillPoints[m_Idx] + (int)EquipmentForm.instance.m_AllSkillPoints + (int)EquipmentForm.instance.m_NewValue[m_Idx]) + ")";
         } else {
-            if ((int)EquipmentForm.GetRemainEMPoints() <= 0) {
+            if (EquipmentForm.GetRemainEMPoints() <= 0) {
                 TextEffect.Notice(TextLocalization.Language.text("EMtxt030"));
                 return;
             }
             //重撿檢查是否超過剩餘點數
-            int remainingPoints = (int)EquipmentForm.GetRemainEMPoints();
+            int remainingPoints = EquipmentForm.GetRemainEMPoints();
             for (int i = 0; i < EquipmentForm.instance.m_NewValue.Length; i++) {
                 remainingPoints -= (int)EquipmentForm.instance.m_NewValue[i];
             }

@@ -21,12 +21,12 @@ public class HeroEquipmentState : MonoBehaviour
 
 	public void OpenUI()
 	{
-		m_DamageTxt.text = TextLocalization.Language.text("cohtap032") + "+" + ((float)EquipmentForm.GetAllDamage() + (float)SoulEquipmentForm.GetAllDamage()) + "%";
-		m_CritDamageTxt.text = TextLocalization.Language.text("cohtap127") + ((float)EquipmentForm.GetCrityDamage() + (float)SoulEquipmentForm.GetCrityDamage()) + "%";
-		m_AddCoinTxt.text = TextLocalization.Language.text("cohtap126") + ((float)EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin()) + "%";
-		m_MoneyCoinTxt.text = TextLocalization.Language.text("cohtap118") + ((float)EquipmentForm.GetMoneyCoin() + (float)SoulEquipmentForm.GetMoneyCoin()) + "%";
-		m_CritTxt.text = TextLocalization.Language.text("cohtap123") + ((float)EquipmentForm.GetCrity() + (float)SoulEquipmentForm.GetCrity()) + "%";
-		m_TouchDamageTxt.text = TextLocalization.Language.text("cohtap125") + ((float)EquipmentForm.GetTouchDamage() + (float)SoulEquipmentForm.GetTouchDamage()) + "%";
+		m_DamageTxt.text = TextLocalization.Language.text("cohtap032") + "+" + (EquipmentForm.GetAllDamage() + (float)SoulEquipmentForm.GetAllDamage()) + "%";
+		m_CritDamageTxt.text = TextLocalization.Language.text("cohtap127") + (EquipmentForm.GetCrityDamage() + (float)SoulEquipmentForm.GetCrityDamage()) + "%";
+		m_AddCoinTxt.text = TextLocalization.Language.text("cohtap126") + (EquipmentForm.GetAddCoin() + (float)SoulEquipmentForm.GetAddCoin()) + "%";
+		m_MoneyCoinTxt.text = TextLocalization.Language.text("cohtap118") + (EquipmentForm.GetMoneyCoin() + (float)SoulEquipmentForm.GetMoneyCoin()) + "%";
+		m_CritTxt.text = TextLocalization.Language.text("cohtap123") + (EquipmentForm.GetCrity() + (float)SoulEquipmentForm.GetCrity()) + "%";
+		m_TouchDamageTxt.text = TextLocalization.Language.text("cohtap125") + (EquipmentForm.GetTouchDamage() + (float)SoulEquipmentForm.GetTouchDamage()) + "%";
 		gameObject.SetActive(true);
 	}
 

@@ -288,7 +288,7 @@ public class HeroEquipmentStock : MonoBehaviour {
             // The new object is spawned from Resources under the selected equipment number. It
             // stays pending in m_NowEMObj until OnApplayClick records it or OnCancelClick destroys
             // it.
-            m_NowEMObj = Instantiate(Resources.Load<EquipmentMapEdit>("Parfeb/Item/" + m_NowEMNumber), Vector3.one, Quaternion.identity) as EquipmentMapEdit;
+            m_NowEMObj = Instantiate(Resources.Load<EquipmentMapEdit>("Parfeb/Item/" + m_NowEMNumber), Vector3.one, Quaternion.identity);
             m_NowEMObj.transform.position = new Vector3(0, 5, 1);
         }
 

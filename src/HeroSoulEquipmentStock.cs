@@ -124,7 +124,7 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                     {//루크 복제(원판 하나가 있으므로 +1)
                         if (m_DailyNewSolEmItems.Length <= i)
                         {//루크 가지고 있는 칸보다 오늘 획득한 루크가 많아지면 생성
-                            tmpSetDailySolEmItems[i] = Instantiate(m_DailyNewSolEmItem) as SoulEquipmentItem;
+                            tmpSetDailySolEmItems[i] = Instantiate(m_DailyNewSolEmItem);
                             tmpSetDailySolEmItems[i].transform.parent = m_DailyEarnSolEmObject.transform;
                             tmpSetDailySolEmItems[i].transform.localScale = Vector3.one;
                             UIEventListener.Get(tmpSetDailySolEmItems[i].gameObject).onClick = OnEarnSwitchClick;
@@ -193,7 +193,7 @@ public class HeroSoulEquipmentStock : MonoBehaviour
                 for (int i = 1; i < tmpSetSolEmCount; i++) {
                     if (m_SolEmItems.Length <= i)
                     {//루크 갯수가 보유루크보다 적으면 추가로 그린다.
-                        tmpSetSolEmItems[i] = Instantiate(m_SolEmItem) as SoulEquipmentItem;
+                        tmpSetSolEmItems[i] = Instantiate(m_SolEmItem);
                         tmpSetSolEmItems[i].transform.parent = m_SolEmObject.transform;
                         tmpSetSolEmItems[i].transform.localScale = Vector3.one;
                         UIEventListener.Get(tmpSetSolEmItems[i].gameObject).onClick = OnSolEmClick;
@@ -334,7 +334,7 @@ public class HeroSoulEquipmentStock : MonoBehaviour
 
         // The prefab path uses the first six characters of m_Name, so names shorter than six
         // characters throw here.
-        SoulEquipmentMapEdit tempSol = (SoulEquipmentMapEdit)Instantiate(Resources.Load<SoulEquipmentMapEdit>("Parfeb/SolItem/" + m_Name.Substring(0, 6))
+        SoulEquipmentMapEdit tempSol = Instantiate(Resources.Load<SoulEquipmentMapEdit>("Parfeb/SolItem/" + m_Name.Substring(0, 6))
             , Vector3.one, Quaternion.identity);
 
         tempSol.transform.position = MovePath.GetSheepMovePoint(Random.Range(0, MovePath.SheepMoveLength));
