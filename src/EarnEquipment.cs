@@ -194,10 +194,6 @@ public class EarnEquipment : MonoBehaviour {
             // The effect is moved off-screen rather than returned to the pool.
             m_EranEffect.transform.position = new Vector3(0, -100, 0);
         }
-
-
-        int _idx = int.Parse(m_Item[_x].m_Equipment.spriteName.Substring(0, 1)) - 1;
-
     }
 
     void OnDisable()

@@ -36,10 +36,10 @@ public class EquipmentLevelUPItem : MonoBehaviour {
         m_Type = i_Type;
         m_Idx = i_idx;
         // Only artifacts and emblems use the frame sprite. Skills show their icon without one.
-        m_From.enabled = ( i_Type == 0 || i_Type == 2 )? true:false;
-        m_AFIcon.enabled = (i_Type == 0) ? true : false;
-        m_SkillIcon.enabled = (i_Type == 1) ? true : false;
-        m_EMIcon.enabled = (i_Type == 2) ? true : false;
+        m_From.enabled = i_Type == 0 || i_Type == 2;
+        m_AFIcon.enabled = i_Type == 0;
+        m_SkillIcon.enabled = i_Type == 1;
+        m_EMIcon.enabled = i_Type == 2;
         if (i_Type == 0) {
             // Column 1 of the artifact record is a localization key, column 2 is the level and
             // column 0 is the artifact number passed to SetAFIcon.

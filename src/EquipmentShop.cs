@@ -256,7 +256,7 @@ public class EquipmentShop : MonoBehaviour {
                             m_NowData[1] = EquipmentForm.GetEMData(i, 1);     //1 名稱
                             m_NowData[2] = EquipmentForm.GetEMData(i, 2);     //2 對應能力
                             m_NowData[3] = EquipmentForm.GetEMData(i, 3);     //3 稀有度
-                            m_NowData[4] = (1).ToString();  //4 數量
+                            m_NowData[4] = "1";  //4 數量
                             EarnEM();
                             break;
                         }
@@ -436,7 +436,7 @@ public class EquipmentShop : MonoBehaviour {
         // Type digit 1-5 maps to tables 0-4; any other digit falls to the sixth table.
         int _fEM = int.Parse(m_NowData[0].Substring(0, 1)) - 1;
         bool _EMhave = false;
-        for (int i = 0; i < EquipmentForm.GetEMQuantity((_fEM)); i++) {
+        for (int i = 0; i < EquipmentForm.GetEMQuantity(_fEM); i++) {
             if (EquipmentForm.GetEMHave(_fEM, i, 1) == m_NowData[1]) {
                 _EMhave = true;
                 switch (_fEM) {

@@ -107,10 +107,8 @@ public class HeroEquipmentStock : MonoBehaviour {
             // m_EqItems holds at least the template item at this point, so this branch is the one
             // normally taken. It keeps the existing items and instantiates only the missing tail.
             if (m_EqItems.Length > 0) {
-                temporaryItems = new EquipmentItem[m_EqItems.Length];
-                // This replaces the array allocated on the line above, so temporaryItems refers to
-                // the old pool array. The copy loop below still works because m_EqItems is
-                // reassigned to a new array before copying.
+                // temporaryItems refers to the old pool array. The copy loop below still works
+                // because m_EqItems is reassigned to a new array before copying.
                 temporaryItems = m_EqItems;
                 isEquals = false;
             }

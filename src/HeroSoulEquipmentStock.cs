@@ -582,8 +582,7 @@ public class HeroSoulEquipmentStock : MonoBehaviour
     {
         // Uses the first four characters plus "1", so all grades share one icon; names under four
         // characters throw.
-        string tmpIcon = i_Name.Substring(0, 4) + "1";
-        return tmpIcon;
+        return i_Name.Substring(0, 4) + "1";
     }
     /// <summary>
     /// Grades map to frame sprites: 0 gives Level1, 1 and 2 give Level2, and 3 or higher gives

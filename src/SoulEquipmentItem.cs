@@ -38,8 +38,7 @@ public class SoulEquipmentItem : MonoBehaviour {
         // Icon name is the item name with SOL replaced by SP, cut to 5 characters; names shorter
         // than 5 after the replace throw.
         i_Name = i_Name.Replace("SOL", "SP").Substring(0, 5);
-        Texture _Texture = Resources.Load<Texture2D>("SVN_Art_PNG/" + i_Name);
-        return _Texture;
+        return Resources.Load<Texture2D>("SVN_Art_PNG/" + i_Name);
     }
     public void SetColor(Color i_color)
     {
