@@ -70,7 +70,7 @@ public class HeroEquipmentStock : MonoBehaviour {
         //reset equipment informations
         ResetEMitems(m_nowPage);
         //set equipment list position
-        m_ListT.localPosition = new Vector3(0, 487, 0);
+        m_ListT.localPosition = ListTargetPoint.Close;
         //set equipment list arrow
         m_ListArr.transform.localScale = new Vector3(1, 1, 1);
         //set list state
