@@ -55,11 +55,11 @@ public class ArtifactForm : MonoBehaviour {
 	/// Reads a fixed 30 by 10 table; the config must supply at least 30 rows of 10 entries.
 	/// </summary>
 	private void LoadJSON() {
-		var t = (JSONClass)JSON.Parse(((TextAsset)Resources.Load("Config/ArtifactForm")).text);
+		var json = (JSONClass)JSON.Parse(((TextAsset)Resources.Load("Config/ArtifactForm")).text);
 		m_AFData = new string[30, 10];
 		for (int i = 0; i < 30; i++) {
 			for (int j = 0; j < 10; j++) {
-				m_AFData[i, j] = t["AFData"][i][j];
+				m_AFData[i, j] = json["AFData"][i][j];
 			}
 		}
 		// Owned artifacts use 3 columns: column 0 is the artifact number and column 2 is its
@@ -76,8 +76,8 @@ public class ArtifactForm : MonoBehaviour {
 		return m_AFData[i_AFNumber, i_AFData];
 	}
 	
-	public string GetAFHave(int i_AFNumber, int i_AFData) {
-		return m_AFHave[i_AFNumber, i_AFData];
+	public string GetAFHave(int i_ItemNumber, int i_AFData) {
+		return m_AFHave[i_ItemNumber, i_AFData];
 	}
 	
 	public int GetAllAFDPS() {

@@ -20,7 +20,7 @@ public class ArtifactShow : MonoBehaviour {
 	/// Stays true from Show until the reveal finishes, so a background tap cannot close the screen
 	/// mid-animation.
 	/// </summary>
-	private bool m_isClose;
+	private bool m_isRevealing;
 
 	void Start() {
 		UIEventListener.Get(m_BG).onClick = Close;
@@ -30,7 +30,7 @@ public class ArtifactShow : MonoBehaviour {
 	/// Undoes what Show hid and resumes skills and buffs, then hides this screen.
 	/// </summary>
 	private void Close(GameObject go) {
-		if (m_isClose) {
+		if (m_isRevealing) {
 			return;
 		}
 
@@ -56,7 +56,7 @@ public class ArtifactShow : MonoBehaviour {
 	/// reveal.
 	/// </summary>
 	public void Show(int i_Number) {
-		m_isClose = true;
+		m_isRevealing = true;
 		PxTapGameControl.instance.m_TouchPanel.SetActive(false);
 		PxTapGameControl.instance.m_Clontrol.m_BakemonoHPUI.SetActive(false);
 		PxTapGameControl.instance.m_Clontrol.m_TopUI.gameObject.SetActive(false);
@@ -140,7 +140,7 @@ public class ArtifactShow : MonoBehaviour {
 		m_TitleObj.SetActive(true);
 
 		yield return new WaitForSeconds(1f);
-		m_isClose = false;
+		m_isRevealing = false;
 		// The button collider is enabled only once the reveal ends, keeping the button inert until
 		// then.
 		m_Btn.GetComponent<BoxCollider>().enabled = true;

@@ -133,9 +133,9 @@ public class EarnEquipment : MonoBehaviour {
 
                 if (m_isStop)
                 {
-                    // Stop snaps only the current item. The flag is cleared in CallBack, so later
+                    // Stop snaps only the current item. The flag is cleared in SkipReveal, so later
                     // items still animate.
-                    CallBack(i);     // 更改到棒子旁邊 順便刪除效果
+                    SkipReveal(i);     // 更改到棒子旁邊 順便刪除效果
                     break;
                 }
 
@@ -182,12 +182,12 @@ public class EarnEquipment : MonoBehaviour {
         m_StopUI.SetActive(false);
     }
 
-    void CallBack(int _x)
+    void SkipReveal(int i_Index)
     {
         m_isStop = false;
 
-        m_Item[_x].transform.localPosition = SetPosition(_x);
-        m_Item[_x].transform.localScale = new Vector3(1f, 1f, 1f);
+        m_Item[i_Index].transform.localPosition = SetPosition(i_Index);
+        m_Item[i_Index].transform.localScale = new Vector3(1f, 1f, 1f);
 
         if (m_EranEffect != null)
         {

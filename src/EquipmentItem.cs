@@ -116,7 +116,7 @@ public class EquipmentItem : MonoBehaviour {
 	/// <summary>
 	/// Bonus text for one equipment type: field 2 times (field 4 plus spent points). Each type
 	/// reads its points from its own offset in m_EMPoints (0, 26, 34, 43, 50, 54), matching
-	/// tempType in EquipmentLevelUP.
+	/// typeOffset in EquipmentLevelUP.
 	/// </summary>
 	public string SetAby(int i_shirei) {
 		switch (i_shirei) {

@@ -35,13 +35,13 @@ public class EquipmentLevelUP : MonoBehaviour {
 		GameServer.Internetconnection(IsGoSave);
 	}
 	private void IsGoSave() {
-		int testcost = 0;
+		int newPoints = 0;
 		for (int i=0;i<EquipmentForm.instance.m_NewValue.Length;i++) {
-			testcost+=EquipmentForm.instance.m_NewValue[i];
+			newPoints+=EquipmentForm.instance.m_NewValue[i];
 		}
 		// The points and a 12-hour reset cooldown are committed only if at least one point was
 		// allocated; an empty allocation still saves and refreshes.
-		if (testcost>0) {
+		if (newPoints>0) {
 			EquipmentForm.instance.m_ResetTime[m_Type] = GameServer.ServerTime.AddHours(12).ToString();
 			for (int i=0;i<EquipmentForm.instance.m_NewValue.Length;i++) {
 				if (m_Type==0) {
@@ -196,24 +196,24 @@ public class EquipmentLevelUP : MonoBehaviour {
 			EquipmentForm.instance.m_NewValue=new GameSecurity.safeInt[HeroSkillForm.instance.m_SkillLv.Length];
 		} else {//EM
 			m_Title.text = TextLocalization.Language.text("EMtxt024");
-			int testcost=0;
+			int rowCount=0;
 			// Start offsets of each equipment type in the 63-entry point arrays; they must match
 			// the offsets in EquipmentItem.SetAby.
-			int[] tempType = new int[6] {0,26,34,43,50,54};//타입에 따른 카운터 넘버
+			int[] typeOffset = new int[6] {0,26,34,43,50,54};//타입에 따른 카운터 넘버
 			for (int i=0;i<6;i++) {//타입따른 소유갯수 확인
 				// Types 2 and 3 skip their first entry (j starts at 1), so their count is reduced
 				// by one; with one or none owned they are skipped.
 				if (i==2 || i==3) {
-					testcost+=EquipmentForm.GetEMQuantity(i)-1;
+					rowCount+=EquipmentForm.GetEMQuantity(i)-1;
 				} else {
-					testcost+=EquipmentForm.GetEMQuantity(i);
+					rowCount+=EquipmentForm.GetEMQuantity(i);
 				}
 			}
-			if (testcost==0) {
+			if (rowCount==0) {
 				// At least one slot is allocated so CloseUI can loop over m_Items.
 				m_Items = new EquipmentLevelUPItem[1];
 			} else {
-				m_Items = new EquipmentLevelUPItem[testcost];
+				m_Items = new EquipmentLevelUPItem[rowCount];
 			}
 			for (int i=0;i<6;i++) {//타입별로 생성
 				if ((i==2 || i==3) && EquipmentForm.GetEMQuantity(i)<=1) {
@@ -223,66 +223,66 @@ public class EquipmentLevelUP : MonoBehaviour {
 					if (i==0) {//회피/소지금
 						for (int j=0;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}
 					} else if (i==1) {//공격력
 						for (int j=0;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}
 					} else if (i==2) {//스킬
 						for (int j=1;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}
 					}  else if (i==3) {
 						for (int j=1;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}
 					} else if (i==4) {//펫
 						for (int j=0;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}
 					}else if (i==5) {
 						for (int j=0;j<EquipmentForm.GetEMQuantity(i);j++) {
 							if (m_idx==0) {
-								m_Item.SetItem(m_Type,j+tempType[i]);
+								m_Item.SetItem(m_Type,j+typeOffset[i]);
 							} else {
 								m_Items[m_idx-1]=Instantiate(m_Item,m_Parent);
 								m_Items[m_idx-1].transform.localScale = new Vector3(1,1,1);
-								m_Items[m_idx-1].SetItem(m_Type,j+tempType[i]);
+								m_Items[m_idx-1].SetItem(m_Type,j+typeOffset[i]);
 							}
 							m_idx++;
 						}

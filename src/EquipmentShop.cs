@@ -39,7 +39,7 @@ public class EquipmentShop : MonoBehaviour {
     private safeInt _nowMPos = 0;
     private safeInt _nowSPos = 0;
     private int                                             m_DStime                            = 0;
-    private bool                                            Ebe                                 = false;
+    private bool                                            m_isInit                            = false;
     private JSONClass _BoxContent;
 
     public void Init() {
@@ -72,7 +72,7 @@ public class EquipmentShop : MonoBehaviour {
             UIEventListener.Get(m_Item[i].gameObject).onClick = OnClickBuyInfo;
         }
         // Marks setup as done so OnEnable runs Init only once.
-        Ebe = true;
+        m_isInit = true;
     }
     public static string DailyDoneBuyLimit = "BuyLimit"; 
     /// <summary>
@@ -328,7 +328,7 @@ public class EquipmentShop : MonoBehaviour {
 
     #region push UI
     void OnEnable() {
-        if (!Ebe)
+        if (!m_isInit)
             Init();
         m_Gem.text = PXSave.instance.gem.ToString("N0");
         m_NameAbyTxt.text = TextLocalization.Language.text("EMtxt010");
@@ -376,11 +376,11 @@ public class EquipmentShop : MonoBehaviour {
     /// otherwise the same hour tomorrow.
     /// </summary>
     IEnumerator ShopOverTime(int i_ServerUpdate) {
-        int _isHour = int.Parse(GameServer.ServerTime.ToString("HH"));
+        int _hour = int.Parse(GameServer.ServerTime.ToString("HH"));
         int _day;
         int _month;
         int _year;
-        if (_isHour >= i_ServerUpdate) {
+        if (_hour >= i_ServerUpdate) {
             DateTime _NewTime = GameServer.ServerTime.AddDays(1);
             _day = _NewTime.Day;
             _month = _NewTime.Month;
@@ -434,12 +434,12 @@ public class EquipmentShop : MonoBehaviour {
         if (!EquipmentForm.instance.m_NewEMItem.Contains(m_NowData[1]))
             EquipmentForm.instance.m_NewEMItem.Add(m_NowData[1]);
         // Type digit 1-5 maps to tables 0-4; any other digit falls to the sixth table.
-        int _fEM = int.Parse(m_NowData[0].Substring(0, 1)) - 1;
+        int _kind = int.Parse(m_NowData[0].Substring(0, 1)) - 1;
         bool _EMhave = false;
-        for (int i = 0; i < EquipmentForm.GetEMQuantity(_fEM); i++) {
-            if (EquipmentForm.GetEMHave(_fEM, i, 1) == m_NowData[1]) {
+        for (int i = 0; i < EquipmentForm.GetEMQuantity(_kind); i++) {
+            if (EquipmentForm.GetEMHave(_kind, i, 1) == m_NowData[1]) {
                 _EMhave = true;
-                switch (_fEM) {
+                switch (_kind) {
                     case 0:
                         EquipmentForm.instance.m_1xxShiRei[i, 4] = (int.Parse(EquipmentForm.instance.m_1xxShiRei[i, 4]) + int.Parse(m_NowData[4])).ToString();
                         break;
@@ -465,51 +465,51 @@ public class EquipmentShop : MonoBehaviour {
         // An item not yet owned is written into the first free row, at index GetEMQuantity, and
         // the table count then grows by one.
         if (!_EMhave) {
-            switch (_fEM) {
+            switch (_kind) {
                 case 0:
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_1xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
                 case 1:
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_2xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
                 case 2:
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_3xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
                 case 3:
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_4xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
                 case 4:
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_5xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
                 default:
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 0] = m_NowData[0];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 1] = m_NowData[1];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 2] = m_NowData[2];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 3] = m_NowData[3];
-                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_fEM), 4] = m_NowData[4];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_kind), 0] = m_NowData[0];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_kind), 1] = m_NowData[1];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_kind), 2] = m_NowData[2];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_kind), 3] = m_NowData[3];
+                    EquipmentForm.instance.m_6xxShiRei[EquipmentForm.GetEMQuantity(_kind), 4] = m_NowData[4];
                     break;
             }
-            EquipmentForm.instance.m_EquipmentQuantity[_fEM] ++;
+            EquipmentForm.instance.m_EquipmentQuantity[_kind] ++;
         }
     }
 

@@ -293,8 +293,8 @@ public class HeroEquipmentStock : MonoBehaviour {
         // Edit mode stops slide attacks, hides the touch panel and both UI bars, and pauses every
         // skill. OnApplayClick and OnCancelClick undo these same steps, so any change here must be
         // mirrored in both.
-        NewAttackSlideEffect newAttk = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
-        newAttk.Close();
+        NewAttackSlideEffect newAttackEffect = ObjectPool.instance.GetObj<NewAttackSlideEffect>("SlideAttack1");
+        newAttackEffect.Close();
         PxTapGameControl.instance.m_NewAttackSlideEffectMax = 0;
         PxTapGameControl.instance.m_isEditEM = true;
         PxTapGameControl.instance.m_TouchPanel.SetActive(false);

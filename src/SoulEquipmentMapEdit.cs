@@ -145,9 +145,9 @@ public class SoulEquipmentMapEdit : MonoBehaviour
     public void OpenSheep()
     {
         m_Renderers = m_SheepObj.GetComponentsInChildren<SpriteRenderer>();
-        foreach(SpriteRenderer mx in m_Renderers)
+        foreach(SpriteRenderer childRenderer in m_Renderers)
         {
-            mx.sortingLayerName = m_layerName;
+            childRenderer.sortingLayerName = m_layerName;
         }
 		this.gameObject.SetActive(true);
         Kanryou();
