@@ -162,19 +162,19 @@ public class CashItem : MonoBehaviour {
                     m_Txt.text = TextLocalization.Language.text("cohtap209");
                     // Price for slot 4 is the sum of minutes left on every skill in state 3,
                     // measured against server time.
-                    double sumAhaMin = 0;
+                    double sumMinutesLeft = 0;
                     for (int i = 0; i < PxTapGameControl.instance.m_Clontrol.m_HeroSkill.Length; i++)
                     {
                         if (HeroSkillForm.GetSkillState(i) == 3)
                         {
                             DateTime usingEnd = Convert.ToDateTime(HeroSkillForm.GetUsageTime(i));
                             TimeSpan usingPass = usingEnd.Subtract(GameServer.ServerTime);
-                            sumAhaMin += usingPass.TotalMinutes;
+                            sumMinutesLeft += usingPass.TotalMinutes;
                         }
                     }
                     // 20 * log10(minutes), floored at 1 gem; for example 100 minutes costs 40.
                     // With no time left the price is 0.
-                    m_SpendGem = sumAhaMin > 0? (int)Math.Max(20 * Math.Log10(sumAhaMin), 1) : 0;
+                    m_SpendGem = sumMinutesLeft > 0? (int)Math.Max(20 * Math.Log10(sumMinutesLeft), 1) : 0;
                     if ((int)PxTapGameControl.instance.m_ItemCashItem05 > 0)
                     {
                         m_GemValue.SetActive(false);
