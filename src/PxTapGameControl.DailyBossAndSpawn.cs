@@ -164,12 +164,8 @@ public partial class PxTapGameControl : MonoBehaviour
 				m_isType = 0;
 			}
 			int i_scenes = (int)PXSave.instance.NowLevel / 5 % 10;
-			// The running timer is stopped by name (it is started by name), so a time-over it is
-			// showing does not go on to its own exit; its text and message are hidden here.
-			StopCoroutine("BossTime");
-			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
-			m_Clontrol.m_BossTimeTxt.SetActive(false);
-			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0f, 0f, 0f, 0f);
+			// A time-over the timer is showing does not go on to its own exit.
+			StopBossTime();
 			StartCoroutine(ExitDailyBoss(i_scenes));
 		}
 		else

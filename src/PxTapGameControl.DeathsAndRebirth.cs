@@ -25,10 +25,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 		{
 			m_isPlayBoss = false;
 			m_Clontrol.m_BossTimeBar.fillAmount = 0f;
-			StopCoroutine("BossTime");
-			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
-			m_Clontrol.m_BossTimeTxt.SetActive(false);
-			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
+			StopBossTime();
 			if(m_DailyBossScene == false && m_WeekOrActivityBossScene == false)
 			{
 				StartCoroutine(DelayGetMoney(m_BossMoney));
@@ -211,6 +208,16 @@ public partial class PxTapGameControl : MonoBehaviour {
 		// type 0, 13 for type 1, 15 for type 2.
 		int _Qt = i_bossMoney < 15 ? (int)i_bossMoney : 9 + 2 * (m_isType + 1);
 		SprayCGValue.instance.SetCoin(_Qt, i_bossMoney, WoolControl.Instance.m_Wools[UnityEngine.Random.Range(0, WoolControl.Instance.m_Wools.Length)].transform.position);
+	}
+
+	// Stops the running BossTime by name (it is started by name; a new enumerator would stop nothing)
+	// and hides what it shows: its time and a time-over message.
+	void StopBossTime()
+	{
+		StopCoroutine("BossTime");
+		m_Clontrol.m_BossTimeTxtObj.SetActive(false);
+		m_Clontrol.m_BossTimeTxt.SetActive(false);
+		m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
 	}
 
 	private IEnumerator BossTime() //新增Boss每層倒數方式問題

@@ -552,10 +552,7 @@ public partial class PxTapGameControl : MonoBehaviour {
 			m_WeekOrActivityBossScene = false;
 			m_WBKill					= false;
 			m_isPlayBoss				= false;
-			StopCoroutine("BossTime");
-			m_Clontrol.m_BossTimeTxtObj.SetActive(false);
-			m_Clontrol.m_BossTimeTxt.SetActive(false);
-			m_LevelSceneBG.m_LevelMassageFrom.color = new Color(0,0,0,0);
+			StopBossTime();
 			Loading.WaitShow();
 			if(m_WeekOrActivity == 0)
 			{
