@@ -994,6 +994,12 @@ public class PXSave {
         GameServer.DownLoadOldSave(cloudDataLoad);
     }
 
+    // Gives up the load for now: the loading screen goes and the player is asked to resume.
+    static void cloudDataLoadAskResume() {
+        Loading.Hide();
+        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+    }
+
     static void cloudDataLoadResume(bool value) {
         if (value) {
             Loading.Show();
@@ -1004,8 +1010,7 @@ public class PXSave {
     public static void cloudDataLoad(string err, string message) {
         if (message == null) {
             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
-            Loading.Hide();
-            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+            cloudDataLoadAskResume();
             return;
         }
         string s = message;
@@ -1030,8 +1035,7 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
-                        Loading.Hide();
-                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        cloudDataLoadAskResume();
                         return;
                     } else {
                         LoadCount++;
@@ -1042,8 +1046,7 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
-                        Loading.Hide();
-                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        cloudDataLoadAskResume();
                         return;
                     } else {
                         LoadCount++;
@@ -1083,8 +1086,7 @@ public class PXSave {
                         if (LoadCount >= LoadCountMax) {
                             TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                             LoadCount = 0;
-                            Loading.Hide();
-                            ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                            cloudDataLoadAskResume();
                             return;
                         } else {
                             LoadCount++;
@@ -1096,8 +1098,7 @@ public class PXSave {
                     if (LoadCount >= LoadCountMax) {
                         TextEffect.Notice(TextLocalization.Language.text("reportFail"));
                         LoadCount = 0;
-                        Loading.Hide();
-                        ConfirmationWindow.Create(TextLocalization.Language.text("confirmResumeGame"), cloudDataLoadResume);
+                        cloudDataLoadAskResume();
                         return;
                     } else {
                         LoadCount++;
